@@ -1,0 +1,15 @@
+namespace Melvivex.Shadow.Core.Diagnostics
+{
+    /// <summary>
+    /// Provides a standard logging factory.
+    /// </summary>
+    public interface ILoggerFactory
+    {
+        /// <summary>
+        /// Creates a logger from the specified name.
+        /// </summary>
+        /// <param name="name">The name.</param>
+        /// <returns>A new instance of a logger.</returns>
+        ILogger CreateLogger(string name);
+    }
+}

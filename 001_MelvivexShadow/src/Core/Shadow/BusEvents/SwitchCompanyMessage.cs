@@ -1,0 +1,9 @@
+namespace Melvivex.Shadow.Core.Shadow.BusEvents
+{
+    /// <summary>
+    /// A signal with no data announcing a company switch.
+    /// </summary>
+    public class SwitchCompanyMessage
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Melvivex.Shadow.Core.Shadow.Managers
+{
+    /// <summary>
+    /// Unlike ILogOnManager and IVpLogOnManager, this takes no company-switch flag.
+    /// </summary>
+    public interface IErpLogOnManager
+    {
+        void Execute();
+    }
+}

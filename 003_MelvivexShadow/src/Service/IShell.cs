@@ -1,0 +1,7 @@
+namespace Melvivex.Shadow.Service
+{
+    public interface IShell
+    {
+        void StartApplication();
+    }
+}

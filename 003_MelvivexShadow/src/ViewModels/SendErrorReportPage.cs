@@ -1,0 +1,9 @@
+namespace Melvivex.Shadow.ViewModels
+{
+    public enum SendErrorReportPage
+    {
+        OptIn,
+        SendReportAndCloseOrRestart,
+        CloseOrRestart
+    }
+}

@@ -1,0 +1,9 @@
+namespace Melvivex.Shadow.Views
+{
+    public enum MessageWindowStyle
+    {
+        Ok,
+        YesNo,
+        CustomOk,
+    }
+}

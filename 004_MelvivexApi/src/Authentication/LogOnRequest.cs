@@ -1,0 +1,9 @@
+namespace Melvivex.Api.Authentication
+{
+    /// <summary>
+    /// Login User Request
+    /// </summary>
+    public class LogOnRequest : ResourceRequest
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Melvivex.Api.Authentication
+{
+    /// <summary>
+    /// Request to kick an existing SffSession
+    /// </summary>
+    public class PostKickExistingSessionRequest : ResourceRequest
+    {
+    }
+}

@@ -1,0 +1,56 @@
+using FluentNHibernate.Mapping;
+
+
+namespace Melvivex.Shadow.Dynamics.Domain
+{
+    public class SyncResultWithDexterityRowIdInfo
+    {
+        public virtual int DexterityRowId { get; set; }
+        public virtual string ReferenceId { get; set; }
+        public virtual int Result { get; set; }
+
+
+        /// <summary>
+        /// Equality uses only DexterityRowId, while the mapped key also includes ReferenceId; two
+        /// rows with the same DexterityRowId and different ReferenceId compare equal.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            if (ReferenceEquals(null, obj))
+            {
+                return false;
+            }
+
+            if (ReferenceEquals(this, obj))
+            {
+                return true;
+            }
+
+            var info = obj as SyncResultWithDexterityRowIdInfo;
+            return info != null && DexterityRowId == info.DexterityRowId;
+        }
+
+        /// <summary>
+        /// Matches Equals: hash is the DexterityRowId alone, so equal objects give equal hashes.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return DexterityRowId;
+        }
+    }
+
+    public class SyncResultWithDexterityRowIdInfoMap : ClassMap<SyncResultWithDexterityRowIdInfo>
+    {
+        public SyncResultWithDexterityRowIdInfoMap()
+        {
+            Schema("MELVIVEX");
+
+            // Two-part key; NHibernate relies on Equals and GetHashCode above to match
+            // composite-key instances.
+            CompositeId()
+                .KeyProperty(x => x.DexterityRowId)
+                .KeyProperty(x => x.ReferenceId);
+            Map(x => x.Result);
+        }
+    }
+}

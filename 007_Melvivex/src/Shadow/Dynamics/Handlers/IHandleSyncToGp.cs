@@ -1,0 +1,10 @@
+namespace Melvivex.Shadow.Dynamics.Handlers
+{
+    public interface IHandleSyncToGp
+    {
+        /// <summary>
+        /// True when the handler imports data into GP.
+        /// </summary>
+        bool IsSyncToGp { get; }
+    }
+}

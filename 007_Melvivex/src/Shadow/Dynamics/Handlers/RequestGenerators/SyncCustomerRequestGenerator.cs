@@ -1,0 +1,59 @@
+using System.Linq;
+using Melvivex.ContextData;
+using Melvivex.Shadow.CodeContracts;
+using Melvivex.Shadow.Core.Shadow.DataContract;
+using Melvivex.Shadow.Dynamics.Contracts;
+using Melvivex.Shadow.Dynamics.Domain;
+using Melvivex.Shadow.Dynamics.Mapper;
+using Melvivex.Shadow.Dynamics.Repositories;
+
+namespace Melvivex.Shadow.Dynamics.Handlers.RequestGenerators
+{
+    /// <summary>
+    /// Sends queued customers.
+    /// </summary>
+    public class SyncCustomerRequestGenerator : SyncToMelvivexRequestGeneratorBase<GPCustomer, requestImportCustomer>
+    {
+        public SyncCustomerRequestGenerator(IMapper<GPCustomer, requestImportCustomer> mapper,
+                                            ISyncAgentContext syncAgentContext,
+                                            ISqlGPRepository sqlGpRepository,
+                                            IGPConnectionContextData gpConnectionContextData,
+                                            GPSettingsContext gpSettingsContext)
+            : base(syncAgentContext, sqlGpRepository, gpConnectionContextData, mapper, gpSettingsContext)
+        {
+        }
+
+        #region ISyncRequestGenerator Member
+
+        /// <summary>
+        /// Gated by the Customer filter setting. First throws if no such setting row exists.
+        /// </summary>
+        public override bool IsEnabled
+        {
+            get
+            {
+                var feature = SqlGpRepository.QuerySyncFilterSetting().First(x => x.SettingType == FilterSettingType.Customer);
+                return feature.SettingValue;
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Overwrites the customer slot on the request with this chunk and reports how many were
+        /// copied.
+        /// </summary>
+        public override bool AppendToRequest(request request, object gpSyncTypeRequest, int offset, int chunkSize, out int copiedCount)
+        {
+            request.RequireNotNull("request");
+
+            requestImportCustomer[] requestEntries;
+            bool fullyAppended = AppendCollection(gpSyncTypeRequest, out requestEntries, offset, chunkSize);
+
+            request.import.customers = requestEntries;
+            copiedCount = requestEntries.Length;
+
+            return fullyAppended;
+        }
+    }
+}

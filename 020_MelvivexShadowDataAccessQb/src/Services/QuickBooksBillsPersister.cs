@@ -1,0 +1,106 @@
+using System;
+using System.Linq;
+using System.Runtime.InteropServices;
+using AutoMapper;
+using Melvivex.Shadow.DataAccess.Qb.Core;
+using Melvivex.Shadow.DataAccess.Qb.Properties;
+using Melvivex.Shadow.Domain.Qb.Repositories;
+using Melvivex.Shadow.Domain.Qb.XmlSchema;
+using Melvivex.Shadow.Domain.Sync;
+using Melvivex.Shadow.Domain.Sync.Exceptions.ErrorCodedExceptions;
+using Melvivex.Shadow.Domain.Sync.Services;
+using RalveVio.Core.CodeContracts;
+
+namespace Melvivex.Shadow.DataAccess.Qb.Services
+{
+    /// <summary>
+    /// Writes an approved bill to QuickBooks, as a supplier credit when the total is negative.
+    /// </summary>
+    public class QuickBooksBillsPersister : IQuickBooksBillsPersister
+    {
+        private readonly IDefaultApAccountProvider _defaultApAccountProvider;
+        private readonly IBillRepository _billRepository;
+        private readonly IVendorCreditRepository _vendorCreditRepository;
+
+        public QuickBooksBillsPersister(
+            IBillRepository billRepository,
+            IVendorCreditRepository vendorCreditRepository,
+            IDefaultApAccountProvider defaultAccountsPayableAccountProvider)
+        {
+            _defaultApAccountProvider = defaultAccountsPayableAccountProvider;
+            _billRepository = billRepository;
+            _vendorCreditRepository = vendorCreditRepository;
+        }
+
+        public void AddBill(Bill bill, Vendor vendor, PaymentTerm term, int maxVendorGlInvoicedDays)
+        {
+            bill.RequireNotNull("bill");
+            vendor.RequireNotNull("vendor");
+            try
+            {
+                // Can return null, and then account.FullName below throws NullReferenceException,
+                // which the catch filter does not handle.
+                var account = _defaultApAccountProvider.GetDefaultCreditAccount(vendor, maxVendorGlInvoicedDays);
+                // A zero total goes down the bill path.
+                if (bill.TotalAmount < 0)
+                {
+                    var creditAdd = new VendorCreditAdd
+                    {
+                        VendorRef = new VendorRef {ListId = vendor.ClientReferenceId},
+                        APAccountRef = new APAccountRef {FullName = account.FullName, ListId = account.ListId},
+                        TxnDate = bill.DocumentDate.ToQuickBooksDate(),
+                        RefNumber = bill.InvoiceNumber,
+                        ExpenseLineAdd = bill.ExpenseLines.Where(x => x.LineType == LineTypeEnum.Expense)
+                            .Select(x =>
+                            {
+                                var expense = Mapper.Map<ExpenseLineAdd>(x);
+                                // Credits take positive amounts; parsing uses the current culture,
+                                // so the mapped text must match it. Example: "-12.5" becomes
+                                // "12.50".
+                                expense.Amount = Math.Abs(decimal.Parse(expense.Amount)).ToString("0.00");
+                                return expense;
+                            }).ToArray(),
+                        Items = bill.ExpenseLines.Where(x => x.LineType == LineTypeEnum.Item)
+                            .Select(x =>
+                            {
+                                var item = Mapper.Map<ItemLineAdd>(x);
+                                item.Amount = Math.Abs(decimal.Parse(item.Amount)).ToString("0.00");
+                                // Quantity is negated, not made absolute: a mapped "-3" becomes
+                                // "3.00", but a positive "2" becomes "-2.00".
+                                item.Quantity = (-decimal.Parse(item.Quantity)).ToString("0.00");
+                                return item;
+                            }).ToArray()
+                    };
+                    // No terms are set on credits; the term argument applies only to bills.
+                    _vendorCreditRepository.Add(creditAdd);
+                }
+                else
+                {
+                    var billAdd = Mapper.Map<BillAdd>(bill);
+                    billAdd.ExpenseLineAdd = bill.ExpenseLines.Where(x => x.LineType == LineTypeEnum.Expense)
+                        .Select(Mapper.Map<ExpenseLineAdd>).ToArray();
+                    billAdd.Items = bill.ExpenseLines.Where(x => x.LineType == LineTypeEnum.Item)
+                        .Select(Mapper.Map<ItemLineAdd>).ToArray();
+                    billAdd.VendorRef = new VendorRef { ListId = vendor.ClientReferenceId };
+                    AddTerm(term, billAdd);
+                    // Set after AddTerm and the mapping so the provider's pick overrides any
+                    // payable account the mapper copied from the bill.
+                    billAdd.APAccountRef = new APAccountRef {FullName = account.FullName, ListId = account.ListId};
+                    _billRepository.Add(billAdd);
+                }
+            }
+            catch (COMException e) when (e.Message == Resources.QBClosedConnectionMessage)
+            {
+                throw new QuickBooksClosedConnectionException(e.Message, e);
+            }
+        }
+
+        private void AddTerm(PaymentTerm term, BillAdd billAdd)
+        {
+            // A null term leaves TermsRef as mapped and QuickBooks applies its own default.
+            if (term == null)
+                return;
+            billAdd.TermsRef = new TermsRef {FullName = term.Name, ListId = term.ClientReferenceId};
+        }
+    }
+}

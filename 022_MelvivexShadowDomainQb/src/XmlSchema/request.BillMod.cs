@@ -1,0 +1,44 @@
+using System.Xml.Serialization;
+
+namespace Melvivex.Shadow.Domain.Qb.XmlSchema
+{
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class BillModRqType : RequestType
+    {
+
+        private BillMod billModField;
+
+        private string[] includeRetElementField;
+
+        /// <remarks/>
+        public BillMod BillMod
+        {
+            get
+            {
+                return this.billModField;
+            }
+            set
+            {
+                this.billModField = value;
+            }
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("IncludeRetElement")]
+        public string[] IncludeRetElement
+        {
+            get
+            {
+                return this.includeRetElementField;
+            }
+            set
+            {
+                this.includeRetElementField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace Melvivex.Shadow.Domain.Sync
+{
+    /// <summary>
+    /// All address fields are optional strings with no validation here.
+    /// </summary>
+    public class Address : EntityBase
+    {
+        public string Line1 { get; set; }
+        public string Line2 { get; set; }
+        public string Line3 { get; set; }
+        public string Line4 { get; set; }
+        public string City { get; set; }
+        public string StateProvince { get; set; }
+        public string PostalCode { get; set; }
+        public string Country { get; set; }
+    }
+}

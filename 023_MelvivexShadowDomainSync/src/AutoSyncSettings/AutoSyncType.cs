@@ -1,0 +1,14 @@
+namespace Melvivex.Shadow.Domain.Sync.AutoSyncSettings
+{
+	/// <summary>
+	/// Has five values; invoice syncs have no automatic option here.
+	/// </summary>
+	public enum AutoSyncType
+	{
+		PaymentReceiptsUp,
+		PaymentReceiptsDown,
+		PaymentsDown,
+		PaymentHistoriesUp,
+		BillsDown
+	}
+}

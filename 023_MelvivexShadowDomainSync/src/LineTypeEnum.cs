@@ -1,0 +1,11 @@
+namespace Melvivex.Shadow.Domain.Sync
+{
+	/// <summary>
+	/// Tells whether a line posts to an account or to an item.
+	/// </summary>
+	public enum LineTypeEnum
+	{
+		Account,
+		Item
+	}
+}

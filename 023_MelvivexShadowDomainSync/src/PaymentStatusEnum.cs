@@ -1,0 +1,18 @@
+namespace Melvivex.Shadow.Domain.Sync
+{
+	/// <summary>
+	/// None is the first value, so it is the default for an unset status.
+	/// </summary>
+	public enum PaymentStatusEnum
+	{
+		None,
+		Staged,
+		PendingApproval,
+		Closed,
+		Scheduled,
+		Failed,
+		Void,
+		Rejected,
+        PendingOptimization,
+    }
+}

@@ -1,0 +1,19 @@
+namespace Melvivex.Shadow.Domain.Sync
+{
+	/// <summary>
+	/// None is the last value, not the first, so it is not the default.
+	/// </summary>
+	public enum SyncType
+	{
+		PaymentCommandsUp,
+		PaymentHistoriesUp,
+		PaymentsDown,
+		BillsUp,
+		BillsDown,
+		ReceiptsUp,
+		ReceiptsDown,
+		InvoicesUp,
+		InvoicesDown,
+        None
+	}
+}
