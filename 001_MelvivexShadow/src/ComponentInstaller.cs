@@ -6,7 +6,7 @@ namespace Melvivex.Shadow
     using Castle.Windsor;
     using System.Diagnostics.CodeAnalysis;
     using System;
-    using Melvivex.Shadow.CodeContracts;
+    using RalveVio.Core.CodeContracts;
 
     /// <summary>
     /// Component Registrar Base

@@ -2,7 +2,7 @@ using System;
 using DORSANO.Sync.Contracts;
 using Melvivex.Shadow.Bus;
 using Melvivex.Shadow.BusEvents;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.OAuth;
 
 namespace Melvivex.Shadow

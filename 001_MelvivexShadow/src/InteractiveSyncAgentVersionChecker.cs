@@ -8,7 +8,7 @@ namespace Melvivex.Shadow
     using Melvivex.Shadow.Core;
     using Melvivex.Shadow.Core.Shadow.Logging;
     using Melvivex.Shadow.Core.Shadow.Logging.MessageBodies;
-    using Melvivex.Shadow.CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using Melvivex.Shadow.Core.Properties;
     using RalveVio.Core.Log;
     using RalveVio.Core.VpAuth;

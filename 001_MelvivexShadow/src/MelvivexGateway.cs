@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using DORSANO.Sync.Contracts;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.OAuth;
 using Melvivex.Shadow.Transports;
 

@@ -9,7 +9,7 @@ namespace Melvivex.Shadow
     using Melvivex.Shadow.BusEvents;
     using Melvivex.Shadow.Core.Shadow.Logging;
     using Melvivex.Shadow.Core.Shadow.Logging.MessageBodies;
-    using Melvivex.Shadow.CodeContracts;
+    using RalveVio.Core.CodeContracts;
 
     /// <summary>
     /// Main class of the sync agent.

@@ -3,7 +3,7 @@ namespace Melvivex.Shadow
     using System;
     using GalaSoft.MvvmLight.Messaging;
     using Melvivex.Shadow.BusEvents;
-    using Melvivex.Shadow.CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using DORSANO.Sync.Contracts;
 
     /// <summary>

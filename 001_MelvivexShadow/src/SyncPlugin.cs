@@ -1,5 +1,5 @@
 using DORSANO.Sync.Contracts;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Shadow
 {

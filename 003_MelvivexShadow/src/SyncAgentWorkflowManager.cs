@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight.Messaging;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.Managers;
 using Castle.Windsor;

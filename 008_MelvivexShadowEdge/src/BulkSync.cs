@@ -11,7 +11,7 @@ using NHibernate;
 using NHibernate.Criterion;
 using Melvivex.Extensions;
 using Melvivex.Shadow.ApiGateway;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.Logging.MessageBodies;
 using Melvivex.Shadow.Edge.DataAccess;
 using Melvivex.Shadow.Edge.Extensions;

@@ -5,7 +5,7 @@ using Castle.Core.Internal;
 
 using NHibernate;
 
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Edge.DataAccess;
 
 namespace Melvivex.Shadow.Edge

@@ -4,7 +4,7 @@ using log4net;
 using log4net.Core;
 using log4net.Repository.Hierarchy;
 
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Shadow.Edge
 {

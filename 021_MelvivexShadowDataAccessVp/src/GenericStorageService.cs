@@ -4,9 +4,9 @@ namespace Melvivex.Shadow.DataAccess.Vp
     using Domain.Sync.Services;
     using Newtonsoft.Json;
     using Properties;
-    using Sync.Core.CodeContracts;
-    using Sync.Core.Log;
-    using Sync.Core.VpAuth;
+    using RalveVio.Core.CodeContracts;
+    using RalveVio.Core.Log;
+    using RalveVio.Core.VpAuth;
     using RalveVio.Core.Log.Extensions;
 
     /// <summary>

@@ -12,10 +12,10 @@ namespace Melvivex.Shadow.DataAccess.Vp
     using Domain.Vp.Services;
     using Newtonsoft.Json;
     using Properties;
-    using Sync.Core.CodeContracts;
-    using Sync.Core.Log;
-    using Sync.Core.Log.Extensions;
-    using Sync.Core.VpAuth;
+    using RalveVio.Core.CodeContracts;
+    using RalveVio.Core.Log;
+    using RalveVio.Core.Log.Extensions;
+    using RalveVio.Core.VpAuth;
     using VpInvoice = Domain.Sync.Invoice;
 
     /// <summary>

@@ -10,8 +10,8 @@ namespace Melvivex.Shadow.DataAccess.Vp
     using DataModel;
     using log4net;
     using Properties;
-    using Sync.Core.CodeContracts;
-    using Sync.Core.VpAuth;
+    using RalveVio.Core.CodeContracts;
+    using RalveVio.Core.VpAuth;
 
     /// <summary>
     /// Talks to the network's bulk server through the shared session; add and update calls throw
@@ -22,7 +22,7 @@ namespace Melvivex.Shadow.DataAccess.Vp
         private readonly IVpSession _vpSession;
         private readonly ILog _log;
 
-        public MetaService(IVpSession vpSession, Sync.Core.Log.ILogManager logManager)
+        public MetaService(IVpSession vpSession, RalveVio.Core.Log.ILogManager logManager)
         {
             // The session is not checked here, so a null session only fails on the first request.
             _vpSession = vpSession;

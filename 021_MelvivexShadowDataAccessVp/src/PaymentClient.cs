@@ -12,7 +12,7 @@ namespace Melvivex.Shadow.DataAccess.Vp
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Sync.Core.VpAuth;
+    using RalveVio.Core.VpAuth;
 
     /// <summary>
     /// Sends, voids and lists bill payments; every call turns a non-success status into

@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Net;
 using System.Net.Http;
 using log4net;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.Logging;
 using Melvivex.Shadow.Core.Shadow.Logging.MessageBodies;
 using Melvivex.Shadow.Logging;

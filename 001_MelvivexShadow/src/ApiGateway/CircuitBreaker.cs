@@ -1,6 +1,6 @@
 using System;
 using Castle.DynamicProxy;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Shadow.ApiGateway
 {

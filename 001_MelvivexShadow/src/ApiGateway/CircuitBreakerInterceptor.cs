@@ -1,5 +1,5 @@
 using Castle.DynamicProxy;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Shadow.ApiGateway
 {

@@ -1,5 +1,5 @@
 using log4net;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Shadow.ApiGateway
 {

@@ -1,5 +1,5 @@
 using System;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Shadow.ApiGateway
 {

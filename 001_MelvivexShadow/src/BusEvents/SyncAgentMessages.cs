@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.LogProviders.AdditionalLogRequest;
 using Melvivex.Shadow.Logging;
 using Melvivex.Shadow.SyncExtension;

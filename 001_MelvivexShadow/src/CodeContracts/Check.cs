@@ -1,4 +1,4 @@
-namespace Melvivex.Shadow.CodeContracts
+namespace RalveVio.Core.CodeContracts
 {
     using System;
     using System.Diagnostics.CodeAnalysis;

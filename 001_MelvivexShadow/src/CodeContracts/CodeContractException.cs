@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Melvivex.Shadow.CodeContracts {
+namespace RalveVio.Core.CodeContracts {
     [Serializable]
     public class CodeContractException : Exception {
         public CodeContractException() {

@@ -1,7 +1,7 @@
 using System;
 using System.Linq.Expressions;
 
-namespace Melvivex.Shadow.CodeContracts {
+namespace RalveVio.Core.CodeContracts {
     public static class CodeContractExtensions {
         public static void EnsureNotNull(this object parameter, string formattedMessage, params object[] parameters) {
             if (parameter == null) {

@@ -2,7 +2,7 @@ namespace Melvivex.Shadow.Logging
 {
     using System;
     using System.Collections.Generic;
-    using Sync.Core.Telemetry;
+    using RalveVio.Core.Telemetry;
 
     /// <summary>
     /// Each logger is bound to its source type, and all of them share one ISyncLogger.

@@ -5,7 +5,7 @@ namespace Melvivex
     using System.Linq;
     using System.Reflection;
     using System.Xml.Serialization;
-    using Melvivex.Shadow.CodeContracts;     
+    using RalveVio.Core.CodeContracts;     
 
     /// <summary>
     /// Helper class for handling enums

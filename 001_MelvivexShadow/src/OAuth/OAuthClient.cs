@@ -6,7 +6,7 @@ using System.Net;
 using System.Threading.Tasks;
 using System.Web;
 using Newtonsoft.Json;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using TypeNameHandling = Newtonsoft.Json.TypeNameHandling;
 namespace Melvivex.Shadow.OAuth
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using DORSANO.Sync.Contracts.Clients;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Services;
 
 namespace Melvivex.Shadow.Service

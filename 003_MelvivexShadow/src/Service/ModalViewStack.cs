@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.BusEvents;
 using Melvivex.Shadow.CommonUI;
 using GalaSoft.MvvmLight.Messaging;

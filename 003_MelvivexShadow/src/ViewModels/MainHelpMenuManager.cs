@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Threading;
 
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.CommonUI.ViewModels;
 
 namespace Melvivex.Shadow.ViewModels

@@ -21,7 +21,7 @@ using GalaSoft.MvvmLight.Threading;
 using Newtonsoft.Json;
 using Melvivex.Shadow.Adapter.Shared.ViewModels;
 using Melvivex.Shadow.BusEvents;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Commands;
 using Melvivex.Shadow.CommonUI;
 using Melvivex.Shadow.CommonUI.ViewModels;

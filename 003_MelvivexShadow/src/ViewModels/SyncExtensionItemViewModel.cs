@@ -2,7 +2,7 @@ using Castle.Core;
 
 using GalaSoft.MvvmLight.Messaging;
 
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.CommonUI.ViewModels;
 using Melvivex.Shadow.SyncExtension;
 

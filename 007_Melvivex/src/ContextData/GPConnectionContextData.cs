@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Castle.Core.Internal;
 using Melvivex.Shadow;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.ContextData;
 using Melvivex.Shadow.Dynamics;
 

@@ -1,7 +1,7 @@
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Adapter.GP.ViewModels;
 using Melvivex.Shadow.BusEvents;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.Managers;
 using Melvivex.ViewModels;

@@ -1,5 +1,5 @@
 using log4net;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.Services;
 using Melvivex.Shadow.Dynamics.Extensions;
 using Melvivex.Shadow.Dynamics.Repositories;

@@ -7,7 +7,7 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Adapter.DynamicsGP.Properties;
 using Melvivex.Shadow.Adapter.GP.ViewModels;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.CommonUI.ViewModels;
 using Melvivex.Shadow.CommonUI.Wpf;
 using Melvivex.Shadow.Core.Shadow.BusEvents;

@@ -4,7 +4,7 @@ namespace Melvivex.Shadow.Edge.DataAccess
 
     using FluentNHibernate.Mapping;
 
-    using Melvivex.Shadow.CodeContracts;
+    using RalveVio.Core.CodeContracts;
 
     /// <summary>
     /// One flat record per invoice line: header, ship-to, bill-to and remit-to fields are repeated

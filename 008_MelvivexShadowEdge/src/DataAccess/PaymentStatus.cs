@@ -6,7 +6,7 @@ namespace Melvivex.Shadow.Edge.DataAccess
 
     using NHibernate.Type;
 
-    using Melvivex.Shadow.CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using Melvivex.Shadow.Edge.Extensions;
     using Melvivex.Shadow.Edge.Xml;
 

@@ -2,7 +2,7 @@ namespace Melvivex.Shadow.Edge.DataAccess
 {
     using System.Configuration;
     using System.Xml;
-    using Melvivex.Shadow.CodeContracts;
+    using RalveVio.Core.CodeContracts;
 
     /// <summary>
     /// A mapping utility that renames a table or column so that it can be used against the Edge-specific table names within

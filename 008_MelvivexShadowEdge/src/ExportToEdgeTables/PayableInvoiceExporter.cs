@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Xml;
 using Melvivex.Extensions;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Edge.DataAccess;
 using Melvivex.Shadow.Edge.Extensions;
 using Melvivex.Shadow.Edge.Logging;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Edge.DataAccess;
 using Melvivex.Shadow.Edge.Xml;
 

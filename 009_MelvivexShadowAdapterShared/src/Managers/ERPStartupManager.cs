@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.BusEvents;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.BusEvents.ViewModelEvents;
 using Melvivex.Shadow.Core.Shadow.Managers;

@@ -2,7 +2,7 @@ using log4net;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.Managers;
 using Melvivex.Shadow.Core.Shadow.Services.Polling;
 

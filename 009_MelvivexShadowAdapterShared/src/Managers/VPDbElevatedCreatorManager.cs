@@ -1,4 +1,4 @@
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.Managers;
 
 namespace Melvivex.Shadow.Adapter.Shared.Managers

@@ -10,7 +10,7 @@ using Melvivex.Shadow.Adapter.Shared.Logging;
 using Melvivex.Shadow.Adapter.Shared.Logging.TelemetryMessageBodies;
 using Melvivex.Shadow.Adapter.Shared.Properties;
 using Melvivex.Shadow.BusEvents;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.Managers;
 using Melvivex.Shadow.ViewModels;

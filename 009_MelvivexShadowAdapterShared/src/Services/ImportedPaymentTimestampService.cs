@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Shadow.Adapter.Shared.Services
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Melvivex.Extensions;
 using Melvivex.Shadow.Adapter.Shared.Logging;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.Services;
 using Melvivex.Shadow.Core.Shadow.Managers;
 using Melvivex.Shadow.Core.Shadow.Repository;

@@ -3,7 +3,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Core.Shadow.BusEvents.ViewModelEvents;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.CommonUI.ViewModels;
 
 namespace Melvivex.Shadow.Adapter.Shared.ViewModels

@@ -5,7 +5,7 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.ViewModels;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.ViewModels;
 using Melvivex.Shadow.CommonUI.ViewModels;
 

@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Core.Shadow.Services;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.Services.Polling;
 using Melvivex.Shadow.Core.Shadow.ViewModels;
 using Melvivex.Shadow.CommonUI.ViewModels;

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Extensions;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Shadow.Adapter.Shared.ViewModels
 {

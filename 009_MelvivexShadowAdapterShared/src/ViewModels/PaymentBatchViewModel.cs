@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using log4net;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataInterface;
 using Melvivex.Shadow.Core.Shadow.ViewModels;
 using Melvivex.Shadow.CommonUI.ViewModels;

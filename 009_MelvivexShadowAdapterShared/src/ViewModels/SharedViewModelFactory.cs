@@ -3,7 +3,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.ServiceLocation;
 using Melvivex.Shadow.Adapter.Shared.ViewModels.Settings;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.ViewModels;
 
 namespace Melvivex.Shadow.Adapter.Shared.ViewModels

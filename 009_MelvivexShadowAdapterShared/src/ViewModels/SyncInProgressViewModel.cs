@@ -4,7 +4,7 @@ using System.Windows;
 using Castle.Core;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Adapter.Shared.Properties;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.CommonUI.ViewModels;
 
 namespace Melvivex.Shadow.Adapter.Shared.ViewModels

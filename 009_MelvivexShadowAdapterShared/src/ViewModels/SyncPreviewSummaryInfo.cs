@@ -3,7 +3,7 @@ using System.Dynamic;
 using System.Globalization;
 using GalaSoft.MvvmLight;
 using Melvivex.Shadow.Adapter.Shared.Properties;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using RalveVio.Telemetry;
 

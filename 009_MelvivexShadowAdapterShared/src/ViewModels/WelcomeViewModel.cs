@@ -2,7 +2,7 @@ using System.Windows.Input;
 using Castle.Core;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.CommonUI.ViewModels;
 using Melvivex.Shadow.Core.Shadow.BusEvents.ViewModelEvents;
 using Melvivex.Shadow.Core.Shadow.Services;

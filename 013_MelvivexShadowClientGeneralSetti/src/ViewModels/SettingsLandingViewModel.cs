@@ -9,7 +9,7 @@ namespace Melvivex.Shadow.Client.GeneralSettings.ViewModels
     using Integration.Bus;
     using Integration.ViewModels;
     using Integration.Workflow;
-    using Sync.Core.Log;
+    using RalveVio.Core.Log;
     using Melvivex.Shadow.ViewModels;
     using Melvivex.Shadow.Core.Messaging;
     using Melvivex.Shadow.Domain;

@@ -2,7 +2,7 @@ namespace Melvivex.Shadow.Client.GeneralSettings.ViewModels
 {
     using GalaSoft.MvvmLight.Messaging;
     using Integration.Workflow;
-    using Sync.Core.Log;
+    using RalveVio.Core.Log;
     using Melvivex.Shadow.Domain;
 
     /// <summary>

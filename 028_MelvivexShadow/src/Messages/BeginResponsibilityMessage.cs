@@ -4,7 +4,7 @@ namespace Melvivex.Shadow.Messages
 
     using Domain;
 
-    using Sync.Core.CodeContracts;
+    using RalveVio.Core.CodeContracts;
 
     /// <summary>
     /// Starts a tracked task. The receiver shows the responsibility and tints the window for the

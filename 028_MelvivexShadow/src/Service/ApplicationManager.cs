@@ -21,8 +21,8 @@ namespace Melvivex.Shadow.Service
     using DataAccess.Qb.Repositories;
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Messaging;
-    using Sync.Core.Log;
-    using Sync.Core.VpAuth;
+    using RalveVio.Core.Log;
+    using RalveVio.Core.VpAuth;
     using Melvivex.Shadow.Configuration;
     using Melvivex.ShadowClient.Client.AppUpdate;
 

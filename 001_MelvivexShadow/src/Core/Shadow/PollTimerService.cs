@@ -3,7 +3,7 @@ using System.Timers;
 
 using GalaSoft.MvvmLight.Messaging;
 
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 
 namespace Melvivex.Shadow.Core.Shadow

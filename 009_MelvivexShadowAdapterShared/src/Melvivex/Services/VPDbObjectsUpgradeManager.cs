@@ -6,7 +6,7 @@ using Melvivex.Shadow.Core.Shadow.BusEvents;
 using System.Diagnostics.CodeAnalysis;
 using GalaSoft.MvvmLight.Messaging;
 using System.Threading.Tasks;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Services
 {

@@ -3,7 +3,7 @@ using log4net;
 using Melvivex.Shadow.Core.Shadow.Managers;
 using Melvivex.Shadow.Core.Shadow.Repository;
 using Melvivex.Shadow.Core.Shadow.Services;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Services
 {

@@ -8,7 +8,7 @@ using Melvivex.Shadow.Adapter.Shared.Properties;
 using Melvivex.Shadow.Adapter.Shared.Services;
 using Melvivex.Shadow.Adapter.Shared.ViewModels.Extensions;
 using Melvivex.Shadow.BusEvents;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.CommonUI.ViewModels;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.DataContract;

@@ -22,7 +22,7 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels.Linking
             IEnumerable<Vendor> availableEntities,
             IWorkflowManager workflowManager,
             FluentValidation.IValidator<AddEntityRequest> addEntityRequestValidator,
-            Sync.Core.Log.ILogManager logManager,
+            RalveVio.Core.Log.ILogManager logManager,
             bool allowAdd = true) 
             : base(headerText, pageCopy, completeCommandCopy, addCopy, unlinkedHeader, availableHeader,
                   unlinkedEntities, availableEntities, workflowManager, addEntityRequestValidator, logManager, allowAdd, true, true)

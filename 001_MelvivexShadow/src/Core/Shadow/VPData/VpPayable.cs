@@ -1,5 +1,5 @@
 using DORSANO.Sync.Contracts;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataInterface;
 
 namespace Melvivex.Shadow.Core.Shadow.VPData

@@ -2,7 +2,7 @@ using System.Linq;
 
 using DORSANO.Sync.Contracts;
 
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataInterface;
 
 namespace Melvivex.Shadow.Core.Shadow.VPData

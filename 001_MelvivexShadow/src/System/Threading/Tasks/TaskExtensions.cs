@@ -1,7 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Melvivex.Shadow;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace System.Threading.Tasks
 {

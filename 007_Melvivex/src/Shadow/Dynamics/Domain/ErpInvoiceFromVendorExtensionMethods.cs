@@ -1,5 +1,5 @@
 using Melvivex.Shadow.Adapter.DynamicsGP.Properties;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataInterface;
 
 namespace Melvivex.Shadow.Dynamics.Domain

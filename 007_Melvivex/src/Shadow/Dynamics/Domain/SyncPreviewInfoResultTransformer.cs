@@ -1,6 +1,6 @@
 using System.Collections;
 using NHibernate.Transform;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 
 namespace Melvivex.Shadow.Dynamics.Domain

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 
 namespace Melvivex.Shadow.Dynamics.Extensions

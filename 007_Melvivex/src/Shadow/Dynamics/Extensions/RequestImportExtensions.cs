@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Castle.Core.Internal;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Dynamics.Contracts;
 
 namespace Melvivex.Shadow.Dynamics.Extensions

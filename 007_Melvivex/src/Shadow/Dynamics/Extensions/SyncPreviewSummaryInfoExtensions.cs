@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Melvivex.Shadow.Adapter.Shared.ViewModels;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Shadow.Dynamics.Extensions
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using FluentValidation;
 using FluentValidation.Results;
 using Melvivex.ContextData;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using Melvivex.Shadow.Core.Shadow.DataInterface;
 using Melvivex.Shadow.Dynamics.Contracts;

@@ -8,7 +8,7 @@ using FluentValidation.Results;
 using log4net;
 using Melvivex.Api;
 using Melvivex.Shadow.Adapter.DynamicsGP.Properties;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using Melvivex.Shadow.Dynamics.Contracts;
 using Melvivex.Shadow.Dynamics.Domain;

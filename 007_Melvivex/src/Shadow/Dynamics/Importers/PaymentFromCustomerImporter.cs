@@ -5,7 +5,7 @@ using Castle.Core;
 using FluentValidation;
 using FluentValidation.Results;
 using Melvivex.Shadow.Adapter.Shared.Services;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using Melvivex.Shadow.Dynamics.Contracts;
 using Melvivex.Shadow.Dynamics.Domain;

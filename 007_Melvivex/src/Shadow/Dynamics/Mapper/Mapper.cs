@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Shadow.Dynamics.Mapper
 {

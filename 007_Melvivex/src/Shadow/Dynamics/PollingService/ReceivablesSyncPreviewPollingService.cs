@@ -6,7 +6,7 @@ using Melvivex.Shadow.Adapter.Shared.Logging;
 using Melvivex.Shadow.Adapter.Shared.Messages;
 using Melvivex.Shadow.Adapter.Shared.Services;
 using Melvivex.Shadow.Adapter.Shared.MelvivexDataAccess;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using Melvivex.Shadow.Core.Shadow.Services;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using RalveVio.Core.Utility.Csv;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core;
 using Melvivex.Shadow.Core.Shadow.DataInterface;
 using Melvivex.Shadow.Dynamics.Repositories;

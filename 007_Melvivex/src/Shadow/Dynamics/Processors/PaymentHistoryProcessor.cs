@@ -9,7 +9,7 @@ using Melvivex.ContextData;
 using Melvivex.Extensions;
 using Melvivex.Logging;
 using Melvivex.Shadow.Adapter.Models;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Dynamics.Repositories;
 using Melvivex.Shadow.Dynamics.Utility;

@@ -2,7 +2,7 @@ using NHibernate;
 using NHibernate.Linq;
 using Melvivex.Data;
 using Melvivex.Logging;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Common.Utilities;
 using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Dynamics.Repositories;

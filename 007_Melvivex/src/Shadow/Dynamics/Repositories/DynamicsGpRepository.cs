@@ -3,7 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using log4net;
 using Melvivex.ContextData;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataInterface;
 using Melvivex.Shadow.Dynamics.Processors.ImporterTypes;
 using Melvivex.Shadow.Dynamics.Utilities;

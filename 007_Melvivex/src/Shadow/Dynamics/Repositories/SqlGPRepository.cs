@@ -7,7 +7,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Melvivex.Shadow.Adapter.Shared.Services;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using Melvivex.Shadow.Core.Shadow.DataInterface;

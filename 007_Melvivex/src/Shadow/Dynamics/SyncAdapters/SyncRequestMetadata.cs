@@ -4,7 +4,7 @@ using System.Dynamic;
 using System.IO;
 using System.Linq;
 using Melvivex.Shadow.Adapter.DynamicsGP.Properties;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Dynamics.Contracts;
 using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Dynamics.Extensions;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Adapter.DynamicsGP.Properties;
 using Melvivex.Shadow.Dynamics.Repositories;

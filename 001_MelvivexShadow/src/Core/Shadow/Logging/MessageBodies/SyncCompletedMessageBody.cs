@@ -4,7 +4,7 @@ namespace Melvivex.Shadow.Core.Shadow.Logging.MessageBodies
 
     using JetBrains.Annotations;
 
-    using Melvivex.Shadow.CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using Melvivex.Shadow.Core.Properties;
     using RalveVio.Telemetry;
 

@@ -5,7 +5,7 @@ namespace Melvivex.Shadow.Core.Shadow.Logging.TelemetrySending
     using log4net.Appender;
     using log4net.Core;
 
-    using Melvivex.Shadow.CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using RalveVio.Telemetry.Services;
 
     /// <summary>

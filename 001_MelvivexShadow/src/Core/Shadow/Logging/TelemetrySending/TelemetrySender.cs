@@ -9,7 +9,7 @@ namespace Melvivex.Shadow.Core.Shadow.Logging.TelemetrySending
 
     using log4net;
 
-    using Melvivex.Shadow.CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using RalveVio.Telemetry;
     using RalveVio.Telemetry.Messages;
     using RalveVio.Telemetry.Services;

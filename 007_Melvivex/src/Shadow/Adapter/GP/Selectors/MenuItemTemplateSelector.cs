@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Melvivex.Shadow.Adapter.GP.ViewModels;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Shadow.Adapter.GP.Selectors
 {

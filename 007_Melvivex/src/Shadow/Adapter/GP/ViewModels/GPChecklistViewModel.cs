@@ -1,5 +1,5 @@
 using Melvivex.Shadow.Adapter.Shared.ViewModels;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.CommonUI.ViewModels;
 using Melvivex.Logging;
 

@@ -9,7 +9,7 @@ using Melvivex.Shadow.Adapter.DynamicsGP.Properties;
 using Melvivex.Shadow.CommonUI.ViewModels;
 using Melvivex.Shadow.CommonUI.Wpf;
 using Melvivex.ContextData;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Services;
 using Melvivex.Logging;
 using System.Threading.Tasks;

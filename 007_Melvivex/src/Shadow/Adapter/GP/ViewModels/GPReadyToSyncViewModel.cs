@@ -9,7 +9,7 @@ using Melvivex.Logging;
 using Melvivex.Services;
 using Melvivex.Shadow.Adapter.Shared.ViewModels;
 using Melvivex.Shadow.BusEvents;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Services;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.ContextData;

@@ -6,7 +6,7 @@ using Castle.Core;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Extensions;
 using Melvivex.Shadow.BusEvents;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.Dynamics.Repositories;
 using Melvivex.Shadow.CommonUI.ViewModels;

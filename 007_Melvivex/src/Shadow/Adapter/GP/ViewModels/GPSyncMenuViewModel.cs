@@ -7,7 +7,7 @@ using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Extensions;
 using Melvivex.Logging;
 using Melvivex.Shadow.BusEvents;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.Managers;
 using Melvivex.Shadow.Dynamics;
 using Melvivex.Shadow.Dynamics.ViewModels;

@@ -15,7 +15,7 @@ using Melvivex.Shadow.BusEvents;
 using Melvivex.Shadow.CommonUI.ViewModels;
 using Melvivex.Shadow.CommonUI.Wpf;
 using Melvivex.ContextData;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Services;
 using Melvivex.Shadow.Dynamics;
 using Melvivex.Shadow.Dynamics.Domain;

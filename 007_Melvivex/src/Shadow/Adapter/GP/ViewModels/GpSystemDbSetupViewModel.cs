@@ -13,7 +13,7 @@ using Melvivex.Shadow.Core.Shadow.BusEvents.ViewModelEvents;
 using Melvivex.Shadow.CommonUI.ViewModels;
 using Melvivex.Shadow.CommonUI.Wpf;
 using Melvivex.ContextData;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Services;
 using Melvivex.Shadow.Dynamics;
 using Melvivex.Shadow.Dynamics.Repositories;

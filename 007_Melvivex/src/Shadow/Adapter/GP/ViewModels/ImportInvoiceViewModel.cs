@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataInterface;
 using Melvivex.Shadow.Core;
 using Melvivex.Shadow.Dynamics.Messages;

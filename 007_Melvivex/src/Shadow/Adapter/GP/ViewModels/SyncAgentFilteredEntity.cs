@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using Melvivex.Extensions;
 using GalaSoft.MvvmLight;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.DataContract;
 
 namespace Melvivex.Shadow.Adapter.GP.ViewModels

@@ -1,6 +1,6 @@
 using System.Linq;
 using Melvivex.ContextData;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using Melvivex.Shadow.Dynamics.Contracts;
 using Melvivex.Shadow.Dynamics.Domain;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using Melvivex.Extensions;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Dynamics.Contracts;
 using Melvivex.Shadow.Dynamics.Handlers.ResponseHandlers;
 

@@ -7,7 +7,7 @@ using Melvivex.Shadow.Dynamics.Logging;
 using Melvivex.Shadow.Dynamics.Repositories;
 using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Dynamics.Mapper;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 
 namespace Melvivex.Shadow.Dynamics.Handlers.RequestGenerators
 {

@@ -5,7 +5,7 @@ using System.Linq;
 using log4net;
 using Melvivex.ContextData;
 using Melvivex.Logging;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.ContextData;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using Melvivex.Shadow.Dynamics.Contracts;

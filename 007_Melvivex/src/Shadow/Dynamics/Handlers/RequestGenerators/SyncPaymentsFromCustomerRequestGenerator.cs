@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Melvivex.ContextData;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using Melvivex.Shadow.Core.Shadow.DataInterface;
 using Melvivex.Shadow.Dynamics.Contracts;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Melvivex.ContextData;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Dynamics.Contracts;
 using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Dynamics.Enums;

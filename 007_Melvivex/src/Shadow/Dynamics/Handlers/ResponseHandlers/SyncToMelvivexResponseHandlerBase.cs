@@ -6,7 +6,7 @@ using System.Xml;
 using log4net;
 using NHibernate.Criterion;
 using Melvivex.Extensions;
-using Melvivex.Shadow.CodeContracts;
+using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Dynamics.Contracts;
 using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Dynamics.Repositories;
