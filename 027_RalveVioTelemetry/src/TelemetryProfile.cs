@@ -9,11 +9,11 @@ namespace RalveVio.Telemetry
 {
     public class TelemetryProfile : Profile
     {
-        protected override void Configure()
+        public TelemetryProfile()
         {
             // Messages mapped only as the base type get no Data, Timings, Stream or Pipeline;
             // those stay at their defaults.
-            Mapper.CreateMap<BaseTelemetryMessage, TelemetryMessage>()
+            CreateMap<BaseTelemetryMessage, TelemetryMessage>()
                 .ForMember(d => d.Data, o => o.Ignore())
                 .ForMember(d => d.Timings, o => o.Ignore())
                 .ForMember(d => d.Stream, o => o.Ignore())
@@ -21,16 +21,16 @@ namespace RalveVio.Telemetry
 
             // "BI" marks the analytics stream; all other maps here use "Dev". Data holds the raw
             // Value unwrapped.
-            Mapper.CreateMap<SingleValueTelemetryMessage, TelemetryMessage>()
-                .ForMember(d => d.Stream, o => o.UseValue("BI"))
+            CreateMap<SingleValueTelemetryMessage, TelemetryMessage>()
+                .ForMember(d => d.Stream, o => o.MapFrom(s => "BI"))
                 .ForMember(d => d.Pipeline, o => o.Ignore())
                 .ForMember(d => d.Timings, o => o.Ignore())
-                .ForMember(d => d.Data, o => o.ResolveUsing(r => r.Value));
+                .ForMember(d => d.Data, o => o.MapFrom(r => r.Value));
 
             // Unlike the base map, this map does not ignore Pipeline or Timings.
-            Mapper.CreateMap<ErrorTelemetryMessage<Exception>, TelemetryMessage>()
-                .ForMember(d => d.Stream, o => o.UseValue("Dev"))
-                .ForMember(d => d.Data, o => o.ResolveUsing(r =>
+            CreateMap<ErrorTelemetryMessage<Exception>, TelemetryMessage>()
+                .ForMember(d => d.Stream, o => o.MapFrom(s => "Dev"))
+                .ForMember(d => d.Data, o => o.MapFrom((r, dest) =>
                 {
                     // An ExpandoObject lets each message kind put its own fields into Data without
                     // a separate type for each.
@@ -44,9 +44,9 @@ namespace RalveVio.Telemetry
                     return exMessage;
                 }));
 
-            Mapper.CreateMap<TimestampTelemetryMessage, TelemetryMessage>()
-                .ForMember(d => d.Stream, o => o.UseValue("Dev"))
-                .ForMember(d => d.Data, o => o.ResolveUsing(r =>
+            CreateMap<TimestampTelemetryMessage, TelemetryMessage>()
+                .ForMember(d => d.Stream, o => o.MapFrom(s => "Dev"))
+                .ForMember(d => d.Data, o => o.MapFrom((r, dest) =>
                 {
                     dynamic timestampMessage = new ExpandoObject();
                     timestampMessage.WorkName = r.WorkName;
@@ -61,9 +61,9 @@ namespace RalveVio.Telemetry
 
             // This map is keyed on these exact type arguments, so an items error message built
             // with other arguments does not match it.
-            Mapper.CreateMap<ItemsErrorTelemetryMessage<Exception, IEnumerable<ITelemeterizable>>, TelemetryMessage>()
-                .ForMember(d => d.Stream, o => o.UseValue("Dev"))
-                .ForMember(d => d.Data, o => o.ResolveUsing(r =>
+            CreateMap<ItemsErrorTelemetryMessage<Exception, IEnumerable<ITelemeterizable>>, TelemetryMessage>()
+                .ForMember(d => d.Stream, o => o.MapFrom(s => "Dev"))
+                .ForMember(d => d.Data, o => o.MapFrom((r, dest) =>
                 {
                     dynamic exMessage = new ExpandoObject();
                     exMessage.ExceptionName = r.ErrorName;

@@ -107,7 +107,7 @@ namespace Melvivex.Shadow.Core.Messaging
             {
                 // The fallback answers yes to every confirmation, so unattended code proceeds as
                 // if confirmed.
-                return await TaskEx.Run(() => true);
+                return await Task.Run(() => true);
             }
 
             public override Task SendAlertAsync(AlertMessage alertMessage)

@@ -5,7 +5,6 @@ using System.Text;
 using System.Threading.Tasks;
 using DORSANO.Sync.Contracts.Telemetry;
 using Newtonsoft.Json;
-using Melvivex.Shadow.Abstractions.Logging;
 using Melvivex.Shadow.Core;
 
 namespace Melvivex.Shadow.Logging.TelemetrySending

@@ -1,0 +1,10 @@
+namespace Melvivex.Shadow.Core.Services
+{
+    /// <summary>
+    /// Closes the application.
+    /// </summary>
+    public interface IApplicationCloser
+    {
+        void Execute();
+    }
+}

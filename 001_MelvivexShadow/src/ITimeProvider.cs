@@ -1,0 +1,9 @@
+using System;
+
+namespace Melvivex.Shadow {
+    public interface ITimeProvider {
+        DateTime Now { get; }
+
+        DateTime UtcNow { get; }
+    }
+}
