@@ -1,13 +1,14 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
+using Melvivex.OAuth;
 
 namespace Melvivex.Shadow.OAuth
 {
 	/// <summary>
 	/// Used to sign strings using SHA256.
 	/// </summary>
-	public class HashingMessageSigner
+	public class HashingMessageSigner : IOAuthSignatureMethod
 	{
 		private readonly string _algorithmName;
 		private readonly string _signatureMethod;
