@@ -1,10 +1,4 @@
 using AutoMapper;
-using Melvivex.Shadow.Core.Crosscutting.Extensions;
-using Melvivex.Shadow.Core.DataAccess.Qb.Mappings;
-using Melvivex.Shadow.DataAccess.Qb.Mappings;
-using Melvivex.Shadow.Domain.Qb.Entities;
-using Melvivex.Shadow.Domain.Sync.Entities;
-using RalveVio.Core.DataAccess.Mappings;
 
 namespace Melvivex.Shadow.DataAccess.Qb
 {

@@ -12,6 +12,9 @@ namespace Melvivex.Shadow.Domain.Sync
         public string City { get; set; }
         public string StateProvince { get; set; }
         public string PostalCode { get; set; }
+        /// <summary>
+        /// Country has no length rule in AddressDownValidator.
+        /// </summary>
         public string Country { get; set; }
     }
 }

@@ -4,7 +4,6 @@ using System.Dynamic;
 using System.Linq;
 using Newtonsoft.Json;
 using RalveVio.Core;
-using RalveVio.Core.Standard.Telemetry;
 
 namespace Melvivex.Shadow.Domain.Sync
 {

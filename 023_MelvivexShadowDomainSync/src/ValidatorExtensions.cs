@@ -66,7 +66,7 @@ namespace Melvivex.Shadow.Domain.Sync
                 return;
             }
 
-            var results = validator.Validate(entity);
+            var results = validator.Validate(new ValidationContext<IValidated>(entity));
 
             // Validity and message are both rewritten, so a passing run clears an earlier alert.
             entity.IsValid = results.IsValid;

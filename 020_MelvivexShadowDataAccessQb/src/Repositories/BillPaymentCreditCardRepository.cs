@@ -49,9 +49,9 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
                                     Items = new object[] { criteria.TransactionDate.Value.ToQuickBooksDate(), DateTime.Now.ToQuickBooksDate() },
                                     ItemsElementName =
                                         new[]
-									    	{DateRangeFilterItemsType.FromTransactionDate, DateRangeFilterItemsType.ToTransactionDate}
+									    	{DateRangeFilterItemsType.FromTxnDate, DateRangeFilterItemsType.ToTxnDate}
                                 });
-                qbQueryItems.Add(TxnQueryItemsType.TransactionDateRangeFilter);
+                qbQueryItems.Add(TxnQueryItemsType.TxnDateRangeFilter);
             }
 
             if (criteria.VendorIds != null)

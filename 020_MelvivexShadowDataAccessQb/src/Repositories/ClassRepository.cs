@@ -50,7 +50,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
 
 			if (criteria.FromModifiedDate.HasValue)
 			{
-				itemsList.Add(criteria.FromModifiedDate.Value);
+				itemsList.Add(criteria.FromModifiedDate.Value.ToQuickBooksDateTimeFormat());
 				itemsElementNameList.Add(ListQueryFilterItemsType.FromModifiedDate);
 			}
 

@@ -66,7 +66,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
 
             if (criteria.FromModifiedTime.HasValue)
             {
-                filterItems.Add(criteria.FromModifiedTime.Value);
+                filterItems.Add(criteria.FromModifiedTime.Value.ToQuickBooksDateTimeFormat());
                 documentItemsType.Add(CompanyQueryItemsType.FromModifiedDate);
             }
 

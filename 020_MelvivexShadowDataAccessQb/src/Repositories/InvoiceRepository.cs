@@ -75,8 +75,8 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
                                   ItemsElementName =
                                       new DateRangeFilterItemsType[]
                                           {
-                                              DateRangeFilterItemsType.FromDate,
-                                              DateRangeFilterItemsType.ToDate
+                                              DateRangeFilterItemsType.FromTxnDate,
+                                              DateRangeFilterItemsType.ToTxnDate
                                           }
                               });
                 itemsElementNames.Add(DocumentItemsType.TxnDateRangeFilter);

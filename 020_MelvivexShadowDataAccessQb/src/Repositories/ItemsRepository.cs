@@ -46,7 +46,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
 
             if (criteria.FromModifiedDate.HasValue)
             {
-                items.Add(criteria.FromModifiedDate.Value);
+                items.Add(criteria.FromModifiedDate.Value.ToQuickBooksDateTimeFormat());
                 itemsElementNames.Add(ListQueryFilterItemsType.FromModifiedDate);
             }
 

@@ -30,17 +30,15 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
 
             if (criteria.IsActive.HasValue)
             {
-                // The active filter is sent as true whatever value the criteria hold, so only
+                // The active filter is sent as ActiveOnly whatever value the criteria hold, so only
                 // active terms can be asked for.
-                itemsList.Add(true);
-                itemsElementNameList.Add(ListQueryFilterItemsType.ListIsActive);
+                itemsList.Add(ActiveStatus.ActiveOnly);
+                itemsElementNameList.Add(ListQueryFilterItemsType.ActiveStatus);
             }
 
             if (criteria.FromModifiedDate.HasValue)
             {
-                // Sent as a raw DateTime, not through a QuickBooks date formatter as the other
-                // repositories do.
-                itemsList.Add(criteria.FromModifiedDate.Value);
+                itemsList.Add(criteria.FromModifiedDate.Value.ToQuickBooksDateTimeFormat());
                 itemsElementNameList.Add(ListQueryFilterItemsType.FromModifiedDate);
             }
 

@@ -49,7 +49,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
 
             if (criteria.FromModifiedDate != null)
             {
-                queryItems.Add(criteria.FromModifiedDate.Value);
+                queryItems.Add(criteria.FromModifiedDate.Value.ToQuickBooksDateTimeFormat());
                 queryItemsNames.Add(ListQueryFilterItemsType.FromModifiedDate);
             }
 

@@ -85,7 +85,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
                 // Invoice numbers match by containment, each as its own entry, so one number may
                 // match several credits.
                 itemsList.AddRange(criteria.InvoiceNumbers);
-                itemsElementNameList.AddRange(Enumerable.Repeat(TxnQueryItemsType.RefNumberContains, criteria.InvoiceNumbers.Count()));
+                itemsElementNameList.AddRange(Enumerable.Repeat(TxnQueryItemsType.RefNumber, criteria.InvoiceNumbers.Count()));
             }
 
             var request = new VendorCreditQueryRqType

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Melvivex.Shadow.Client.StringResources.Properties;
-using Melvivex.Shadow.Core.RepositoryInterfaces;
 using Melvivex.Shadow.Domain.Qb.Repositories;
 using Melvivex.Shadow.Domain.Qb.XmlSchema;
 using Melvivex.Shadow.Domain.Sync;

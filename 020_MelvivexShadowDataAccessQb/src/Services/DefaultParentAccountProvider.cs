@@ -1,8 +1,6 @@
 using System.Linq;
 using Melvivex.Shadow.DataAccess.Qb.Repositories;
-using Melvivex.Shadow.DataAccess.Qb.Services.Report;
 using Melvivex.Shadow.Domain.Qb;
-using Melvivex.Shadow.Domain.Qb.Core;
 using Melvivex.Shadow.Domain.Qb.Repositories;
 using Melvivex.Shadow.Domain.Qb.XmlSchema;
 using Melvivex.Shadow.Domain.Sync;

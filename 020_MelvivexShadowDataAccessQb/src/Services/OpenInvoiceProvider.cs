@@ -50,7 +50,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                 _timestampService.Timestamp("OpenInvoiceProviderGetOpenOrVoidedInvoiceHeadersStarted");
                 // Only the fields needed for the job link and the merged contact details are
                 // requested; the parent walk needs ParentRef.
-                CustomerRet[] quickBooksCustomers = _customerRepository.GetAllCustomers("ListID", "ParentRef", "Email", "Phone", "CompanyName", "BillAddress", "FullName", "FirstName", "LastName", "Malformed").ToArray();
+                CustomerRet[] quickBooksCustomers = _customerRepository.GetAllCustomers(new[] { "ListID", "ParentRef", "Email", "Phone", "CompanyName", "BillAddress", "FullName", "FirstName", "LastName", "Malformed" }).ToArray();
                 _timestampService.Timestamp("OpenInvoiceProviderGetOpenOrVoidedInvoiceHeadersGetAllCustomers", WorkTypeEnum.QuickBooks, "Returned {0} customers.", quickBooksCustomers.Length);
                 // With no customers there is nothing to filter the invoice and credit queries by,
                 // so the result is an empty array.
@@ -202,7 +202,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                     {
                         // Single throws unless the line's code matches exactly one active tax
                         // code, so a line using an inactive code fails the whole call.
-                        var tax = taxes.Single(t => t.ListID == line.SalesTaxCodeRef.ListId);
+                        var tax = taxes.Single(t => t.ListId == line.SalesTaxCodeRef.ListId);
                         line.IsTaxable = tax.IsTaxable;
                     }
                 }

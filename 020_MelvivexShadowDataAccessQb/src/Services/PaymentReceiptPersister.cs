@@ -71,7 +71,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                     // balance become applied lines; the others are dropped. Amounts are sent with
                     // two decimals, e.g. 12.5 becomes "12.50".
                     receivePaymentAdd.Items = paymentReceipt.Remittance
-                        .Where(x => x.RemittanceType == RemittanceType.Bill && x.Invoice != null && x.Invoice.BalanceRemaining > 0)
+                        .Where(x => x.RemittanceType == RemittanceType.Invoice && x.Invoice != null && x.Invoice.BalanceRemaining > 0)
                         .Select(x => new AppliedToTxnAdd
                         {
                             DiscountAccountRef = discountAccount,

@@ -29,7 +29,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                 return Enumerable.Empty<PaymentTerm>();
             // Union drops duplicates by the element's equality, and the result is lazy: it is
             // mapped when the caller enumerates it.
-            var result = terms.Item.StandardTerms.Union(terms.Item.DateDrivenTerms);
+            var result = terms.Item.StandardTerms.Union<ListReturnType>(terms.Item.DateDrivenTerms);
             return result.Select(t => new PaymentTerm
             {
                 Name = t.Name,

@@ -50,7 +50,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                         APAccountRef = new APAccountRef {FullName = account.FullName, ListId = account.ListId},
                         TxnDate = bill.DocumentDate.ToQuickBooksDate(),
                         RefNumber = bill.InvoiceNumber,
-                        ExpenseLineAdd = bill.ExpenseLines.Where(x => x.LineType == LineTypeEnum.Expense)
+                        ExpenseLineAdd = bill.ExpenseLines.Where(x => x.LineType == LineTypeEnum.Account)
                             .Select(x =>
                             {
                                 var expense = Mapper.Map<ExpenseLineAdd>(x);
@@ -77,7 +77,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                 else
                 {
                     var billAdd = Mapper.Map<BillAdd>(bill);
-                    billAdd.ExpenseLineAdd = bill.ExpenseLines.Where(x => x.LineType == LineTypeEnum.Expense)
+                    billAdd.ExpenseLineAdd = bill.ExpenseLines.Where(x => x.LineType == LineTypeEnum.Account)
                         .Select(Mapper.Map<ExpenseLineAdd>).ToArray();
                     billAdd.Items = bill.ExpenseLines.Where(x => x.LineType == LineTypeEnum.Item)
                         .Select(Mapper.Map<ItemLineAdd>).ToArray();

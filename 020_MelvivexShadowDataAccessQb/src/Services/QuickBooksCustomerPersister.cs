@@ -57,8 +57,8 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                     // The duplicate check looks for a substring in the message, so the wording of
                     // the QuickBooks error decides which status is set.
                     customer.LinkStatus = ex.Message.Contains(ErrorStrings.DuplicateErrorString)
-                    ? LinkStatus.Duplicate
-                    : LinkStatus.Failed;
+                    ? LinkStatus.LinkingFailedDuplicateInQuickBooks
+                    : LinkStatus.LinkingFailed;
 
                     addedCustomerPairs.Add((Customer)customer);
                 }

@@ -50,7 +50,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                 {
                     // QB doesn't handle a negative number for invoice quantity and a positive number for unit price + vice versa;
                     // therefore, we need to have one or the other be negative and not both!
-                    if (invoice.InvoiceType == InvoiceType.Credit)
+                    if (invoice.InvoiceType == InvoiceType.CreditMemo)
                     {
                         FlipNumericSignsForLineItems(invoice);
                     }
@@ -77,7 +77,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                     lineItems.AddRange((invoice.LineItems ?? new List<InvoiceLineItem>()).Select(x => Mapper.Map<InvoiceLineAdd>(x)));
                     addInvoice.Items = lineItems.ToArray();
 
-                    if (invoice.InvoiceType == InvoiceType.Credit)
+                    if (invoice.InvoiceType == InvoiceType.CreditMemo)
                     {
                         // The credit memo is mapped from the finished InvoiceAdd, so it carries
                         // the account, terms and lines set above.

@@ -80,7 +80,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
 
             IMarkAsSentRepository repo;
 
-            if (payment.PaymentType == PaymentType.BillPayment)
+            if (payment.PaymentType == PaymentType.Bill)
             {
                 repo = _billPaymentCheckRepository;
             }

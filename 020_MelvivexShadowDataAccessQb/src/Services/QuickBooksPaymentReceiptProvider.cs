@@ -227,7 +227,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                     InvoiceNumber = x.RefNumber,
                     Paid = qbInvoices.Sum(i => i.LinkedTxn.Where(t => t.TxnID == x.TransactionId).Sum(t => t.Amount)),
                     Invoice = Mapper.Map<Invoice>(x),
-                    RemittanceType = RemittanceType.Credit
+                    RemittanceType = RemittanceType.CreditMemo
                 }));
             }
 

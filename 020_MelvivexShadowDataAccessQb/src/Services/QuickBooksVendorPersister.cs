@@ -56,9 +56,9 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                                        _log.Error(qbEx);
                                        // A QuickBooks duplicate error means the vendor is already
                                        // in the company file, so it is marked
-                                       // AlreadyExistsInTarget rather than Failed. Any other
+                                       // LinkingFailedDuplicateInQuickBooks rather than LinkingFailed. Any other
                                        // message is treated as a failure.
-                                       vendor.LinkStatus = qbEx.Message.Contains(ErrorStrings.DuplicateErrorString) ? LinkStatus.AlreadyExistsInTarget : LinkStatus.Failed;
+                                       vendor.LinkStatus = qbEx.Message.Contains(ErrorStrings.DuplicateErrorString) ? LinkStatus.LinkingFailedDuplicateInQuickBooks : LinkStatus.LinkingFailed;
                                        pairs.Add((Vendor)vendor);
                                    }
                                }, _log);

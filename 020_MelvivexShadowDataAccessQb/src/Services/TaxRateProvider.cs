@@ -45,7 +45,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                 QueryResponse<ItemSalesTaxRet> taxItemRets = _taxCodeRepository.GetSalesTaxItems();
                 taxGroups.AddRange(salesTaxGroupRets.Select(groupRet => new TaxGroup
                                                                         {
-                                                                            ClientReferenceId = groupRet.ListID,
+                                                                            ClientReferenceId = groupRet.ListId,
                                                                             Name = groupRet.Name,
                                                                             TaxRates = FindTaxRatesForGroup(taxItemRets, groupRet)
                                                                         }));
@@ -62,7 +62,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
         /// </summary>
         private static TaxRate[] FindTaxRatesForGroup(IEnumerable<ItemSalesTaxRet> taxItemRets, ItemSalesTaxGroupRet groupRet)
         {
-            return Mapper.Map<TaxRate[]>(taxItemRets.Where(x => groupRet.ItemSalesTaxRef.Any(y => y.ListId == x.ListID)).ToArray());
+            return Mapper.Map<TaxRate[]>(taxItemRets.Where(x => groupRet.ItemSalesTaxRef.Any(y => y.ListId == x.ListId)).ToArray());
         }
     }
 }

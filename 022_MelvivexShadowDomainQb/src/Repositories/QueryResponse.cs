@@ -12,9 +12,9 @@ namespace Melvivex.Shadow.Domain.Qb.Repositories
         readonly IEnumerable<T> _items;
         readonly ResponseStatus _status;
 
-        public QueryResponse(ResponseStatus status, IEnumerable<T> items)
+        public QueryResponse(ResponseStatus responseStatus, IEnumerable<T> items)
         {
-            _status = status;
+            _status = responseStatus;
             // A null item list becomes empty, so callers can always enumerate.
             _items = items ?? Enumerable.Empty<T>();
         }

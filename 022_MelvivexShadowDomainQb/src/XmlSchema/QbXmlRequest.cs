@@ -136,5 +136,34 @@ namespace Melvivex.Shadow.Domain.Qb.XmlSchema {
             get;
             set;
         }
+
+        /// <remarks/>
+        public string EditSequence {
+            get;
+            set;
+        }
+    }
+
+    /// <summary>
+    /// Base class for all list-based return types.
+    /// </summary>
+    [System.SerializableAttribute()]
+    public abstract class ListReturnType : ReturnType {
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("ListID")]
+        public string ListId { get; set; }
+
+        /// <remarks/>
+        public string EditSequence { get; set; }
+
+        /// <remarks/>
+        public string Name { get; set; }
+
+        /// <remarks/>
+        public string FullName { get; set; }
+
+        /// <remarks/>
+        public bool IsActive { get; set; }
     }
 }

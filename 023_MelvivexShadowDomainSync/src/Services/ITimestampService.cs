@@ -20,6 +20,6 @@ namespace Melvivex.Shadow.Domain.Sync.Services
         /// <summary>
         /// Message is a format string filled from args, as with string.Format.
         /// </summary>
-        void Timestamp(string name, WorkTypeEnum type, string formatMessage, params object[] args);
+        void Timestamp(string name, WorkTypeEnum type = WorkTypeEnum.Cpu, string formatMessage = "", params object[] args);
     }
 }

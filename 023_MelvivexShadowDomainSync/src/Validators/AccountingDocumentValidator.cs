@@ -21,24 +21,25 @@ namespace Melvivex.Shadow.Domain.Sync.Validators {
         /// <summary>
         /// Runs the currency's own alert validation first, then the regular rules.
         /// </summary>
-        public override FluentValidation.Results.ValidationResult Validate(T instance) {
+        public override FluentValidation.Results.ValidationResult Validate(ValidationContext<T> context) {
+            var instance = context.InstanceToValidate;
             // A null instance skips the currency step and goes straight to the base rules.
             var doc = (DocumentBase)instance;
 
             if(doc == null) {
-                return base.Validate(instance);
+                return base.Validate(context);
             }
 
             var currency = doc.Currency;
 
             if(currency == null) {
-                return base.Validate(instance);
+                return base.Validate(context);
             }
 
             // Raises alerts on the currency itself; the result is not part of the returned result.
             currency.ValidateEntityWithAlerts(_currencyValidator);
 
-            return base.Validate(instance);
+            return base.Validate(context);
         }
     }
 }

@@ -50,7 +50,7 @@ namespace Melvivex.Shadow.Service
         private bool _isRestarting;
         private HubController _hub;
         private readonly IWorkflowRenderer _workflowRenderer;
-        private const string QuickBooksAppName = "RalveVio";
+        private const string QuickBooksAppName = "Melvivex Sync";
 
         public ApplicationManager(
             IVpSession vpSession,

@@ -15,7 +15,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services.PaymentsIntoQuickBooks
         /// </summary>
         public void DistributeCreditMemos(IRemittanceLine[] remittance)
         {
-            foreach (var credit in remittance.Where(x => x.RemittanceType == RemittanceType.Credit))
+            foreach (var credit in remittance.Where(x => x.RemittanceType == RemittanceType.CreditMemo))
             {
                 while (credit.CreditDocument.DistributedAmount > credit.AmountPaid)
                 {

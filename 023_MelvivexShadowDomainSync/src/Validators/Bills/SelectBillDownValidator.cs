@@ -3,7 +3,6 @@ using Melvivex.Shadow.Domain.Sync.Validators.Invoices;
 using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Domain.Sync;
 using FluentValidation;
-using Melvivex.Shadow.Domain.Entities;
 using System.Linq;
 
 
@@ -22,8 +21,9 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Bills
             });
         }
 
-        public override ValidationResult Validate(Bill instance)
+        public override ValidationResult Validate(ValidationContext<Bill> context)
         {
+            var instance = context.InstanceToValidate;
             // A null bill is rejected before the expense lines are read.
             instance.RequireNotNull("instance");
             
@@ -31,7 +31,7 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Bills
             // reads the results.
             instance.ExpenseLines.ValidateEntityWithAlerts(new ExpenseLineValidator());
 
-            return base.Validate(instance);
+            return base.Validate(context);
         }
     }
 }

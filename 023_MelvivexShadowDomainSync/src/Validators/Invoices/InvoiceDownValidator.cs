@@ -39,14 +39,14 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Invoices
                 // validated first for that text to mean anything.
                 RuleFor(i => i.BillToAddress)
                     .Must(b => b.IsValid)
-                    .WithMessage("{0}", CreateBillToAddressErrorMessage);
+                    .WithMessage(CreateBillToAddressErrorMessage);
             });
 
             When(i => i.ShipToAddress != null, () =>
             {
                 RuleFor(i => i.ShipToAddress)
                     .Must(b => b.IsValid)
-                    .WithMessage("{0}", CreateShipToAddressErrorMessage);
+                    .WithMessage(CreateShipToAddressErrorMessage);
             });
 
             When(i => i.HasTaxCharged, () =>

@@ -14,8 +14,9 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Invoices
         {
         }
 
-        public override ValidationResult Validate(Invoice instance)
+        public override ValidationResult Validate(ValidationContext<Invoice> context)
         {
+            var instance = context.InstanceToValidate;
             // A null instance skips the child checks and goes straight to base validation.
             if (instance != null)
             {
@@ -30,7 +31,7 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Invoices
                     instance.ShipToAddress.ValidateEntityWithAlerts(new AddressDownValidator());
             }
 
-            return base.Validate(instance);
+            return base.Validate(context);
         }
     }
 

@@ -21,11 +21,11 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.PaymentReceipts
             // remittance type; both skip a null Invoice, so absence is left to derived validators.
             RuleFor(r => r.Invoice)
                 .Must(i => i.IsValid)
-                .WithMessage("{0}", r => CreateInvoiceErrorMessage(r))
+                .WithMessage(r => CreateInvoiceErrorMessage(r))
                 .When(r => r.Invoice != null && r.RemittanceType == RemittanceType.Invoice);
             RuleFor(r => r.Invoice)
                 .Must(i => i.IsValid)
-                .WithMessage("{0}", r => CreateCreditMemoErrorMessage(r))
+                .WithMessage(r => CreateCreditMemoErrorMessage(r))
                 .When(r => r.Invoice != null && r.RemittanceType == RemittanceType.CreditMemo);
         }
 

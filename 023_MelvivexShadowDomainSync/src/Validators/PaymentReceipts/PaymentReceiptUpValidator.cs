@@ -1,7 +1,6 @@
 using System.Linq;
 using FluentValidation;
 using FluentValidation.Results;
-using RalveVio.Core.Validators;
 using Melvivex.Shadow.Domain.Sync.Properties;
 
 namespace Melvivex.Shadow.Domain.Sync.Validators.PaymentReceipts
@@ -27,15 +26,16 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.PaymentReceipts
         /// Line alerts are computed before the receipt rules run, since the base rule on Remittance
         /// reads each line's IsValid.
         /// </summary>
-        public override ValidationResult Validate(PaymentReceipt instance)
+        public override ValidationResult Validate(ValidationContext<PaymentReceipt> context)
         {
+            var instance = context.InstanceToValidate;
             if (instance != null)
             {
                 // Falls back to the default line validator when none was injected. A null
                 // Remittance list is passed through here unchecked.
                 instance.Remittance.ValidateEntityWithAlerts(_remittanceValidator ?? new PaymentReceiptUpRemittanceValidator());
             }
-            return base.Validate(instance);
+            return base.Validate(context);
         }
 
         private void AddRules()
@@ -43,7 +43,7 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.PaymentReceipts
             When(r => r.Customer != null, () =>
                 RuleFor(r => r.Customer)
                     .Must(c => !c.IsSyncExcluded)
-                    .WithMessage(Resources.EntityExcludedMessage, "Customer"));
+                    .WithMessage(string.Format(Resources.EntityExcludedMessage, "Customer")));
             // When any credit memo is applied, every invoice line must be applied in full; a line
             // with no Invoice compares null to its amount and fails.
             When(r => r.Remittance != null && r.Remittance.Any(x => x.RemittanceType == RemittanceType.CreditMemo), () =>

@@ -29,8 +29,9 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Payments
         /// Child entities get alerts before the payment's own rules run; BankAccount, PayeeAddress
         /// and each remittance's Bill are used without a null check.
         /// </summary>
-        public override ValidationResult Validate(Payment instance)
+        public override ValidationResult Validate(ValidationContext<Payment> context)
         {
+            var instance = context.InstanceToValidate;
             if (instance != null)
             {
                 instance.BankAccount.ValidateEntityWithAlerts(new BankAccountValidator());
@@ -40,7 +41,7 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Payments
                 instance.Remittances?.ForEach(x => x.Bill.ValidateEntityWithAlerts(_paymentDownBillValidator));
                 instance.Remittances.ValidateEntityWithAlerts(new PaymentDownRemittanceValidator());
             }
-            return base.Validate(instance);
+            return base.Validate(context);
         }
 
         private void VendorMustBeLinked()

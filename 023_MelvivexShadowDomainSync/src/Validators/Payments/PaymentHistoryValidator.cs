@@ -45,13 +45,14 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Payments
                                               .WithMessage(string.Format(Resources.PropertyExceedsLimitMessage, "Memo", "Melvivex")));
         }
 
-        public override ValidationResult Validate(Payment instance)
+        public override ValidationResult Validate(ValidationContext<Payment> context)
         {
+            var instance = context.InstanceToValidate;
             // Each remittance carries its own alerts, so they are checked one by one before the
             // payment rules.
             if (instance != null && instance.Remittances != null)
                 instance.Remittances.ForEach(x => x.ValidateEntityWithAlerts(new PaymentHistoryRemittanceValidator()));
-            return base.Validate(instance);
+            return base.Validate(context);
         }
     }
 }

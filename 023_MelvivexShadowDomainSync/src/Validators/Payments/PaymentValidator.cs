@@ -40,7 +40,7 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Payments
 				// The message reads AlertMessage, so the account's alerts must be computed before
 				// this rule runs; the derived Validate overrides do that first.
 				DefaultValidatorOptions.WithMessage<Payment, BankAccount>(RuleFor(p => p.BankAccount).Must(b => b.IsValid),
-					"{0}", CreateBankAccountErrorMessage);
+					CreateBankAccountErrorMessage);
 			});
 
 			DefaultValidatorOptions.WithMessage<Payment, System.Collections.Generic.IEnumerable<Remittance>>(RuleFor(r => r.Remittances).Must(i => i != null),

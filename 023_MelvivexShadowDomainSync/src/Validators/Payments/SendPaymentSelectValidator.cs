@@ -32,7 +32,7 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Payments
 			When(p => p.PayeeAddress != null, () =>
 			{
 				DefaultValidatorOptions.WithMessage<Payment, Address>(RuleFor(p => p.PayeeAddress).Must(a => a.IsValid),
-					"{0}", CreatePayeeAddressErrorMessage);
+					CreatePayeeAddressErrorMessage);
 			});
 
 			When(p => p.Memo != null, () =>
@@ -54,8 +54,9 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Payments
 		/// Alerts on the related entities are computed before base.Validate, because the message
 		/// callbacks read AlertMessage.
 		/// </summary>
-		public override ValidationResult Validate(Payment instance)
+		public override ValidationResult Validate(ValidationContext<Payment> context)
 		{
+			var instance = context.InstanceToValidate;
 			if (instance != null)
 			{
 				instance.BankAccount.ValidateEntityWithAlerts(new BankAccountValidator());
@@ -69,7 +70,7 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Payments
 				instance.Remittances.ValidateEntityWithAlerts(new PaymentRemittanceValidator());
 			}
 
-			return base.Validate(instance);
+			return base.Validate(context);
 		}
 
 		private static string CreatePayeeAddressErrorMessage(Payment payment)

@@ -20,8 +20,9 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Payments
 			});
 		}
 
-		public override ValidationResult Validate(Payment instance)
+		public override ValidationResult Validate(ValidationContext<Payment> context)
 		{
+			var instance = context.InstanceToValidate;
 			if (instance != null)
 			{
 				instance.BankAccount.ValidateEntityWithAlerts(new BankAccountValidator());
@@ -37,7 +38,7 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Payments
 				instance.Remittances.ValidateEntityWithAlerts(new SendPaymentRemittanceValidator());
 			}
 
-			return base.Validate(instance);
+			return base.Validate(context);
 		}
 	}
 }

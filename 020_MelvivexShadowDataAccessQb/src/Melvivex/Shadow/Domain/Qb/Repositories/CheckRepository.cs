@@ -39,17 +39,20 @@ namespace Melvivex.Shadow.Domain.Qb.Repositories
                 itemsList.Add(new TransactionDateRangeFilter
                 {
                     Items = new object[] { criteria.TransactionDate.Value.ToQuickBooksDate(), DateTime.Now.ToQuickBooksDate() },
-                    ItemsElementName = new[] { DateRangeFilterItemsType.FromTransactionDate, DateRangeFilterItemsType.ToTransactionDate }
+                    ItemsElementName = new[] { DateRangeFilterItemsType.FromTxnDate, DateRangeFilterItemsType.ToTxnDate }
                 });
-                itemsElementName.Add(TxnQueryItemsType.TransactionDateRangeFilter);
+                itemsElementName.Add(TxnQueryItemsType.TxnDateRangeFilter);
             }
 
             if (criteria.VendorIds != null)
             {
-                itemsList.AddRange(criteria.VendorIds);
-                // Items and ItemsElementName are parallel arrays, so each vendor id needs its own
-                // EntityFilter tag at the same index; three vendor ids add three tags.
-                itemsElementName.AddRange(Enumerable.Repeat(TxnQueryItemsType.EntityFilter, criteria.VendorIds.Count()));
+                // One EntityFilter holds all vendor ids, each with its own ListID tag.
+                itemsList.Add(new EntityFilter
+                {
+                    Items = criteria.VendorIds.ToArray(),
+                    ItemsElementName = Enumerable.Repeat(EntityFilterItemsType.ListID, criteria.VendorIds.Count()).ToArray()
+                });
+                itemsElementName.Add(TxnQueryItemsType.EntityFilter);
             }
 
             query = new CheckQueryRqType()

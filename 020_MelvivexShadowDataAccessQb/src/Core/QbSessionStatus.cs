@@ -1,0 +1,9 @@
+namespace Melvivex.Shadow.DataAccess.Qb.Core
+{
+    public enum QbSessionStatus
+    {
+        Ready,
+        Open,
+        Closed
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melvivex.Shadow.DataAccess.Qb.Services
+{
+    public interface IDefaultDiscountAccountUpdater
+    {
+        void UpdateDiscountAccountNames();
+    }
+}

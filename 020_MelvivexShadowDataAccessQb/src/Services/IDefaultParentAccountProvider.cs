@@ -1,0 +1,9 @@
+using Melvivex.Shadow.Domain.Qb.XmlSchema;
+
+namespace Melvivex.Shadow.DataAccess.Qb.Services
+{
+    public interface IDefaultParentAccountProvider
+    {
+        AccountRet GetAccount();
+    }
+}

@@ -1,0 +1,6 @@
+namespace Melvivex.Shadow.Domain.Qb.XmlSchema {
+    public interface ITransactionReturnType : IReturnType {
+        string TransactionId { get; }
+        CurrencyRef CurrencyRef { get; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Melvivex.Shadow.Domain.Sync.Services
+{
+    public interface IMelvivexCustomerLinkingService : IEntityLinkPersister<Customer>
+    {
+    }
+}
