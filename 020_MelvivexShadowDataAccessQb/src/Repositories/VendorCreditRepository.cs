@@ -82,8 +82,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
 
             if (criteria.InvoiceNumbers != null)
             {
-                // Invoice numbers match by containment, each as its own entry, so one number may
-                // match several credits.
+                // Each invoice number is its own RefNumber entry, matched exactly.
                 itemsList.AddRange(criteria.InvoiceNumbers);
                 itemsElementNameList.AddRange(Enumerable.Repeat(TxnQueryItemsType.RefNumber, criteria.InvoiceNumbers.Count()));
             }
