@@ -42,6 +42,14 @@ namespace MelvivexServer
             public string Status => Pending.FirstOrDefault() ?? LoggedIn;
         }
 
+        /// <summary>
+        /// Seed: { users: [ { id?, userName, password, firstName?, lastName?, companies: [companyId, ...] (the first is the
+        /// default), permissions?: [...] (default: all), securityQuestions?: [ {question, answer} ] (asked at sign-in),
+        /// newTerms?: true, twoFactorCode?: "...", singleSession?: true (a second sign-in must kick the first),
+        /// signInError?: "Locked" | "Disabled" | "UserVerificationRequired" | ... } ],
+        /// companies: [ { id, name, vendors, customers, paymentAccounts, payables, receivables, payments, receipts: [records
+        /// with the wire property names], storage: { key: value } } ], package?: { Version, file (path beside the seed) } }.
+        /// </summary>
         private void LoadSeed(JObject seed)
         {
             foreach (var company in (G(seed, "companies") as JArray ?? new JArray()).OfType<JObject>())

@@ -39,6 +39,7 @@ namespace MelvivexServer
             _seedDirectory = Environment.CurrentDirectory;
             LoadSeed(seed ?? new JObject());
             MapSignInRoutes();
+            MapDataRoutes();
         }
 
         public int Port { get; private set; }
