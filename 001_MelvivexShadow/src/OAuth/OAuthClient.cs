@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.Web;
 using Newtonsoft.Json;
 using RalveVio.Core.CodeContracts;
+using RalveVio.Core.VpAuth;
 using TypeNameHandling = Newtonsoft.Json.TypeNameHandling;
 namespace Melvivex.Shadow.OAuth
 {

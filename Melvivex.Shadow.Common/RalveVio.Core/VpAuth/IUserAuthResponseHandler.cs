@@ -1,0 +1,9 @@
+namespace RalveVio.Core.VpAuth
+{
+    /// <summary>
+    /// A handler registered with <see cref="IVpUserAuthenticator.RegisterHandler"/>.
+    /// </summary>
+    public interface IUserAuthResponseHandler
+    {
+    }
+}
