@@ -25,7 +25,7 @@ namespace RalveVio.Core.VpAuth
     public abstract class VpUserSignInControllerBase : IVpSession
     {
         private const string UserProfileUriTemplate = "/user-profiles/account/{0}";
-        private const string PermissionsUri = "/WebAuth/GetPermissions";
+        private const string PermissionsUri = "/permissions";
         private const string ResendEmailVerificationUri = "/sync/ResendEmailVerification";
 
         private static readonly Dictionary<string, string> LogOnMessages = new Dictionary<string, string>
