@@ -534,9 +534,9 @@ namespace RalveVio.Core.VpAuth
         /// </summary>
         private async Task<HttpResponseMessage> SendAsync(HttpMethod method, Uri uri, Func<HttpContent> createContent)
         {
-            var client = Client;
-            var response = await SendOnceAsync(new HttpRequestMessage(method, uri) { Content = createContent == null ? null : createContent() }, client).ConfigureAwait(false);
-            if (response.StatusCode != HttpStatusCode.Unauthorized || !RenewSession(client))
+            var token = _token;
+            var response = await SendOnceAsync(new HttpRequestMessage(method, uri) { Content = createContent == null ? null : createContent() }, Client).ConfigureAwait(false);
+            if (response.StatusCode != HttpStatusCode.Unauthorized || !RenewSession(token))
                 return response;
             response.Dispose();
             return await SendOnceAsync(new HttpRequestMessage(method, uri) { Content = createContent == null ? null : createContent() }, Client).ConfigureAwait(false);
@@ -552,18 +552,18 @@ namespace RalveVio.Core.VpAuth
         /// Refreshes the session whose token was refused, or, when that fails, asks the user to
         /// sign in again. A renewal made meanwhile by another request counts as done.
         /// </summary>
-        private bool RenewSession(HttpClient refusedClient)
+        private bool RenewSession(string refusedToken)
         {
             lock (_renewSync)
             {
                 IVpUserAuthenticator authenticator;
                 lock (_sync)
                 {
-                    if (_httpClient != null && _httpClient != refusedClient)
+                    if (_token != refusedToken)
                         return true;
                     authenticator = _authenticator;
                 }
-                if (authenticator != null && _token != null)
+                if (authenticator != null && refusedToken != null)
                 {
                     Log.Info("The session token was refused; refreshing the session.");
                     var result = authenticator.RefreshSession();
