@@ -15,8 +15,8 @@ namespace Melvivex.Shadow
 
         private ApplicationContext()
         {
-            // Stays Unknown until a caller sets Package.
-            this.Package = AccountingPackageType.Unknown;
+            // Stays None until a caller sets Package.
+            this.Package = AccountingPackageType.None;
         }
 
         /// <summary>

@@ -62,7 +62,7 @@ namespace Melvivex.Shadow
             // telemetryLogger.
             Container.Register(Component.For<ITelemetryLogger>().ImplementedBy<TelemetryLogger>().DependsOn(Dependency.OnValue("telemetryLogger", telemetryLogger)).LifestyleTransient());
 
-            Container.Register(Component.For<ITelemetrySender>().ImplementedBy<TelemetrySender>().LifestyleSingleton());
+            Container.Register(Component.For<RalveVio.Telemetry.Services.ITelemetrySender>().ImplementedBy<RalveVio.Telemetry.Services.TelemetrySender>().LifestyleSingleton());
             Container.Register(Component.For<ITimestampTelemetryFactory>().ImplementedBy<TimestampTelemetryFactory>().LifestyleTransient());
 
             //register the sleep delegate used in syncAgent bulkAPIRequests method 

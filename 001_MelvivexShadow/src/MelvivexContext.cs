@@ -3,7 +3,7 @@ using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.BusEvents;
 
 namespace Melvivex.Shadow {
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using Core;
 
     /// <summary>

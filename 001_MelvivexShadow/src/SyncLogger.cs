@@ -5,13 +5,13 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using DORSANO.Sync.Contracts.Telemetry;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
 using Melvivex.Shadow.Core.Shadow.Resources;
 
 namespace Melvivex.Shadow {
     using Logging;
-    using Shadow.CodeContracts;
+    using RalveVio.Core.CodeContracts;
 
     /// <summary>
     /// Writes each event to the sender's own log4net logger as plain text and to the

@@ -5,7 +5,7 @@ using Castle.MicroKernel.Registration;
 using Castle.Windsor;
 using GalaSoft.MvvmLight.Messaging;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Melvivex.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.ContextData;
 using Melvivex.Shadow.Service;

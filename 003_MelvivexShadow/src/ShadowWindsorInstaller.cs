@@ -5,7 +5,7 @@ using Castle.MicroKernel;
 using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.ModelBuilder.Inspectors;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Melvivex.Services;
 using Melvivex.Shadow.Adapter.Shared;
 using Melvivex.Shadow.Adapter.Shared.Logging;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RalveVio.Core.CodeContracts;
-using Melvivex.Shadow.LogProviders.AdditionalLogRequest;
 using Melvivex.Shadow.Logging;
 using Melvivex.Shadow.SyncExtension;
 using Melvivex.Shadow.ViewModels;

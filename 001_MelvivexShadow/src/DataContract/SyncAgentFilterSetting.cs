@@ -1,7 +1,7 @@
 namespace Melvivex.Shadow.DataContract
 {
     using System;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
 
     public class SyncAgentFilterSetting : IEquatable<SyncAgentFilterSetting>, ICloneable
     {

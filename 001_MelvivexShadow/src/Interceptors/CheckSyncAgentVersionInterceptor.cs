@@ -5,7 +5,7 @@ namespace Melvivex.Shadow.Interceptors
     using System.Threading;
     using BusEvents;
     using Castle.DynamicProxy;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using Core.Properties;
     using GalaSoft.MvvmLight.Messaging;
     using log4net;

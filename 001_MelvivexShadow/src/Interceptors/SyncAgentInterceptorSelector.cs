@@ -4,7 +4,7 @@ namespace Melvivex.Shadow.Interceptors
     using System.Linq;
     using Attributes;
     using Castle.DynamicProxy;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
 
     public class SyncAgentInterceptorSelector : IInterceptorSelector
     {

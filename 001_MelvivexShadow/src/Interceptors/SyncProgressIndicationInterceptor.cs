@@ -2,7 +2,7 @@ namespace Melvivex.Shadow.Interceptors
 {
     using System;
     using Castle.DynamicProxy;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
 
     public class SyncProgressIndicationInterceptor : IInterceptor
     {

@@ -3,7 +3,7 @@ namespace Melvivex.Shadow.Interceptors
     using System.Net;
     using BusEvents;
     using Castle.DynamicProxy;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using Core.Properties;
     using GalaSoft.MvvmLight.Messaging;
 

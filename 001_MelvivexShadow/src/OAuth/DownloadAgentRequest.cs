@@ -9,7 +9,7 @@ using Melvivex.Shadow.Core.Shadow.Logging;
 using RalveVio.Core.VpAuth;
 
 namespace Melvivex.Shadow.OAuth {
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
 
     /// <summary>
     /// Downloads the agent installer on a background task, then reports success or failure to the

@@ -4,7 +4,7 @@ namespace Melvivex.Shadow.SyncExtension
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
     using BusEvents;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using GalaSoft.MvvmLight.Messaging;
 
     /// <summary>

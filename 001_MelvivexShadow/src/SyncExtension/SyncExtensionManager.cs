@@ -7,7 +7,7 @@ namespace Melvivex.Shadow.SyncExtension
     using System.Linq;
     using System.Reflection;
     using BusEvents;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using GalaSoft.MvvmLight.Messaging;
     using log4net;
 

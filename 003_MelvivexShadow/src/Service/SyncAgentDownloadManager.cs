@@ -6,7 +6,7 @@ using Melvivex.Shadow.CommonUI.Wpf;
 using Melvivex.Shadow.Core.Services;
 using Melvivex.Shadow.Properties;
 using DORSANO.Sync.Contracts.Clients;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Melvivex.Shadow.OAuth;
 
 namespace Melvivex.Shadow.Service

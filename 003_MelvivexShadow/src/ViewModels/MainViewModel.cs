@@ -398,9 +398,9 @@ namespace Melvivex.Shadow.ViewModels
         {
             get
             {
-                // The update command appears only for the AESageSE50 package type, and only when
+                // The update command appears only for the Sage300 package type, and only when
                 // an update is available.
-                if (SyncAgentContext.AccountingPackageTypeSpecified.Equals(AccountingPackageType.AESageSE50) && SyncAgentContext.IsSyncAgentUpdateAvailable)
+                if (SyncAgentContext.AccountingPackageTypeSpecified.Equals(AccountingPackageType.Sage300) && SyncAgentContext.IsSyncAgentUpdateAvailable)
                 {
                     return Visibility.Visible;
                 }

@@ -2,7 +2,7 @@ namespace Melvivex.Shadow.ViewModels {
     using System.ComponentModel;
     using System.Diagnostics.CodeAnalysis;
     using System.Windows.Input;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using CommonUI.ViewModels;
     using Castle.Core;
     using GalaSoft.MvvmLight.Messaging;

@@ -6,7 +6,7 @@ namespace Melvivex.Shadow.ViewModels {
     using System.Windows;
     using System.Windows.Forms;
     using System.Windows.Input;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using CommonUI.ViewModels;
     using CommonUI.Wpf;
     using Castle.Core;

@@ -1,5 +1,5 @@
 namespace Melvivex.Shadow.ViewModels {
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using CommonUI.ViewModels;
     using Castle.Core;
     using GalaSoft.MvvmLight.Messaging;

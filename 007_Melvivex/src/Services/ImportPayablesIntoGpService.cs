@@ -7,7 +7,7 @@ namespace Melvivex.Services
     using log4net;
     using Logging;
     using Shadow.Adapter.Shared.Services;
-    using Shadow.CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using Shadow.Core.Shadow.DataInterface;
     using Shadow.Dynamics.Logging.MessageBodies;
     using Shadow.Dynamics.Repositories;

@@ -4,7 +4,7 @@ namespace Melvivex.Services
     using System.Linq;
     using ContextData;
     using Shadow.Adapter.Shared.Services;
-    using Shadow.CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using Shadow.Core.Shadow.BusEvents;
     using Shadow.Core.Shadow.DataContract;
     using Shadow.Core.Shadow.Repository;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Castle.Core.Internal;
+using Melvivex.Extensions;
 using GalaSoft.MvvmLight.Messaging;
 using DORSANO.Sync.Contracts;
 using Melvivex.Api;

@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using Melvivex.Extensions;
 using Melvivex.Shadow.Adapter.Shared.Properties;
 using Melvivex.Shadow.Core.Services;
+using Melvivex.Shadow.Core.Extensions;
 using RalveVio.Core.VpAuth;
 
 namespace Melvivex.Shadow.Adapter.Shared.MelvivexDataAccess

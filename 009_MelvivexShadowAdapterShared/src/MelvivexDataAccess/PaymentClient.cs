@@ -4,9 +4,9 @@ using System.Net.Http;
 using Newtonsoft.Json;
 using Melvivex.Api;
 using Melvivex.Extensions;
-using Melvivex.Shadow.Adapter.Shared.Api;
 using Melvivex.Shadow.Adapter.Shared.Properties;
 using Melvivex.Shadow.Core.Services;
+using Melvivex.Shadow.Core.Extensions;
 using RalveVio.Core.Log;
 using RalveVio.Core.VpAuth;
 

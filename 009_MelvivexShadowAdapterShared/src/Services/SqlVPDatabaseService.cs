@@ -63,7 +63,7 @@ namespace Melvivex.Shadow.Adapter.Shared.Services
             // goal version.
             if (currentSchemaVersion >= goalSchemaVersion) return;
 
-            var createDbResultsMessage = new TelemetryMessageBodies.CreateDatabaseObjectsResultsMessageBody()
+            var createDbResultsMessage = new Logging.TelemetryMessageBodies.CreateDatabaseObjectsResultsMessageBody()
             {
                 InitialSchemaVersion = currentSchemaVersion,
                 FinalSchemaVersion = goalSchemaVersion,

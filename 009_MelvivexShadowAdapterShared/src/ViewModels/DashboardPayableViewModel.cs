@@ -6,7 +6,6 @@ using ICommandGrid = Melvivex.Shadow.Core.Shadow.ViewModels.ICommandGrid;
 using Melvivex.Shadow.Core.Shadow.Services.Polling;
 using Melvivex.Shadow.CommonUI.ViewModels;
 using System.Runtime.CompilerServices;
-using Melvivex.Shadow.Core.Shadow.Scheduler.Fluent;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.ViewModels;
 

@@ -6,7 +6,6 @@ using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Core.Shadow.Services.Polling;
 using Melvivex.Shadow.CommonUI.ViewModels;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
-using Melvivex.Shadow.Core.Shadow.Scheduler.Fluent;
 using Melvivex.Shadow.ViewModels;
 
 namespace Melvivex.Shadow.Adapter.Shared.ViewModels

@@ -7,7 +7,6 @@ using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataInterface;
 using Melvivex.Shadow.Core.Shadow.ViewModels;
 using Melvivex.Shadow.CommonUI.ViewModels;
-using Melvivex.Shadow.Core.Shadow.Data.Providers;
 
 namespace Melvivex.Shadow.Adapter.Shared.ViewModels
 {

@@ -1,7 +1,7 @@
 using System;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Melvivex.Shadow.Adapter.Shared.ViewModels.Settings;
 using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.ViewModels;

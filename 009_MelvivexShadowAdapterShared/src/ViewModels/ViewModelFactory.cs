@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using GalaSoft.MvvmLight;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace Melvivex.Shadow.Adapter.Shared.ViewModels
 {

@@ -25,7 +25,7 @@ namespace Melvivex.Shadow.ViewModels
 
     using Messages;
 
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     using Properties;
 

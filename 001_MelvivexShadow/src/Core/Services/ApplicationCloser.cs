@@ -11,5 +11,14 @@ namespace Melvivex.Shadow.Core.Services
             // otherwise queues it.
             DispatcherHelper.CheckBeginInvokeOnUI(() => Application.Current.Shutdown());
         }
+
+        /// <summary>
+        /// Rethrows the error on the UI thread, where the unhandled-error report closes the program.
+        /// </summary>
+        public void Crash(System.Exception ex)
+        {
+            System.Action action = () => { throw ex; };
+            Application.Current.Dispatcher.BeginInvoke(action);
+        }
     }
 }

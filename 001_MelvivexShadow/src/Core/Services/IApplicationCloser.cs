@@ -6,5 +6,7 @@ namespace Melvivex.Shadow.Core.Services
     public interface IApplicationCloser
     {
         void Execute();
+
+        void Crash(System.Exception ex);
     }
 }

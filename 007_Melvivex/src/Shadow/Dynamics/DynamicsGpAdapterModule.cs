@@ -3,7 +3,7 @@ namespace Melvivex.Shadow.Dynamics
     using System;
     using System.Reflection;
     using System.Windows;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using DORSANO.Sync.Contracts;
 
     public class DynamicsGpAdapterModule : IErpAdapterModule
@@ -22,7 +22,7 @@ namespace Melvivex.Shadow.Dynamics
 
         public AccountingPackageType AccountingPackageAdapter
         {
-            get { return AccountingPackageType.GreatPlainsBusinessEdition; }
+            get { return AccountingPackageType.GP; }
         }
 
         public void Initialize()

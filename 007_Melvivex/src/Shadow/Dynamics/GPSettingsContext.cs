@@ -3,7 +3,7 @@ namespace Melvivex.Shadow.Dynamics
     using Castle.Core.Internal;
     using Melvivex.ContextData;
     using Melvivex.Extensions;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using Shadow.Core.Shadow.ContextData;
     using System.Collections.Generic;
     using System.Linq;

@@ -58,7 +58,7 @@ namespace Melvivex.Shadow.Dynamics
         {
             // The early return must stay first; anything registered above it would be added for
             // every accounting package.
-            if (ApplicationContext.Instance.Package != AccountingPackageType.GreatPlains)
+            if (ApplicationContext.Instance.Package != AccountingPackageType.GP)
                 // ReSharper disable once RedundantJumpStatement
                 return;
 
@@ -143,7 +143,7 @@ namespace Melvivex.Shadow.Dynamics
             // The adapter is named after the package type so it can be resolved by name for the
             // active package. SelectInterceptorsWith lets SyncInterceptorSelector choose which of
             // these interceptors apply to each call.
-            Container.Register(Component.For<ISyncAdapter>().Named(AccountingPackageType.GreatPlains.ToString())
+            Container.Register(Component.For<ISyncAdapter>().Named(AccountingPackageType.GP.ToString())
                                         .ImplementedBy<GPSyncAdapter>().Interceptors(
                                                 InterceptorReference.ForType<CheckVersionsInSyncDbInterceptor>(),
                                                 InterceptorReference.ForType<CheckFeeVendorInterceptor>(),
@@ -154,13 +154,13 @@ namespace Melvivex.Shadow.Dynamics
                                         
 
             // The name combines the package type with a suffix, for example
-            // "GreatPlainsProductVersionExtractor". Lookups by name must build the same string.
+            // "GPProductVersionExtractor". Lookups by name must build the same string.
             Container.Register(Component.For<IProductVersionExtractor>()
-                                        .Named(AccountingPackageType.GreatPlains + "ProductVersionExtractor")
+                                        .Named(AccountingPackageType.GP + "ProductVersionExtractor")
                                         .ImplementedBy<GPProductVersionExtractor>().LifestyleSingleton());
 
             Container.Register(Component.For<ISyncAgentVersionChecker>()
-                                        .Named(AccountingPackageType.GreatPlains + "VersionChecker")
+                                        .Named(AccountingPackageType.GP + "VersionChecker")
                                         .ImplementedBy<InteractiveSyncAgentVersionChecker>().LifestyleSingleton());
 
             //from ERPdomain

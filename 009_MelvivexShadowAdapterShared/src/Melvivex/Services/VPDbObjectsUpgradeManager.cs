@@ -56,9 +56,9 @@ namespace Melvivex.Services
             // missed. The handler is keyed to this particular message instance.
             _messenger.Register<CompletionMessage<YesNoWithActionsMessage, bool>>(this, yesNoMessage, b =>
             {
-                if (b)
+                if (b.Context)
                 {
-                    _vpDbObjectsCreator.CreateFromClipboard();
+                    _vpDbObjectsCreator.CreateDatabaseObjects();
                 }
                 else
                 {

@@ -101,7 +101,7 @@ namespace Melvivex.Shadow.Adapter.Shared.Services.Polling
         {
             // The PaymentsOnly setting is read on every poll, so a change takes effect at the next
             // poll.
-            SyncFilterSetting syncFilterSetting = SettingsService.GetFilterSettingByType(FilterSettingType.PaymentsOnly);
+            FilterSetting syncFilterSetting = SettingsService.GetFilterSettingByType(FilterSettingType.PaymentsOnly);
             bool filterPayments = syncFilterSetting.SettingValue;
 
             return filterPayments;

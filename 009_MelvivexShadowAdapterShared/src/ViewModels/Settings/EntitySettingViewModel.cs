@@ -389,8 +389,8 @@ namespace Melvivex.Shadow.Adapter.Shared.ViewModels.Settings
             {
                 Entity = entity,
                 Result = wasEditSuccessful
-                    ? EditEmailResult.Successful
-                    : EditEmailResult.Failed,
+                    ? EditEmailResult.Success
+                    : EditEmailResult.Failure,
                 ResultText = result
             };
             _telemetryPublisher.PublishSingleValueTelemetryMessage("EmailAdded", messageBody);

@@ -15,6 +15,7 @@ namespace Melvivex.Shadow.Core.Shadow.DataContract
         SyncBankAccount,
         SyncPaymentCommand,
         DisplayOnlyMelvivexPaymentBatches,
-        SyncPaymentsDown
+        SyncPaymentsDown,
+        PaymentsOnly = DisplayOnlyMelvivexPaymentBatches
     }
 }

@@ -6,11 +6,13 @@ using Melvivex.Shadow.Core.Properties;
 
 namespace Melvivex.Shadow.Core.Shadow.Logging
 {
+    using Resources = Melvivex.Shadow.Core.Properties.Resources;
+
     public static class AccountingPackageTypeExtensions
     {
         private static readonly Dictionary<AccountingPackageType, string> AccountingPackageNameByType = new Dictionary<AccountingPackageType, string>
         {
-            { AccountingPackageType.GpSmartConnect, Resources.GpAccountingPackageName }
+            { AccountingPackageType.GP, Resources.GpAccountingPackageName }
         };
 
         public static string GetTelemetryName(this AccountingPackageType type)

@@ -2,7 +2,7 @@ using System;
 
 using DORSANO.Sync.Contracts;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using RalveVio.Telemetry.Messages;
 

@@ -5,7 +5,7 @@ namespace Melvivex.Shadow.Core.Shadow.Logging
     using System;
     using System.Collections.Generic;
 
-    using Castle.Core.Internal;
+    using Melvivex.Extensions;
 
     using GalaSoft.MvvmLight.Messaging;
 

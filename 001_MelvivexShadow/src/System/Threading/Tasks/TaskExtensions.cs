@@ -1,6 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
-using Melvivex.Shadow;
+using Melvivex.Shadow.Core.Diagnostics;
 using RalveVio.Core.CodeContracts;
 
 namespace System.Threading.Tasks

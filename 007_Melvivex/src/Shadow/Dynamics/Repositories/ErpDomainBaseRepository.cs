@@ -3,7 +3,7 @@ namespace Melvivex.Shadow.Dynamics.Repositories {
     using System.Collections.Generic;
     using System.Linq.Expressions;
     using NHibernate;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
 
     /// <summary>
     /// Thin QueryOver wrappers that run on a session supplied and owned by the caller.

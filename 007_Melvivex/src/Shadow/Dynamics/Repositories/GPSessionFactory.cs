@@ -3,7 +3,7 @@ namespace Melvivex.Shadow.Dynamics.Repositories
     using System.Data.SqlClient;
     using System.Diagnostics.CodeAnalysis;
     using ContextData;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using NHibernate;
 
     public class GPSessionFactory : IGPSessionFactory

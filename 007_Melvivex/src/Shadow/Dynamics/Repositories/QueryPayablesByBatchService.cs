@@ -1,7 +1,7 @@
 namespace Melvivex.Shadow.Dynamics.Repositories {
     using System.Collections.Generic;
     using System.Linq;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using Domain;
     using Extensions;
 

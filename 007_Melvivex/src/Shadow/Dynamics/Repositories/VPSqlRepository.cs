@@ -7,7 +7,7 @@ namespace Melvivex.Shadow.Dynamics.Repositories
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
     using ContextData;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using Core.Shadow.Repository;
     using Extensions;
     using Melvivex.Logging;

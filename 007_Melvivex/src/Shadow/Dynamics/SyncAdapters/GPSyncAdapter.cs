@@ -10,7 +10,7 @@ namespace Melvivex.Shadow.Dynamics.SyncAdapters {
     using Core.Services;
     using Core.Shadow;
     using Core.Shadow.BusEvents;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using Core.Shadow.Infrastructure;
     using Core.Shadow.Managers;
     using Core.Shadow.ViewModels;
@@ -71,7 +71,7 @@ namespace Melvivex.Shadow.Dynamics.SyncAdapters {
         }
 
         public AccountingPackageType AccountingPackage {
-            get { return AccountingPackageType.Dynamics; }
+            get { return AccountingPackageType.GP; }
         }
 
         /// <summary>

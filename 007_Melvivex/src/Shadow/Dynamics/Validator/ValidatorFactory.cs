@@ -1,5 +1,5 @@
 using FluentValidation;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace Melvivex.Shadow.Dynamics.Validator
 {

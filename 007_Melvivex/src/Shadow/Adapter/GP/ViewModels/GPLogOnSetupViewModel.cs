@@ -7,7 +7,7 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
     using System.Windows.Input;
     using Adapter.DynamicsGP.Properties;
     using Castle.Core;
-    using CodeContracts;
+    using RalveVio.Core.CodeContracts;
     using CommonUI.ViewModels;
     using CommonUI.Wpf;
     using Core.Services;

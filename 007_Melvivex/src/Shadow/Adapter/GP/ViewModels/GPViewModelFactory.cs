@@ -3,7 +3,7 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
     using Adapter.Shared.Services;
     using DORSANO.Sync.Contracts;
     using DORSANO.Sync.Contracts.Services;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     using Melvivex.Shadow.ViewModels;
     using Melvivex.ViewModels;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using GalaSoft.MvvmLight;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Melvivex.Shadow.Adapter.Shared.ViewModels.Settings;
 using Melvivex.Shadow.Dynamics.SyncAdapters;
 using Melvivex.Shadow.ViewModels;

@@ -1,0 +1,10 @@
+using System.Diagnostics;
+using System.Reflection;
+
+namespace Melvivex.Shadow
+{
+    public interface IFileVersionExtractor
+    {
+        string Execute();
+    }
+}

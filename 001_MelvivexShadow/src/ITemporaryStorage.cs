@@ -1,0 +1,11 @@
+using System.IO;
+
+namespace Melvivex.Shadow
+{
+    public interface ITemporaryStorage
+    {
+        string GetTemporaryDirectoryName();
+        string GenerateTemporaryInstallerFileName(string extension = "exe");
+        void PurgeTemporaryFiles();
+    }
+}

@@ -1,0 +1,47 @@
+namespace Melvivex.Shadow.CommonUI.ViewModels
+{
+    using System;
+    using GalaSoft.MvvmLight;
+    using GalaSoft.MvvmLight.Messaging;
+    using GalaSoft.MvvmLight.Threading;
+    using Melvivex.Shadow.ViewModels;
+
+    /// <summary>
+    /// Base of the agent's view models: an MvvmLight view model that the shell can show
+    /// (<see cref="IViewModel"/>).
+    /// </summary>
+    public abstract class ShadowViewModelBase : ViewModelBase, IViewModel
+    {
+        protected ShadowViewModelBase()
+        {
+        }
+
+        protected ShadowViewModelBase(IMessenger messenger)
+            : base(messenger)
+        {
+        }
+
+        /// <summary>
+        /// Called when the shell shows this view model; false keeps it from being shown.
+        /// </summary>
+        public virtual bool OnInvoke()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Runs an action on the UI thread.
+        /// </summary>
+        public Action<Action> InvokeOnUI => DispatcherHelper.CheckBeginInvokeOnUI;
+
+        /// <summary>
+        /// The question asked before the program exits while this view model is shown; null asks none.
+        /// </summary>
+        public virtual string ConfirmExitMessage => null;
+
+        /// <summary>
+        /// Names this view model to menus and messages that follow which screen is shown.
+        /// </summary>
+        public virtual string ViewModelIdentifier => GetType().Name;
+    }
+}
