@@ -7,6 +7,7 @@ using log4net;
 using NHibernate.Criterion;
 using Melvivex.Extensions;
 using RalveVio.Core.CodeContracts;
+using Melvivex.ContextData;
 using Melvivex.Shadow.Dynamics.Contracts;
 using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Dynamics.Repositories;

@@ -1,7 +1,8 @@
 using GalaSoft.MvvmLight.Messaging;
+using Melvivex.Shadow.Core.Shadow.Managers;
 using Melvivex.Shadow.Core.Shadow.Repository;
 
-namespace Melvivex.Shadow.Core.Shadow.Managers
+namespace Melvivex.Shadow.Adapter.Shared.Managers
 {
     /// <summary>
     /// Records the running agent's version in the ERP database's version history when the
