@@ -1,8 +1,6 @@
 using System;
 using FluentNHibernate.Mapping;
 using Melvivex.Shadow.Dynamics.Utilities;
-using RalveVio.Core.Command;
-using RalveVio.Core.Dynamic;
 
 namespace Melvivex.Shadow.Dynamics.Domain
 {

@@ -1,8 +1,5 @@
 using System;
 using FluentNHibernate.Mapping;
-using Melvivex.Shadow.Core.Utility;
-using RalveVio.Core.Command;
-using RalveVio.Core.Dynamic;
 using RalveVio.Core.Utility.Csv;
 
 namespace Melvivex.Shadow.Dynamics.Domain

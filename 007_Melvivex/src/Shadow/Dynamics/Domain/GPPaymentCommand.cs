@@ -1,9 +1,6 @@
 using System;
 using FluentNHibernate.Mapping;
-using Melvivex.Shadow.Core.Utility;
 using Melvivex.Shadow.Dynamics.Utilities;
-using RalveVio.Core.Command;
-using RalveVio.Core.Dynamic;
 using RalveVio.Core.Utility.Csv;
 
 namespace Melvivex.Shadow.Dynamics.Domain

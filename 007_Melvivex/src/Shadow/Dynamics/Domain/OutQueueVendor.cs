@@ -1,6 +1,5 @@
 using FluentNHibernate.Data;
 using FluentNHibernate.Mapping;
-using Melvivex.Shadow.Dynamics.Data.Entity;
 
 namespace Melvivex.Shadow.Dynamics.Domain
 {

@@ -1,7 +1,6 @@
 using System.Xml;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using Melvivex.Shadow.Core.Shadow.DataInterface;
-using Melvivex.Shadow.Core.Shadow.DataResolver;
 using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Dynamics.Parsers;
 

@@ -34,7 +34,7 @@ namespace Melvivex.Shadow.Dynamics.Importers
         /// <param name="timeProvider">Time provider</param>
         /// <param name="gpConnectionContextData">implementation of IGPConnectionContextData interface</param>
         /// <param name="gpSettingsContext">GP settings context.</param>
-        public InvoiceFromVendorImporter(ISqlGPRepository sqlGpRepository, IValidatorFactory validatorFactory, IParser<responseExportResultsInvoicesFromVendorsInvoiceFromVendor> parser, ISyncAgentContext syncAgentContext, IValidationContext validationContext, IFileSystemWrapper fileSystemWrapper, ITimeProvider timeProvider, IGPConnectionContextData gpConnectionContextData, GPSettingsContext gpSettingsContext)
+        public InvoiceFromVendorImporter(ISqlGPRepository sqlGpRepository, IValidatorFactory validatorFactory, IParser<responseExportResultsInvoicesFromVendorsInvoiceFromVendor> parser, ISyncAgentContext syncAgentContext, Validator.IValidationContext validationContext, IFileSystemWrapper fileSystemWrapper, ITimeProvider timeProvider, IGPConnectionContextData gpConnectionContextData, GPSettingsContext gpSettingsContext)
             : base(sqlGpRepository, validatorFactory, parser, syncAgentContext, validationContext, fileSystemWrapper, timeProvider, gpConnectionContextData, gpSettingsContext)
         {
         }

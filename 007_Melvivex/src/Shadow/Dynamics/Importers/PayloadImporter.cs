@@ -40,7 +40,7 @@ namespace Melvivex.Shadow.Dynamics.Importers
         /// </summary>
         private readonly ISqlGPRepository _sqlGpRepository;
 
-        private readonly IValidationContext _validationContext;
+        private readonly Validator.IValidationContext _validationContext;
         private readonly IValidatorFactory _validatorFactory;
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace Melvivex.Shadow.Dynamics.Importers
             IValidatorFactory validatorFactory,
             IParser<T2> parser,
             ISyncAgentContext syncAgentContext,
-            IValidationContext validationContext,
+            Validator.IValidationContext validationContext,
             IFileSystemWrapper fileSystemWrapper,
             ITimeProvider timeProvider,
             IGPConnectionContextData gpConnectionContextData,
@@ -135,7 +135,7 @@ namespace Melvivex.Shadow.Dynamics.Importers
             get { return _validatorFactory; }
         }
 
-        protected IValidationContext ValidationContext
+        protected Validator.IValidationContext ValidationContext
         {
             get { return _validationContext; }
         }

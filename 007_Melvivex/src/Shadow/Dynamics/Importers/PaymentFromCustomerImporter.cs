@@ -31,7 +31,7 @@ namespace Melvivex.Shadow.Dynamics.Importers
             IValidatorFactory validatorFactory,
             IParser<responseExportResultsPaymentsFromCustomersPaymentFromCustomer> parser,
             ISyncAgentContext syncAgentContext,
-            IValidationContext validationContext,
+            Validator.IValidationContext validationContext,
             IFileSystemWrapper fileSystemWrapper,
             ITimeProvider timeProvider,
             IGPConnectionContextData gpConnectionContextData,

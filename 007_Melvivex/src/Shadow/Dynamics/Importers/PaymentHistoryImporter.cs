@@ -8,7 +8,6 @@ using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using Melvivex.Shadow.Dynamics.Contracts;
 using Melvivex.Shadow.Dynamics.Domain;
-using Melvivex.Shadow.Dynamics.Models;
 using Melvivex.Shadow.Dynamics.Parsers;
 using Melvivex.Shadow.Dynamics.Repositories;
 using Melvivex.Shadow.Dynamics.Utilities;
@@ -29,7 +28,7 @@ namespace Melvivex.Shadow.Dynamics.Importers
             IValidatorFactory validatorFactory,
             IParser<responseExportResultsVendorPaymentsVendorPayment> parser,
             ISyncAgentContext syncAgentContext,
-            IValidationContext validationContext,
+            Validator.IValidationContext validationContext,
             IFileSystemWrapper fileSystemWrapper,
             ITimeProvider timeProvider,
             Melvivex.ContextData.IGPConnectionContextData gpConnectionContextData,

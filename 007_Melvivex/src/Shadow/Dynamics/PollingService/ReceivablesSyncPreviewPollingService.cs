@@ -3,7 +3,6 @@ using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Api;
 using Melvivex.Shadow.Adapter.Shared.Logging;
-using Melvivex.Shadow.Adapter.Shared.Messages;
 using Melvivex.Shadow.Adapter.Shared.Services;
 using Melvivex.Shadow.Adapter.Shared.MelvivexDataAccess;
 using RalveVio.Core.CodeContracts;

@@ -1,9 +1,7 @@
 using NHibernate;
 using NHibernate.Linq;
-using Melvivex.Data;
 using Melvivex.Logging;
 using RalveVio.Core.CodeContracts;
-using Melvivex.Shadow.Common.Utilities;
 using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Dynamics.Repositories;
 using Melvivex.Shadow.Dynamics.Processors.ImporterTypes;

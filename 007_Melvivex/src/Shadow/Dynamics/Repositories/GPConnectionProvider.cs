@@ -30,7 +30,7 @@ namespace Melvivex.Shadow.Dynamics.Repositories
         /// Returns null after alerting the user on any failure except a configuration error, which
         /// is rethrown.
         /// </summary>
-        public override IDbConnection GetConnection()
+        public override System.Data.Common.DbConnection GetConnection()
         {
             var success = true;
             string errorMessage;

@@ -19,7 +19,7 @@ namespace Melvivex.Shadow.Dynamics.Repositories
         }
 
         [SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope")]
-        public override IDbConnection GetConnection()
+        public override System.Data.Common.DbConnection GetConnection()
         {
             bool success = true;
             string errorMessage;

@@ -2,7 +2,6 @@ namespace Melvivex.Shadow.Dynamics.Repositories
 {
     using System;
     using System.Collections.Generic;
-    using Api.Erp;
     using Api.Interfaces;
     using Core.Shadow.DataInterface;
     using Domain;

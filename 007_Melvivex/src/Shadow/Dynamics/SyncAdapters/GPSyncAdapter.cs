@@ -11,10 +11,8 @@ namespace Melvivex.Shadow.Dynamics.SyncAdapters {
     using Core.Shadow;
     using Core.Shadow.BusEvents;
     using RalveVio.Core.CodeContracts;
-    using Core.Shadow.Infrastructure;
     using Core.Shadow.Managers;
     using Core.Shadow.ViewModels;
-    using DataInterface.Contracts;
     using Domain;
     using Melvivex.Extensions;
     using Handlers;

@@ -10,7 +10,6 @@ using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Dynamics.Extensions;
 using Melvivex.Shadow.Dynamics.Handlers;
 using Melvivex.Shadow.Dynamics.Handlers.RequestGenerators;
-using Melvivex.Shadow.Dynamics.Mappings;
 using Melvivex.Shadow.Dynamics.Repositories;
 using Melvivex.Logging;
 using RalveVio.Core.Log;

@@ -19,7 +19,6 @@ using Melvivex.Shadow.Core.Shadow.Logging.MessageBodies;
 using Melvivex.Shadow.Core.Shadow.Services;
 using Melvivex.Shadow.CommonUI.ViewModels;
 using Melvivex.Shadow.CommonUI.Wpf;
-using Melvivex.Shadow.Dynamics.Domain.Enumerators;
 using Melvivex.Shadow.Dynamics.EventMessages;
 using Melvivex.Shadow.Dynamics.Utilities;
 

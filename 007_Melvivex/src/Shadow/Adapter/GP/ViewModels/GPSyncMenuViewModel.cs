@@ -10,7 +10,6 @@ using Melvivex.Shadow.BusEvents;
 using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.Managers;
 using Melvivex.Shadow.Dynamics;
-using Melvivex.Shadow.Dynamics.ViewModels;
 using Melvivex.Shadow.CommonUI;
 using Melvivex.Shadow.CommonUI.ViewModels;
 using Melvivex.Shadow.ViewModels;

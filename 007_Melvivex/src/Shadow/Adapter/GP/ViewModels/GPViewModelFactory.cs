@@ -2,7 +2,6 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
 {
     using Adapter.Shared.Services;
     using DORSANO.Sync.Contracts;
-    using DORSANO.Sync.Contracts.Services;
     using CommonServiceLocator;
 
     using Melvivex.Shadow.ViewModels;

@@ -20,7 +20,6 @@ using Melvivex.Shadow.Dynamics.Repositories;
 using Melvivex.Shadow.Dynamics.Utilities;
 using Melvivex.Logging;
 using Melvivex.Extensions;
-using Melvivex.Shadow.Repositories.Sql;
 using System.Data.SqlClient;
 
 namespace Melvivex.Shadow.Adapter.GP.ViewModels

@@ -6,7 +6,6 @@ using Melvivex.Shadow.Dynamics.Contracts;
 using Melvivex.Shadow.Dynamics.Logging;
 using Melvivex.Shadow.Dynamics.Logging.MessageBodies;
 using Melvivex.Shadow.Dynamics.Mapper;
-using Melvivex.Shadow.Dynamics.Problems.Infrastructure;
 using Melvivex.Shadow.Dynamics.Repositories;
 using Melvivex.Shadow.Dynamics.Utilities;
 

@@ -13,7 +13,6 @@ using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Dynamics.Repositories;
 using Melvivex.Shadow.Dynamics.Utilities;
 using RalveVio.Core.Utility.Csv;
-using RalveVio.Core.Utility.IO;
 using Melvivex.Logging;
 using Melvivex.Shadow.Adapter.DynamicsGP.Properties;
 using RalveVio.Telemetry;

@@ -1,0 +1,19 @@
+using Melvivex.ContextData;
+using Melvivex.Logging;
+using Melvivex.Shadow.Dynamics.Domain;
+using Melvivex.Shadow.Dynamics.Repositories;
+using RalveVio.Core.Utility.Csv;
+
+namespace Melvivex.Shadow.Dynamics.Handlers.ResponseHandlers
+{
+    /// <summary>
+    /// Records the service's results for the open receivables sent up from the OutQueueOpenReceivableDetail queue.
+    /// </summary>
+    public class SyncReceivableResponseHandler : SyncToMelvivexResponseHandlerBase<GPReceivable, OutQueueOpenReceivableDetail>
+    {
+        public SyncReceivableResponseHandler(ISyncAgentContext syncAgentContext, ISqlGPRepository sqlGpRepository, ICsvExport csvExport, ITimeProvider timeProvider, IGPConnectionContextData gpConnectionContextData, GpTelemetryPublisher telemetryPublisher, GPSettingsContext gpSettingsContext)
+            : base(syncAgentContext, sqlGpRepository, csvExport, timeProvider, gpConnectionContextData, telemetryPublisher, gpSettingsContext)
+        {
+        }
+    }
+}
