@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Castle.Core.Internal;
+using Melvivex.Extensions;
 using Melvivex.Shadow;
 using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.ContextData;

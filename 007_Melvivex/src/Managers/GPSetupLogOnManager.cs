@@ -3,6 +3,7 @@ using Melvivex.Shadow.Adapter.GP.ViewModels;
 using Melvivex.Shadow.BusEvents;
 using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
+using ViewModelEvents = Melvivex.Shadow.Core.Shadow.BusEvents.ViewModelEvents;
 using Melvivex.Shadow.Core.Shadow.Managers;
 using Melvivex.ViewModels;
 
@@ -31,7 +32,7 @@ namespace Melvivex.Managers
                     // screen in place.
                     switch(x.Context)
                     {
-                        case ViewModelEvents.NavigationDirection.Previous:
+                        case ViewModelEvents.NavigationDirection.Back:
                             _messenger.Send(new InvokeViewModelMessage(_viewModelFactory.GPLogOnSetup));
                             break;
 
@@ -45,7 +46,7 @@ namespace Melvivex.Managers
                 {
                     switch(x.Context)
                     {
-                        case ViewModelEvents.NavigationDirection.Previous:
+                        case ViewModelEvents.NavigationDirection.Back:
                             _messenger.Send(new InvokeViewModelMessage(_viewModelFactory.GPSystemDbSetup));
                             break;
 
@@ -59,7 +60,7 @@ namespace Melvivex.Managers
                 {
                     switch(x.Context)
                     {
-                        case ViewModelEvents.NavigationDirection.Previous:
+                        case ViewModelEvents.NavigationDirection.Back:
                             _messenger.Send(new InvokeViewModelMessage(_viewModelFactory.PickGpCompanies));
                             break;
 

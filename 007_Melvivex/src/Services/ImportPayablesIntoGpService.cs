@@ -76,7 +76,7 @@ namespace Melvivex.Services
                     // A failed invoice stays queued and is marked invalid with the error text, so
                     // it can be seen and sent again.
                     var eConnectErrorDescription = _sqlGpRepository.GetEConnectErrorDescription(errorCode);
-                    _sqlGpRepository.UpdateInQueueOpenPayableValidity(toArchive.Id, false, message: string.Format("Import failed: {0}", eConnectErrorDescription));
+                    _sqlGpRepository.UpdateInQueueOpenPayableValidity(toArchive.Id, false, reasonInvalid: string.Format("Import failed: {0}", eConnectErrorDescription));
                     hasFailures = true;
                     importFail++;
                 }

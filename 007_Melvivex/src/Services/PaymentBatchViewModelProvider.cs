@@ -53,9 +53,9 @@ namespace Melvivex.Services
 
         private bool GetDisplayOnlyMelvivexPaymentsSetting()
         {
-            var filterSetting = _settingsService.GetFilterSettingByType(FilterSettingType.DisplayOnlyMelvivexPayments);
+            var filterSetting = _settingsService.GetFilterSettingByType(FilterSettingType.DisplayOnlyMelvivexPaymentBatches);
             // Falls back to the type default when the setting is missing.
-            return filterSetting?.SettingValue ?? FilterSetting.GetDefaultValueByType(FilterSettingType.DisplayOnlyMelvivexPayments);
+            return filterSetting?.SettingValue ?? FilterSetting.GetDefaultValueByType(FilterSettingType.DisplayOnlyMelvivexPaymentBatches);
         }
 
         private IEnumerable<ErpPaymentBatch> GetSortedPaymentBatches(bool filterByMelvivexBatchId)

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using Castle.Core.Internal;
+using Melvivex.Extensions;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
@@ -188,7 +189,7 @@ namespace Melvivex.ViewModels
             // Going back keeps the current choice; SaveFieldsToSettings skips an empty path, so an
             // earlier saved path is not cleared.
             SaveFieldsToSettings();
-            MessengerInstance.Send(new CompletionMessage<PickArchiveLocationViewModel, NavigationDirection>(NavigationDirection.Previous));
+            MessengerInstance.Send(new CompletionMessage<PickArchiveLocationViewModel, NavigationDirection>(NavigationDirection.Back));
         }
 
         private void SaveFieldsToSettings()

@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Castle.Core.Internal;
+using Melvivex.Extensions;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
@@ -11,6 +12,7 @@ using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.CommonUI.ViewModels;
 using Melvivex.Shadow.CommonUI.Wpf;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
+using ViewModelEvents = Melvivex.Shadow.Core.Shadow.BusEvents.ViewModelEvents;
 using Melvivex.Shadow.Dynamics;
 using Melvivex.Shadow.Dynamics.Utilities;
 using Melvivex.ContextData;
@@ -232,7 +234,7 @@ namespace Melvivex.ViewModels
             this.SaveSelectedGpCompanies();
             this.MessengerInstance.Send(
                 new CompletionMessage<PickGpCompaniesViewModel, ViewModelEvents.NavigationDirection>(
-                    ViewModelEvents.NavigationDirection.Backward));
+                    ViewModelEvents.NavigationDirection.Back));
         }
 
         private void OnChoosingCompaniesFinished()
@@ -255,7 +257,7 @@ namespace Melvivex.ViewModels
 
             this.MessengerInstance.Send(
                 new CompletionMessage<PickGpCompaniesViewModel, ViewModelEvents.NavigationDirection>(
-                    ViewModelEvents.NavigationDirection.Forward));
+                    ViewModelEvents.NavigationDirection.Next));
         }
 
         private void SaveSelectedGpCompanies()

@@ -78,7 +78,7 @@ namespace Melvivex.Shadow.Dynamics
             Transient(typeof(IQueryVendorsByBatchService), typeof(QueryVendorsByBatchService));
             Transient(typeof(IQueryPayablesByBatchService), typeof(QueryPayablesByBatchService));
             Transient(typeof(IGPSetupHelper), typeof(GPSetupHelper));
-            Transient(typeof(IValidationContext), typeof(ValidationContext));
+            Transient(typeof(Validator.IValidationContext), typeof(ValidationContext));
             Transient(typeof(IValidatorFactory), typeof(ValidatorFactory));
             Transient(typeof(ISyncRunner), typeof(SyncRunner));
             Transient(typeof(ISyncRequestProvider), typeof(SyncRequestProvider));

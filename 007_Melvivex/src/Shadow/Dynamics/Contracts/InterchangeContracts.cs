@@ -24,6 +24,8 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
         
         private string refIdField;
         
+        private string aliasNameField;
+        
         public string companyName {
             get {
                 return this.companyNameField;
@@ -93,6 +95,16 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
             set {
                 this.refIdField = value;
                 this.RaisePropertyChanged("refId");
+            }
+        }
+        
+        public string aliasName {
+            get {
+                return this.aliasNameField;
+            }
+            set {
+                this.aliasNameField = value;
+                this.RaisePropertyChanged("aliasName");
             }
         }
         
@@ -3195,6 +3207,8 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
         
         private requestExportInvoicesFromVendors invoicesFromVendorsField;
         
+        private requestExportMelvivexExpressRequests melvivexExpressRequestsField;
+        
         public requestExportVendors vendors {
             get {
                 return this.vendorsField;
@@ -3235,6 +3249,16 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
             }
         }
         
+        public requestExportMelvivexExpressRequests melvivexExpressRequests {
+            get {
+                return this.melvivexExpressRequestsField;
+            }
+            set {
+                this.melvivexExpressRequestsField = value;
+                this.RaisePropertyChanged("melvivexExpressRequests");
+            }
+        }
+        
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
@@ -3252,16 +3276,16 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.melvivex.com/interchange/request")]
     public partial class requestExportVendors : object, System.ComponentModel.INotifyPropertyChanged {
         
-        private long checkpointField;
+        private long checkpointTokenField;
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
-        public long checkpoint {
+        public long checkpointToken {
             get {
-                return this.checkpointField;
+                return this.checkpointTokenField;
             }
             set {
-                this.checkpointField = value;
-                this.RaisePropertyChanged("checkpoint");
+                this.checkpointTokenField = value;
+                this.RaisePropertyChanged("checkpointToken");
             }
         }
         
@@ -3282,16 +3306,16 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.melvivex.com/interchange/request")]
     public partial class requestExportVendorPayments : object, System.ComponentModel.INotifyPropertyChanged {
         
-        private long checkpointField;
+        private long checkpointTokenField;
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
-        public long checkpoint {
+        public long checkpointToken {
             get {
-                return this.checkpointField;
+                return this.checkpointTokenField;
             }
             set {
-                this.checkpointField = value;
-                this.RaisePropertyChanged("checkpoint");
+                this.checkpointTokenField = value;
+                this.RaisePropertyChanged("checkpointToken");
             }
         }
         
@@ -3312,16 +3336,16 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.melvivex.com/interchange/request")]
     public partial class requestExportPaymentsFromCustomers : object, System.ComponentModel.INotifyPropertyChanged {
         
-        private long checkpointField;
+        private long checkpointTokenField;
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
-        public long checkpoint {
+        public long checkpointToken {
             get {
-                return this.checkpointField;
+                return this.checkpointTokenField;
             }
             set {
-                this.checkpointField = value;
-                this.RaisePropertyChanged("checkpoint");
+                this.checkpointTokenField = value;
+                this.RaisePropertyChanged("checkpointToken");
             }
         }
         
@@ -3342,16 +3366,16 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.melvivex.com/interchange/request")]
     public partial class requestExportInvoicesFromVendors : object, System.ComponentModel.INotifyPropertyChanged {
         
-        private long checkpointField;
+        private long checkpointTokenField;
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
-        public long checkpoint {
+        public long checkpointToken {
             get {
-                return this.checkpointField;
+                return this.checkpointTokenField;
             }
             set {
-                this.checkpointField = value;
-                this.RaisePropertyChanged("checkpoint");
+                this.checkpointTokenField = value;
+                this.RaisePropertyChanged("checkpointToken");
             }
         }
         
@@ -3669,6 +3693,8 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
         
         private responseExportResultsInvoicesFromVendorsInvoiceFromVendor[] invoicesFromVendorsField;
         
+        private responseExportResultsMelvivexExpressRequest[] melvivexExpressRequestsField;
+        
         [System.Xml.Serialization.XmlArrayItemAttribute("vendorPayment", IsNullable = false)]
         public responseExportResultsVendorPaymentsVendorPayment[] vendorPayments {
             get {
@@ -3699,6 +3725,17 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
             set {
                 this.invoicesFromVendorsField = value;
                 this.RaisePropertyChanged("invoicesFromVendors");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute("melvivexExpressRequest", IsNullable = false)]
+        public responseExportResultsMelvivexExpressRequest[] melvivexExpressRequests {
+            get {
+                return this.melvivexExpressRequestsField;
+            }
+            set {
+                this.melvivexExpressRequestsField = value;
+                this.RaisePropertyChanged("melvivexExpressRequests");
             }
         }
         
@@ -3739,6 +3776,16 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
         private responseExportResultsVendorPaymentsVendorPaymentPayableInvoice[] remittanceField;
         
         private string refIdField;
+        
+        private string melvivexIdField;
+        
+        private string checkNumberField;
+        
+        private string bankAccountRefIdField;
+        
+        private string bankAccountNumberLastFourField;
+        
+        private responseExportResultsVendorPaymentsVendorPaymentMemo memoField;
         
         public string vendorRefId {
             get {
@@ -3843,6 +3890,56 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
             }
         }
         
+        public string melvivexId {
+            get {
+                return this.melvivexIdField;
+            }
+            set {
+                this.melvivexIdField = value;
+                this.RaisePropertyChanged("melvivexId");
+            }
+        }
+        
+        public string checkNumber {
+            get {
+                return this.checkNumberField;
+            }
+            set {
+                this.checkNumberField = value;
+                this.RaisePropertyChanged("checkNumber");
+            }
+        }
+        
+        public string bankAccountRefId {
+            get {
+                return this.bankAccountRefIdField;
+            }
+            set {
+                this.bankAccountRefIdField = value;
+                this.RaisePropertyChanged("bankAccountRefId");
+            }
+        }
+        
+        public string bankAccountNumberLastFour {
+            get {
+                return this.bankAccountNumberLastFourField;
+            }
+            set {
+                this.bankAccountNumberLastFourField = value;
+                this.RaisePropertyChanged("bankAccountNumberLastFour");
+            }
+        }
+        
+        public responseExportResultsVendorPaymentsVendorPaymentMemo memo {
+            get {
+                return this.memoField;
+            }
+            set {
+                this.memoField = value;
+                this.RaisePropertyChanged("memo");
+            }
+        }
+        
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
@@ -3930,13 +4027,27 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
         
         private System.DateTime paymentDateField;
         
-        private decimal amountField;
-        
         private string currencyCodeField;
         
         private string referenceNumberField;
         
         private string refIdField;
+        
+        private string melvivexIdField;
+        
+        private string customerCompanyNameField;
+        
+        private decimal paymentAmountField;
+        
+        private string bankAccountNameField;
+        
+        private string bankAccountRefIdField;
+        
+        private string bankAccountNumberLastFourField;
+        
+        private string paymentMethodTypeField;
+        
+        private responseExportResultsPaymentsFromCustomersPaymentFromCustomerInvoice[] remittanceField;
         
         public string customerRefId {
             get {
@@ -3956,16 +4067,6 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
             set {
                 this.paymentDateField = value;
                 this.RaisePropertyChanged("paymentDate");
-            }
-        }
-        
-        public decimal amount {
-            get {
-                return this.amountField;
-            }
-            set {
-                this.amountField = value;
-                this.RaisePropertyChanged("amount");
             }
         }
         
@@ -4000,6 +4101,87 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
             }
         }
         
+        public string melvivexId {
+            get {
+                return this.melvivexIdField;
+            }
+            set {
+                this.melvivexIdField = value;
+                this.RaisePropertyChanged("melvivexId");
+            }
+        }
+        
+        public string customerCompanyName {
+            get {
+                return this.customerCompanyNameField;
+            }
+            set {
+                this.customerCompanyNameField = value;
+                this.RaisePropertyChanged("customerCompanyName");
+            }
+        }
+        
+        public decimal paymentAmount {
+            get {
+                return this.paymentAmountField;
+            }
+            set {
+                this.paymentAmountField = value;
+                this.RaisePropertyChanged("paymentAmount");
+            }
+        }
+        
+        public string bankAccountName {
+            get {
+                return this.bankAccountNameField;
+            }
+            set {
+                this.bankAccountNameField = value;
+                this.RaisePropertyChanged("bankAccountName");
+            }
+        }
+        
+        public string bankAccountRefId {
+            get {
+                return this.bankAccountRefIdField;
+            }
+            set {
+                this.bankAccountRefIdField = value;
+                this.RaisePropertyChanged("bankAccountRefId");
+            }
+        }
+        
+        public string bankAccountNumberLastFour {
+            get {
+                return this.bankAccountNumberLastFourField;
+            }
+            set {
+                this.bankAccountNumberLastFourField = value;
+                this.RaisePropertyChanged("bankAccountNumberLastFour");
+            }
+        }
+        
+        public string paymentMethodType {
+            get {
+                return this.paymentMethodTypeField;
+            }
+            set {
+                this.paymentMethodTypeField = value;
+                this.RaisePropertyChanged("paymentMethodType");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute("invoice", IsNullable = false)]
+        public responseExportResultsPaymentsFromCustomersPaymentFromCustomerInvoice[] remittance {
+            get {
+                return this.remittanceField;
+            }
+            set {
+                this.remittanceField = value;
+                this.RaisePropertyChanged("remittance");
+            }
+        }
+        
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         
         protected void RaisePropertyChanged(string propertyName) {
@@ -4026,11 +4208,55 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
         
         private System.DateTime dueDateField;
         
-        private decimal amountField;
-        
         private string currencyCodeField;
         
         private string refIdField;
+        
+        private string melvivexIdField;
+        
+        private string vendorCompanyNameField;
+        
+        private decimal totalAmountField;
+        
+        private string descriptionField;
+        
+        private string termsField;
+        
+        private string purchaseOrderNumberField;
+        
+        private string salesOrderNumberField;
+        
+        private responseExportResultsInvoicesFromVendorsInvoiceFromVendorShipTo shipToField;
+        
+        private responseExportResultsInvoicesFromVendorsInvoiceFromVendorRemitTo remitToField;
+        
+        private string shippingMethodField;
+        
+        private System.DateTime shipDateField;
+        
+        private string freeOnBoardPointField;
+        
+        private string salespersonField;
+        
+        private string accountNumberField;
+        
+        private string projectField;
+        
+        private string additionalNotesField;
+        
+        private decimal subtotalField;
+        
+        private System.DateTime taxDateField;
+        
+        private decimal taxAmountField;
+        
+        private decimal shippingAmountField;
+        
+        private decimal chargesField;
+        
+        private decimal tradeDiscountAmountField;
+        
+        private decimal prepaidAmountField;
         
         public string vendorRefId {
             get {
@@ -4074,16 +4300,6 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
             }
         }
         
-        public decimal amount {
-            get {
-                return this.amountField;
-            }
-            set {
-                this.amountField = value;
-                this.RaisePropertyChanged("amount");
-            }
-        }
-        
         public string currencyCode {
             get {
                 return this.currencyCodeField;
@@ -4102,6 +4318,629 @@ namespace Melvivex.Shadow.Dynamics.Contracts {
             set {
                 this.refIdField = value;
                 this.RaisePropertyChanged("refId");
+            }
+        }
+        
+        public string melvivexId {
+            get {
+                return this.melvivexIdField;
+            }
+            set {
+                this.melvivexIdField = value;
+                this.RaisePropertyChanged("melvivexId");
+            }
+        }
+        
+        public string vendorCompanyName {
+            get {
+                return this.vendorCompanyNameField;
+            }
+            set {
+                this.vendorCompanyNameField = value;
+                this.RaisePropertyChanged("vendorCompanyName");
+            }
+        }
+        
+        public decimal totalAmount {
+            get {
+                return this.totalAmountField;
+            }
+            set {
+                this.totalAmountField = value;
+                this.RaisePropertyChanged("totalAmount");
+            }
+        }
+        
+        public string description {
+            get {
+                return this.descriptionField;
+            }
+            set {
+                this.descriptionField = value;
+                this.RaisePropertyChanged("description");
+            }
+        }
+        
+        public string terms {
+            get {
+                return this.termsField;
+            }
+            set {
+                this.termsField = value;
+                this.RaisePropertyChanged("terms");
+            }
+        }
+        
+        public string purchaseOrderNumber {
+            get {
+                return this.purchaseOrderNumberField;
+            }
+            set {
+                this.purchaseOrderNumberField = value;
+                this.RaisePropertyChanged("purchaseOrderNumber");
+            }
+        }
+        
+        public string salesOrderNumber {
+            get {
+                return this.salesOrderNumberField;
+            }
+            set {
+                this.salesOrderNumberField = value;
+                this.RaisePropertyChanged("salesOrderNumber");
+            }
+        }
+        
+        public responseExportResultsInvoicesFromVendorsInvoiceFromVendorShipTo shipTo {
+            get {
+                return this.shipToField;
+            }
+            set {
+                this.shipToField = value;
+                this.RaisePropertyChanged("shipTo");
+            }
+        }
+        
+        public responseExportResultsInvoicesFromVendorsInvoiceFromVendorRemitTo remitTo {
+            get {
+                return this.remitToField;
+            }
+            set {
+                this.remitToField = value;
+                this.RaisePropertyChanged("remitTo");
+            }
+        }
+        
+        public string shippingMethod {
+            get {
+                return this.shippingMethodField;
+            }
+            set {
+                this.shippingMethodField = value;
+                this.RaisePropertyChanged("shippingMethod");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "date")]
+        public System.DateTime shipDate {
+            get {
+                return this.shipDateField;
+            }
+            set {
+                this.shipDateField = value;
+                this.RaisePropertyChanged("shipDate");
+            }
+        }
+        
+        public string freeOnBoardPoint {
+            get {
+                return this.freeOnBoardPointField;
+            }
+            set {
+                this.freeOnBoardPointField = value;
+                this.RaisePropertyChanged("freeOnBoardPoint");
+            }
+        }
+        
+        public string salesperson {
+            get {
+                return this.salespersonField;
+            }
+            set {
+                this.salespersonField = value;
+                this.RaisePropertyChanged("salesperson");
+            }
+        }
+        
+        public string accountNumber {
+            get {
+                return this.accountNumberField;
+            }
+            set {
+                this.accountNumberField = value;
+                this.RaisePropertyChanged("accountNumber");
+            }
+        }
+        
+        public string project {
+            get {
+                return this.projectField;
+            }
+            set {
+                this.projectField = value;
+                this.RaisePropertyChanged("project");
+            }
+        }
+        
+        public string additionalNotes {
+            get {
+                return this.additionalNotesField;
+            }
+            set {
+                this.additionalNotesField = value;
+                this.RaisePropertyChanged("additionalNotes");
+            }
+        }
+        
+        public decimal subtotal {
+            get {
+                return this.subtotalField;
+            }
+            set {
+                this.subtotalField = value;
+                this.RaisePropertyChanged("subtotal");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "date")]
+        public System.DateTime taxDate {
+            get {
+                return this.taxDateField;
+            }
+            set {
+                this.taxDateField = value;
+                this.RaisePropertyChanged("taxDate");
+            }
+        }
+        
+        public decimal taxAmount {
+            get {
+                return this.taxAmountField;
+            }
+            set {
+                this.taxAmountField = value;
+                this.RaisePropertyChanged("taxAmount");
+            }
+        }
+        
+        public decimal shippingAmount {
+            get {
+                return this.shippingAmountField;
+            }
+            set {
+                this.shippingAmountField = value;
+                this.RaisePropertyChanged("shippingAmount");
+            }
+        }
+        
+        public decimal charges {
+            get {
+                return this.chargesField;
+            }
+            set {
+                this.chargesField = value;
+                this.RaisePropertyChanged("charges");
+            }
+        }
+        
+        public decimal tradeDiscountAmount {
+            get {
+                return this.tradeDiscountAmountField;
+            }
+            set {
+                this.tradeDiscountAmountField = value;
+                this.RaisePropertyChanged("tradeDiscountAmount");
+            }
+        }
+        
+        public decimal prepaidAmount {
+            get {
+                return this.prepaidAmountField;
+            }
+            set {
+                this.prepaidAmountField = value;
+                this.RaisePropertyChanged("prepaidAmount");
+            }
+        }
+        
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.melvivex.com/interchange/request")]
+    public partial class requestExportMelvivexExpressRequests : object, System.ComponentModel.INotifyPropertyChanged {
+        
+        private long checkpointTokenField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public long checkpointToken {
+            get {
+                return this.checkpointTokenField;
+            }
+            set {
+                this.checkpointTokenField = value;
+                this.RaisePropertyChanged("checkpointToken");
+            }
+        }
+        
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.melvivex.com/interchange/response")]
+    [System.Xml.Serialization.XmlRootAttribute("melvivexExpressRequest", Namespace = "http://www.melvivex.com/interchange/response", IsNullable = false)]
+    public partial class responseExportResultsMelvivexExpressRequest : object, System.ComponentModel.INotifyPropertyChanged {
+        
+        private string refIdField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string refId {
+            get {
+                return this.refIdField;
+            }
+            set {
+                this.refIdField = value;
+                this.RaisePropertyChanged("refId");
+            }
+        }
+        
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.melvivex.com/interchange/response")]
+    public partial class responseExportResultsInvoicesFromVendorsInvoiceFromVendorShipTo : object, System.ComponentModel.INotifyPropertyChanged {
+        
+        private responseExportResultsInvoicesFromVendorsInvoiceFromVendorShipToAddress addressField;
+        
+        public responseExportResultsInvoicesFromVendorsInvoiceFromVendorShipToAddress address {
+            get {
+                return this.addressField;
+            }
+            set {
+                this.addressField = value;
+                this.RaisePropertyChanged("address");
+            }
+        }
+        
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.melvivex.com/interchange/response")]
+    public partial class responseExportResultsInvoicesFromVendorsInvoiceFromVendorShipToAddress : object, System.ComponentModel.INotifyPropertyChanged {
+        
+        private string line1Field;
+        
+        private string line2Field;
+        
+        private string line3Field;
+        
+        private string line4Field;
+        
+        private string cityField;
+        
+        private string stateProvinceField;
+        
+        private string postalCodeField;
+        
+        private string countryField;
+        
+        public string line1 {
+            get {
+                return this.line1Field;
+            }
+            set {
+                this.line1Field = value;
+                this.RaisePropertyChanged("line1");
+            }
+        }
+        
+        public string line2 {
+            get {
+                return this.line2Field;
+            }
+            set {
+                this.line2Field = value;
+                this.RaisePropertyChanged("line2");
+            }
+        }
+        
+        public string line3 {
+            get {
+                return this.line3Field;
+            }
+            set {
+                this.line3Field = value;
+                this.RaisePropertyChanged("line3");
+            }
+        }
+        
+        public string line4 {
+            get {
+                return this.line4Field;
+            }
+            set {
+                this.line4Field = value;
+                this.RaisePropertyChanged("line4");
+            }
+        }
+        
+        public string city {
+            get {
+                return this.cityField;
+            }
+            set {
+                this.cityField = value;
+                this.RaisePropertyChanged("city");
+            }
+        }
+        
+        public string stateProvince {
+            get {
+                return this.stateProvinceField;
+            }
+            set {
+                this.stateProvinceField = value;
+                this.RaisePropertyChanged("stateProvince");
+            }
+        }
+        
+        public string postalCode {
+            get {
+                return this.postalCodeField;
+            }
+            set {
+                this.postalCodeField = value;
+                this.RaisePropertyChanged("postalCode");
+            }
+        }
+        
+        public string country {
+            get {
+                return this.countryField;
+            }
+            set {
+                this.countryField = value;
+                this.RaisePropertyChanged("country");
+            }
+        }
+        
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.melvivex.com/interchange/response")]
+    public partial class responseExportResultsInvoicesFromVendorsInvoiceFromVendorRemitTo : object, System.ComponentModel.INotifyPropertyChanged {
+        
+        private responseExportResultsInvoicesFromVendorsInvoiceFromVendorRemitToContact contactField;
+        
+        public responseExportResultsInvoicesFromVendorsInvoiceFromVendorRemitToContact contact {
+            get {
+                return this.contactField;
+            }
+            set {
+                this.contactField = value;
+                this.RaisePropertyChanged("contact");
+            }
+        }
+        
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.melvivex.com/interchange/response")]
+    public partial class responseExportResultsInvoicesFromVendorsInvoiceFromVendorRemitToContact : object, System.ComponentModel.INotifyPropertyChanged {
+        
+        private string nameField;
+        
+        private string phoneNumberField;
+        
+        public string name {
+            get {
+                return this.nameField;
+            }
+            set {
+                this.nameField = value;
+                this.RaisePropertyChanged("name");
+            }
+        }
+        
+        public string phoneNumber {
+            get {
+                return this.phoneNumberField;
+            }
+            set {
+                this.phoneNumberField = value;
+                this.RaisePropertyChanged("phoneNumber");
+            }
+        }
+        
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.melvivex.com/interchange/response")]
+    public partial class responseExportResultsPaymentsFromCustomersPaymentFromCustomerInvoice : object, System.ComponentModel.INotifyPropertyChanged {
+        
+        private string invoiceNumberField;
+        
+        private string linkedInvoiceRefIdField;
+        
+        private decimal paidAmountField;
+        
+        private decimal discountAmountField;
+        
+        private string memoField;
+        
+        public string invoiceNumber {
+            get {
+                return this.invoiceNumberField;
+            }
+            set {
+                this.invoiceNumberField = value;
+                this.RaisePropertyChanged("invoiceNumber");
+            }
+        }
+        
+        public string linkedInvoiceRefId {
+            get {
+                return this.linkedInvoiceRefIdField;
+            }
+            set {
+                this.linkedInvoiceRefIdField = value;
+                this.RaisePropertyChanged("linkedInvoiceRefId");
+            }
+        }
+        
+        public decimal paidAmount {
+            get {
+                return this.paidAmountField;
+            }
+            set {
+                this.paidAmountField = value;
+                this.RaisePropertyChanged("paidAmount");
+            }
+        }
+        
+        public decimal discountAmount {
+            get {
+                return this.discountAmountField;
+            }
+            set {
+                this.discountAmountField = value;
+                this.RaisePropertyChanged("discountAmount");
+            }
+        }
+        
+        public string memo {
+            get {
+                return this.memoField;
+            }
+            set {
+                this.memoField = value;
+                this.RaisePropertyChanged("memo");
+            }
+        }
+        
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.melvivex.com/interchange/response")]
+    public partial class responseExportResultsVendorPaymentsVendorPaymentMemo : object, System.ComponentModel.INotifyPropertyChanged {
+        
+        private string line1Field;
+        
+        private string line2Field;
+        
+        public string line1 {
+            get {
+                return this.line1Field;
+            }
+            set {
+                this.line1Field = value;
+                this.RaisePropertyChanged("line1");
+            }
+        }
+        
+        public string line2 {
+            get {
+                return this.line2Field;
+            }
+            set {
+                this.line2Field = value;
+                this.RaisePropertyChanged("line2");
             }
         }
         

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Castle.Core.Internal;
+using Melvivex.Extensions;
 using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Dynamics.Contracts;
 

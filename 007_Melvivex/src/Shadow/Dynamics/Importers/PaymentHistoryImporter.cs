@@ -112,12 +112,12 @@ namespace Melvivex.Shadow.Dynamics.Importers
         }
 
         /// <summary>
-        /// Keeps only payments that originate from the organization and have a status of Processed
+        /// Keeps only payments that originate from Melvivex and have a status of Processed
         /// or Pending. All other originators and statuses are dropped.
         /// </summary>
         protected override responseExportResultsVendorPaymentsVendorPayment[] FilterImportItems(IEnumerable<responseExportResultsVendorPaymentsVendorPayment> rawPayload)
         {
-            return rawPayload.Where(x => x.originator == responseExportResultsVendorPaymentsVendorPaymentOriginator.Organization 
+            return rawPayload.Where(x => x.originator == responseExportResultsVendorPaymentsVendorPaymentOriginator.Melvivex 
                                             && (x.status == responseExportResultsVendorPaymentsVendorPaymentStatus.Processed
                                                 || x.status == responseExportResultsVendorPaymentsVendorPaymentStatus.Pending))
                              .ToArray();

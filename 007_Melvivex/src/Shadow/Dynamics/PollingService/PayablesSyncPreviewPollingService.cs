@@ -1,4 +1,5 @@
 using System;
+using Melvivex.Shadow.Core.Extensions;
 using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Adapter.Shared.Logging;
@@ -52,7 +53,7 @@ namespace Melvivex.Shadow.Dynamics.PollingService
             IPayablesClient payablesClient)
             : base(messenger, SyncOptions.PollOptionGroupingDictionary[SyncOptionsEnum.Payable], settingsService, gpConnectionContextData, telemetryPublisher, accountingPackagePollingService)
         {
-            this.RequireNotNull(() => messenger);
+            messenger.RequireNotNull(() => messenger);
             _messenger = messenger;
             _paymentClient = paymentClient;
             _sqlGpRepository = sqlGpRepository;
@@ -122,7 +123,7 @@ namespace Melvivex.Shadow.Dynamics.PollingService
 
         void FilterAlreadyImportedPayables(List<VpInvoiceFromVendor> invoices)
         {
-            this.RequireNotNull(() => invoices);
+            invoices.RequireNotNull(() => invoices);
             var existingVpDbPayables = _sqlGpRepository.QueryInQueueDomainItem<VpInvoiceFromVendor>();
             invoices.RemoveAll(x => existingVpDbPayables.Any(p => p.AddressBookClientReferenceId == x.AddressBookClientReferenceId && p.InvoiceNumber == x.InvoiceNumber ));
         }

@@ -29,7 +29,7 @@ namespace Melvivex.Shadow.Dynamics.PollingService
             IAccountingPackagePollingService accountingPackagePollingService)
             : base(messenger, SyncOptions.PollOptionGroupingDictionary[SyncOptionsEnum.Payment], settingsService, gpConnectionContextData, telemetryPublisher, accountingPackagePollingService)
         {
-            this.RequireNotNull(() => messenger);
+            messenger.RequireNotNull(() => messenger);
             _messenger = messenger;
         }
 

@@ -45,7 +45,7 @@ namespace Melvivex.Shadow.Dynamics.PollingService
             IImportedPaymentTimestampService importedPaymentTimestampService)
             : base(messenger, SyncOptions.PollOptionGroupingDictionary[SyncOptionsEnum.Receivable], settingsService, gpConnectionContextData, telemetryPublisher, accountingPackagePollingService)
         {
-            this.RequireNotNull(() => messenger);
+            messenger.RequireNotNull(() => messenger);
             _messenger = messenger;
             _sqlGpRepository = sqlGpRepository;
             _gpSettingsContext = gpSettingsContext;

@@ -1133,20 +1133,20 @@ SELECT CASE
                     {
                         // A DBNull is treated the same as a zero count. Any positive value,
                         // including a db_owner membership count above 1, counts as valid.
-                        return (int)result > 0 ? AdminCredentialsValidationResult.Valid : AdminCredentialsValidationResult.InvalidPermissions;
+                        return (int)result > 0 ? AdminCredentialsValidationResult.HasAccess : AdminCredentialsValidationResult.NotDbOwner;
                     }
-                    return AdminCredentialsValidationResult.InvalidPermissions;
+                    return AdminCredentialsValidationResult.NotDbOwner;
                 }
             }
             catch (SqlException sqlEx)
             {
                 _telemetryPublisher.PublishErrorTelemetry("VerifySysAdminCredentialsSqlException", sqlEx, "");
-                return AdminCredentialsValidationResult.SqlError;
+                return AdminCredentialsValidationResult.InvalidUserOrPassword;
             }
             catch (FluentNHibernate.Cfg.FluentConfigurationException fluentConfigEx)
             {
                 _telemetryPublisher.PublishErrorTelemetry("VerifySysAdminCredentialsFluentConfigurationException", fluentConfigEx, "");
-                return AdminCredentialsValidationResult.SqlError;
+                return AdminCredentialsValidationResult.InvalidUserOrPassword;
             }
         }
 

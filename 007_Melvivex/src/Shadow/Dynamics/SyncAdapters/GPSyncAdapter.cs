@@ -4,8 +4,6 @@ namespace Melvivex.Shadow.Dynamics.SyncAdapters {
     using System.Diagnostics.CodeAnalysis;
     using GalaSoft.MvvmLight.Messaging;
     using DORSANO.Sync.Contracts;
-    using CommonUI.Controls;
-    using CommonUI.ShadowToaster;
     using ContextData;
     using Core.Services;
     using Core.Shadow;

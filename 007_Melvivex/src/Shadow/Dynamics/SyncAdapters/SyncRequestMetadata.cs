@@ -7,6 +7,7 @@ using Melvivex.Shadow.Adapter.DynamicsGP.Properties;
 using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Dynamics.Contracts;
 using Melvivex.Shadow.Dynamics.Domain;
+using Melvivex.Shadow.Dynamics.Enums;
 using Melvivex.Shadow.Dynamics.Extensions;
 using Melvivex.Shadow.Dynamics.Handlers;
 using Melvivex.Shadow.Dynamics.Handlers.RequestGenerators;
@@ -113,7 +114,7 @@ namespace Melvivex.Shadow.Dynamics.SyncAdapters
 
                 syncTypeRequests.Add(syncTypeRequest);
 
-                if (generator.SyncDirection == SyncDirection.Export)
+                if (generator.SyncDirection == SyncDirection.ToMelvivex)
                 {
                     exported.Add(syncRequestType, syncTypeRequest.GPEntries);
                 }

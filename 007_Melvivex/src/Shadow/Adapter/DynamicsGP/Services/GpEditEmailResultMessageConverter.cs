@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Melvivex.Shadow.Adapter.Shared.Services;
 using System.Diagnostics.CodeAnalysis;
 using Castle.Core.Internal;
+using Melvivex.Extensions;
 using Melvivex.Shadow.Adapter.DynamicsGP.Properties;
 
 namespace Melvivex.Shadow.Adapter.DynamicsGP.Services

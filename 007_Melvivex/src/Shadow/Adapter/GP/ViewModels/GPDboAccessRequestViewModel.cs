@@ -53,7 +53,7 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
             get { return _adminPassword; }
             set
             {
-                Check.RequireNotNull(value, "AdminPassword");
+                CodeContractExtensions.RequireNotNull(value, "AdminPassword");
 
                 if (_adminPassword == value.Trim()) return;
 
@@ -67,7 +67,7 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
             get { return _adminUserId; }
             set
             {
-                Check.RequireNotNull(value, "AdminUserId");
+                CodeContractExtensions.RequireNotNull(value, "AdminUserId");
 
                 if (_adminUserId == value.Trim()) return;
 
@@ -124,8 +124,8 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
         {
             CompletionSource = new TaskCompletionSource<bool>();
 
-            Check.RequireNotNull(accessValidator, "accessManager");
-            Check.RequireNotNull(connectionContext, "connectionContext");
+            CodeContractExtensions.RequireNotNull(accessValidator, "accessManager");
+            CodeContractExtensions.RequireNotNull(connectionContext, "connectionContext");
 
             _accessValidator = accessValidator;
             _connectionContext = connectionContext;
@@ -185,10 +185,10 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
                 // so the user stays on this screen.
                 switch (result)
                 {
-                    case AdminCredentialsValidationResult.Success:
+                    case AdminCredentialsValidationResult.HasAccess:
                         CompletionSource.TrySetResult(true);
                         break;
-                    case AdminCredentialsValidationResult.WrongCredentials:
+                    case AdminCredentialsValidationResult.InvalidUserOrPassword:
                         NotificationManager.Alert(Resources.TestDatabaseConnectionWrongCredential, "OK");
                         AdminUserIdHasFocus = true;
                         break;

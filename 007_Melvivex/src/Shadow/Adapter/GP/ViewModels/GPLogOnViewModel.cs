@@ -8,6 +8,7 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
     using Adapter.DynamicsGP.Properties;
     using Castle.Core;
     using Castle.Core.Internal;
+    using Melvivex.Extensions;
     using RalveVio.Core.CodeContracts;
     using CommonUI.ViewModels;
     using CommonUI.Wpf;

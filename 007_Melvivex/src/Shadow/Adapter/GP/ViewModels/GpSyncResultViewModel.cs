@@ -172,7 +172,7 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
             GpTelemetryPublisher telemetryPublisher, IMessenger messenger, IMelvivexContext melvivexContext)
             : this(messenger)
         {
-            Check.RequireNotNull(melvivexContext, "melvivexContext");
+            CodeContractExtensions.RequireNotNull(melvivexContext, "melvivexContext");
 
             _sqlGpRepository = sqlGpRepository;
             _telemetryPublisher = telemetryPublisher;
@@ -342,7 +342,7 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
         {
             return new SyncResultInfo
             {
-                Direction = gpSyncResult.Direction.ToDescription(),
+                Direction = EnumUtility.ToDescription(gpSyncResult.Direction),
                 SyncType = SyncEntityTypeToDisplayStringDictionary.Instance[gpSyncResult.SyncType],
                 Total = gpSyncResult.Total,
                 Success = gpSyncResult.Success,

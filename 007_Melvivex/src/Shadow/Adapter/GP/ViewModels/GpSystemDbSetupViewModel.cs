@@ -65,7 +65,7 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
             get { return _gpSystemDbName; }
             set
             {
-                Check.RequireNotNull(value, "GPSystemDbName");
+                CodeContractExtensions.RequireNotNull(value, "GPSystemDbName");
 
                 if (_gpSystemDbName == value.Trim()) return;
 
@@ -135,8 +135,8 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
             GPSettingsContext gpSettingsContext)
             : base(messenger)
         {
-            Check.RequireNotNull(gpSetupHelper, "gpSetupHelper");
-            Check.RequireNotNull(context, "context");
+            CodeContractExtensions.RequireNotNull(gpSetupHelper, "gpSetupHelper");
+            CodeContractExtensions.RequireNotNull(context, "context");
 
             _gpSetupHelper = gpSetupHelper;
             _gpContext = context;

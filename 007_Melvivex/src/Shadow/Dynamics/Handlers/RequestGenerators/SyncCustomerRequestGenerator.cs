@@ -26,13 +26,13 @@ namespace Melvivex.Shadow.Dynamics.Handlers.RequestGenerators
         #region ISyncRequestGenerator Member
 
         /// <summary>
-        /// Gated by the Customer filter setting. First throws if no such setting row exists.
+        /// Gated by the SyncAR filter setting. First throws if no such setting row exists.
         /// </summary>
         public override bool IsEnabled
         {
             get
             {
-                var feature = SqlGpRepository.QuerySyncFilterSetting().First(x => x.SettingType == FilterSettingType.Customer);
+                var feature = SqlGpRepository.QuerySyncFilterSetting().First(x => x.SettingType == FilterSettingType.SyncAR);
                 return feature.SettingValue;
             }
         }

@@ -26,14 +26,14 @@ namespace Melvivex.Shadow.Dynamics.Handlers.RequestGenerators
         #region ISyncRequestGenerator Member
 
         /// <summary>
-        /// Gated by the Vendor filter setting, shared with vendor sync. First throws if the row is
+        /// Gated by the SyncAP filter setting, shared with vendor sync. First throws if the row is
         /// absent.
         /// </summary>
         public override bool IsEnabled
         {
             get
             {
-                var feature = SqlGpRepository.QuerySyncFilterSetting().First(x => x.SettingType == FilterSettingType.Vendor);
+                var feature = SqlGpRepository.QuerySyncFilterSetting().First(x => x.SettingType == FilterSettingType.SyncAP);
                 return feature.SettingValue;
             }
         }

@@ -50,7 +50,7 @@ namespace Melvivex.Shadow.Dynamics.Handlers.RequestGenerators
         {
             get
             {
-                var feature = SqlGpRepository.QuerySyncFilterSetting().First(x => x.SettingType == FilterSettingType.PaymentBatchListen);
+                var feature = SqlGpRepository.QuerySyncFilterSetting().First(x => x.SettingType == FilterSettingType.SyncPaymentCommand);
                 return feature.SettingValue;
             }
         }

@@ -30,7 +30,7 @@ namespace Melvivex.Shadow.Dynamics.Handlers.RequestGenerators
                 // A missing setting row counts as disabled, so customer payments are fetched only
                 // when the filter is explicitly on and the base conditions also hold.
                 var syncPaymentsFromCustomers = SqlGpRepository.QuerySyncFilterSetting().
-                                                  FirstOrDefault(x => x.SettingType == FilterSettingType.SyncPaymentsFromCustomers)?.SettingValue ?? false;
+                                                  FirstOrDefault(x => x.SettingType == FilterSettingType.SyncPaymentsDown)?.SettingValue ?? false;
 
                 return syncPaymentsFromCustomers && base.IsEnabled;
             }

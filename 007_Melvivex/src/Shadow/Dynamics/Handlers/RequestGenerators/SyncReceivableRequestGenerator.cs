@@ -26,14 +26,14 @@ namespace Melvivex.Shadow.Dynamics.Handlers.RequestGenerators
         #region ISyncRequestGenerator Member
 
         /// <summary>
-        /// Gated by the Customer filter setting, the same one customers use. First throws if no
+        /// Gated by the SyncAR filter setting, the same one customers use. First throws if no
         /// such setting row exists.
         /// </summary>
         public override bool IsEnabled
         {
             get
             {
-                var feature = SqlGpRepository.QuerySyncFilterSetting().First(x => x.SettingType == FilterSettingType.Customer);
+                var feature = SqlGpRepository.QuerySyncFilterSetting().First(x => x.SettingType == FilterSettingType.SyncAR);
                 return feature.SettingValue;
             }
         }

@@ -108,7 +108,7 @@ namespace Melvivex.Shadow.Dynamics.Handlers.ResponseHandlers
                     using (var tx = session.BeginTransaction())
                     {
                         //insert into queue table
-                        var successRecordRefIds = responseResults.Where(x => x.result == responseRecordsRecordResult.success || x.result == responseRecordsRecordResult.alreadyProcessed).Select(x => x.refId).ToList();
+                        var successRecordRefIds = responseResults.Where(x => x.result == responseRecordsRecordResult.imported || x.result == responseRecordsRecordResult.alreadyProcessed).Select(x => x.refId).ToList();
 
                         // Example: 1,234 ids run as three statements of 500, 500 and 234; an empty
                         // list runs none.
