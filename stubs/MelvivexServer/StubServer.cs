@@ -40,6 +40,7 @@ namespace MelvivexServer
             LoadSeed(seed ?? new JObject());
             MapSignInRoutes();
             MapDataRoutes();
+            MapBulkRoutes(seed ?? new JObject());
         }
 
         public int Port { get; private set; }
@@ -119,6 +120,7 @@ namespace MelvivexServer
                 var response = context.Response;
                 response.StatusCode = reply.Status;
                 response.ContentType = reply.ContentType;
+                if (reply.Location != null) response.RedirectLocation = new Uri(BaseUri, reply.Location).AbsoluteUri;
                 response.ContentLength64 = reply.Body.Length;
                 response.OutputStream.Write(reply.Body, 0, reply.Body.Length);
                 response.Close();
@@ -231,6 +233,7 @@ namespace MelvivexServer
             public int Status;
             public string ContentType;
             public byte[] Body;
+            public string Location;
         }
 
         private sealed class ApiException : Exception
