@@ -114,6 +114,13 @@ namespace Melvivex.Shadow.BusEvents
 
     public class InvokeViewModelMessage
     {
+        /// <summary>
+        /// A message without a view model: the shell empties its main region.
+        /// </summary>
+        public InvokeViewModelMessage()
+        {
+        }
+
         public InvokeViewModelMessage(IViewModel viewModel)
         {
             ViewModel = viewModel;

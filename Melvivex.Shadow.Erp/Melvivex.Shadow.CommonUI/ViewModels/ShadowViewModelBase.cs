@@ -4,6 +4,8 @@ namespace Melvivex.Shadow.CommonUI.ViewModels
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Messaging;
     using GalaSoft.MvvmLight.Threading;
+    using CommonServiceLocator;
+    using Melvivex.Shadow.Core.Services;
     using Melvivex.Shadow.ViewModels;
 
     /// <summary>
@@ -20,6 +22,26 @@ namespace Melvivex.Shadow.CommonUI.ViewModels
             : base(messenger)
         {
         }
+
+        /// <summary>
+        /// The signed-in user and company the view models show.
+        /// </summary>
+        protected static IMelvivexContext MelvivexContext => Melvivex.Shadow.MelvivexContext.Instance;
+
+        /// <summary>
+        /// The agent's shared sync state.
+        /// </summary>
+        protected static ISyncAgentContext SyncAgentContext => ServiceLocator.Current.GetInstance<ISyncAgentContext>();
+
+        /// <summary>
+        /// The agent's settings.
+        /// </summary>
+        protected static ISyncSettings SyncSettings => ServiceLocator.Current.GetInstance<ISyncSettings>();
+
+        /// <summary>
+        /// Closes the program.
+        /// </summary>
+        protected static IApplicationCloser ApplicationCloser => ServiceLocator.Current.GetInstance<IApplicationCloser>();
 
         /// <summary>
         /// Called when the shell shows this view model; false keeps it from being shown.

@@ -41,5 +41,15 @@ namespace Melvivex.Shadow.CommonUI.ViewModels
         protected virtual void OnLoaded()
         {
         }
+
+        internal void RaiseClosing(CancelEventArgs e)
+        {
+            OnClosing(e);
+        }
+
+        internal void RaiseLoaded()
+        {
+            OnLoaded();
+        }
     }
 }

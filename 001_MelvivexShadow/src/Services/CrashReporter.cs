@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
+using System.Text.RegularExpressions;
+using DORSANO.Sync.Contracts.Telemetry;
+using Melvivex.Shadow.Logging.TelemetrySending;
+using RalveVio.Core.CodeContracts;
+
+namespace Melvivex.Shadow.Services
+{
+    /// <summary>
+    /// Sends the crash reports that are stored because an earlier send failed.
+    /// </summary>
+    public class CrashReporter
+    {
+        private const string RegPattern = "<TransportTelemetryContext ";
+        private readonly ITelemetryService _telemetryService;
+
+        public CrashReporter(ITelemetryService telemetryService)
+        {
+            telemetryService.RequireNotNull("telemetryService");
+            _telemetryService = telemetryService;
+        }
+
+        public static string CrashReportFilePath
+        {
+            get { return Path.Combine(CurrentUserPath.MelvivexAppPath, "CrashReport", "CrashReport.xml"); }
+        }
+
+        /// <summary>
+        /// Sends the stored reports one at a time; a report that fails to go stays on file, with
+        /// the ones after it, for a later attempt.
+        /// </summary>
+        public void ProcessFailedCrashReport()
+        {
+            if (!File.Exists(CrashReportFilePath))
+            {
+                return;
+            }
+
+            // Reports are appended back to back in one file, so it is split on the root element's
+            // opening text.
+            var reports = Regex.Split(File.ReadAllText(CrashReportFilePath), RegPattern)
+                .Where(r => r.Length > 0).Select(r => RegPattern + r).ToList();
+            var sent = 0;
+            try
+            {
+                foreach (var report in reports)
+                {
+                    _telemetryService.AddTelemetryMessagesAsync(Deserialize(report)).Wait();
+                    sent++;
+                }
+            }
+            finally
+            {
+                var unsent = reports.Skip(sent).ToList();
+                if (unsent.Any())
+                {
+                    File.WriteAllText(CrashReportFilePath, string.Concat(unsent));
+                }
+                else
+                {
+                    File.Delete(CrashReportFilePath);
+                }
+            }
+        }
+
+        private static TransportTelemetryContext Deserialize(string xml)
+        {
+            using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(xml)))
+            {
+                return (TransportTelemetryContext)new DataContractSerializer(typeof(TransportTelemetryContext)).ReadObject(stream);
+            }
+        }
+    }
+}
