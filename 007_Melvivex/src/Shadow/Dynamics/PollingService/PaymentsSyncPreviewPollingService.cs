@@ -1,7 +1,6 @@
 using System;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Adapter.Shared.Logging;
-using Melvivex.Shadow.Adapter.Shared.Messages;
 using Melvivex.Shadow.Adapter.Shared.Services;
 using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
@@ -30,7 +29,7 @@ namespace Melvivex.Shadow.Dynamics.PollingService
             IAccountingPackagePollingService accountingPackagePollingService)
             : base(messenger, SyncOptions.PollOptionGroupingDictionary[SyncOptionsEnum.Payment], settingsService, gpConnectionContextData, telemetryPublisher, accountingPackagePollingService)
         {
-            this.RequireNotNull(() => messenger);
+            messenger.RequireNotNull(() => messenger);
             _messenger = messenger;
         }
 

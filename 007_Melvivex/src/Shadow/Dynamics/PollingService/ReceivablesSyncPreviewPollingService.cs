@@ -3,7 +3,6 @@ using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Api;
 using Melvivex.Shadow.Adapter.Shared.Logging;
-using Melvivex.Shadow.Adapter.Shared.Messages;
 using Melvivex.Shadow.Adapter.Shared.Services;
 using Melvivex.Shadow.Adapter.Shared.MelvivexDataAccess;
 using RalveVio.Core.CodeContracts;
@@ -46,7 +45,7 @@ namespace Melvivex.Shadow.Dynamics.PollingService
             IImportedPaymentTimestampService importedPaymentTimestampService)
             : base(messenger, SyncOptions.PollOptionGroupingDictionary[SyncOptionsEnum.Receivable], settingsService, gpConnectionContextData, telemetryPublisher, accountingPackagePollingService)
         {
-            this.RequireNotNull(() => messenger);
+            messenger.RequireNotNull(() => messenger);
             _messenger = messenger;
             _sqlGpRepository = sqlGpRepository;
             _gpSettingsContext = gpSettingsContext;

@@ -4,17 +4,13 @@ namespace Melvivex.Shadow.Dynamics.SyncAdapters {
     using System.Diagnostics.CodeAnalysis;
     using GalaSoft.MvvmLight.Messaging;
     using DORSANO.Sync.Contracts;
-    using CommonUI.Controls;
-    using CommonUI.ShadowToaster;
     using ContextData;
     using Core.Services;
     using Core.Shadow;
     using Core.Shadow.BusEvents;
     using RalveVio.Core.CodeContracts;
-    using Core.Shadow.Infrastructure;
     using Core.Shadow.Managers;
     using Core.Shadow.ViewModels;
-    using DataInterface.Contracts;
     using Domain;
     using Melvivex.Extensions;
     using Handlers;
