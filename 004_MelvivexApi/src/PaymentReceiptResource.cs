@@ -35,6 +35,8 @@ namespace Melvivex.Api
     {
         public Guid? PaymentId { get; set; }
 
+        public Guid AddressBookId { get; set; }
+
         public DateTime? SentDate { get; set; }
 
         public DateTime? ReceivedDate { get; set; }

@@ -17,6 +17,7 @@ using PaymentData = Melvivex.Shadow.Domain.Vp.DataModel.PaymentData;
 using Remittance = Melvivex.Shadow.Domain.Sync.Remittance;
 using RemittanceItem = Melvivex.Shadow.Domain.Vp.DataModel.RemittanceItem;
 using Vendor = Melvivex.Shadow.Domain.Sync.Vendor;
+using PaymentReceiptResource = Melvivex.Api.PaymentReceiptResource;
 
 namespace Melvivex.Shadow.DataAccess.Vp
 {
@@ -24,7 +25,7 @@ namespace Melvivex.Shadow.DataAccess.Vp
     public class AutoMapperConfiguration: Profile
     {
         [SuppressMessage("Microsoft.Maintainability", "CA1505:AvoidUnmaintainableCode")]
-        protected override void Configure()
+        public AutoMapperConfiguration()
         {
             #region Sync.Payment
 
@@ -32,7 +33,7 @@ namespace Melvivex.Shadow.DataAccess.Vp
             // through a separate method, before the rest of this profile.
             CreatePaymentRequestModelMap();
 
-            Mapper.CreateMap<PaymentData, Payment>()
+            CreateMap<PaymentData, Payment>()
                 .ForMember(d => d.ClientReferenceId, o => o.MapFrom(x => x.ClientReferenceId))
                 .ForMember(d => d.Vendor, o => o.Ignore())
                 .ForMember(d => d.BankAccount, o => o.Ignore())
@@ -44,11 +45,11 @@ namespace Melvivex.Shadow.DataAccess.Vp
             #endregion Sync.Payment
 
             #region Sync.Remittance
-            Mapper.CreateMap<RemittanceItem, Remittance>(); // Just outright avoid bloviating out the mapping. 
+            CreateMap<RemittanceItem, Remittance>(); // Just outright avoid bloviating out the mapping. 
             #endregion
 
             #region Sync.Vendor
-            Mapper.CreateMap<Melvivex.Shadow.Domain.Vp.DataModel.Vendor, Vendor>()
+            CreateMap<Melvivex.Shadow.Domain.Vp.DataModel.Vendor, Vendor>()
             .ForMember(d => d.Id, o => o.MapFrom(r => r.Id))
             .ForMember(d => d.Name, o => o.MapFrom(r => r.Name))
             .ForMember(d => d.CompanyName, o => o.MapFrom(r => r.Name))
@@ -57,13 +58,13 @@ namespace Melvivex.Shadow.DataAccess.Vp
             .ForMember(d => d.Phone, o => o.MapFrom(r => r.Phone))
             .ForMember(d => d.ClientReferenceId, o => o.MapFrom(r => r.ClientReferenceId));
 
-            Mapper.CreateMap<Vendor, Melvivex.Shadow.Domain.Vp.DataModel.Vendor>()
-                .ForMember(d => d.Name, o => o.ResolveUsing(c => string.IsNullOrEmpty(c.CompanyName) ? c.Name : c.CompanyName))
+            CreateMap<Vendor, Melvivex.Shadow.Domain.Vp.DataModel.Vendor>()
+                .ForMember(d => d.Name, o => o.MapFrom((c, dest) => string.IsNullOrEmpty(c.CompanyName) ? c.Name : c.CompanyName))
                 .ForMember(d => d.Address, o => o.MapFrom(c => c.BillingAddress));
             #endregion Sync.Vendor
 
             #region Sync.BankAccount
-            Mapper.CreateMap<PaymentAccountData, BankAccount>()
+            CreateMap<PaymentAccountData, BankAccount>()
                 .ForMember(d => d.Id, o => o.MapFrom(i => i.Id))
                 .ForMember(d => d.ClientReferenceId, o => o.MapFrom(i => i.ClientReferenceId))
                 .ForMember(d => d.DisplayName, o => o.MapFrom(i => i.Name))
@@ -73,70 +74,70 @@ namespace Melvivex.Shadow.DataAccess.Vp
             #region Sync.Invoice
 
             // Invoice statuses turn into strings by their enum member name.
-            Mapper.CreateMap<OutboundInvoiceStatus, string>().ConvertUsing(src => src.ToString());
+            CreateMap<OutboundInvoiceStatus, string>().ConvertUsing(src => src.ToString());
             #endregion Sync.Invoice
 
             #region Sync.Contact, Sync.Address, Domain.Vp.DataModel.Contact, Domain.Vp.DataModel.Address
 
-            Mapper.CreateMap<Melvivex.Shadow.Domain.Vp.DataModel.Contact, Melvivex.Shadow.Domain.Sync.Contact>();
-            Mapper.CreateMap<Melvivex.Shadow.Domain.Vp.DataModel.Address, Melvivex.Shadow.Domain.Sync.Address>();
-            Mapper.CreateMap<Melvivex.Shadow.Domain.Sync.Contact, Melvivex.Shadow.Domain.Vp.DataModel.Contact>();
-            Mapper.CreateMap<Melvivex.Shadow.Domain.Sync.Address, Melvivex.Shadow.Domain.Vp.DataModel.Address>();
+            CreateMap<Melvivex.Shadow.Domain.Vp.DataModel.Contact, Melvivex.Shadow.Domain.Sync.Contact>();
+            CreateMap<Melvivex.Shadow.Domain.Vp.DataModel.Address, Melvivex.Shadow.Domain.Sync.Address>();
+            CreateMap<Melvivex.Shadow.Domain.Sync.Contact, Melvivex.Shadow.Domain.Vp.DataModel.Contact>();
+            CreateMap<Melvivex.Shadow.Domain.Sync.Address, Melvivex.Shadow.Domain.Vp.DataModel.Address>();
 
             #endregion
             #region Sync.ExpenseLine
 
-            Mapper.CreateMap<InvoiceLineItemModel, ExpenseLine>()
+            CreateMap<InvoiceLineItemModel, ExpenseLine>()
                 .ForMember(d => d.GlAccount, o => o.Ignore())
                 .ForMember(d => d.Amount, o => o.MapFrom(r => r.TotalAmount))
                 .ForMember(d => d.Description, o => o.MapFrom(r => r.Description))
                 .ForMember(d => d.Quantity, o => o.MapFrom(r => r.Quantity))
                 .ForMember(d => d.UnitCost, o => o.MapFrom(r => r.UnitPrice))
-                .ForMember(d => d.ItemNumber, o => o.ResolveUsing(r => !string.IsNullOrEmpty(r.CustomerItemNumber) ? r.CustomerItemNumber : r.VendorItemNumber));
+                .ForMember(d => d.ItemNumber, o => o.MapFrom((r, dest) => !string.IsNullOrEmpty(r.CustomerItemNumber) ? r.CustomerItemNumber : r.VendorItemNumber));
             #endregion Sync.ExpenseLine
 
             #region Domain.Vp.DataModel.Shared -> Map
-            Mapper.CreateMap<Melvivex.Shadow.Domain.Vp.DataModel.Contact, Melvivex.Shadow.DataAccess.Vp.DataModel.ContactModel>();
+            CreateMap<Melvivex.Shadow.Domain.Vp.DataModel.Contact, Melvivex.Shadow.DataAccess.Vp.DataModel.ContactModel>();
             #endregion Domain.Vp.DataModel.Shared -> Map
 
             #region Sync.Customer -> MelvivexCustomer
-            Mapper.CreateMap<Customer, MelvivexCustomer>()
-                .ForMember(d => d.Name, o => o.ResolveUsing(c => string.IsNullOrEmpty(c.CompanyName) ? c.Name : c.CompanyName))
+            CreateMap<Customer, MelvivexCustomer>()
+                .ForMember(d => d.Name, o => o.MapFrom((c, dest) => string.IsNullOrEmpty(c.CompanyName) ? c.Name : c.CompanyName))
                 .ForMember(d => d.Address, o => o.MapFrom(c => c.BillingAddress))
                 .ForMember(d => d.Contact, o => o.MapFrom(c => c.Contact));
             #endregion Sync.Customer -> MelvivexCustomer
 
             #region MelvivexCustomer -> CompanyModel, NetworkAddressBookModel
-            Mapper.CreateMap<MelvivexCustomer, CompanyModel>()
+            CreateMap<MelvivexCustomer, CompanyModel>()
                 .ForMember(d => d.AddressBookId, o => o.MapFrom(r => r.Id))
                 .ForMember(d => d.Name, o => o.MapFrom(r => r.Name))
-                .ForMember(d => d.Address1, o => o.ResolveUsing(r => r.Address != null ? r.Address.Line1 : null))
-                .ForMember(d => d.Address2, o => o.ResolveUsing(r => r.Address != null ? r.Address.Line2 : null))
-                .ForMember(d => d.Address3, o => o.ResolveUsing(r => r.Address != null ? r.Address.Line3 : null))
-                .ForMember(d => d.Address4, o => o.ResolveUsing(r => r.Address != null ? r.Address.Line4 : null))
-                .ForMember(d => d.City, o => o.ResolveUsing(r => r.Address != null ? r.Address.City : null))
-                .ForMember(d => d.State, o => o.ResolveUsing(r => r.Address != null ? r.Address.StateProvince : null))
-                .ForMember(d => d.Country, o => o.ResolveUsing((ResolutionResult r) => r.Ignore()))
-                .ForMember(d => d.PostalCode, o => o.ResolveUsing(r => r.Address != null ? r.Address.PostalCode : null))
+                .ForMember(d => d.Address1, o => o.MapFrom((r, dest) => r.Address != null ? r.Address.Line1 : null))
+                .ForMember(d => d.Address2, o => o.MapFrom((r, dest) => r.Address != null ? r.Address.Line2 : null))
+                .ForMember(d => d.Address3, o => o.MapFrom((r, dest) => r.Address != null ? r.Address.Line3 : null))
+                .ForMember(d => d.Address4, o => o.MapFrom((r, dest) => r.Address != null ? r.Address.Line4 : null))
+                .ForMember(d => d.City, o => o.MapFrom((r, dest) => r.Address != null ? r.Address.City : null))
+                .ForMember(d => d.State, o => o.MapFrom((r, dest) => r.Address != null ? r.Address.StateProvince : null))
+                .ForMember(d => d.Country, o => o.Ignore())
+                .ForMember(d => d.PostalCode, o => o.MapFrom((r, dest) => r.Address != null ? r.Address.PostalCode : null))
                 .ForMember(d => d.Phone, o => o.MapFrom(r => r.Phone))
-                .ForMember(d => d.Relationship, o => o.UseValue(AddressBookRelationship.Customer));
+                .ForMember(d => d.Relationship, o => o.MapFrom(r => AddressBookRelationship.Customer));
 
-            Mapper.CreateMap<MelvivexCustomer, NetworkAddressBookModel>()
+            CreateMap<MelvivexCustomer, NetworkAddressBookModel>()
                 .ForMember(d => d.AddressBookId, o => o.MapFrom(r => r.Id))
                 .ForMember(d => d.Company, o => o.MapFrom(r => r))
                 .ForMember(d => d.ClientReferenceId, o => o.MapFrom(r => r.ClientReferenceId))
-                .ForAllMembers(d => d.Condition((ResolutionContext r) => !r.IsSourceValueNull));
+                .ForAllMembers(d => d.Condition((source, destination, member) => member != null));
             #endregion MelvivexCustomer -> CompanyModel, NetworkAddressBookModel
 
             #region InvoiceResource, InvoiceModel -> Sync.Bill
-            Mapper.CreateMap<InvoiceResource, Bill>()
-                .ForMember(b => b.MelvivexStatuses, o => o.ResolveUsing(i => new[] { i.Status != null ? i.Status.FlaggedValue.ToString() : null }))
+            CreateMap<InvoiceResource, Bill>()
+                .ForMember(b => b.MelvivexStatuses, o => o.MapFrom((i, dest) => new[] { i.Status != null ? i.Status.FlaggedValue.ToString() : null }))
                 .ForMember(b => b.BalanceDue, o => o.MapFrom(r => r.Balance))
                 .ForMember(b => b.TotalAmount, o => o.MapFrom(r => r.InvoiceAmount))
                 .ForMember(b => b.DocumentDate, o => o.MapFrom(i => i.InvoiceDate.HasValue ? i.InvoiceDate.Value : DateTime.Now))
                 .AfterMap((source, destination) => destination.Vendor.Id = source.AddressBookId);
 
-            Mapper.CreateMap<InvoiceModel, Bill>()
+            CreateMap<InvoiceModel, Bill>()
                 .ForMember(b => b.DocumentDate, o => o.MapFrom(i => i.InvoiceDate))
                 .ForMember(b => b.InvoiceNumber, o => o.MapFrom(i => i.InvoiceNumber))
                 .ForMember(b => b.Id, o => o.MapFrom(i => i.InvoiceId))
@@ -150,14 +151,14 @@ namespace Melvivex.Shadow.DataAccess.Vp
             #endregion InvoiceResource, InvoiceModel -> Sync.Bill
 
             #region Domain.Vp.DataModel.InvoiceLineItemModel -> InvoiceLineItem
-            Mapper.CreateMap<InvoiceLineItemModel, Melvivex.Shadow.Domain.Sync.InvoiceLineItem>()
-                .ForMember(d => d.IsTaxable, o => o.ResolveUsing(r => ((r.TaxAmount.HasValue ? r.TaxAmount.Value != 0.00M : false) || (r.TaxPercentage.HasValue ? r.TaxPercentage.Value > 0.00M : false))));
+            CreateMap<InvoiceLineItemModel, Melvivex.Shadow.Domain.Sync.InvoiceLineItem>()
+                .ForMember(d => d.IsTaxable, o => o.MapFrom((r, dest) => ((r.TaxAmount.HasValue ? r.TaxAmount.Value != 0.00M : false) || (r.TaxPercentage.HasValue ? r.TaxPercentage.Value > 0.00M : false))));
             #endregion Domain.Vp.DataModel.InvoiceLineItemModel -> InvoiceLineItem
 
-            Mapper.CreateMap<Melvivex.Shadow.Domain.Vp.DataModel.InvoiceModel, Melvivex.Shadow.Domain.Sync.Invoice>()
+            CreateMap<Melvivex.Shadow.Domain.Vp.DataModel.InvoiceModel, Melvivex.Shadow.Domain.Sync.Invoice>()
                 .ForMember(d => d.DocumentDate, o => o.MapFrom(i => i.InvoiceDate))
-                .ForMember(d => d.Customer, o => o.ResolveUsing(r => new Customer { Id = r.AddressBookId, Name = r.AddressBookCompanyName }))
-                .ForMember(d => d.BillToAddress, o => o.ResolveUsing(r =>
+                .ForMember(d => d.Customer, o => o.MapFrom((r, dest) => new Customer { Id = r.AddressBookId, Name = r.AddressBookCompanyName }))
+                .ForMember(d => d.BillToAddress, o => o.MapFrom((r, dest) =>
                 {
                     // Returns null when details or the bill-to address are missing, so a partial
                     // invoice does not fail the whole map.
@@ -176,46 +177,46 @@ namespace Melvivex.Shadow.DataAccess.Vp
                 .ForMember(d => d.Id, o => o.MapFrom(i => i.InvoiceId))
                 .ForMember(d => d.BalanceRemaining, o => o.MapFrom(r => r.Balance))
                 .ForMember(d => d.AppliedAmount, o => o.MapFrom(i => i.PaidAmount))
-                .ForMember(d => d.Memo, o => o.ResolveUsing(r => r.Details != null ? r.Details.Notes : string.Empty))
-                .ForMember(d => d.TaxPercentage, o => o.ResolveUsing(r => GetTaxPercentage(r)))
-                .ForMember(d => d.TotalAmount, o => o.ResolveUsing(r => r.TotalAmount))
+                .ForMember(d => d.Memo, o => o.MapFrom((r, dest) => r.Details != null ? r.Details.Notes : string.Empty))
+                .ForMember(d => d.TaxPercentage, o => o.MapFrom((r, dest) => GetTaxPercentage(r)))
+                .ForMember(d => d.TotalAmount, o => o.MapFrom((r, dest) => r.TotalAmount))
                 .ForMember(d => d.LineItems, o => o.MapFrom(i => i.Details.LineItems));
 
 
-            Mapper.CreateMap<PaymentDestinationAddress, Address>();
+            CreateMap<PaymentDestinationAddress, Address>();
 
             #region Sync.Bill -> SyncBillRequest
-            Mapper.CreateMap<Bill, SyncBillRequest>()
+            CreateMap<Bill, SyncBillRequest>()
                 .ForMember(d => d.AddressBookId, o => o.MapFrom(r => r.Vendor.Id))
                 .ForMember(d => d.Balance, o => o.MapFrom(r => r.TotalAmount))
-                .ForMember(d => d.InvoiceStatus, o => o.UseValue("Finalized")) // vpx always map this to finalized which will be a temp status until vendor send it. 
+                .ForMember(d => d.InvoiceStatus, o => o.MapFrom(r => "Finalized")) // vpx always map this to finalized which will be a temp status until vendor send it. 
                 .ForMember(d => d.EmailAddress, o => o.MapFrom(r => r.Vendor.Contact.Email))
                 .ForMember(d => d.InvoiceDate, o => o.MapFrom(r => r.DocumentDate))
                 .ForMember(d => d.Notes, o => o.MapFrom(r => r.Description));
             #endregion Sync.Bill -> SyncBillRequest
 
             #region PaymentReceiptResource -> PaymentReceiptHeader
-            Mapper.CreateMap<PaymentReceiptResource, PaymentReceiptHeader>()
+            CreateMap<PaymentReceiptResource, PaymentReceiptHeader>()
                 .ForMember(b => b.CheckNumber, o => o.MapFrom(i => i.ReferenceNumber));
             #endregion PaymentReceiptResource -> PaymentReceiptHeader
 
             #region Sync.InvoiceLineItem -> SyncInvoiceLineItemRequest
 
-            Mapper.CreateMap<Melvivex.Shadow.Domain.Sync.InvoiceLineItem, SyncInvoiceLineItemRequest>()
+            CreateMap<Melvivex.Shadow.Domain.Sync.InvoiceLineItem, SyncInvoiceLineItemRequest>()
                 .ForMember(d => d.LineNumber, o => o.Ignore())
                 .ForMember(d => d.SortOrder, o => o.Ignore());
             #endregion Sync.InvoiceLineItem -> SyncInvoiceLineItemRequest
 
             #region Sync.Invoice -> SyncInvoiceRequest
 
-            Mapper.CreateMap<Melvivex.Shadow.Domain.Sync.Invoice, SyncInvoiceRequest>()
-                .ForMember(d => d.AddressBookId, o => o.ResolveUsing(r => r.Customer.Id))
+            CreateMap<Melvivex.Shadow.Domain.Sync.Invoice, SyncInvoiceRequest>()
+                .ForMember(d => d.AddressBookId, o => o.MapFrom((r, dest) => r.Customer.Id))
                 .ForMember(d => d.InvoiceDate, o => o.MapFrom(r => r.DocumentDate))
                 .ForMember(d => d.Balance, o => o.MapFrom(r => r.TotalAmount))
                 .ForMember(d => d.Notes, o => o.MapFrom(r => r.Memo))
-                .ForMember(d => d.InvoiceStatus, o => o.UseValue(OutboundInvoiceStatus.UnPublished))
+                .ForMember(d => d.InvoiceStatus, o => o.MapFrom(r => OutboundInvoiceStatus.UnPublished))
                 .ForMember(d => d.SubTotal, o => o.MapFrom(r => r.Subtotal))
-                .ForMember(d => d.ShipToAddress, o => o.ResolveUsing(r => 
+                .ForMember(d => d.ShipToAddress, o => o.MapFrom((r, dest) => 
                 { 
                     // A missing ship-to address yields null. The contact name and phone still come
                     // from Customer, so Customer and its Contact must be set whenever an address
@@ -234,7 +235,7 @@ namespace Melvivex.Shadow.DataAccess.Vp
                         PostalCode = r.ShipToAddress.PostalCode
                     };
                 }))
-                .ForMember(d => d.BillToAddress, o => o.ResolveUsing(r =>
+                .ForMember(d => d.BillToAddress, o => o.MapFrom((r, dest) =>
                 new SyncInvoiceAddressRequest
                 {
                     City = r.Customer.BillingAddress.City,
@@ -290,44 +291,44 @@ namespace Melvivex.Shadow.DataAccess.Vp
         }
 
         [SuppressMessage("Microsoft.Maintainability", "CA1505:AvoidUnmaintainableCode")]
-        private static void CreatePaymentRequestModelMap()
+        private void CreatePaymentRequestModelMap()
         {
-            Mapper.CreateMap<Payment, PaymentRequestModel>()
+            CreateMap<Payment, PaymentRequestModel>()
                 .ForMember(d => d.PaymentId, o => o.Ignore())
                 .ForMember(d => d.ClientReferenceId, o => o.MapFrom(r => r.ClientReferenceId))
                 .ForMember(d => d.AddressBookId, o => o.MapFrom(r => r.Vendor.Id))
                 .ForMember(d => d.PaymentAccountId, o => o.MapFrom(r => r.BankAccount.Id))
                 .ForMember(d => d.Amount, o => o.MapFrom(r => r.Amount))
                 .ForMember(d => d.PaymentDate, o => o.MapFrom(r => r.CheckDate))
-                .ForMember(d => d.PaymentMethodType, o => o.UseValue(PaymentMethodTypeDto.Electronic))
+                .ForMember(d => d.PaymentMethodType, o => o.MapFrom(r => PaymentMethodTypeDto.MelvivexAch))
                 .ForMember(d => d.Memo, o => o.MapFrom(r => r.Memo))
                 .ForMember(d => d.MailingAddress, o => o.MapFrom(r => r.PayeeAddress))
                 .ForMember(d => d.InvoiceRemittances, o => o.MapFrom(r => r.Remittances))
-                .ForMember(d => d.AddressBook, o => o.ResolveUsing(r => new NetworkAddressBook
+                .ForMember(d => d.AddressBook, o => o.MapFrom((r, dest) => new NetworkAddressBook
                 {
                     Contact = new NetworkContact()
                     {
                         Email = r.Vendor.Contact.Email
                     }
                 }))
-                .ForMember(d => d.ShouldUpdateAddressBook, o => o.UseValue(false))
+                .ForMember(d => d.ShouldUpdateAddressBook, o => o.MapFrom(r => false))
                 .ForMember(d => d.ClientReferenceId, o => o.MapFrom(r => r.PaymentTransactionId));
 
 
-            Mapper.CreateMap<Payment, PostPaymentResource>()
+            CreateMap<Payment, PostPaymentResource>()
                 .ForMember(d => d.ClientReferenceId, o => o.MapFrom(r => r.ClientReferenceId))
                 .ForMember(d => d.AddressBookId, o => o.MapFrom(r => r.Vendor.Id))
                 .ForMember(d => d.PaymentAccountId, o => o.MapFrom(r => r.BankAccount.Id))
                 .ForMember(d => d.ReferenceNumber, o => o.MapFrom(r => r.CheckNumber))
                 .ForMember(d => d.PaymentDate, o => o.MapFrom(r => r.CheckDate))
-                .ForMember(d => d.PayToTheOrderOf, o => o.ResolveUsing(r => string.IsNullOrEmpty(r.Vendor.PayToTheOrderOf) ? r.Vendor.DisplayName : r.Vendor.PayToTheOrderOf))
-                .ForMember(d => d.Address, o => o.ResolveUsing(r => Mapper.Map<PostPaymentResourceAddress>(r.PayeeAddress)))
+                .ForMember(d => d.PayToTheOrderOf, o => o.MapFrom((r, dest) => string.IsNullOrEmpty(r.Vendor.PayToTheOrderOf) ? r.Vendor.DisplayName : r.Vendor.PayToTheOrderOf))
+                .ForMember(d => d.Address, o => o.MapFrom((r, dest) => Mapper.Map<PostPaymentResourceAddress>(r.PayeeAddress)))
                 .ForMember(d => d.Amount, o => o.MapFrom(r => r.Amount))
                 .ForMember(d => d.Memo, o => o.MapFrom(r => r.Memo))
                 .ForMember(d => d.EmailAddress, o => o.MapFrom(r => r.Vendor.Contact.Email))
-                .ForMember(d => d.Remittance, o => o.ResolveUsing(r => Mapper.Map<PostPaymentResourceRemittance[]>(r.Remittances)));
+                .ForMember(d => d.Remittance, o => o.MapFrom((r, dest) => Mapper.Map<PostPaymentResourceRemittance[]>(r.Remittances)));
 
-            Mapper.CreateMap<Address, PostPaymentResourceAddress>()
+            CreateMap<Address, PostPaymentResourceAddress>()
                 .ForMember(d => d.Line1, o => o.MapFrom(r => r.Line1))
                 .ForMember(d => d.Line2, o => o.MapFrom(r => r.Line2))
                 .ForMember(d => d.Line3, o => o.MapFrom(r => r.Line3))
@@ -336,8 +337,8 @@ namespace Melvivex.Shadow.DataAccess.Vp
                 .ForMember(d => d.State, o => o.MapFrom(r => r.StateProvince))
                 .ForMember(d => d.PostalCode, o => o.MapFrom(r => r.PostalCode));
 
-            Mapper.CreateMap<Remittance, PostPaymentResourceRemittance>()
-                .ForMember(d => d.BillId, o => o.ResolveUsing(r => r.Id == default(Guid) ? (Guid?) null : r.Id))
+            CreateMap<Remittance, PostPaymentResourceRemittance>()
+                .ForMember(d => d.BillId, o => o.MapFrom((r, dest) => r.Id == default(Guid) ? (Guid?) null : r.Id))
                 .ForMember(d => d.InvoiceNumber, o => o.MapFrom(r => r.InvoiceNumber))
                 .ForMember(d => d.InvoiceDate, o => o.MapFrom(r => r.InvoiceDate))
                 .ForMember(d => d.PaidAmount, o => o.MapFrom(r => r.AmountPaid))
@@ -347,7 +348,7 @@ namespace Melvivex.Shadow.DataAccess.Vp
 
             #region Sync.BillingAddress -> MailingAddressModel
 
-            Mapper.CreateMap<Melvivex.Shadow.Domain.Sync.Address, MailingAddressModel>()
+            CreateMap<Melvivex.Shadow.Domain.Sync.Address, MailingAddressModel>()
                 .ForMember(d => d.Address1, o => o.MapFrom(r => r.Line1))
                 .ForMember(d => d.Address2, o => o.MapFrom(r => r.Line2))
                 .ForMember(d => d.Address3, o => o.MapFrom(r => r.Line3))
@@ -359,7 +360,7 @@ namespace Melvivex.Shadow.DataAccess.Vp
 
             #endregion Sync.BillingAddress -> MailingAddressModel
 
-            Mapper.CreateMap<Melvivex.Shadow.Domain.Sync.Remittance, PaymentInvoiceReferenceModel>()
+            CreateMap<Melvivex.Shadow.Domain.Sync.Remittance, PaymentInvoiceReferenceModel>()
                 .ForMember(d => d.ClientReferenceId, o => o.MapFrom(r => r.ClientReferenceId))
                 .ForMember(d => d.AmountApplied, o => o.MapFrom(r => r.AppliedAmount))
                 .ForMember(d => d.GrossAmount, o => o.MapFrom(r => r.AmountPaid))
@@ -367,26 +368,26 @@ namespace Melvivex.Shadow.DataAccess.Vp
                 .ForMember(d => d.Id, o => o.MapFrom(r => r.Id))
                 .ForMember(d => d.InvoiceDate, o => o.MapFrom(r => r.InvoiceDate))
                 .ForMember(d => d.InvoiceNumber, o => o.MapFrom(r => r.InvoiceNumber))
-                .ForMember(d => d.IsVpx, o => o.UseValue(false));
+                .ForMember(d => d.IsVpx, o => o.MapFrom(r => false));
 
             #region Payment Receipt -> Receivables Payment Model
 
-            Mapper.CreateMap<PaymentReceipt, ReceivablesPaymentModel>()
+            CreateMap<PaymentReceipt, ReceivablesPaymentModel>()
                 .ForMember(d => d.AddressBookId, o => o.MapFrom(r => r.Customer.Id))
                 .ForMember(d => d.Amount, o => o.MapFrom(r => r.Amount))
-                .ForMember(d => d.InvoiceRemittances, o => o.ResolveUsing(r => Mapper.Map<PaymentReceiptInvoiceReferenceModel[]>(RemittanceAppliesInvoiceOrCreditMemo(r))))
+                .ForMember(d => d.InvoiceRemittances, o => o.MapFrom((r, dest) => Mapper.Map<PaymentReceiptInvoiceReferenceModel[]>(RemittanceAppliesInvoiceOrCreditMemo(r))))
                 .ForMember(d => d.PaymentDate, o => o.MapFrom(r => r.DocumentDate))
-                .ForMember(d => d.PaymentMethodType, o => o.ResolveUsing(r => MapPaymentMethodTypeDto(r.PaymentMethod)))
+                .ForMember(d => d.PaymentMethodType, o => o.MapFrom((r, dest) => MapPaymentMethodTypeDto(r.PaymentMethod)))
                 .ForMember(d => d.ReceivedDate, o => o.MapFrom(r => r.DocumentDate))
                 .ForMember(d => d.ReferenceNumber, o => o.MapFrom(r => r.ReferenceNumber))
-                .ForMember(d => d.ShowInUnappliedPayments, o => o.ResolveUsing(r => r.Amount > r.Remittance.Sum(x => x.AppliedAmount)));
+                .ForMember(d => d.ShowInUnappliedPayments, o => o.MapFrom((r, dest) => r.Amount > r.Remittance.Sum(x => x.AppliedAmount)));
 
-            Mapper.CreateMap<PaymentReceiptRemittance, PaymentReceiptInvoiceReferenceModel>()
+            CreateMap<PaymentReceiptRemittance, PaymentReceiptInvoiceReferenceModel>()
                 .ForMember(d => d.AmountApplied, o => o.MapFrom(r => r.AppliedAmount))
                 .ForMember(d => d.GrossAmount, o => o.MapFrom(r => r.AppliedAmount))
                 .ForMember(d => d.Discount, o => o.MapFrom(r => r.Discount))
-                .ForMember(d => d.IsVpx, o => o.UseValue(false))
-                .ForMember(d => d.Id, o => o.ResolveUsing(r => ResolveRemittanceId(r)))
+                .ForMember(d => d.IsVpx, o => o.MapFrom(r => false))
+                .ForMember(d => d.Id, o => o.MapFrom((r, dest) => ResolveRemittanceId(r)))
                 .ForMember(d => d.InvoiceNumber, o => o.MapFrom(r => r.InvoiceNumber))
                 .ForMember(d => d.InvoiceDate, o => o.MapFrom(r => r.InvoiceDate));
 
@@ -394,15 +395,15 @@ namespace Melvivex.Shadow.DataAccess.Vp
 
             #region Payment -> Payables Payment Model
 
-            Mapper.CreateMap<Payment, PayablesPaymentModel>()
+            CreateMap<Payment, PayablesPaymentModel>()
                 .ForMember(d => d.AddressBookId, o => o.MapFrom(r => r.Vendor.Id))
                 .ForMember(d => d.Amount, o => o.MapFrom(r => r.Amount))
-                .ForMember(d => d.InvoiceRemittances, o => o.ResolveUsing(r => Mapper.Map<PaymentInvoiceReferenceModel[]>(r.Remittances)))
+                .ForMember(d => d.InvoiceRemittances, o => o.MapFrom((r, dest) => Mapper.Map<PaymentInvoiceReferenceModel[]>(r.Remittances)))
                 .ForMember(d => d.PaymentDate, o => o.MapFrom(r => r.DocumentDate))
-                .ForMember(d => d.PaymentMethodType, o => o.ResolveUsing(r => MapPaymentMethodTypeDto(r.PaymentMethod)))
+                .ForMember(d => d.PaymentMethodType, o => o.MapFrom((r, dest) => MapPaymentMethodTypeDto(r.PaymentMethod)))
                 .ForMember(d => d.ReceivedDate, o => o.MapFrom(r => r.DocumentDate))
                 .ForMember(d => d.ReferenceNumber, o => o.MapFrom(r => r.CheckNumber))
-                .ForMember(d => d.ShowInUnappliedPayments, o => o.UseValue(false));
+                .ForMember(d => d.ShowInUnappliedPayments, o => o.MapFrom(r => false));
 
             #endregion Payment -> Payables Payment Model
         }
@@ -442,25 +443,25 @@ namespace Melvivex.Shadow.DataAccess.Vp
         }
         /// <summary>
         /// Matching ignores case because the name is lowercased first. Any unlisted name, including
-        /// an empty one, falls back to Cash, as gift card does. A null name throws on ToLower.
+        /// an empty one, falls back to OutOfBandOther, as cash and gift card do. A null name throws on ToLower.
         /// </summary>
         private static PaymentMethodTypeDto MapPaymentMethodTypeDto(string originalPaymentMethod)
         {
             switch (originalPaymentMethod.ToLower())
             {
-                case "cash": return PaymentMethodTypeDto.Cash;
-                case "check": return PaymentMethodTypeDto.Check;
-                case "american express": return PaymentMethodTypeDto.CreditCard;
-                case "discover": return PaymentMethodTypeDto.CreditCard;
-                case "mastercard": return PaymentMethodTypeDto.CreditCard;
-                case "visa": return PaymentMethodTypeDto.CreditCard;
-                case "debit card": return PaymentMethodTypeDto.EftDebit;
-                case "gift card": return PaymentMethodTypeDto.Cash;
-                case "eft": return PaymentMethodTypeDto.EftDebit;
-                case "ach": return PaymentMethodTypeDto.Ach;
-                case "wire": return PaymentMethodTypeDto.BankTransfer;
-                case "credit card": return PaymentMethodTypeDto.CreditCard;
-                default: return PaymentMethodTypeDto.Cash;
+                case "cash": return PaymentMethodTypeDto.OutOfBandOther;
+                case "check": return PaymentMethodTypeDto.OutOfBandCheck;
+                case "american express": return PaymentMethodTypeDto.OutOfBandCreditCard;
+                case "discover": return PaymentMethodTypeDto.OutOfBandCreditCard;
+                case "mastercard": return PaymentMethodTypeDto.OutOfBandCreditCard;
+                case "visa": return PaymentMethodTypeDto.OutOfBandCreditCard;
+                case "debit card": return PaymentMethodTypeDto.OutOfBandEft;
+                case "gift card": return PaymentMethodTypeDto.OutOfBandOther;
+                case "eft": return PaymentMethodTypeDto.OutOfBandEft;
+                case "ach": return PaymentMethodTypeDto.OutOfBandAch;
+                case "wire": return PaymentMethodTypeDto.OutOfBandWire;
+                case "credit card": return PaymentMethodTypeDto.OutOfBandCreditCard;
+                default: return PaymentMethodTypeDto.OutOfBandOther;
             }
         }
     }

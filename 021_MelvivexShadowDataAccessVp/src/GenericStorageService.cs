@@ -7,7 +7,6 @@ namespace Melvivex.Shadow.DataAccess.Vp
     using RalveVio.Core.CodeContracts;
     using RalveVio.Core.Log;
     using RalveVio.Core.VpAuth;
-    using RalveVio.Core.Log.Extensions;
 
     /// <summary>
     ///     Class GenericStorageService.

@@ -14,7 +14,6 @@ namespace Melvivex.Shadow.DataAccess.Vp
     using Properties;
     using RalveVio.Core.CodeContracts;
     using RalveVio.Core.Log;
-    using RalveVio.Core.Log.Extensions;
     using RalveVio.Core.VpAuth;
     using VpInvoice = Domain.Sync.Invoice;
 

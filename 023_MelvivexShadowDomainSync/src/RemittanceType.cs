@@ -1,11 +1,13 @@
 namespace Melvivex.Shadow.Domain.Sync
 {
 	/// <summary>
-	/// The two values match the ones in InvoiceType.
+	/// Invoice and CreditMemo match the ones in InvoiceType; Deduction is a negative line that is
+	/// neither.
 	/// </summary>
 	public enum RemittanceType
 	{
 		Invoice,
-		CreditMemo
+		CreditMemo,
+		Deduction
 	}
 }

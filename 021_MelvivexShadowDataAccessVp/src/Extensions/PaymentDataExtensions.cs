@@ -1,7 +1,5 @@
 using System;
 
-using Melvivex.Shadow.Core.Constants;
-using Melvivex.Shadow.Domain.Common.Exceptions;
 using Melvivex.Shadow.Domain.Sync;
 using Melvivex.Shadow.Domain.Vp.DataModel;
 using RalveVio.Core.CodeContracts;

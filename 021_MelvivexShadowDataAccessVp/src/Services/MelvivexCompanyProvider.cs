@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Melvivex.Api;
 using Newtonsoft.Json;
 using Melvivex.Shadow.Domain.Vp.Services;
 using Melvivex.Shadow.Domain.Vp.Properties;

@@ -34,7 +34,7 @@ namespace Melvivex.Shadow.DataAccess.Vp.Services
         // set.
         foreach (var linkedCustomer in linkedCustomers)
         {
-            linkedCustomer.LinkStatus = LinkStatus.LinkedMelvivex;
+            linkedCustomer.LinkStatus = LinkStatus.Linked;
         }
         return customers;
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using AutoMapper;
 using Melvivex.Shadow.Core.Extensions;
+using Melvivex.Shadow.DataAccess.Vp.Extensions;
 using Melvivex.Shadow.Domain.Sync;
 using Melvivex.Shadow.Domain.Sync.Services;
 using Melvivex.Shadow.Domain.Vp.Services;

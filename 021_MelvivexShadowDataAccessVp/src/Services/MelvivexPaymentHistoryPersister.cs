@@ -35,7 +35,7 @@ namespace Melvivex.Shadow.DataAccess.Vp.Services
         public Task<Payment[]> SendPaymentHistoriesAsync(Payment[] payments)
         {
             payments.ForEach(x => SendPaymentHistory(x));
-            return TaskEx.FromResult(payments);
+            return Task.FromResult(payments);
         }
 
         public void SendPaymentHistory(Payment payment)
@@ -45,13 +45,13 @@ namespace Melvivex.Shadow.DataAccess.Vp.Services
             {
                 var result = _session.PostAsJson(_sendPaymentHistoryUri.AbsoluteUri, Mapper.Map<PayablesPaymentModel>(payment));
 
-                // A non-success status marks the payment Failed and keeps the reason phrase as its
+                // A non-success status marks the payment as an error and keeps the reason phrase as its
                 // alert.
                 if (!result.IsSuccessStatusCode)
                 {
                     Telemetry.Error(result.StatusCode.ToString());
                     payment.AlertMessage = result.ReasonPhrase;
-                    payment.ResultStatus = ResultsStatusEnum.Failed;
+                    payment.ResultStatus = ResultsStatusEnum.Error;
                 }              
             }
             catch (Exception e)

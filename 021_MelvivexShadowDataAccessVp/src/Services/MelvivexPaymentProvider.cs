@@ -9,6 +9,7 @@ using Melvivex.Shadow.Domain.Vp.DataModel;
 using Melvivex.Shadow.Domain.Vp.Services;
 using RalveVio.Core.CodeContracts;
 using RalveVio.Core.Log;
+using Vendor = Melvivex.Shadow.Domain.Sync.Vendor;
 
 
 namespace Melvivex.Shadow.DataAccess.Vp.Services
@@ -71,7 +72,7 @@ namespace Melvivex.Shadow.DataAccess.Vp.Services
                 payment.Remittances = Mapper.Map<IEnumerable<Remittance>>(remittance.Item);
 
                 var details = _paymentsService.GetPaymentDetails(payment.SettlementId);
-                payment.PayeeAddress = Mapper.Map<Address>(details.Item.PayeeAddress);
+                payment.PayeeAddress = Mapper.Map<Domain.Sync.Address>(details.Item.PayeeAddress);
                 payment.Memo = details.Item.Memo;
             }
 

@@ -24,17 +24,17 @@ namespace Melvivex.Shadow.DataAccess.Vp.Services
             var response = _paymentReceiptService.SendReceipt(model);
 
             // A null response means the result is not known, not that it failed, so it is marked
-            // Unknown rather than Failed.
+            // as an alert rather than an error.
             if (response != null)
             {
                 receipt.ResultMessage = response.StatusMessage;
                 // The service's own message is kept whether the send succeeded or failed.
-                receipt.ResultStatus = response.IsSuccess ? ResultsStatusEnum.Success : ResultsStatusEnum.Failed;
+                receipt.ResultStatus = response.IsSuccess ? ResultsStatusEnum.Success : ResultsStatusEnum.Error;
                 return;
             }
 
             receipt.ResultMessage = Resources.PushReceiptResultUnknownMessage;
-            receipt.ResultStatus = ResultsStatusEnum.Unknown;
+            receipt.ResultStatus = ResultsStatusEnum.Alert;
         }
     }
 }

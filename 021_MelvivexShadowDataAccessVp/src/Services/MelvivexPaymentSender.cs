@@ -58,16 +58,16 @@ namespace Melvivex.Shadow.DataAccess.Vp.Services
                 switch (paymentSentModel.Status)
                 {
                     case "Closed":
-                        payment.Status = Domain.Sync.PaymentStatusEnum.Cleared;
+                        payment.Status = Domain.Sync.PaymentStatusEnum.Closed;
                         break;
                     case "PendingApproval":
-                        payment.Status = Domain.Sync.PaymentStatusEnum.Review;
+                        payment.Status = Domain.Sync.PaymentStatusEnum.PendingApproval;
                         break;
                     case "Scheduled":
                         payment.Status = Domain.Sync.PaymentStatusEnum.Scheduled;
                         break;
                     case "Staged":
-                        payment.Status = Domain.Sync.PaymentStatusEnum.Unscheduled;
+                        payment.Status = Domain.Sync.PaymentStatusEnum.Staged;
                         break;
                     default:
                         payment.Status = Domain.Sync.PaymentStatusEnum.Failed;
@@ -80,7 +80,7 @@ namespace Melvivex.Shadow.DataAccess.Vp.Services
         }
 
         /// <summary>
-        /// Voids by SettlementId. Status becomes Voided only when the service call returns without
+        /// Voids by SettlementId. Status becomes Void only when the service call returns without
         /// throwing.
         /// </summary>
         public void VoidPayment(Domain.Sync.Payment payment)
@@ -93,7 +93,7 @@ namespace Melvivex.Shadow.DataAccess.Vp.Services
                 Comments = Resources.PaymentVoidedThroughSyncComment
             };
             _paymentsService.VoidPaymentInMelvivex(vpPayment);
-            payment.Status= Domain.Sync.PaymentStatusEnum.Voided;
+            payment.Status= Domain.Sync.PaymentStatusEnum.Void;
         }
     }
 }

@@ -5,6 +5,7 @@ using Melvivex.Shadow.Domain.Vp.DataModel;
 using Melvivex.Shadow.Domain.Vp.Services;
 using RalveVio.Core.CodeContracts;
 using RalveVio.Core.Log;
+using Vendor = Melvivex.Shadow.Domain.Sync.Vendor;
 
 namespace Melvivex.Shadow.DataAccess.Vp.Services
 {

@@ -87,7 +87,8 @@ namespace Melvivex.Shadow.Domain.Vp.DataModel
         Receivables = 0,
         Receivable = 1,
         Payables = 2,
-        Payable = 3
+        Payable = 3,
+        Open = 4
     }
 
     /// <summary>
@@ -97,6 +98,7 @@ namespace Melvivex.Shadow.Domain.Vp.DataModel
     {
         Unspecified = 0,
         Draft = 100,
+        UnPublished = 200,
         InReview = 500,
         Finalized = 600,
         Closed = 1100,

@@ -47,6 +47,12 @@ namespace Melvivex.Shadow.Domain.Vp.DataModel
         public InvoiceAddressModel BillToAddress { get; set; }
         public string Notes { get; set; }
         public IEnumerable<InvoiceLineItemModel> LineItems { get; set; }
+        public decimal? Subtotal { get; set; }
+        public decimal? TaxAmount { get; set; }
+        public decimal? ShippingAmount { get; set; }
+        public decimal? Charges { get; set; }
+        public decimal? TradeDiscountAmount { get; set; }
+        public decimal? PrepaidAmount { get; set; }
     }
 
     public class InvoiceAddressModel
@@ -67,6 +73,7 @@ namespace Melvivex.Shadow.Domain.Vp.DataModel
     public class InvoiceLineItemModel
     {
         public string VendorItemNumber { get; set; }
+        public string CustomerItemNumber { get; set; }
         public string Description { get; set; }
         public decimal Quantity { get; set; }
         public decimal UnitPrice { get; set; }
@@ -80,12 +87,12 @@ namespace Melvivex.Shadow.Domain.Vp.DataModel
     /// </summary>
     public class PayablesBatchVoidResource
     {
-        public PayablesBatchVoidResource(List<Guid> invoiceIds)
+        public PayablesBatchVoidResource(ICollection<Guid> ids)
         {
-            InvoiceIds = invoiceIds;
+            Ids = ids;
         }
 
-        public List<Guid> InvoiceIds { get; }
+        public ICollection<Guid> Ids { get; set; }
         public string Justification { get; set; }
     }
 }

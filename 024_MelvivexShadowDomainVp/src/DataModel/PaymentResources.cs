@@ -49,6 +49,7 @@ namespace Melvivex.Shadow.Domain.Vp.DataModel
     public class PostPaymentResponseResource
     {
         public Guid Id { get; set; }
+        public Guid SettlementId { get; set; }
         public string ClientReferenceId { get; set; }
         public string ReferenceNumber { get; set; }
         public PaymentMethodTypeDto PaymentMethodType { get; set; }

@@ -1,6 +1,4 @@
 using System;
-using AutoMapper;
-using Melvivex.Shadow.DataAccess.Qb;
 using Melvivex.Shadow.DataAccess.Qb.Core;
 using Melvivex.Shadow.DataAccess.Qb.Repositories;
 using Melvivex.Shadow.Domain.Qb.XmlSchema;
@@ -15,7 +13,7 @@ namespace Melvivex.Shadow.Qb.Tests.DataAccess.Qb
     {
         static QuickBooksCompany()
         {
-            Mapper.Initialize(config => config.AddProfile<AutoMapperConfiguration>());
+            Maps.Initialize();
         }
 
         public QuickBooksCompany()

@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using Melvivex.Shadow.DataAccess.Vp;
+using Melvivex.Shadow.DataAccess.Vp.Services;
+using Melvivex.Shadow.Domain.Sync;
+using RalveVio.Core.Log;
+using RalveVio.Core.VpAuth;
+using Xunit;
+
+namespace Melvivex.Shadow.Qb.Tests.DataAccess.Vp
+{
+    /// <summary>
+    /// 021's clients over a signed-in session on the web service stand-in.
+    /// </summary>
+    public class WebServiceClientTests
+    {
+        private static readonly Guid VendorId = new Guid(WebService.VendorId);
+        private readonly IVpSession _session = WebService.Session;
+        private readonly string _suffix = Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        [Fact]
+        public void Bills_synced_up_are_listed_as_open_payables_with_their_amounts()
+        {
+            var invoices = new InvoiceClient(_session, new LogManager());
+            var number = "PM-" + _suffix;
+
+            var synced = invoices.SyncBills(new[]
+            {
+                new Bill { Vendor = new Vendor { Id = VendorId }, InvoiceNumber = number, TotalAmount = 412.50m, DocumentDate = DateTime.Today, DueDate = DateTime.Today.AddDays(30), Description = "Copy paper" }
+            });
+            var provider = new OpenBillsProvider(invoices, new LogManager());
+            var listed = provider.GetBills(30).Single(x => x.InvoiceNumber == number);
+            provider.GetBillDetails(listed);
+
+            Assert.Equal(synced.Single().Id, listed.Id);
+            Assert.Equal(VendorId, listed.Vendor.Id);
+            Assert.Equal(412.50m, listed.TotalAmount);
+            Assert.Equal(412.50m, listed.BalanceDue);
+            Assert.Equal("Copy paper", listed.Description);
+        }
+
+        [Fact]
+        public void A_vendor_added_and_linked_is_listed_with_its_link()
+        {
+            var meta = new MetaService(_session, new LogManager());
+            var melvivexVendor = new Vendor { Name = "Ink Works " + _suffix };
+            var quickBooksVendor = new Vendor { Name = melvivexVendor.Name, ClientReferenceId = "8000-" + _suffix };
+
+            new MelvivexVendorPersister(meta, new LogManager()).AddEntities(new[] { melvivexVendor });
+            new VendorUpLinkingService(new VendorLinkingService(meta)).LinkEntity(quickBooksVendor, melvivexVendor);
+            var listed = new MelvivexVendorProvider(new CompanyInfoProxy(_session)).GetAllVendors().Single(x => x.Name == melvivexVendor.Name);
+
+            Assert.NotNull(melvivexVendor.Id);
+            Assert.Equal(melvivexVendor.Id, listed.Id);
+            Assert.Equal(quickBooksVendor.ClientReferenceId, listed.ClientReferenceId);
+            Assert.Equal(LinkStatus.Linked, listed.LinkStatus);
+        }
+
+        [Fact]
+        public void Storage_reads_back_a_saved_value_and_nothing_for_an_unknown_key()
+        {
+            var storage = new GenericStorageService(_session, new LogManager());
+
+            storage.Save("RecentSyncTimes-" + _suffix, new[] { "Bills", "Payments" });
+
+            Assert.Equal(new[] { "Bills", "Payments" }, storage.Get<string[]>("RecentSyncTimes-" + _suffix));
+            Assert.Null(storage.Get<string[]>("Unknown-" + _suffix));
+        }
+
+        [Fact]
+        public void Voiding_an_unknown_bill_ends_in_the_service_error()
+        {
+            var invoices = new InvoiceClient(_session, new LogManager());
+            var id = Guid.NewGuid();
+
+            var error = Assert.Throws<VpApiErrorException>(() => invoices.VoidBills(new List<Bill> { new Bill { Id = id } }));
+
+            Assert.Equal(HttpStatusCode.NotFound, error.StatusCode);
+            Assert.Contains(id.ToString(), error.ErrorResponse.Messages.Single().Message);
+        }
+    }
+}

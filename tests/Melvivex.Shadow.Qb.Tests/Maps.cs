@@ -1,0 +1,25 @@
+using AutoMapper;
+
+namespace Melvivex.Shadow.Qb.Tests
+{
+    /// <summary>
+    /// The one static AutoMapper configuration of the tests, with the data-access profiles the
+    /// program adds.
+    /// </summary>
+    internal static class Maps
+    {
+        static Maps()
+        {
+            Mapper.Reset();
+            Mapper.Initialize(config =>
+            {
+                config.AddProfile<Melvivex.Shadow.DataAccess.Qb.AutoMapperConfiguration>();
+                config.AddProfile<Melvivex.Shadow.DataAccess.Vp.AutoMapperConfiguration>();
+            });
+        }
+
+        public static void Initialize()
+        {
+        }
+    }
+}
