@@ -1,7 +1,10 @@
 using System;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Microsoft.Practices.Prism.ViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
+using Unity.Lifetime;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Melvivex.ShadowCastQb.Controllers;
 using Melvivex.ShadowCastQb.UI;
@@ -32,8 +35,9 @@ namespace Melvivex.ShadowCastQb
         protected override void Run() {
             int exitCode = -1;
 
-            // Development flag to skip redist install
-            var commandlineArgs = Command.GetCommandLineArgs();
+            // Development flag to skip redist install. The command line is split here rather than by
+            // Command.GetCommandLineArgs, which calls into Windows' shell32.
+            var commandlineArgs = (Command.CommandLine ?? string.Empty).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             // Each argument is matched exactly and case-sensitively against "-devmode".
             _skipPrerequisites = commandlineArgs.Contains("-devmode");
 
@@ -47,14 +51,23 @@ namespace Melvivex.ShadowCastQb
                 if (this.Command.Display == Display.None || this.Command.Display == Display.Embedded) {
                     controller = new HeadlessApplicationController(context);
                 }else {
-                    controller = new ApplicationController(context, composition.Resolve<UI.App>());
+                    controller = CreateInteractiveController(composition, context);
                 }
+
+                // The controller's result becomes the exit code handed to the engine. It runs inside
+                // the using block, as the WPF application resolves its shell from the container.
+                exitCode = controller.Run();
             }
 
-            // The controller's result becomes the exit code handed to the engine.
-            exitCode = controller.Run();
-
             this.Engine.Quit(exitCode);
+        }
+
+        /// <summary>
+        /// Kept out of Run so that the headless path never loads the WPF assemblies.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private IApplicationController CreateInteractiveController(UnityContainer composition, ApplicationContext context) {
+            return new ApplicationController(context, composition.Resolve<UI.App>());
         }
 
         protected override void OnStartup(StartupEventArgs args) {

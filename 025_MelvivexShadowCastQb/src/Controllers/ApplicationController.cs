@@ -24,8 +24,8 @@ namespace Melvivex.ShadowCastQb.Controllers
         public int Run()
         {
             int detectStatus = _context.DetectAsync().Result;
-            // A positive status stops before any UI is shown and becomes the process result.
-            if (detectStatus > 0)
+            // A failed (negative) status stops before any UI is shown and becomes the process result.
+            if (detectStatus < 0)
             {
                 return detectStatus;
             }

@@ -26,15 +26,15 @@ namespace Melvivex.ShadowCastQb.Controllers
         /// <returns>the process return code</returns>
         public int Run()
         {
-            // Each step blocks until it completes; any positive status stops the sequence and is
-            // returned.
+            // Each step blocks until it completes; a failed (negative) status stops the sequence and
+            // is returned.
             int status = _context.DetectAsync().Result;
-            if ( status > 0 )
+            if ( status < 0 )
             {
                 return status;
             }
             status = _context.PlanAsync( _action ).Result;
-            if ( status > 0 )
+            if ( status < 0 )
             {
                 return status;
             }

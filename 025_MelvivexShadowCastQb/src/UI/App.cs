@@ -25,7 +25,7 @@ namespace Melvivex.ShadowCastQb.UI
             }
         }
 
-        protected override void OnStartup( StartupEventArgs e )
+        protected override void OnStartup( System.Windows.StartupEventArgs e )
         {
             base.OnStartup( e );
             ShutdownMode = ShutdownMode.OnMainWindowClose;
