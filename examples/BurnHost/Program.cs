@@ -87,7 +87,10 @@ namespace BurnHost
             var cmd = (Command)command;
             _ba = new BootstrapperApplicationFactory().Create(this, ref cmd);
             _ba.OnStartup();
-            _quit.WaitOne();
+            if (!_quit.WaitOne(TimeSpan.FromSeconds(20)))
+            {
+                throw new TimeoutException("The bootstrapper application did not quit.");
+            }
             return _exitCode;
         }
 
