@@ -28,7 +28,7 @@ namespace Melvivex.Shadow.Adapter.Shared
                     {
                         application.Resources.MergedDictionaries.Add(new ResourceDictionary
                         {
-                            Source = new Uri("Melvivex.Shadow.Adapter.Shared;component/Views/DataTemplates.xaml",
+                            Source = new Uri("Melvivex.Shadow.Erp;component/Views/DataTemplates.xaml",
                                 UriKind.Relative),
                         });
                     }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using DORSANO.Sync.Contracts.Clients;
 using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Services;
 

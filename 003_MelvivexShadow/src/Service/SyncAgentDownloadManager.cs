@@ -5,7 +5,6 @@ using log4net;
 using Melvivex.Shadow.CommonUI.Wpf;
 using Melvivex.Shadow.Core.Services;
 using Melvivex.Shadow.Properties;
-using DORSANO.Sync.Contracts.Clients;
 using CommonServiceLocator;
 using Melvivex.Shadow.OAuth;
 
