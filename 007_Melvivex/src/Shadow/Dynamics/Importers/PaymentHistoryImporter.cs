@@ -8,7 +8,6 @@ using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using Melvivex.Shadow.Dynamics.Contracts;
 using Melvivex.Shadow.Dynamics.Domain;
-using Melvivex.Shadow.Dynamics.Models;
 using Melvivex.Shadow.Dynamics.Parsers;
 using Melvivex.Shadow.Dynamics.Repositories;
 using Melvivex.Shadow.Dynamics.Utilities;
@@ -29,7 +28,7 @@ namespace Melvivex.Shadow.Dynamics.Importers
             IValidatorFactory validatorFactory,
             IParser<responseExportResultsVendorPaymentsVendorPayment> parser,
             ISyncAgentContext syncAgentContext,
-            IValidationContext validationContext,
+            Validator.IValidationContext validationContext,
             IFileSystemWrapper fileSystemWrapper,
             ITimeProvider timeProvider,
             Melvivex.ContextData.IGPConnectionContextData gpConnectionContextData,
@@ -113,12 +112,12 @@ namespace Melvivex.Shadow.Dynamics.Importers
         }
 
         /// <summary>
-        /// Keeps only payments that originate from the organization and have a status of Processed
+        /// Keeps only payments that originate from Melvivex and have a status of Processed
         /// or Pending. All other originators and statuses are dropped.
         /// </summary>
         protected override responseExportResultsVendorPaymentsVendorPayment[] FilterImportItems(IEnumerable<responseExportResultsVendorPaymentsVendorPayment> rawPayload)
         {
-            return rawPayload.Where(x => x.originator == responseExportResultsVendorPaymentsVendorPaymentOriginator.Organization 
+            return rawPayload.Where(x => x.originator == responseExportResultsVendorPaymentsVendorPaymentOriginator.Melvivex 
                                             && (x.status == responseExportResultsVendorPaymentsVendorPaymentStatus.Processed
                                                 || x.status == responseExportResultsVendorPaymentsVendorPaymentStatus.Pending))
                              .ToArray();

@@ -1,18 +1,16 @@
 using System;
+using Melvivex.Shadow.Core.Extensions;
 using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Adapter.Shared.Logging;
-using Melvivex.Shadow.Adapter.Shared.Messages;
 using Melvivex.Shadow.Adapter.Shared.Services;
 using Melvivex.Shadow.Adapter.Shared.MelvivexDataAccess;
 using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using Melvivex.Shadow.Core.Shadow.DataInterface;
-using Melvivex.Shadow.Core.Shadow.Localisation;
 using Melvivex.Shadow.Core.Shadow.Services;
 using Melvivex.Shadow.Core.Shadow.Services.Polling;
-using Melvivex.Shadow.Core.Shadow.Services.SqlPrerequisiteVerification;
 using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Dynamics.Repositories;
 using RalveVio.Core.VpAuth;
@@ -55,7 +53,7 @@ namespace Melvivex.Shadow.Dynamics.PollingService
             IPayablesClient payablesClient)
             : base(messenger, SyncOptions.PollOptionGroupingDictionary[SyncOptionsEnum.Payable], settingsService, gpConnectionContextData, telemetryPublisher, accountingPackagePollingService)
         {
-            this.RequireNotNull(() => messenger);
+            messenger.RequireNotNull(() => messenger);
             _messenger = messenger;
             _paymentClient = paymentClient;
             _sqlGpRepository = sqlGpRepository;
@@ -125,7 +123,7 @@ namespace Melvivex.Shadow.Dynamics.PollingService
 
         void FilterAlreadyImportedPayables(List<VpInvoiceFromVendor> invoices)
         {
-            this.RequireNotNull(() => invoices);
+            invoices.RequireNotNull(() => invoices);
             var existingVpDbPayables = _sqlGpRepository.QueryInQueueDomainItem<VpInvoiceFromVendor>();
             invoices.RemoveAll(x => existingVpDbPayables.Any(p => p.AddressBookClientReferenceId == x.AddressBookClientReferenceId && p.InvoiceNumber == x.InvoiceNumber ));
         }
