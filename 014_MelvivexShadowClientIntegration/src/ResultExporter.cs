@@ -8,7 +8,6 @@ using RalveVio.Core.Log;
 using RalveVio.Core.Utility.Csv;
 using RalveVio.Core.VpAuth;
 using Melvivex.Shadow.Client.Integration.Workflow;
-using Microsoft.Runtime.CompilerServices;
 using log4net;
 using System.IO;
 

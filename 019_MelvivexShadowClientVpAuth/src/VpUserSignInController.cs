@@ -5,13 +5,15 @@ using Melvivex.Shadow.Client.Integration.ViewModels;
 using RalveVio.Core;
 using RalveVio.Core.VpAuth;
 using Properties = Melvivex.Shadow.Client.VpAuth.Properties;
-using ViewModels = RalveVio.Core.ViewModel.SignIn;
 using CommonProperties = Melvivex.Shadow.Domain.Vp.Properties;
 using RalveVio.Core.Log;
 using RalveVio.Core.Telemetry;
 
 namespace Melvivex.Shadow.Client.VpAuth
 {
+    // Inside the namespace, so that it is found before the namespace Melvivex.Shadow.ViewModels.
+    using ViewModels = RalveVio.Core.ViewModel.SignIn;
+
     /// <summary>
     /// Supplies the user-facing prompts for the base sign-in flow; every prompt goes through
     /// GetViewModelResult, so each one is modal and blocking.

@@ -6,6 +6,10 @@ namespace Melvivex.Shadow.Domain.Sync
 	public enum LineTypeEnum
 	{
 		Account,
-		Item
+		Item,
+		// Other names the modules read the values under.
+		Category = Account,
+		Expense = Account,
+		GLACCOUNT = Account,
 	}
 }

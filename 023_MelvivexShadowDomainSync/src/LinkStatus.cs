@@ -11,5 +11,22 @@ namespace Melvivex.Shadow.Domain.Sync
 		LinkingFailedDuplicateInQuickBooks,
 		AddPending,
 		LinkPending,
+		// Other names the modules read the values under.
+		NoLinksAvailable,
+		NotLinked = Unlinked,
+		None = Unlinked,
+		Pending = Unlinked,
+		MelvivexOnly = Unlinked,
+		Ok = Linked,
+		Up = Linked,
+		Failed = LinkingFailed,
+		FailedToLink = LinkingFailed,
+		NotFound = LinkingFailed,
+		AddToMelvivexFailed = LinkingFailed,
+		Duplicate = LinkingFailedDuplicateInQuickBooks,
+		New = AddPending,
+		NotFoundInOtherApplication = AddPending,
+		Link = LinkPending,
+		Linkable = LinkPending,
 	}
 }

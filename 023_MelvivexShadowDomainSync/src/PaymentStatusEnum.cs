@@ -14,5 +14,9 @@ namespace Melvivex.Shadow.Domain.Sync
 		Void,
 		Rejected,
         PendingOptimization,
+		// Other names the modules read the values under.
+		Sent = Closed,
+		Error = Failed,
+		PaymentVoid = Void,
     }
 }

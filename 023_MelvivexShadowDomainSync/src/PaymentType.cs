@@ -6,6 +6,8 @@ namespace Melvivex.Shadow.Domain.Sync
 	public enum PaymentType
 	{
 		Bill,
-		Check
+		Check,
+		// Other names the modules read the values under.
+		VendorBill = Bill,
 	}
 }

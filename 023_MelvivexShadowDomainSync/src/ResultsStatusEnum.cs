@@ -7,6 +7,18 @@ namespace Melvivex.Shadow.Domain.Sync
     {
         Success,
         Error,
-        Alert
+        Alert,
+        // Other names the modules read the values under.
+        Pass = Success,
+        Fail = Error,
+        Failed = Error,
+        Failure = Error,
+        Warn = Alert,
+        Warning = Alert,
+        Warnings = Alert,
+        Invalid,
+        SkippedInvalid = Invalid,
+        Nonmatching = Invalid,
+        InProcess,
 	}
 }

@@ -14,6 +14,12 @@ namespace Melvivex.Shadow.Domain.Sync
 		ReceiptsDown,
 		InvoicesUp,
 		InvoicesDown,
-        None
+        None,
+		// Other names the modules read the values under.
+		Invoice = InvoicesDown,
+		InvoiceUp = InvoicesUp,
+		MakePayment = PaymentCommandsUp,
+		ReceiptDown = ReceiptsDown,
+		ReceiptUp = ReceiptsUp,
 	}
 }

@@ -54,5 +54,22 @@ namespace Melvivex.Shadow.Core.Extensions
         {
             return value?.Split(',', ';').Select(e => e.Trim()).FirstOrDefault(IsValidEmail);
         }
+
+        /// <summary>
+        /// Formats the value with the invariant culture.
+        /// </summary>
+        public static string FormatInvariant(this string format, params object[] args)
+        {
+            return string.Format(CultureInfo.InvariantCulture, format, args);
+        }
+
+        /// <summary>
+        /// The value without the characters a file name may not hold.
+        /// </summary>
+        public static string RemoveIllegalFileNameChars(this string value)
+        {
+            var illegal = System.IO.Path.GetInvalidFileNameChars();
+            return new string(value.Where(c => !illegal.Contains(c)).ToArray());
+        }
     }
 }

@@ -10,7 +10,6 @@ using Melvivex.Shadow.Domain.Sync;
 using RalveVio.Core;
 using RalveVio.Core.CodeContracts;
 using RalveVio.Core.Log;
-using Microsoft.Threading.Tasks;
 using System.Collections.Generic;
 using log4net;
 using Melvivex.Shadow.Core;

@@ -18,7 +18,6 @@ namespace Melvivex.Shadow.Client.Bills.Controllers
     using Melvivex.Shadow.Domain.Sync.Services;
     using RalveVio.Core.CodeContracts;
     using RalveVio.Core.Log;
-    using RalveVio.Core.Response;
 
     using ReceiveBillResult = Melvivex.Shadow.Domain.Sync.ReceiveBillResult;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.Threading.Tasks;
 using Melvivex.Shadow.Client.Bills.Authorizers;
 using Melvivex.Shadow.Client.Bills.Properties;
 using Melvivex.Shadow.Client.Common.ViewModels;

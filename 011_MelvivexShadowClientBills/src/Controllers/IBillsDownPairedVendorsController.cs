@@ -1,5 +1,4 @@
 using Melvivex.Shadow.Client.Bills.ViewModels;
-using Melvivex.Shadow.Client.Bills.ViewModels.Mappers;
 using Melvivex.Shadow.Client.Common.ViewModels;
 using Melvivex.Shadow.Client.Integration.Authorization;
 using Melvivex.Shadow.Client.Integration.ViewModels;
@@ -9,13 +8,10 @@ using RalveVio.Core.Log;
 using System.Threading.Tasks;
 using AutoMapper;
 using Melvivex.Shadow.Client.Bills.Properties;
-using Melvivex.Shadow.Domain.Vp.Resources.Properties;
 using Melvivex.Shadow.Domain.Vp.Services;
-using Melvivex.Shadow.Domain.Vp.Services.Internal;
 using Melvivex.Shadow.Domain.Sync.Extensions;
 using RalveVio.Core;
 using PublicResources = Melvivex.Shadow.Client.StringResources.Properties.PublicResources;
-using Resource = Melvivex.Shadow.Client.Common.Properties.Resource;
 
 namespace Melvivex.Shadow.Client.Bills.Controllers
 {

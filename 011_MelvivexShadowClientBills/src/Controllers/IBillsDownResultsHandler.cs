@@ -1,7 +1,5 @@
 using Melvivex.Shadow.Client.Bills.ViewModels;
-using Melvivex.Shadow.Client.Bills.ViewModels.Mappers;
 using Melvivex.Shadow.Client.Common.ViewModels;
-using Melvivex.Shadow.Client.Integration.Infrastructure;
 using Melvivex.Shadow.Client.Integration.ViewModels;
 using Melvivex.Shadow.Client.Integration.Workflow;
 using Melvivex.Shadow.Domain.Sync;
@@ -9,7 +7,6 @@ using RalveVio.Core.Log;
 using System.Threading.Tasks;
 using AutoMapper;
 using Melvivex.Shadow.Client.Bills.Properties;
-using Melvivex.Shadow.Domain.Vp.Resources.Properties;
 using Melvivex.Shadow.Domain.Vp.Services;
 using PublicResources = Melvivex.Shadow.Client.StringResources.Properties.PublicResources;
 

@@ -7,7 +7,6 @@ namespace Melvivex.Shadow.Client.Bills.Controllers
 
     using GalaSoft.MvvmLight.Messaging;
 
-    using Microsoft.Threading.Tasks;
 
     using Melvivex.Shadow.Client.Bills.Properties;
     using Melvivex.Shadow.Client.Bills.Providers;

@@ -6,7 +6,6 @@ using AutoMapper;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Client.Bills.Providers;
 using Melvivex.Shadow.Client.Bills.ViewModels;
-using Melvivex.Shadow.Client.Bills.ViewModels.Mappers;
 using Melvivex.Shadow.Client.Common.ViewModels;
 using Melvivex.Shadow.Client.Integration.Bus;
 using Melvivex.Shadow.Client.Integration.Telemetry;
@@ -106,7 +105,7 @@ namespace Melvivex.Shadow.Client.Bills.Controllers
                                         });
 
                             return new BillsUpSelectionViewModel(availableBills, Resource.BillsUpHeaderText,
-                                Resource.UploadBillsButtonText, _workflowManager, _logManager, _userSettings.MaxBillAgeDays, _recentSyncTimesService.GetLastLocalSyncTimeForType(SyncType.Bills),
+                                Resource.UploadBillsButtonText, _workflowManager, _logManager, _userSettings.MaxBillAgeDays, _recentSyncTimesService.GetLastLocalSyncTimeForType(SyncType.BillsUp),
                                 s => { _userSettings.MaxBillAgeDays = s; return _userSettings; }, _documentExclusionService, _userSettings);
                         });
             var selectionResult =

@@ -11,18 +11,18 @@ namespace Melvivex.Shadow.Client.Bills.Infrastructure {
     /// one bill each.
     /// </summary>
     public class BillsProfile : Profile {
-        protected override void Configure() {
-            Mapper.CreateMap<Bill, BillViewModel>().ForMember(d => d.Bill, o => o.MapFrom(r => r));
+        public BillsProfile() {
+            CreateMap<Bill, BillViewModel>().ForMember(d => d.Bill, o => o.MapFrom(r => r));
             // Mapping back to Bill sets no members; the wrapped Bill is taken directly instead.
-            Mapper.CreateMap<BillViewModel, Bill>().ForAllMembers(o => o.Ignore());
+            CreateMap<BillViewModel, Bill>().ForAllMembers(o => o.Ignore());
 
             // Unwraps each view model to its Bill, so the result array keeps the same order and
             // length.
-            Mapper.CreateMap<WorkflowResult<BillViewModel[]>, WorkflowResult<Bill[]>>().ForMember(d => d.Result, o => o.MapFrom(r => r.Result.Select(x => x.Bill).ToArray())).ForMember(d => d.Status, o => o.MapFrom(r => r.Status));
+            CreateMap<WorkflowResult<BillViewModel[]>, WorkflowResult<Bill[]>>().ForMember(d => d.Result, o => o.MapFrom(r => r.Result.Select(x => x.Bill).ToArray())).ForMember(d => d.Status, o => o.MapFrom(r => r.Status));
 
             // DueDate shows as "-" when TotalAmount is zero or negative; Count is always 1 because
             // each summary covers a single bill.
-            Mapper.CreateMap<Bill, PushBillResult>().ForMember(d => d.VendorName, o => o.ResolveUsing(r => ((TradingPartner) r.Vendor)?.Name)).ForMember(d => d.Vendor, o => o.MapFrom(r => r.Vendor)).ForMember(d => d.InvoiceNumber, o => o.MapFrom(r => r.InvoiceNumber)).ForMember(d => d.AmountValue, o => o.MapFrom(r => r.TotalAmount)).ForMember(d => d.CreatedDate, o => o.MapFrom(r => r.DocumentDate)).ForMember(d => d.DueDate, o => o.MapFrom(r=> r.TotalAmount > 0 ? r.DueDate.ToString("d") : "-")).ForMember(d => d.Count, o => o.UseValue(1)).ForMember(d => d.Id, o => o.MapFrom(r => r.Id));
+            CreateMap<Bill, PushBillResult>().ForMember(d => d.VendorName, o => o.MapFrom((r, d) => ((TradingPartner) r.Vendor)?.Name)).ForMember(d => d.Vendor, o => o.MapFrom(r => r.Vendor)).ForMember(d => d.InvoiceNumber, o => o.MapFrom(r => r.InvoiceNumber)).ForMember(d => d.AmountValue, o => o.MapFrom(r => r.TotalAmount)).ForMember(d => d.CreatedDate, o => o.MapFrom(r => r.DocumentDate)).ForMember(d => d.DueDate, o => o.MapFrom(r=> r.TotalAmount > 0 ? r.DueDate.ToString("d") : "-")).ForMember(d => d.Count, o => o.MapFrom(r => 1)).ForMember(d => d.Id, o => o.MapFrom(r => r.Id));
         }
     }
 }

@@ -37,8 +37,8 @@ namespace Melvivex.Shadow.Client.Bills.Strategy
             if (selectableDocuments == null || !selectableDocuments.Any())
                 throw new AutoSyncCancellationException("No bills available to sync to QuickBooks");
 
-            // The result is already computed; TaskEx.Run only wraps it in a task.
-            return TaskEx.Run(() => new WorkflowResult<Bill[]>(WorkflowStatus.Success, selectableDocuments));
+            // The result is already computed; Task.Run only wraps it in a task.
+            return Task.Run(() => new WorkflowResult<Bill[]>(WorkflowStatus.Success, selectableDocuments));
         }
 
         private void SetDocumentsExclusionStatus(Bill[] availableDocuments)

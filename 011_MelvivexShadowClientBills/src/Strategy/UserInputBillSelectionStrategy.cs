@@ -46,7 +46,7 @@ namespace Melvivex.Shadow.Client.Bills.Strategy
             // The callback writes a new maximum bill age back into the user settings and hands the
             // settings object back to the view model, so the age filter chosen in the view
             // persists.
-            var siteSelectionViewModel = new BillsDownSelectionViewModel(availableDocuments.Select(x => new BillDownViewModel(x, _billDownValidator)), items, accounts, packageClasses, _workflowManager, Properties.Resources.BillsDownHeaderText, Properties.Resources.ReceiveBillsButtonText, _logManager, _userSettings.MaxBillAgeDays, _recentSyncTimesService.GetLastLocalSyncTimeForType(SyncType.Bills), s =>
+            var siteSelectionViewModel = new BillsDownSelectionViewModel(availableDocuments.Select(x => new BillDownViewModel(x, _billDownValidator)), items, accounts, packageClasses, _workflowManager, Properties.Resources.BillsDownHeaderText, Properties.Resources.ReceiveBillsButtonText, _logManager, _userSettings.MaxBillAgeDays, _recentSyncTimesService.GetLastLocalSyncTimeForType(SyncType.BillsDown), s =>
                 {
                     _userSettings.MaxBillAgeDays = s;
                     return _userSettings;

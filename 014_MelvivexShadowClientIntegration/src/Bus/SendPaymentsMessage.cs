@@ -1,7 +1,6 @@
 using System.Linq;
 using Melvivex.Shadow.Client.Integration.Telemetry;
 using Melvivex.Shadow.Client.Integration.Workflow;
-using RalveVio.Core.VpHttp;
 
 namespace Melvivex.Shadow.Client.Integration.Bus
 {

@@ -6,6 +6,14 @@ namespace Melvivex.Shadow.Client.Integration.Bus
     public enum TelemetrySyncDirection
     {
         ToQuickBooks,
-        ToMelvivex
+        ToMelvivex,
+        // Other names the modules read the values under.
+        Down = ToQuickBooks,
+        Receive = ToQuickBooks,
+        Inbound = ToQuickBooks,
+        Up = ToMelvivex,
+        Outbound = ToMelvivex,
+        Melvivex = ToMelvivex,
+        AccountingPackageToMelvivex = ToMelvivex,
     }
 }

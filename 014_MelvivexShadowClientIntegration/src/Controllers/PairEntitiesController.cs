@@ -7,7 +7,6 @@ using Melvivex.Shadow.Client.Integration.Linking;
 using Melvivex.Shadow.Client.Integration.Workflow;
 using Melvivex.Shadow.Domain.Sync;
 using Melvivex.Shadow.Domain.Sync.Services;
-using Melvivex.Shadow.Domain.Sync.ViewModels;
 using RalveVio.Core.CodeContracts;
 using RalveVio.Core.Log;
 

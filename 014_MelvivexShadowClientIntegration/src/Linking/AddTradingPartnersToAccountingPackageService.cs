@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melvivex.Shadow.Domain.Sync;
+using Melvivex.Shadow.Core.Extensions;
 using Melvivex.Shadow.Domain.Sync.Services;
 using RalveVio.Core.CodeContracts;
 

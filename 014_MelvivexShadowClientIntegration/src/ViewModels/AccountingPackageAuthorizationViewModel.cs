@@ -3,7 +3,7 @@ using RalveVio.Core.Log;
 
 namespace Melvivex.Shadow.Client.Integration.ViewModels
 {
-    using Domain.Sync;
+    using Shadow.Domain.Sync;
     using Properties;
     using Workflow;
 

@@ -3,6 +3,7 @@ using System.CodeDom;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
+using Melvivex.Shadow.Client.Common.ViewModels;
 using Melvivex.Shadow.Client.Integration.Telemetry;
 using Melvivex.Shadow.Client.Integration.ViewModels.Linking;
 using Melvivex.Shadow.Client.Integration.Views;

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Melvivex.Shadow.Client.Common.ViewModels;
-using Melvivex.Shadow.Client.Common.Views;
 using Melvivex.Shadow.Client.Integration.Workflow;
 
 namespace Melvivex.Shadow.Client.Integration.ViewModels

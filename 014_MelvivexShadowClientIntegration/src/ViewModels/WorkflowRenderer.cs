@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
-using Melvivex.Shadow.Client.Common.AttachedProperties;
 using Melvivex.Shadow.Client.Common.ViewModels;
 using Melvivex.Shadow.Client.Integration.Bus;
 using Melvivex.Shadow.Client.Integration.Workflow;

@@ -13,7 +13,6 @@ using RalveVio.Core;
 using RalveVio.Core.CodeContracts;
 using RalveVio.Core.Log;
 using System.Collections.Generic;
-using Microsoft.Runtime.CompilerServices;
 
 namespace Melvivex.Shadow.Client.Integration.Workflow
 {
@@ -83,7 +82,7 @@ namespace Melvivex.Shadow.Client.Integration.Workflow
         /// </summary>
         public async Task<T> RunAsync<T>(Func<T> action)
         {
-            return await TaskEx.Run(() =>
+            return await Task.Run(() =>
             {
                 using (GetCancellationDisabledContext())
                 {

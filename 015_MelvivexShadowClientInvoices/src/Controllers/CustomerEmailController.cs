@@ -7,7 +7,6 @@ namespace Melvivex.Shadow.Client.Invoices.Controllers
 
     using AutoMapper;
 
-    using Microsoft.Threading.Tasks;
 
     using log4net;
 

@@ -64,8 +64,8 @@ namespace Melvivex.Shadow.Client.Invoices.Controllers
             {
                 Count = receiveInvoiceResults.Count(),
                 TotalAmount = receiveInvoiceResults.Sum(x => x.Amount),
-                SuccessCount = receiveInvoiceResults.Count(x => x.ReceiveStatus == ReceiveStatus.Completed || x.ReceiveStatus == ReceiveStatus.Alert),
-                SuccessAmount = receiveInvoiceResults.Where(x => x.ReceiveStatus == ReceiveStatus.Completed || x.ReceiveStatus == ReceiveStatus.Alert).Sum(x => x.Amount),
+                SuccessCount = receiveInvoiceResults.Count(x => x.ReceiveStatus == ReceiveStatus.Success || x.ReceiveStatus == ReceiveStatus.Alert),
+                SuccessAmount = receiveInvoiceResults.Where(x => x.ReceiveStatus == ReceiveStatus.Success || x.ReceiveStatus == ReceiveStatus.Alert).Sum(x => x.Amount),
                 ErrorCount = receiveInvoiceResults.Count(x => x.ReceiveStatus == ReceiveStatus.Error),
                 ErrorAmount = receiveInvoiceResults.Where(x => x.ReceiveStatus == ReceiveStatus.Error).Sum(x => x.Amount),
             })

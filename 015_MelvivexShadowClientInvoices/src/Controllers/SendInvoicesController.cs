@@ -6,7 +6,6 @@ using AutoMapper;
 using FluentValidation;
 using GalaSoft.MvvmLight.Messaging;
 using log4net;
-using Microsoft.Threading.Tasks;
 using Melvivex.Shadow.Client.Common.Extensions;
 using Melvivex.Shadow.Client.Integration.Bus;
 using Melvivex.Shadow.Client.Integration.ViewModels;

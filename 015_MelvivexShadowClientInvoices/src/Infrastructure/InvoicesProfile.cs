@@ -16,35 +16,35 @@ namespace Melvivex.Shadow.Client.Invoices.Infrastructure
     public class InvoicesProfile : Profile
     {
         /// <summary>
-        /// This method needs to be implemented in order to create the maps in the profile.
+        /// Creates the maps of this profile.
         /// </summary>
         [SuppressMessage("Microsoft.Maintainability", "CA1505:AvoidUnmaintainableCode")]
-        protected override void Configure()
+        public InvoicesProfile()
         {
             // The invoice itself is kept whole inside the view model. Selected is screen state and
             // starts unset.
-            Mapper.CreateMap<SyncInvoice, InvoiceViewModel>()
+            CreateMap<SyncInvoice, InvoiceViewModel>()
                 .ForMember(d => d.Invoice, o => o.MapFrom(r => r))
                 .ForMember(d => d.Selected, o => o.Ignore());
 
             // The reverse map ignores every member, so a view model never writes values back into
             // an invoice.
-            Mapper.CreateMap<InvoiceViewModel, SyncInvoice>()
+            CreateMap<InvoiceViewModel, SyncInvoice>()
                 .ForAllMembers(o => o.Ignore());
 
             // Only the wrapped invoices and the status are copied back. The screen-only selection
             // flag is dropped with each view model.
-            Mapper.CreateMap<Shadow.Client.Common.ViewModels.WorkflowResult<InvoiceViewModel[]>
+            CreateMap<Shadow.Client.Common.ViewModels.WorkflowResult<InvoiceViewModel[]>
                     , Shadow.Client.Common.ViewModels.WorkflowResult<SyncInvoice[]>>()
                     .ForMember(d => d.Result
                             , o => o.MapFrom(r => r.Result.Select(x => x.Invoice).ToArray()))
                     .ForMember(d => d.Status, o => o.MapFrom(r => r.Status));
 
-            Mapper.CreateMap<Contact, Shadow.Domain.Sync.Contact>();
+            CreateMap<Contact, Shadow.Domain.Sync.Contact>();
 
             // Name fills both Name and CompanyName, so the reverse map picks up the same value.
             // Shipping address and pay-to-the-order-of are not carried over.
-            Mapper.CreateMap<MelvivexCustomer, Shadow.Domain.Sync.Customer>()
+            CreateMap<MelvivexCustomer, Shadow.Domain.Sync.Customer>()
                     .ForMember(d => d.Id, o => o.MapFrom(r => r.Id))
                     .ForMember(d => d.Name, o => o.MapFrom(r => r.Name))
                     .ForMember(d => d.CompanyName, o => o.MapFrom(r => r.Name))
@@ -58,41 +58,41 @@ namespace Melvivex.Shadow.Client.Invoices.Infrastructure
             // The email is passed through ParseValidEmail before it reaches the contact. This map
             // reads Contact.Email without a null check, so the customer's Contact is expected to
             // be set.
-            Mapper.CreateMap<Shadow.Domain.Sync.Customer, Contact>()
+            CreateMap<Shadow.Domain.Sync.Customer, Contact>()
                     .ForMember(d => d.Email, o => o.MapFrom(r => r.Contact.Email.ParseValidEmail()));
 
             // The display name prefers CompanyName and falls back to Name when CompanyName is null
             // or empty. Contact is built from the whole customer through the Customer-to-Contact
             // map.
-            Mapper.CreateMap<Shadow.Domain.Sync.Customer, MelvivexCustomer>()
+            CreateMap<Shadow.Domain.Sync.Customer, MelvivexCustomer>()
                     .ForMember(d => d.Id, o => o.MapFrom(r => r.Id))
-                    .ForMember(d => d.Name, o => o.ResolveUsing(r => !string.IsNullOrEmpty(r.CompanyName) ? r.CompanyName : r.Name))
+                    .ForMember(d => d.Name, o => o.MapFrom((r, d) => !string.IsNullOrEmpty(r.CompanyName) ? r.CompanyName : r.Name))
                     .ForMember(d => d.Contact, o => o.MapFrom(r => r));
 
             // Id is ignored so a record read from the accounting file does not set the customer's
             // Id.
-            Mapper.CreateMap<CustomerRet, MelvivexCustomer>()
+            CreateMap<CustomerRet, MelvivexCustomer>()
                 .ForMember(d => d.Id, o => o.Ignore());
 
-            Mapper.CreateMap<Shadow.Domain.Sync.Address, Address>();
-            Mapper.CreateMap<Address, Shadow.Domain.Sync.Address>();
+            CreateMap<Shadow.Domain.Sync.Address, Address>();
+            CreateMap<Address, Shadow.Domain.Sync.Address>();
 
-            Mapper.CreateMap<Shadow.Domain.Sync.InvoiceLineItem, SyncInvoiceLineItemRequest>()
+            CreateMap<Shadow.Domain.Sync.InvoiceLineItem, SyncInvoiceLineItemRequest>()
                 .ForMember(d => d.PurchaseOrderLineNumber, o => o.Ignore())
                 .ForMember(d => d.PurchaseOrderNumber, o => o.Ignore())
                 .ForMember(d => d.Type, o => o.Ignore());
 
-            Mapper.CreateMap<Shadow.Domain.Sync.Contact, Shadow.Domain.Vp.DataModel.NetworkContact>();
+            CreateMap<Shadow.Domain.Sync.Contact, Shadow.Domain.Vp.DataModel.NetworkContact>();
             // Address fields are read from BillingAddress only. Every company built here is marked
             // as a supplier in the network address book.
-            Mapper.CreateMap<Shadow.Domain.Sync.Customer, NetworkCompany>()
+            CreateMap<Shadow.Domain.Sync.Customer, NetworkCompany>()
                     .ForMember(d => d.Address1, o => o.MapFrom(r => r.BillingAddress.Line1))
                     .ForMember(d => d.Address2, o => o.MapFrom(r => r.BillingAddress.Line2))
                     .ForMember(d => d.City, o => o.MapFrom(r => r.BillingAddress.City))
                     .ForMember(d => d.State, o => o.MapFrom(r => r.BillingAddress.StateProvince))
                     .ForMember(d => d.PostalCode, o => o.MapFrom(r => r.BillingAddress.PostalCode))
-                    .ForMember(d => d.Relationship, o => o.UseValue(AddressBookRelationship.Supplier));
-            Mapper.CreateMap<Shadow.Domain.Sync.Customer, NetworkAddressBook>()
+                    .ForMember(d => d.Relationship, o => o.MapFrom(r => AddressBookRelationship.Supplier));
+            CreateMap<Shadow.Domain.Sync.Customer, NetworkAddressBook>()
                     .ForMember(d => d.AddressBookId, o => o.MapFrom(r => r.Id))
                     .ForMember(d => d.ClientReferenceId, o => o.MapFrom(r => r.ClientReferenceId))
                     .ForMember(d => d.Company, o => o.MapFrom(r => r))
@@ -101,16 +101,16 @@ namespace Melvivex.Shadow.Client.Invoices.Infrastructure
             // The send summary describes one invoice, so Count is always 1. HasReceiptApplied is
             // true whenever the remaining balance differs from the total, e.g. a total of 100 with
             // 40 remaining means a payment was applied.
-            Mapper.CreateMap<SyncInvoice, SendInvoiceResult>()
-                .ForMember(d => d.CustomerJobName, o => o.ResolveUsing(r => r.CustomerJob?.Name))
+            CreateMap<SyncInvoice, SendInvoiceResult>()
+                .ForMember(d => d.CustomerJobName, o => o.MapFrom((r, d) => r.CustomerJob?.Name))
                 .ForMember(d => d.Succeeded, o => o.Ignore())
                 .ForMember(d => d.InvoiceNumber, o => o.MapFrom(r => r.InvoiceNumber))
-                .ForMember(d => d.CustomerName, o => o.ResolveUsing(r => r.Customer?.Name))
+                .ForMember(d => d.CustomerName, o => o.MapFrom((r, d) => r.Customer?.Name))
                 .ForMember(d => d.Amount, o => o.MapFrom(r => r.TotalAmount))
                 .ForMember(d => d.InvoiceDate, o => o.MapFrom(r => r.DocumentDate))
                 .ForMember(d => d.DueDate, o => o.MapFrom(r => r.DueDate))
-                .ForMember(d => d.Count, o => o.UseValue(1))
-                .ForMember(d => d.HasReceiptApplied, o => o.ResolveUsing(r => r.BalanceRemaining != r.TotalAmount));
+                .ForMember(d => d.Count, o => o.MapFrom(r => 1))
+                .ForMember(d => d.HasReceiptApplied, o => o.MapFrom((r, d) => r.BalanceRemaining != r.TotalAmount));
         }
     }
 }

@@ -8,7 +8,6 @@ using Melvivex.Shadow.Domain.Sync;
 using Melvivex.Shadow.Domain.Sync.Services;
 using Melvivex.Shadow.Client.Payments.Properties;
 using RalveVio.Core.CodeContracts;
-using RalveVio.Core.Core;
 using RalveVio.Core.Log;
 
 namespace Melvivex.Shadow.Client.Payments.Controllers

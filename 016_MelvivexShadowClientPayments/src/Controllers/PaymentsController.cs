@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using log4net;
-using Melvivex.Shadow.Client.Integration.Shell.Bundles;
 using Melvivex.Shadow.Client.Integration.ViewModels;
 using Melvivex.Shadow.Client.Integration.Workflow;
 using Melvivex.Shadow.Client.Payments.Controllers.PaymentHistoryUp;

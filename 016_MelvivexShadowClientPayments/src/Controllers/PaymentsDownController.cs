@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Threading.Tasks;
-using Melvivex.Shadow.Client.Integration.Shell.Bundles;
 using Melvivex.Shadow.Client.Integration.ViewModels;
 using Melvivex.Shadow.Client.Integration.Workflow;
 using Melvivex.Shadow.Client.Payments.Authorizer;

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Melvivex.Shadow.Client.Common.ViewModels;
 using Melvivex.Shadow.Client.Integration.Controllers;
-using Melvivex.Shadow.Client.Integration.Diagnostics;
 using Melvivex.Shadow.Client.Integration.Linking;
 using Melvivex.Shadow.Client.Integration.ViewModels;
 using Melvivex.Shadow.Client.Integration.Workflow;
@@ -10,7 +9,6 @@ using Melvivex.Shadow.Domain.Sync;
 using Melvivex.Shadow.Domain.Sync.Services;
 using Melvivex.Shadow.Client.Payments.Properties;
 using RalveVio.Core.CodeContracts;
-using RalveVio.Core.Core;
 using RalveVio.Core.Log;
 
 namespace Melvivex.Shadow.Client.Payments.Controllers

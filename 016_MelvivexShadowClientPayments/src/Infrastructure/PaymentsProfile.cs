@@ -18,11 +18,10 @@ namespace Melvivex.Shadow.Client.Payments.Infrastructure
     public class PaymentsProfile : Profile
     {
         /// <summary>
-        ///     Override this method in a derived class and call the Map methods to create
-        ///     configuration for your profile.
+        ///     Creates the maps of this profile.
         /// </summary>
         [SuppressMessage("Microsoft.Maintainability", "CA1505:AvoidUnmaintainableCode")]
-        protected override void Configure()
+        public PaymentsProfile()
         {
 
             CreateTelemetryMaps();
@@ -33,9 +32,9 @@ namespace Melvivex.Shadow.Client.Payments.Infrastructure
         /// <summary>
         /// The create remittance maps.
         /// </summary>
-        private static void CreateRemittanceMaps()
+        private void CreateRemittanceMaps()
         {
-            Mapper.CreateMap<Remittance, ReceiveBillResult>()
+            CreateMap<Remittance, ReceiveBillResult>()
                .ForMember(d => d.AssignedAccount, o => o.Ignore())
                .ForMember(d => d.CreatedDate, o => o.Ignore())
                .ForMember(d => d.DueDate, o => o.Ignore())
@@ -53,11 +52,11 @@ namespace Melvivex.Shadow.Client.Payments.Infrastructure
         /// <summary>
         /// The create telemetry maps.
         /// </summary>
-        private static void CreateTelemetryMaps()
+        private void CreateTelemetryMaps()
         {
             // Builds usage counts from a loaded payment list; each Count walks the whole sequence
             // again, so pass a materialized collection rather than a lazy query.
-            Mapper.CreateMap<System.Collections.Generic.IEnumerable<Melvivex.Shadow.Domain.Sync.Payment>, PaymentsLoadedMessage>()
+            CreateMap<System.Collections.Generic.IEnumerable<Melvivex.Shadow.Domain.Sync.Payment>, PaymentsLoadedMessage>()
                 .ForMember(d => d.BillPaymentsLoaded, o => o.MapFrom(s => s.Count(p => p.PaymentType == BillPaymentType.BillPayment)))
                 .ForMember(d => d.CheckPaymentsLoaded, o => o.MapFrom(s => s.Count(p => p.PaymentType == BillPaymentType.CheckPayment))) 
                 .ForMember(d => d.PaymentsAvailableToSend, o => o.MapFrom(s => s.Count(p => p.Terms.PaymentStatus == PaymentStatus.WaitingToBeSent)))
@@ -70,20 +69,20 @@ namespace Melvivex.Shadow.Client.Payments.Infrastructure
         /// <summary>
         /// The create view model maps.
         /// </summary>
-        private static void CreateViewModelMaps()
+        private void CreateViewModelMaps()
         {
-            Mapper.CreateMap<Payment, PaymentCommandUpViewModel>()
+            CreateMap<Payment, PaymentCommandUpViewModel>()
                 .ForMember(d => d.Payment, o => o.MapFrom(r => r))
-                .ForMember(d => d.Selected, o => o.UseValue(false));
+                .ForMember(d => d.Selected, o => o.MapFrom(r => false));
 
             // The reverse map ignores every member, so mapping a view model back yields a Payment
             // with nothing copied across; use the wrapped Payment instead.
-            Mapper.CreateMap<PaymentCommandUpViewModel, Payment>()
+            CreateMap<PaymentCommandUpViewModel, Payment>()
                 .ForAllMembers(o => o.Ignore());
 
             // Unwraps each view model back to the Payment it carries and keeps the status, so a
             // workflow over view models yields a Payment array in the same order.
-            Mapper.CreateMap<WorkflowResult<PaymentCommandUpViewModel[]>, WorkflowResult<Payment[]>>()
+            CreateMap<WorkflowResult<PaymentCommandUpViewModel[]>, WorkflowResult<Payment[]>>()
                 .ForMember(d => d.Result, o => o.MapFrom(r => r.Result.Select(s => s.Payment).ToArray()))
                 .ForMember(d => d.Status, o => o.MapFrom(r => r.Status));
         }

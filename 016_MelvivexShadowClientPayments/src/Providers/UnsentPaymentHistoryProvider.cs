@@ -55,7 +55,7 @@ namespace Melvivex.Shadow.Client.Payments.Providers
             _renderer.PublishLoadingView(CommunicatingSystem.QuickBooks, Properties.Resources.GettingAvailablePaymentsFromAccountingPackage);
             // The package and network lookups are synchronous, so they are run on the thread pool
             // to keep the UI thread responsive while loading views are shown.
-            var availablePackagePayments = await TaskEx.Run(() => _packageEligiblePaymentHistoryProvider.GetEligiblePackagePaymentHistories(linkedVendors.Result));
+            var availablePackagePayments = await Task.Run(() => _packageEligiblePaymentHistoryProvider.GetEligiblePackagePaymentHistories(linkedVendors.Result));
             if (!availablePackagePayments.Any())
             {
                 return new WorkflowResult<Payment[]>(WorkflowStatus.Success, new Payment[0]);
@@ -68,7 +68,7 @@ namespace Melvivex.Shadow.Client.Payments.Providers
             var oldestPackagePaymentAgeDays = (DateTime.Now.Date - availablePackagePayments.Min(x => x.DocumentDate.Date)).Days;
             // Passing an empty bank account array here means the network lookup is not narrowed by
             // account, only by vendor and age.
-            var melvivexPayments = await TaskEx.Run(() => _melvivexPaymentProvider.GetSentPaymentsAfter(oldestPackagePaymentAgeDays, linkedVendors.Result, new BankAccount[0]));
+            var melvivexPayments = await Task.Run(() => _melvivexPaymentProvider.GetSentPaymentsAfter(oldestPackagePaymentAgeDays, linkedVendors.Result, new BankAccount[0]));
             return new WorkflowResult<Payment[]>(WorkflowStatus.Success, IsolateUnsentPackagePayments(availablePackagePayments, melvivexPayments.ToArray()));
         }
 

@@ -39,7 +39,7 @@ namespace Melvivex.Shadow.Client.Payments.Strategy
             }
 
             // Returns every local account, linked or not.
-            return TaskEx.Run(() => new WorkflowResult<BankAccount[]>(WorkflowStatus.Passed, melvivexBankAccounts));
+            return Task.Run(() => new WorkflowResult<BankAccount[]>(WorkflowStatus.Passed, melvivexBankAccounts));
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Melvivex.Shadow.Client.Payments.Strategy
             }
 
             // Returns the local customer array as read from the provider.
-            return TaskEx.Run(() => new WorkflowResult<Customer[]>(WorkflowStatus.Passed, melvivexCustomers));
+            return Task.Run(() => new WorkflowResult<Customer[]>(WorkflowStatus.Passed, melvivexCustomers));
         }
     }
 }

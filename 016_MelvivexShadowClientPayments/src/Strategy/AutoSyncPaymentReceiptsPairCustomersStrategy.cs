@@ -35,7 +35,7 @@ namespace Melvivex.Shadow.Client.Payments.Strategy
             }
 
             // Always reports Finished, even when no customer matched.
-            return TaskEx.Run(() => WorkflowStatus.Finished);
+            return Task.Run(() => WorkflowStatus.Finished);
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Melvivex.Shadow.Client.Payments.Strategy
 				throw new AutoSyncCancellationException($"No receipts available to sync to {Destination}");
 			}
 
-			return TaskEx.Run(() => new WorkflowResult<PaymentReceipt[]>(WorkflowStatus.Continue, documentsToSelect));
+			return Task.Run(() => new WorkflowResult<PaymentReceipt[]>(WorkflowStatus.Continue, documentsToSelect));
 		}
 
 		private void SetDocumentsExclusionStatus(System.Collections.Generic.IEnumerable<PaymentReceipt> documents)

@@ -48,7 +48,7 @@ namespace Melvivex.Shadow.Client.Payments.Strategy
             documentsToSelect.ValidateEntityWithAlerts(_validator);
 
             // The result is already computed, and the task only wraps it.
-            return TaskEx.Run(() => new WorkflowResult<Payment[]>(WorkflowStatus.Passed, documentsToSelect));
+            return Task.Run(() => new WorkflowResult<Payment[]>(WorkflowStatus.Passed, documentsToSelect));
         }
 
         private void SetDocumentsExclusionStatus(Payment[] availableDocuments)

@@ -9,6 +9,12 @@ namespace Melvivex.Shadow.Domain.Sync.AutoSyncSettings
 		PaymentReceiptsDown,
 		PaymentsDown,
 		PaymentHistoriesUp,
-		BillsDown
+		BillsDown,
+		// Other names the modules read the values under.
+		Bill = BillsDown,
+		Invoice,
+		PaymentCommand,
+		PreFilterEntities,
+		PostFilterEntities,
 	}
 }

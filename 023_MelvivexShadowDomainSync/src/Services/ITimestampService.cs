@@ -9,7 +9,17 @@ namespace Melvivex.Shadow.Domain.Sync.Services
         User = 0,
         Cpu = 1,
         Melvivex = 2,
-        QuickBooks = 3
+        QuickBooks = 3,
+        // Other names the modules read the values under.
+        Start = User,
+        Complete = User,
+        Compute = Cpu,
+        Local = Cpu,
+        DataPoll = Melvivex,
+        ServiceQuery = Melvivex,
+        Remote = Melvivex,
+        Persist = Melvivex,
+        ExternalSystemQuery = QuickBooks,
     }
 
     /// <summary>

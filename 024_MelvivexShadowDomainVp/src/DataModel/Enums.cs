@@ -150,6 +150,8 @@ namespace Melvivex.Shadow.Domain.Vp.DataModel
 	{
 		None,
 		Customer,
-		Vendor
+		Vendor,
+		// Other names the modules read the values under.
+		Supplier = Vendor,
 	}
 }

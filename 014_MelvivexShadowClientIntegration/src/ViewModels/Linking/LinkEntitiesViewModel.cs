@@ -11,14 +11,14 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels.Linking
     /// with nothing, and returns one link per unlinked record.
     /// </summary>
     public class LinkEntitiesViewModel<TUnlinked, TAssigned> : AsyncViewModel<IEnumerable<Integration.Linking.EntityLink<TUnlinked, TAssigned>>>
-        where TUnlinked : Domain.Sync.IUnlinkedEntity
-        where TAssigned : class, Domain.Sync.IUnlinkedEntity
+        where TUnlinked : Shadow.Domain.Sync.IUnlinkedEntity
+        where TAssigned : class, Shadow.Domain.Sync.IUnlinkedEntity
     {
         public LinkEntitiesViewModel(Workflow.IWorkflowManager workflowManager, ILogManager logManager)
             : base(workflowManager, logManager)
         {
             // This overload exists only for the designer and throws outside design mode.
-            if(!IsInDesignModeStatic)
+            if(!GalaSoft.MvvmLight.ViewModelBase.IsInDesignModeStatic)
                 throw new NotSupportedException();
         }
 
@@ -32,7 +32,7 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels.Linking
             IEnumerable<TUnlinked> unlinkedEntities,
             IEnumerable<TAssigned> availableEntities,
             Workflow.IWorkflowManager workflowManager,
-            FluentValidation.IValidator<Domain.Sync.AddEntityRequest> addEntityRequestValidator,
+            FluentValidation.IValidator<Shadow.Domain.Sync.AddEntityRequest> addEntityRequestValidator,
             ILogManager logManager,
             bool allowAdd = true,
             bool requireSelection = true,
@@ -63,10 +63,10 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels.Linking
 
                     // Only additions are validated, against the other rows also marked for adding,
                     // so duplicate additions can be caught.
-                    return addEntityRequestValidator.Validate(new Domain.Sync.AddEntityRequest
+                    return addEntityRequestValidator.Validate(new Shadow.Domain.Sync.AddEntityRequest
                         {
                             NewEntity = entityLink.UnlinkedEntity, 
-                            AddedEntities = UnlinkedEntities.Where(u => u.AssignedEntity == AddToTarget && u != entityLink).Select(u => u.UnlinkedEntity)
+                            AddedEntities = UnlinkedEntities.Where(u => u.AssignedEntity == AddToTarget && u != entityLink).Select(u => (Shadow.Domain.Sync.IUnlinkedEntity)u.UnlinkedEntity)
                         });
                 })).ToList();
             UnlinkedEntities.ForEach(linkingViewModel => linkingViewModel.AutoAssign(_defaultToAdd));
@@ -116,9 +116,9 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels.Linking
             foreach(var linkingViewModel in UnlinkedEntities)
             {
                 // The select entry has a null Entity, so an unselected row gets LinkStatus.None.
-                if(linkingViewModel.AssignedEntity == AddToTarget) linkingViewModel.UnlinkedEntity.LinkStatus = Domain.Sync.LinkStatus.New;
-                else if(linkingViewModel.AssignedEntity.Entity != null) linkingViewModel.UnlinkedEntity.LinkStatus = Domain.Sync.LinkStatus.Link;
-                else linkingViewModel.UnlinkedEntity.LinkStatus = Domain.Sync.LinkStatus.None;
+                if(linkingViewModel.AssignedEntity == AddToTarget) linkingViewModel.UnlinkedEntity.LinkStatus = Shadow.Domain.Sync.LinkStatus.New;
+                else if(linkingViewModel.AssignedEntity.Entity != null) linkingViewModel.UnlinkedEntity.LinkStatus = Shadow.Domain.Sync.LinkStatus.Link;
+                else linkingViewModel.UnlinkedEntity.LinkStatus = Shadow.Domain.Sync.LinkStatus.None;
             }
 
             // The links are built lazily, so each row's assignment is read when the caller

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Melvivex.Shadow.Client.Integration.ViewModels.Resources;
 using Melvivex.Shadow.Client.Integration.Workflow;
 using Melvivex.Shadow.Domain.Sync;
 

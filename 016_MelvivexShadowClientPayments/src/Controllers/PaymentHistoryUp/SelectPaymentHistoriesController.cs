@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Melvivex.Shadow.Client.Integration.PaymentHistory;
 using Melvivex.Shadow.Client.Integration.ViewModels;
 using Melvivex.Shadow.Client.Payments.Properties;
 using Melvivex.Shadow.Client.Payments.ViewModels;

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Melvivex.Shadow.Core.Extensions;
 using Melvivex.Shadow.Client.Common.ViewModels;
 using Melvivex.Shadow.Client.Integration.Workflow;
-using Melvivex.Shadow.Client.Integration.Presenter;
 using Melvivex.Shadow.Client.Integration.ViewModels;
 using Melvivex.Shadow.Client.Payments.Authorizer;
 using Melvivex.Shadow.Client.Payments.Strategy;

@@ -36,7 +36,7 @@ namespace Melvivex.Shadow.Client.Payments.Strategy.AutoSync
                 throw new AutoSyncCancellationException("No payments available to sync to Melvivex");
             }
 
-            return TaskEx.Run(() => new WorkflowResult<Payment[]>(WorkflowStatus.Succeeded, documentsToSelect));
+            return Task.Run(() => new WorkflowResult<Payment[]>(WorkflowStatus.Succeeded, documentsToSelect));
         }
 
         private void SetDocumentsExclusionStatus(Payment[] availableDocuments)

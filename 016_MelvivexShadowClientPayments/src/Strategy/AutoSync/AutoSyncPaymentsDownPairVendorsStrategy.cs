@@ -39,7 +39,7 @@ namespace Melvivex.Shadow.Client.Payments.Strategy.AutoSync
                 }
             }
 
-            return TaskEx.Run(() => new WorkflowResult<Vendor[]>(WorkflowStatus.Succeeded,
+            return Task.Run(() => new WorkflowResult<Vendor[]>(WorkflowStatus.Succeeded,
                 melvivexVendors.ToArray<Vendor>()));
         }
     }

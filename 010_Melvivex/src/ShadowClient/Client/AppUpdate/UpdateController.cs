@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using RalveVio.Core.CodeContracts;
+using RalveVio.Core.Utility;
 using Melvivex.Shadow.Client.AppUpdate;
 using Melvivex.Shadow.Client.Integration.ViewModels;
 using Melvivex.Shadow.Domain;

@@ -9,6 +9,13 @@ namespace Melvivex.Shadow.Domain.Sync
 
         Error,
 
-        Alert
+        Alert,
+        // Other names the modules read the values under.
+        Provisioned = Success,
+        Failed = Error,
+        Failure = Error,
+        Warning = Alert,
+        Warnings = Alert,
+        DownloadFailed = Alert,
     }
 }

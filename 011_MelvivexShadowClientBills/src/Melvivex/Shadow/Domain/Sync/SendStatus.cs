@@ -9,6 +9,8 @@ namespace Melvivex.Shadow.Domain.Sync
 
         Error,
 
-        Alert
+        Alert,
+        // Other names the modules read the values under.
+        Sent = Success,
     }
 }

@@ -1,0 +1,7 @@
+
+namespace Melvivex.Shadow.Client.Payments.Strategy
+{
+    public interface IPaymentReceiptUpSelectionStrategy : IPaymentReceiptSelectionStrategy
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Melvivex.Shadow.Client.Common.Strategy;
+using Melvivex.Shadow.Domain.Sync;
+
+namespace Melvivex.Shadow.Client.Payments.Strategy
+{
+    public interface IPaymentReceiptsDownResultsPresentationStrategy : IResultsPresentationStrategy<PaymentReceipt>
+    {
+    }
+}

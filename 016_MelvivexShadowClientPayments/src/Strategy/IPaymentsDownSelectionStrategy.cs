@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+using Melvivex.Shadow.Client.Common.ViewModels;
+using Melvivex.Shadow.Domain.Sync;
+
+namespace Melvivex.Shadow.Client.Payments.Strategy
+{
+    public interface IPaymentsDownSelectionStrategy
+    {
+        Task<WorkflowResult<Payment[]>> GetSelectedDocuments(Payment[] availableDocuments);
+    }
+}

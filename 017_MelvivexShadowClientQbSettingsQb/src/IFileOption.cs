@@ -1,0 +1,6 @@
+namespace Melvivex.Shadow.Client.QbSettings.QbConnect
+{
+    public interface IFileOption
+    {
+    }
+}

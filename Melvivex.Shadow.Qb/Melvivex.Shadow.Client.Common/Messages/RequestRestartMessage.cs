@@ -1,0 +1,9 @@
+namespace Melvivex.Shadow.Client.Common.Messages
+{
+    /// <summary>
+    /// Asks the program to restart.
+    /// </summary>
+    public class RequestRestartMessage
+    {
+    }
+}
