@@ -15,6 +15,7 @@ namespace Melvivex.Shadow.Domain.Sync
 		InvoicesUp,
 		InvoicesDown,
         None,
+		Invoices,
 		// Other names the modules read the values under.
 		Invoice = InvoicesDown,
 		InvoiceUp = InvoicesUp,

@@ -71,5 +71,14 @@ namespace Melvivex.Shadow.Core.Extensions
             var illegal = System.IO.Path.GetInvalidFileNameChars();
             return new string(value.Where(c => !illegal.Contains(c)).ToArray());
         }
+
+        /// <summary>
+        /// The message with another line added, as alert messages are shown one per line; an
+        /// empty message becomes just the new line.
+        /// </summary>
+        public static string Append(this string value, string line)
+        {
+            return string.IsNullOrEmpty(value) ? line : value + Environment.NewLine + line;
+        }
     }
 }

@@ -36,7 +36,7 @@ namespace Melvivex.Shadow.Client.Integration.Telemetry
         public static void LogException<T, TItem>(
             this T ex, 
             TItem item, 
-            TelemetrySyncDirection direction)
+            TelemetrySyncDirection? direction = null)
             where T : Exception
             where TItem : ITelemeterizable
         {

@@ -102,7 +102,7 @@ namespace Melvivex.Shadow.Client.Invoices.Controllers
 						var result = _quickBooksInvoicePersister.PersistInvoice(invoice, _userSettings.MaxInvoiceAgeDays);
 						results.Add(new ReceiveInvoiceResult
 							{
-								ReceiveStatus = ReceiveStatus.Success,
+								ReceiveStatus = ViewModels.ReceiveStatus.Success,
 								Amount = result.TotalAmount,
 								AssignedAccount =	result.ARAccount,
 								CreatedDate = result.DocumentDate,
@@ -128,7 +128,7 @@ namespace Melvivex.Shadow.Client.Invoices.Controllers
 						// no persisted result, with an empty account in its place.
 						results.Add(new ReceiveInvoiceResult
 							{
-								ReceiveStatus = ReceiveStatus.Error,
+								ReceiveStatus = ViewModels.ReceiveStatus.Error,
 								Amount = invoice.TotalAmount,
 								AssignedAccount = new GlAccount(),
 								CreatedDate = invoice.DocumentDate,

@@ -74,8 +74,8 @@ namespace Melvivex.Shadow.Client.Invoices.Infrastructure
             CreateMap<CustomerRet, MelvivexCustomer>()
                 .ForMember(d => d.Id, o => o.Ignore());
 
-            CreateMap<Shadow.Domain.Sync.Address, Address>();
-            CreateMap<Address, Shadow.Domain.Sync.Address>();
+            CreateMap<Shadow.Domain.Sync.Address, Shadow.Domain.Vp.DataModel.Address>();
+            CreateMap<Shadow.Domain.Vp.DataModel.Address, Shadow.Domain.Sync.Address>();
 
             CreateMap<Shadow.Domain.Sync.InvoiceLineItem, SyncInvoiceLineItemRequest>()
                 .ForMember(d => d.PurchaseOrderLineNumber, o => o.Ignore())

@@ -65,7 +65,7 @@ namespace Melvivex.Shadow.Client.Payments.Controllers
             // The final argument is passed as true to the view model; the vendor-adding request is
             // checked with AddTradingPartnerRequestValidator.
             return new LinkVendorsViewModel(Resources.LinkVendorsHeaderText,
-                Payments.LinkVendorsCopy, Payments.LinkVendorsButton, Resources.LinkEntityAddToMelvivex,
+                Payments.Properties.Resources.LinkVendorsCopy, Payments.Properties.Resources.LinkVendorsButton, Resources.LinkEntityAddToMelvivex,
                 Resources.QuickBooksVendors, Resources.MelvivexVendors,
                 unlinked, available, _workflowManager,
                 new AddTradingPartnerRequestValidator(), _logManager, true);

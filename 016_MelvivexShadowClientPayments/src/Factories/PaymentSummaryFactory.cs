@@ -14,7 +14,7 @@ namespace Melvivex.Shadow.Client.Payments.Factories
 
             // Permission is read once here, so a change in the user's rights is not seen by this
             // factory instance afterwards.
-            _userCanSignChecks = permissionValidator.UserIsAuthorized("SignCheck");
+            _userCanSignChecks = permissionValidator.UserIsAuthorized(new[] { "SignCheck" });
         }
 
         public PaymentSummary MakePaymentSummary(Common.ViewModels.SelectableItemViewModel<PaymentCommandUpViewModel>[] payments)

@@ -57,10 +57,10 @@ namespace Melvivex.Shadow.Client.Payments.Infrastructure
             // Builds usage counts from a loaded payment list; each Count walks the whole sequence
             // again, so pass a materialized collection rather than a lazy query.
             CreateMap<System.Collections.Generic.IEnumerable<Melvivex.Shadow.Domain.Sync.Payment>, PaymentsLoadedMessage>()
-                .ForMember(d => d.BillPaymentsLoaded, o => o.MapFrom(s => s.Count(p => p.PaymentType == BillPaymentType.BillPayment)))
-                .ForMember(d => d.CheckPaymentsLoaded, o => o.MapFrom(s => s.Count(p => p.PaymentType == BillPaymentType.CheckPayment))) 
-                .ForMember(d => d.PaymentsAvailableToSend, o => o.MapFrom(s => s.Count(p => p.Terms.PaymentStatus == PaymentStatus.WaitingToBeSent)))
-                .ForMember(d => d.PercentOfAvailablePaymentsCanSend, o => o.MapFrom(s => s.PercentOfAvailablePaymentsCanSend(s.Count(p => p.Terms.PaymentStatus == PaymentStatus.WaitingToBeSent))))
+                .ForMember(d => d.BillPaymentsLoaded, o => o.MapFrom(s => s.Count(p => p.PaymentType == PaymentType.Bill)))
+                .ForMember(d => d.CheckPaymentsLoaded, o => o.MapFrom(s => s.Count(p => p.PaymentType == PaymentType.Check))) 
+                .ForMember(d => d.PaymentsAvailableToSend, o => o.MapFrom(s => s.Count(p => !p.Sent)))
+                .ForMember(d => d.PercentOfAvailablePaymentsCanSend, o => o.MapFrom(s => s.PercentOfAvailablePaymentsCanSend(s.Count(p => !p.Sent))))
                 .ForMember(d => d.ContextId, o => o.Ignore())
                 .ForMember(d => d.Name, o => o.Ignore())
                 .ForMember(d => d.Session, o => o.Ignore());

@@ -41,8 +41,8 @@ namespace Melvivex.Shadow.Client.Payments.Strategy
 				"PaymentReceiptsToQuickBooks",
 				x => x.Status == ResultsStatusEnum.Warning || x.Status == ResultsStatusEnum.Error );
 
-            // Built through the workflow manager, with the back button enabled.
-            var resultsViewModel = await _workflowManager.RunAsync(() => new PaymentReceiptsDownResultsViewModel(results, _workflowManager, _logManager, backButtonEnabled: true));
+            // Built through the workflow manager, as the results of receipts brought into QuickBooks.
+            var resultsViewModel = await _workflowManager.RunAsync(() => new PaymentReceiptsDownResultsViewModel(results, _workflowManager, _logManager, isImport: true));
 
             var viewResult = await _workflowRenderer.PublishViewAsync(resultsViewModel);
 

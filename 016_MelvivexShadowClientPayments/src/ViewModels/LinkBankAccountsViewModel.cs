@@ -22,7 +22,7 @@ namespace Melvivex.Shadow.Client.Payments.ViewModels
                                          IValidator<AddEntityRequest> addBankAccountValidator, ILogManager logManager) :
             base(headerText, pageCopy, completeCommandCopy,
                  string.Empty, unlinkedHeader, availableHeader, unlinkedEntities, availableEntities, workflowManager,
-                 addBankAccountValidator, logManager, hideCheckBoxes: false, showSourceName: true, autoSelect: true)
+                 addBankAccountValidator, logManager, allowAdd: false, requireSelection: true, defaultToAdd: false)
         {
         }
     }

@@ -1,12 +1,16 @@
 using System;
 using System.Linq;
 using System.Windows.Input;
+using GalaSoft.MvvmLight.Command;
 using Melvivex.Shadow.Client.Common.ViewModels;
 using Melvivex.Shadow.Client.Integration.ViewModels;
+using Melvivex.Shadow.Client.Integration.Workflow;
 using Melvivex.Shadow.Client.Payments.Factories;
 using Melvivex.Shadow.Core.Extensions;
 using Melvivex.Shadow.Core.Messaging;
 using Melvivex.Shadow.Domain.Sync;
+using Melvivex.Shadow.Domain.Sync.Services;
+using RalveVio.Core.Log;
 
 namespace Melvivex.Shadow.Client.Payments.ViewModels
 {
@@ -14,6 +18,19 @@ namespace Melvivex.Shadow.Client.Payments.ViewModels
     {
         private PaymentSummary _paymentSummary;
         private readonly PaymentSummaryFactory _paymentSummaryFactory;
+
+        public PaymentSelectionViewModel(Payment[] availablePayments, string headerText, string buttonText,
+            IWorkflowManager workflowManager, ILogManager logManager, PaymentSummaryFactory paymentSummaryFactory,
+            IDocumentExclusionService documentExclusionService, IUserSettings userSettings, int maxDocumentAgeDays,
+            DateTime? lastSyncDate, Func<int, IUserSettings> setValue)
+            : base(availablePayments.Select(x => new PaymentCommandUpViewModel(x)).ToArray(), headerText, buttonText,
+                workflowManager, logManager, maxDocumentAgeDays, lastSyncDate, setValue, documentExclusionService,
+                userSettings, "payment")
+        {
+            _paymentSummaryFactory = paymentSummaryFactory;
+            SendPaymentCommand = new RelayCommand(HandlePayBillsCommand);
+            UpdatePaymentsSummary();
+        }
 
         /// <summary>
         /// One week back from the current local time; the earliest date the picker offers.

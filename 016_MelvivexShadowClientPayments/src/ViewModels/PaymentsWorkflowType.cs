@@ -10,6 +10,7 @@ namespace Melvivex.Shadow.Client.Payments.ViewModels
         None,
         PaymentHistoryDown,
         PaymentHistoryUp,
-        SendPayments
+        SendPayments,
+        Back,
     }
 }

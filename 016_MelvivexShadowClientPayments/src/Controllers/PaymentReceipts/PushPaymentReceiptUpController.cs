@@ -171,7 +171,7 @@ namespace Melvivex.Shadow.Client.Payments.Controllers.PaymentReceipts
             if (invoicesToCreate.Any())
             {
                 _log.Info(Resources.PushPaymentReceiptUpControllerLogHeader + " sending unsent invoices");
-                await _sendInvoicesController.SendInvoicesAsync(invoicesToCreate);
+                await _sendInvoicesController.SendInvoicesAsync(invoicesToCreate, true);
             }
         }
     }
