@@ -15,15 +15,15 @@ namespace Melvivex.Shadow.Client.Invoices.Providers
     public class DuplicateInvoiceProvider : IDuplicateInvoiceProvider
     {
         private readonly IInvoiceService _invoiceService;
-        private readonly IUserSettings _userSettings;
+        private readonly IDateRangeSettings _dateRangeSettings;
 
-        public DuplicateInvoiceProvider(IInvoiceService invoiceService, IUserSettings userSettings)
+        public DuplicateInvoiceProvider(IInvoiceService invoiceService, IDateRangeSettings dateRangeSettings)
         {
             invoiceService.RequireNotNull("invoiceService");
-            userSettings.RequireNotNull("userSettings");
+            dateRangeSettings.RequireNotNull("dateRangeSettings");
 
             _invoiceService = invoiceService;
-            _userSettings = userSettings;
+            _dateRangeSettings = dateRangeSettings;
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace Melvivex.Shadow.Client.Invoices.Providers
                 return new IInvoiceHeader[0];
             }
 
-            var onTheWeb = _invoiceService.GetInvoiceIdentifiers(DateTime.Now.SubtractDays(_userSettings.MaxInvoiceAgeDays));
+            var onTheWeb = _invoiceService.GetInvoiceIdentifiers(DateTime.Now.SubtractDays(_dateRangeSettings.MaxInvoiceAgeDays));
             return onTheWeb.Where(existing => wanted.Any(invoice => invoice.Equals(existing))).ToArray();
         }
     }
