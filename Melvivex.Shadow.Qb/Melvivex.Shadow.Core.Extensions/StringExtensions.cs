@@ -54,5 +54,31 @@ namespace Melvivex.Shadow.Core.Extensions
         {
             return value?.Split(',', ';').Select(e => e.Trim()).FirstOrDefault(IsValidEmail);
         }
+
+        /// <summary>
+        /// Formats the value with the invariant culture.
+        /// </summary>
+        public static string FormatInvariant(this string format, params object[] args)
+        {
+            return string.Format(CultureInfo.InvariantCulture, format, args);
+        }
+
+        /// <summary>
+        /// The value without the characters a file name may not hold.
+        /// </summary>
+        public static string RemoveIllegalFileNameChars(this string value)
+        {
+            var illegal = System.IO.Path.GetInvalidFileNameChars();
+            return new string(value.Where(c => !illegal.Contains(c)).ToArray());
+        }
+
+        /// <summary>
+        /// The message with another line added, as alert messages are shown one per line; an
+        /// empty message becomes just the new line.
+        /// </summary>
+        public static string Append(this string value, string line)
+        {
+            return string.IsNullOrEmpty(value) ? line : value + Environment.NewLine + line;
+        }
     }
 }
