@@ -101,7 +101,7 @@ SELECT RTRIM(r.DOCNUMBR) AS EntityKey,
        RTRIM(c.COUNTRY) AS BillToAddressCountry,
        RTRIM(c.CNTCPRSN) AS BillToAddressContactName,
        RTRIM(c.PHONE1) AS BillToContactPhoneNumber,
-       r.CREATDDT AS CreatedDate,
+       r.POSTDATE AS CreatedDate,
        r.LSTEDTDT AS ModifiedDate,
        CHECKSUM(r.CUSTNMBR, r.DOCDATE, r.DUEDATE, r.ORTRXAMT, r.CURTRXAM, r.CURNCYID, r.TRXDSCRN, r.CSPORNBR,
                 CAST(e.EmailToAddress AS VARCHAR(MAX))) AS RowHash

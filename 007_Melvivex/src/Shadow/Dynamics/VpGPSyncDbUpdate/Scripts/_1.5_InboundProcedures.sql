@@ -28,7 +28,7 @@ BEGIN
         ModifiedDate = GETDATE()
     FROM [MELVIVEX].[InQueueOpenPayable] i
     LEFT JOIN dbo.PM00200 v ON v.VENDORID = i.VendorRefId
-    OUTER APPLY (SELECT TOP 1 x.VCHRNMBR FROM dbo.PM00400 x
+    OUTER APPLY (SELECT TOP 1 x.CNTRLNUM AS VCHRNMBR FROM dbo.PM00400 x
                  WHERE x.VENDORID = i.VendorRefId AND x.DOCNUMBR = i.InvoiceNumber AND x.DOCTYPE = 1) d
     WHERE i.SyncRequestId = @SyncRequestID;
 END
