@@ -423,9 +423,6 @@ namespace RalveVio.Core.VpAuth
         {
             switch (result.ResponseCode)
             {
-                case LogonResponseCode.InvalidCredentials:
-                case LogonResponseCode.InvalidUserName:
-                case LogonResponseCode.InvalidPassword:
                 case LogonResponseCode.SessionExpired:
                     return true;
                 case LogonResponseCode.UserVerificationRequired:
