@@ -1,6 +1,6 @@
 // Stands in for the Melvivex payments web service: the seeded users, their sessions and the sign-in routes that
 // 026's VpUserAuthenticator calls (POST /sessions, PATCH/DELETE /sessions/current, PATCH /sessions/current/refresh,
-// PATCH /terms/current), plus the user profile, permissions and context routes.
+// PATCH /terms/current), plus the user profile, permissions (and missing bulk permissions) and context routes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,7 +44,7 @@ namespace MelvivexServer
 
         /// <summary>
         /// Seed: { users: [ { id?, userName, password, firstName?, lastName?, companies: [companyId, ...] (the first is the
-        /// default), permissions?: [...] (default: all), securityQuestions?: [ {question, answer} ] (asked at sign-in),
+        /// default), permissions?: [...] (default: all), bulkElements?: ["import:vendors", ...] (default: all), securityQuestions?: [ {question, answer} ] (asked at sign-in),
         /// newTerms?: true, twoFactorCode?: "...", singleSession?: true (a second sign-in must kick the first),
         /// signInError?: "Locked" | "Disabled" | "UserVerificationRequired" | ... } ],
         /// companies: [ { id, name, vendors, customers, paymentAccounts, payables, receivables, payments, receipts: [records
@@ -74,6 +74,7 @@ namespace MelvivexServer
             Map("PATCH", "/terms/current", (r, m) => AcceptTerms(r), Auth.Session);
             Map("GET", "/user-profiles/account/(?<id>[^/]+)", AccountProfile);
             Map("GET", "/permissions", (r, m) => new JArray(Permissions(r.Session.User)));
+            Map("POST", "/WebAuth/GetMissingBulkPermissions", (r, m) => new JArray(MissingBulkElements(r.Session.User, r.Body)));
             Map("POST", "/context", (r, m) => new JObject
             {
                 ["UserId"] = S(r.Session.User, "id"),
@@ -255,6 +256,13 @@ namespace MelvivexServer
 
         private static IEnumerable<string> Permissions(JObject user) =>
             G(user, "permissions") is JArray granted ? granted.Select(t => (string)t) : AllPermissions;
+
+        /// <summary>The requested import and export elements the user may not sync ("import:vendors"); bulkElements?: [...] in the
+        /// user's seed grants them, all by default.</summary>
+        private static IEnumerable<string> MissingBulkElements(JObject user, JToken request) =>
+            !(G(user, "bulkElements") is JArray granted) ? Enumerable.Empty<string>()
+                : new[] { "Import", "Export" }.SelectMany(d => (G(request, d + "Elements") as JArray ?? new JArray()).Select(e => d.ToLowerInvariant() + ":" + e))
+                    .Where(e => !granted.Any(g => (string)g == e));
 
         /// <summary>The xAuth parameters (x_auth_username, x_auth_password, x_auth_companyId), read from the Authorization
         /// header, a Basic header, the form or JSON body or the query; keys are lower-cased.</summary>

@@ -551,6 +551,9 @@ namespace RalveVio.Core.VpAuth
         /// </summary>
         private bool RenewSession(string refusedToken)
         {
+            // A request sent without a session (never signed in, or the user gave up) has none to renew.
+            if (refusedToken == null)
+                return false;
             lock (_renewSync)
             {
                 IVpUserAuthenticator authenticator;

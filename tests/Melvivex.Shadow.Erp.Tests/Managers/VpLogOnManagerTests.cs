@@ -48,7 +48,8 @@ namespace Melvivex.Shadow.Erp.Tests.Managers
 
         private readonly StubServer _server = StubServer.Start(0, JObject.Parse(@"{
             companies: [ { id: '" + CompanyId + @"', name: 'Acme Supplies' } ],
-            users: [ { userName: 'ann@example.com', password: 'Secret1', companies: [ '" + CompanyId + @"' ] } ] }"));
+            users: [ { userName: 'ann@example.com', password: 'Secret1', companies: [ '" + CompanyId + @"' ],
+                bulkElements: [ 'import:vendors', 'import:payableInvoices', 'import:paymentCommands', 'import:vendorPayments' ] } ] }"));
 
         // The program hands out Messenger.Default, and the manager also sends on it directly.
         private readonly IMessenger _messenger = Messenger.Default;
@@ -123,6 +124,8 @@ namespace Melvivex.Shadow.Erp.Tests.Managers
             Assert.Equal("Acme Supplies", context.CurrentCompany);
             Assert.Equal(new Guid(CompanyId), context.CurrentCompanyId.Value);
             Assert.True(_container.Resolve<IVpLogOnManager>().IsConnected);
+            Assert.Empty(context.MissingSyncPaymentPermissions);
+            Assert.Equal(new[] { "import:customers", "import:receivableInvoices", "export:paymentsFromCustomers" }, context.MissingSyncReceivablesPermissions);
         }
 
         [Fact]
