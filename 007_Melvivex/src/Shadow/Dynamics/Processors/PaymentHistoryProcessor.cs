@@ -150,7 +150,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
                     // This uses a separate session without an explicit transaction. A failure
                     // after the header insert leaves the header in place, and the check is
                     // archived as failed.
-                    using (var session = NHibernateHelper.OpenSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword, true))
+                    using (var session = GPSessionFactory.MakeSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword))
                     {
                         try
                         {
@@ -204,7 +204,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
         {
             IList<GPPayableCheck> payableChecks;
             // Retrieve the list of records in the GP Staging table for the CheckNumber
-            using (var session = NHibernateHelper.OpenSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword, true))
+            using (var session = GPSessionFactory.MakeSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword))
             {
                 // This query is unfiltered by validity, so every staged line of the check is
                 // archived.

@@ -46,10 +46,12 @@ namespace Melvivex.Shadow.Dynamics.Handlers.ResponseHandlers
 
         private readonly GpTelemetryPublisher _telemetryPublisher;
         private readonly ITimeProvider _timeProvider;
+        private readonly IGPSessionFactory _gpSessionFactory;
 
-        protected SyncToMelvivexResponseHandlerBase(ISyncAgentContext syncAgentContext, ISqlGPRepository sqlGpRepository, ICsvExport csvExport, ITimeProvider timeProvider, IGPConnectionContextData gpConnectionContextData, GpTelemetryPublisher telemetryPublisher, GPSettingsContext gpSettingsContext)
+        protected SyncToMelvivexResponseHandlerBase(ISyncAgentContext syncAgentContext, ISqlGPRepository sqlGpRepository, ICsvExport csvExport, ITimeProvider timeProvider, IGPConnectionContextData gpConnectionContextData, GpTelemetryPublisher telemetryPublisher, GPSettingsContext gpSettingsContext, IGPSessionFactory gpSessionFactory)
             : base(syncAgentContext, sqlGpRepository, gpSettingsContext, gpConnectionContextData)
         {
+            _gpSessionFactory = gpSessionFactory;
             csvExport.RequireNotNull("csvExport");
             timeProvider.RequireNotNull("timeProvider");
             _csvExport = csvExport;
@@ -103,7 +105,7 @@ namespace Melvivex.Shadow.Dynamics.Handlers.ResponseHandlers
 
             try
             {
-                using (var session = NHibernateHelper.OpenSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword, true))
+                using (var session = _gpSessionFactory.MakeSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword))
                 {
                     using (var tx = session.BeginTransaction())
                     {

@@ -1,0 +1,40 @@
+using System.Linq;
+using System.Xml.Linq;
+using Melvivex.Shadow.Dynamics.Domain;
+using Melvivex.Shadow.Dynamics.Repositories;
+using Xunit;
+
+namespace Melvivex.Shadow.Erp.Tests.Sync
+{
+    public class GpSyncTests
+    {
+        private static readonly XNamespace Rq = "http://www.melvivex.com/interchange/request";
+
+        [Fact]
+        public void Payables_go_up_as_one_bulk_request_and_the_result_is_recorded()
+        {
+            using (var sync = new GpSync())
+            {
+                var sent = GpSync.Server.BulkRequests.Count;
+                sync.Gp.Answers["QueryOutQueueByFilters"] = i => i.Method.GetGenericArguments()[0] == typeof(GPPayable)
+                    ? new[] { Payable("V100", "INV-1", 120.50m), Payable("V100", "INV-2", 80m) }.ToList()
+                    : (object)System.Activator.CreateInstance(typeof(System.Collections.Generic.List<>).MakeGenericType(i.Method.GetGenericArguments()[0]));
+
+                sync.Sync(SyncOptionsEnum.AccountsPayable);
+
+                var requests = GpSync.Server.BulkRequests.Skip(sent).ToList();
+                Assert.Single(requests);
+                var invoices = XDocument.Parse(requests[0]).Descendants(Rq + "payableInvoice").ToList();
+                Assert.Equal(new[] { "INV-1 120.50", "INV-2 80" }, invoices.Select(x => x.Element(Rq + "invoiceNumber").Value + " " + x.Element(Rq + "amount").Value));
+                // The service's answer (both imported) is written as the request's results in GP, and the chunk completed.
+                Assert.Contains(sync.Gp.CallsOf("SetParameterList"), x => (string)x[0] == "Ids" && ((string[])x[1]).SequenceEqual(new[] { "PINV-1", "PINV-2" }));
+                Assert.Contains(sync.Gp.CallsOf("GetNamedQuery"), x => (string)x[0] == StoredProcedureNames.UpdatersByType["GPPayable"]);
+                Assert.Contains(sync.Gp.CallsOf("Commit"), x => true);
+                Assert.Equal(RestApiCode.Complete, sync.Requests.Single(x => x.SyncRequestId == 7).RestApiCode);
+            }
+        }
+
+        private static GPPayable Payable(string vendor, string number, decimal amount) =>
+            new GPPayable { Payee = vendor, VendInvoiceNumber = number, VoucherRefId = "P" + number, Amount = amount, Balance = amount, CurrencyCode = "USD" };
+    }
+}
