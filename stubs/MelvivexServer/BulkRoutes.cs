@@ -44,6 +44,9 @@ namespace MelvivexServer
             Map("GET", "/bulksyncsession/(?<id>\\d+)/status", (r, m) =>
                 new Reply { Status = 201, ContentType = "text/plain", Body = new byte[0], Location = $"bulksyncsession/{BulkRequest(m)}/payload" });
             Map("GET", "/bulksyncsession/(?<id>\\d+)/payload", (r, m) => BulkPayload(BulkRequest(m)));
+            // The agent's own document store (payments imported today), kept as the QuickBooks side's /storage.
+            Map("GET", "/application-document-store/gp/company/(?<key>.+)", (r, m) => GetStored(r, Uri.UnescapeDataString(m.Groups["key"].Value)));
+            Map("PUT", "/application-document-store/gp/company/(?<key>.+)", (r, m) => PutStored(r, Uri.UnescapeDataString(m.Groups["key"].Value)));
             Map("GET", "/SyncAgentUpdate/UpdateRequired", (r, m) => Text(UpdateRequired(r.Query["version"])));
             Map("GET", "/SyncAgentUpdate/DownloadGpInstaller", (r, m) => AgentInstaller());
         }

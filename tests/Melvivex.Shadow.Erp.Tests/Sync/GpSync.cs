@@ -13,6 +13,7 @@ using Melvivex.Shadow.Dynamics.Mapper;
 using Melvivex.Shadow.Dynamics.Parsers;
 using Melvivex.Shadow.Dynamics.Processors;
 using Melvivex.Shadow.Dynamics.SyncAdapters;
+using Melvivex.Shadow.Dynamics.Validator;
 using Melvivex.Shadow.Core.Shadow;
 using Melvivex.Shadow.Core.Shadow.Logging;
 using TelemetryLogManager = Melvivex.Shadow.Core.Diagnostics.TelemetryLogManager;
@@ -55,6 +56,10 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
         public GpBoundary Gp { get; } = new GpBoundary();
         public WindsorContainer Container { get; } = new WindsorContainer();
         public List<SyncRequestInfo> Requests { get; } = new List<SyncRequestInfo>();
+        /// <summary>The rows the importers queued in GP (MELVIVEX.InQueue* tables).</summary>
+        public List<object> InQueue { get; } = new List<object>();
+        /// <summary>Checkpoint per sync type, kept as GP keeps it, across the tests (the stand-in holds its exports).</summary>
+        private static readonly Dictionary<string, long> Checkpoints = new Dictionary<string, long>();
 
         public GpSync()
         {
@@ -68,6 +73,10 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
             Gp.Answers["QuerySyncFilterSetting"] = i => ((FilterSettingType[])Enum.GetValues(typeof(FilterSettingType)))
                 .Select(x => new FilterSetting { SettingType = x, SettingValue = true }).ToList();
             Gp.Answers["UpdateSyncRequestStatus"] = i => Record((int)i.Arguments[0], (int)i.Arguments[1], (RestApiCode)i.Arguments[3], (Uri)i.Arguments[4], (string)i.Arguments[5]);
+            Gp.Answers["GetCheckpointToken"] = i => Checkpoints.TryGetValue((string)i.Arguments[3], out var token) ? token : 0L;
+            Gp.Answers["UpdateSyncCheckpointToken"] = i => Checkpoints[(string)i.Arguments[0]] = (long)i.Arguments[2];
+            Gp.Answers["InsertImportedQueueEntry"] = i => { InQueue.AddRange(((System.Collections.IEnumerable)i.Arguments[0]).Cast<object>()); return null; };
+            Gp.Answers["QueryVerifiedPaymentHistoryQueue"] = i => InQueue.OfType<GPPayableCheck>().Where(x => x.IsValidPayment).ToList();
             Gp.Answers["FindSyncRequests"] = i => Requests.Where(x => x.RestApiCode == (RestApiCode)i.Arguments[0]).ToList();
 
             // The registrations of CoreWindsorInstaller and GPWindsorInstaller that the sync takes (their assembly
@@ -112,7 +121,7 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
                 Component.For<IGPConnectionContextData>().ImplementedBy<GPConnectionContextData>(),
                 Component.For<GPSettingsContext, IGPSettingsContext>().ImplementedBy<GPSettingsContext>(),
                 Component.For<ISyncAdapter>().Named(AccountingPackageType.GP.ToString()).ImplementedBy<GPSyncAdapter>().LifestyleTransient(),
-                Classes.From(engine).Where(x => x.Namespace.EndsWith(".SyncAdapters") || x.Namespace.EndsWith(".Validator") || x.Namespace.EndsWith(".Utilities"))
+                Classes.From(engine).Where(x => x.Namespace.EndsWith(".SyncAdapters") || x.Namespace.EndsWith(".Utilities") || x == typeof(ValidatorFactory) || x == typeof(ValidationContext))
                     .WithServiceDefaultInterfaces().LifestyleTransient(),
                 Classes.From(engine).BasedOn(typeof(IMapper<,>)).WithServiceBase().LifestyleTransient(),
                 Classes.From(engine).BasedOn(typeof(IParser<>)).WithServiceAllInterfaces().LifestyleTransient(),
@@ -138,7 +147,7 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
             var agent = Container.Resolve<ISyncAgent>();
             agent.Initialize();
             try { agent.Sync(new SyncOption(option)); }
-            catch (TypeLoadException ex) when (ex.Message.Contains("GPSyncResultViewModel")) { }
+            catch (Exception ex) when ((ex.InnerException ?? ex) is TypeLoadException && ex.Message.Contains("GPSyncResultViewModel")) { }
         }
 
         private static IEnumerable<Type> Loadable(System.Reflection.Assembly assembly)

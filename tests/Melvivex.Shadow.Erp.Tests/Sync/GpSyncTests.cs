@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Xml.Linq;
 using Melvivex.Shadow.Dynamics.Domain;
+using Melvivex.Shadow.Dynamics.Processors.ImporterTypes;
 using Melvivex.Shadow.Dynamics.Repositories;
 using Xunit;
 
@@ -33,6 +34,30 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
                 Assert.Equal(RestApiCode.Complete, sync.Requests.Single(x => x.SyncRequestId == 7).RestApiCode);
             }
         }
+
+        [Fact]
+        public void A_vendor_payment_in_the_payload_is_imported_as_a_GP_manual_check()
+        {
+            using (var sync = new GpSync())
+            {
+                GpSync.Server.AddBulkExport("vendorPayments", VendorPayment("VP-1", "V_V100", "1001", 200.50m, "<payableInvoice><refId>PINV-1</refId><invoiceNumber>INV-1</invoiceNumber><paidAmount>120.50</paidAmount><discountAmount>0</discountAmount></payableInvoice>" +
+                                                                                                          "<payableInvoice><refId>PINV-2</refId><invoiceNumber>INV-2</invoiceNumber><paidAmount>80</paidAmount><discountAmount>0</discountAmount></payableInvoice>"));
+                sync.Gp.Answers["CreateBatchHeaderRecordForPaymentHistory"] = i => true;
+                sync.Gp.Answers["QueryNextPaymentNumberFromGP"] = i => "PMT000001";
+                sync.Gp.Answers["InsertPaymentHistoryHeader"] = i => new GPRepositoryResult<InProcessPaymentHistory> { Success = true };
+
+                sync.Sync(SyncOptionsEnum.AccountsPayable);
+
+                var check = (InProcessPaymentHistory)sync.Gp.CallsOf("InsertPaymentHistoryHeader").Single()[4];
+                Assert.Equal(new object[] { "V100", "1001", 200.50m, "PMT000001" }, new object[] { check.VendorId, check.CheckNumber, check.CheckAmount, check.CheckVoucherNumber });
+                Assert.Equal(new[] { "INV-1 PINV-1 120.50", "INV-2 PINV-2 80" }, check.ApplyToLineItems.Select(x => x.DocumentNumber + " P" + x.VoucherNumber + " " + x.Amount));
+            }
+        }
+
+        private static string VendorPayment(string refId, string vendorRefId, string checkNumber, decimal amount, string remittance) =>
+            $"<vendorPayment refId='{refId}'><vendorRefId>{vendorRefId}</vendorRefId><paymentDate>2026-12-01</paymentDate><amount>{amount}</amount><currencyCode>USD</currencyCode>" +
+            $"<status>Processed</status><originator>Melvivex</originator><remittance>{remittance}</remittance><melvivexId>{System.Guid.NewGuid()}</melvivexId>" +
+            $"<checkNumber>{checkNumber}</checkNumber><bankAccountRefId>UPTOWN</bankAccountRefId><bankAccountNumberLastFour>1234</bankAccountNumberLastFour><memo><line1>Thanks</line1></memo></vendorPayment>";
 
         private static GPPayable Payable(string vendor, string number, decimal amount) =>
             new GPPayable { Payee = vendor, VendInvoiceNumber = number, VoucherRefId = "P" + number, Amount = amount, Balance = amount, CurrencyCode = "USD" };

@@ -20,6 +20,7 @@ namespace Melvivex.Shadow.Dynamics.Repositories
                             typeof(SyncVendorRequestGenerator),
                             typeof(SyncPayableRequestGenerator),
                             typeof(SyncVendorPaymentToVpRequestGenerator),
+                            typeof(SyncVendorPaymentFromVpRequestGenerator),
                             typeof(SyncInvoicesFromVendorRequestGenerator)
                         }
                     },
