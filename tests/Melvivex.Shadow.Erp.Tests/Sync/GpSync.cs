@@ -76,7 +76,9 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
             Gp.Answers["GetCheckpointToken"] = i => Checkpoints.TryGetValue((string)i.Arguments[3], out var token) ? token : 0L;
             Gp.Answers["UpdateSyncCheckpointToken"] = i => Checkpoints[(string)i.Arguments[0]] = (long)i.Arguments[2];
             Gp.Answers["InsertImportedQueueEntry"] = i => { InQueue.AddRange(((System.Collections.IEnumerable)i.Arguments[0]).Cast<object>()); return null; };
-            Gp.Answers["QueryVerifiedPaymentHistoryQueue"] = i => InQueue.OfType<GPPayableCheck>().Where(x => x.IsValidPayment).ToList();
+            Gp.Answers["QueryVerifiedPaymentHistoryQueue"] = i => InQueue.OfType<GPPayableCheck>().Where(x => x.SyncRequestId == (int)i.Arguments[0]).ToList();
+            // NHibernate's QueryOver(...).List() over the queue (its filter is not applied).
+            Gp.Answers["List"] = i => Typed(i.Method.ReturnType.GetGenericArguments()[0], InQueue);
             Gp.Answers["FindSyncRequests"] = i => Requests.Where(x => x.RestApiCode == (RestApiCode)i.Arguments[0]).ToList();
 
             // The registrations of CoreWindsorInstaller and GPWindsorInstaller that the sync takes (their assembly
@@ -120,6 +122,8 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
                 Component.For<IBulkApiGateway>().ImplementedBy<BulkApiGateway>().DependsOn(Dependency.OnValue("sleepAction", (Action<int>)(i => { }))),
                 Component.For<IGPConnectionContextData>().ImplementedBy<GPConnectionContextData>(),
                 Component.For<GPSettingsContext, IGPSettingsContext>().ImplementedBy<GPSettingsContext>(),
+                Component.For<IImportPayablesIntoErpService>().ImplementedBy<Melvivex.Services.ImportPayablesIntoGpService>(),
+                Component.For<Melvivex.Shadow.Adapter.GP.ViewModels.SyncInboundPayableViewModel>().LifestyleTransient(),
                 Component.For<ISyncAdapter>().Named(AccountingPackageType.GP.ToString()).ImplementedBy<GPSyncAdapter>().LifestyleTransient(),
                 Classes.From(engine).Where(x => x.Namespace.EndsWith(".SyncAdapters") || x.Namespace.EndsWith(".Utilities") || x == typeof(ValidatorFactory) || x == typeof(ValidationContext))
                     .WithServiceDefaultInterfaces().LifestyleTransient(),
@@ -154,6 +158,13 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
         {
             try { return assembly.GetTypes(); }
             catch (System.Reflection.ReflectionTypeLoadException ex) { return ex.Types.Where(x => x != null); }
+        }
+
+        private static object Typed(Type type, IEnumerable<object> items)
+        {
+            var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
+            foreach (var item in items.Where(type.IsInstanceOfType)) list.Add(item);
+            return list;
         }
 
         private object Record(int id, int chunk, RestApiCode code, Uri url, string status)

@@ -1,5 +1,7 @@
 using System.Linq;
 using System.Xml.Linq;
+using Melvivex.Shadow.Adapter.GP.ViewModels;
+using Melvivex.Shadow.Core.Shadow.DataInterface;
 using Melvivex.Shadow.Dynamics.Domain;
 using Melvivex.Shadow.Dynamics.Processors.ImporterTypes;
 using Melvivex.Shadow.Dynamics.Repositories;
@@ -51,6 +53,54 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
                 var check = (InProcessPaymentHistory)sync.Gp.CallsOf("InsertPaymentHistoryHeader").Single()[4];
                 Assert.Equal(new object[] { "V100", "1001", 200.50m, "PMT000001" }, new object[] { check.VendorId, check.CheckNumber, check.CheckAmount, check.CheckVoucherNumber });
                 Assert.Equal(new[] { "INV-1 PINV-1 120.50", "INV-2 PINV-2 80" }, check.ApplyToLineItems.Select(x => x.DocumentNumber + " P" + x.VoucherNumber + " " + x.Amount));
+            }
+        }
+
+        [Fact]
+        public void An_invoice_from_a_vendor_is_imported_into_GP_as_a_voucher()
+        {
+            using (var sync = new GpSync())
+            {
+                GpSync.Server.AddBulkExport("invoicesFromVendors", $"<invoiceFromVendor refId='IFV-1'><vendorRefId>V_V100</vendorRefId><invoiceNumber>SUP-77</invoiceNumber><invoiceDate>2026-12-01</invoiceDate>" +
+                    $"<dueDate>2026-12-31</dueDate><currencyCode>USD</currencyCode><melvivexId>{System.Guid.NewGuid()}</melvivexId><vendorCompanyName>Paper Mill Ltd</vendorCompanyName><totalAmount>310.25</totalAmount>" +
+                    "<shipTo><address><line1>1 Mill Rd</line1><city>Fargo</city></address></shipTo><remitTo><contact><name>Accounts</name></contact></remitTo></invoiceFromVendor>");
+                sync.Gp.Answers["QueryInQueueDomainItem"] = i => sync.InQueue.OfType<ErpInvoiceFromVendor>().ToList();
+                sync.Gp.Answers["CreateBatchHeaderRecordForInboundPayables"] = i => true;
+                sync.Gp.Answers["InsertInboundPayableIntoBatch"] = i => true;
+
+                sync.Sync(SyncOptionsEnum.AccountsPayable);
+
+                // The user ticks the invoice on the inbound payables screen and submits it.
+                var screen = sync.Container.Resolve<SyncInboundPayableViewModel>();
+                screen.LoadedCommand.Execute(null);
+                screen.Invoices.Single().ImportInvoice = true;
+                screen.SubmitCommand.Execute(null);
+
+                var voucher = (ErpInvoiceFromVendor)sync.Gp.CallsOf("InsertInboundPayableIntoBatch").Single()[1];
+                Assert.Equal(new object[] { "V100", "SUP-77", 310.25m, true }, new object[] { voucher.VendorRefId, voucher.InvoiceNumber, voucher.TotalAmount, voucher.IsValid });
+                Assert.Equal("ImportSuccess", sync.Gp.CallsOf("ArchiveInQueueOpenPayable").Single()[1]);
+            }
+        }
+
+        [Fact]
+        public void A_payload_record_the_validators_reject_is_reported_as_an_error_and_not_imported()
+        {
+            using (var sync = new GpSync())
+            {
+                // No check number: PaymentHistoryValidator refuses it.
+                GpSync.Server.AddBulkExport("vendorPayments", VendorPayment("VP-2", "V_V100", "", 50m,
+                    "<payableInvoice><refId>PINV-3</refId><invoiceNumber>INV-3</invoiceNumber><paidAmount>50</paidAmount><discountAmount>0</discountAmount></payableInvoice>"));
+                sync.Gp.Answers["CreateBatchHeaderRecordForPaymentHistory"] = i => true;
+
+                sync.Sync(SyncOptionsEnum.AccountsPayable);
+
+                var queued = sync.InQueue.OfType<GPPayableCheck>().Single();
+                Assert.False(queued.IsValidPayment);
+                Assert.Contains("'check Number' must not be empty", queued.ReasonInvalid);
+                Assert.Empty(sync.Gp.CallsOf("InsertPaymentHistoryHeader"));
+                // Its result row in GP carries the validator's message and the failure.
+                Assert.Contains(sync.Gp.CallsOf("SetParameter"), x => (string)x[0] == "ErrorMessage" && (string)x[1] == queued.ReasonInvalid);
+                Assert.Contains(sync.Gp.CallsOf("SetParameter"), x => (string)x[0] == "Result" && false.Equals(x[1]));
             }
         }
 
