@@ -82,7 +82,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
             // The rows are read in a separate session before the write transaction starts. Rows
             // added between the read and the archive update get no result row.
             var results = QueryPaymentFromCustomers(referenceNumber, syncRequestId);
-            using (var session = NHibernateHelper.OpenSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser,
+            using (var session = GPSessionFactory.MakeSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser,
            GpContext.CurrentUserPassword))
             {
                 using (var transaction = session.BeginTransaction())
@@ -133,7 +133,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
                 return;
             }
 
-            using (var session = NHibernateHelper.OpenSession(
+            using (var session = GPSessionFactory.MakeSession(
                 GpContext.SystemSqlDsn,
                 GpConnectionContextData.CompanyDbName,
                 GpContext.CurrentUser,
@@ -227,7 +227,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
                 // Only rows with a valid remittance are stamped. Invalid rows keep their previous
                 // batch and document number.
                 var paymentFromCustomers = QueryPaymentFromCustomers(record.ReferenceNumber, record.SyncRequestId).Where(x => x.IsValidRemittance);
-                using (var session = NHibernateHelper.OpenSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword))
+                using (var session = GPSessionFactory.MakeSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword))
                 {
                     using (var trans = session.BeginTransaction())
                     {
@@ -259,7 +259,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
         private IList<GPPaymentFromCustomer> QueryPaymentFromCustomers(string referenceNumber, int syncRequestId)
         {
             IList<GPPaymentFromCustomer> results;
-            using (var session = NHibernateHelper.OpenSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword))
+            using (var session = GPSessionFactory.MakeSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword))
             {
                 results = session.QueryOver<GPPaymentFromCustomer>().Where(x => x.ReferenceNumber == referenceNumber && x.SyncRequestId == syncRequestId).List();
             }
@@ -404,7 +404,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
             bool isSuccess,
             string processMessage)
         {
-            using (var session = NHibernateHelper.OpenSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword))
+            using (var session = GPSessionFactory.MakeSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword))
             {
                 using (var transaction = session.BeginTransaction())
                 {
