@@ -45,7 +45,8 @@ namespace Melvivex.Shadow.DataAccess.Vp
             #endregion Sync.Payment
 
             #region Sync.Remittance
-            CreateMap<RemittanceItem, Remittance>(); // Just outright avoid bloviating out the mapping. 
+            CreateMap<RemittanceItem, Remittance>() // Just outright avoid bloviating out the mapping. 
+                .ForMember(d => d.AppliedAmount, o => o.MapFrom(x => x.AmountApplied));
             #endregion
 
             #region Sync.Vendor

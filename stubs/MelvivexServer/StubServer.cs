@@ -53,6 +53,17 @@ namespace MelvivexServer
         /// <summary>Bodies posted to the telemetry and error-report routes, oldest first.</summary>
         public IList<string> Telemetry { get { lock (_gate) return _telemetry.ToList(); } }
 
+        /// <summary>Adds the users and companies of a further seed (same format) to the server.</summary>
+        public void AddSeed(JObject seed)
+        {
+            lock (_gate)
+            {
+                var package = _package;
+                LoadSeed(seed);
+                _package = _package ?? package;
+            }
+        }
+
         public static StubServer Start(int port, string seedPath) => new StubServer(seedPath).Start(port);
 
         public static StubServer Start(int port, JObject seed) => new StubServer(seed).Start(port);

@@ -38,6 +38,16 @@ namespace Melvivex.Shadow.Qb.Tests.DataAccess.Vp
         }
 
         /// <summary>
+        /// A further session, signed in as another seeded user (password "Secret1").
+        /// </summary>
+        public static IVpSession SignIn(string userName)
+        {
+            var session = new SignedInSession(Server.BaseUri, userName);
+            session.SignIn();
+            return session;
+        }
+
+        /// <summary>
         /// Sets server settings of the program's (internal) settings classes to the stand-in.
         /// </summary>
         private static void PointAtServer(string settingsType, params string[] names)
@@ -52,9 +62,12 @@ namespace Melvivex.Shadow.Qb.Tests.DataAccess.Vp
         /// </summary>
         private sealed class SignedInSession : VpUserSignInControllerBase
         {
-            public SignedInSession(Uri server)
+            private readonly string _userName;
+
+            public SignedInSession(Uri server, string userName = "ann@example.com")
                 : this(server, new Store())
             {
+                _userName = userName;
             }
 
             private SignedInSession(Uri server, Store store)
@@ -64,7 +77,7 @@ namespace Melvivex.Shadow.Qb.Tests.DataAccess.Vp
 
             protected override bool ChallengeUser(string logOnMessage, out UserCredential credentials)
             {
-                credentials = new UserCredential("ann@example.com", "Secret1");
+                credentials = new UserCredential(_userName, "Secret1");
                 return logOnMessage == null;
             }
 

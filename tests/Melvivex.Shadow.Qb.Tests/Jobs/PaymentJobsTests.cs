@@ -1,0 +1,131 @@
+using System;
+using System.Linq;
+using Melvivex.Shadow.Client.Common.ViewModels;
+using Melvivex.Shadow.Client.Integration.ViewModels.Linking;
+using Melvivex.Shadow.Client.Payments.Controllers;
+using Melvivex.Shadow.Client.Payments.ViewModels;
+using Melvivex.Shadow.DataAccess.Qb.Repositories;
+using Melvivex.Shadow.Domain.Qb;
+using Melvivex.Shadow.Domain.Qb.Repositories;
+using Melvivex.Shadow.Domain.Qb.XmlSchema;
+using Melvivex.Shadow.Domain.Sync;
+using Melvivex.Shadow.Qb.Tests.DataAccess.Vp;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Melvivex.Shadow.Qb.Tests.Jobs
+{
+    /// <summary>
+    /// The payment jobs of 016 run as the user runs them, each on its own company of the web service stand-in and a
+    /// fresh QuickBooks company file.
+    /// </summary>
+    public class PaymentJobsTests
+    {
+        [Fact]
+        public void Payments_down_writes_a_settled_payment_of_two_bills_as_one_bill_payment_with_the_discount_on_the_discount_account()
+        {
+            var session = SignInToNewCompany("down", new JObject
+            {
+                ["payments"] = new JArray(Payment("5001", 148m, Line("Q-1", 100m, 98m, 2m), Line("Q-2", 50m, 50m, 0m)))
+            });
+            using (var workflow = new Workflow(session))
+            {
+                var qb = workflow.Company;
+                var vendor = qb.AddVendor("Quarry Co");
+                var checking = qb.AddAccount("Operating Checking", AccountType.Bank);
+                var bill1 = AddBill(qb, vendor, "Q-1", "100.00");
+                var bill2 = AddBill(qb, vendor, "Q-2", "50.00");
+
+                var run = workflow.Resolve<PaymentsDownController>().RunAsync();
+                Link(workflow.Next<LinkEntitiesViewModel<Vendor, Vendor>>(), "Quarry Co");
+                Link(workflow.Next<LinkEntitiesViewModel<BankAccount, BankAccount>>(), "Operating Checking");
+                var selection = workflow.Next<SelectPaymentsDownViewModel>();
+                var offered = selection.Items.Single();
+                Assert.True(offered.IsValid, offered.Item.AlertMessage);
+                offered.Selected = true;
+                selection.CompleteCommand.Execute(null);
+                var results = workflow.Next<PaymentsDownResultsViewModel>();
+                results.CompleteCommand.Execute(null);
+                Assert.Equal(WorkflowStatus.Success, run.Result);
+
+                var payment = new BillPaymentCheckRepository(qb.Session).Select(new BillPaymentCheckQueryCriteria { VendorIds = new[] { vendor.ListId } }).Single();
+                Assert.Equal("5001", payment.RefNumber);
+                Assert.Equal(checking.ListId, payment.BankAccountRef.ListId);
+                var applied = payment.AppliedToTxnRet.OrderBy(x => x.RefNumber).ToArray();
+                Assert.Equal(new[] { bill1.TransactionId, bill2.TransactionId }, applied.Select(x => x.TxnID));
+                Assert.Equal(new[] { 98m, 50m }, applied.Select(x => x.Amount));
+                Assert.Equal(2m, applied[0].DiscountAmount);
+                Assert.Single(new AccountRepository(qb.Session).Find(new AccountQueryCriteria { AccountName = "VP Early Pay Discount Income" }));
+            }
+        }
+
+        private static int _companies;
+
+        /// <summary>
+        /// A new company of the web service with one vendor and one bank account, both unlinked, and a user who
+        /// signs in to it.
+        /// </summary>
+        private static RalveVio.Core.VpAuth.IVpSession SignInToNewCompany(string name, JObject data)
+        {
+            var number = System.Threading.Interlocked.Increment(ref _companies);
+            var companyId = $"c0a80102-0000-4000-8000-0000000{number:00000}";
+            var user = $"payments-{name}@example.com";
+            data["id"] = companyId;
+            data["name"] = "Payments " + name;
+            data["vendors"] = new JArray(new JObject { ["Id"] = VendorId, ["Name"] = "Quarry Co" });
+            data["paymentAccounts"] = new JArray(new JObject
+            {
+                ["Id"] = AccountId, ["Name"] = "Operating", ["BankName"] = "First Bank", ["AccountSuffix"] = "4321", ["IsActive"] = true,
+                ["IsDefaultForPayment"] = true, ["NumberRequiredSignatures"] = 0
+            });
+            WebService.Server.AddSeed(new JObject
+            {
+                ["users"] = new JArray(new JObject { ["userName"] = user, ["password"] = "Secret1", ["companies"] = new JArray(companyId) }),
+                ["companies"] = new JArray(data)
+            });
+            return WebService.SignIn(user);
+        }
+
+        private const string VendorId = "a2000000-0000-4000-8000-000000000001";
+        private const string AccountId = "d2000000-0000-4000-8000-000000000001";
+
+        private static JObject Payment(string checkNumber, decimal amount, params JObject[] remittance) => new JObject
+        {
+            ["Id"] = Guid.NewGuid(), ["SettlementId"] = Guid.NewGuid(), ["CheckNumber"] = checkNumber, ["PaymentMethod"] = "MelvivexPaperCheck",
+            ["Status"] = "Closed", ["SubmitDate"] = DateTime.Today, ["SentDate"] = DateTime.Today, ["Vendor"] = "Quarry Co", ["VendorId"] = VendorId,
+            ["Amount"] = amount, ["Account"] = "Operating", ["AccountId"] = AccountId, ["Remittance"] = new JArray(remittance),
+            ["PayeeAddress"] = new JObject { ["Line1"] = "9 Stone Lane", ["City"] = "Springfield", ["State"] = "IL", ["PostalCode"] = "62704" }
+        };
+
+        private static JObject Line(string invoiceNumber, decimal invoiceAmount, decimal paid, decimal discount) => new JObject
+        {
+            ["Id"] = Guid.NewGuid(), ["InvoiceNumber"] = invoiceNumber, ["InvoiceAmount"] = invoiceAmount, ["InvoiceDate"] = DateTime.Today.AddDays(-20),
+            ["AmountPaid"] = paid, ["Discount"] = discount, ["AmountApplied"] = paid + discount
+        };
+
+        private static BillRet AddBill(DataAccess.Qb.QuickBooksCompany qb, VendorRet vendor, string number, string amount)
+        {
+            var payables = new AccountRepository(qb.Session).Find(new AccountQueryCriteria()).FirstOrDefault(x => x.AccountType == AccountType.AccountsPayable)
+                           ?? qb.AddAccount("Accounts Payable", AccountType.AccountsPayable);
+            var expense = qb.AddAccount("Supplies " + number, AccountType.Expense);
+            return new BillRepository(qb.Session).Add(new BillAdd
+            {
+                VendorRef = new VendorRef { ListId = vendor.ListId },
+                APAccountRef = new APAccountRef { ListId = payables.ListId },
+                TxnDate = DateTime.Today.AddDays(-20).ToString("yyyy-MM-dd"),
+                RefNumber = number,
+                ExpenseLineAdd = new[] { new ExpenseLineAdd { AccountRef = new AccountRef { ListId = expense.ListId }, Amount = amount } }
+            }).Item;
+        }
+
+        /// <summary>
+        /// Links the web service's entity to the QuickBooks one of that name, as the user picks it.
+        /// </summary>
+        private static void Link<T>(LinkEntitiesViewModel<T, T> view, string name) where T : class, IUnlinkedEntity
+        {
+            var row = view.UnlinkedEntities.Single();
+            row.AssignedEntity = row.AvailableEntities.Single(x => x.Entity != null && x.Entity.DisplayName == name);
+            view.CompleteCommand.Execute(null);
+        }
+    }
+}
