@@ -59,6 +59,34 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
             }
         }
 
+        [Fact]
+        public void Payments_down_holds_back_a_payment_whose_bank_account_is_not_linked()
+        {
+            var session = SignInToNewCompany("unlinked", new JObject
+            {
+                ["payments"] = new JArray(Payment("5002", 50m, Line("Q-3", 50m, 50m, 0m)))
+            });
+            using (var workflow = new Workflow(session))
+            {
+                var qb = workflow.Company;
+                var vendor = qb.AddVendor("Quarry Co");
+                AddBill(qb, vendor, "Q-3", "50.00");
+
+                // QuickBooks has no bank account to link the web's account to.
+                var run = workflow.Resolve<PaymentsDownController>().RunAsync();
+                Link(workflow.Next<LinkEntitiesViewModel<Vendor, Vendor>>(), "Quarry Co");
+                var selection = workflow.Next<SelectPaymentsDownViewModel>();
+                var offered = selection.Items.Single();
+                Assert.False(offered.IsValid);
+                Assert.Contains("Bank Account is not linked to a Melvivex bank account.", offered.Item.AlertMessage);
+                selection.AllItemsSelected = true;
+                selection.CompleteCommand.Execute(null);
+                Assert.Equal(WorkflowStatus.Success, run.Result);
+
+                Assert.Empty(new BillPaymentCheckRepository(qb.Session).Select(new BillPaymentCheckQueryCriteria { VendorIds = new[] { vendor.ListId } }));
+            }
+        }
+
         private static int _companies;
 
         /// <summary>
@@ -86,8 +114,8 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
             return WebService.SignIn(user);
         }
 
-        private const string VendorId = "a2000000-0000-4000-8000-000000000001";
-        private const string AccountId = "d2000000-0000-4000-8000-000000000001";
+        private static readonly string VendorId = Guid.NewGuid().ToString();
+        private static readonly string AccountId = Guid.NewGuid().ToString();
 
         private static JObject Payment(string checkNumber, decimal amount, params JObject[] remittance) => new JObject
         {

@@ -46,6 +46,9 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
         public Workflow(IVpSession session)
         {
             Company = new QuickBooksCompany();
+            // The default parent account of the last company file stays in the process's cache; the program
+            // starts afresh on another file.
+            System.Runtime.Caching.MemoryCache.Default.Remove("DefaultDebitParentAccount");
             var settings = new Settings();
             var dataContext = new QbDataContext(Company.Session, settings, Messenger.Default);
             var pinned = new[] { typeof(WorkflowRenderer), typeof(WorkflowManager) };
