@@ -115,6 +115,14 @@ namespace Interop.QBFC11
             else
             {
                 AddTotals(record);
+
+                // A check is addressed to its payee as the payee's record holds the address.
+                var payeeId = (string)record.Element("PayeeEntityRef")?.Element("ListID");
+                var payeeAddress = _records.FirstOrDefault(r => payeeId != null && (string)r.Element("ListID") == payeeId)?.Element("VendorAddress");
+                if (payeeAddress != null && record.Element("Address") == null)
+                {
+                    record.Add(new XElement("Address", payeeAddress.Elements()));
+                }
             }
 
             _records.Add(record);

@@ -15,6 +15,7 @@ namespace Melvivex.Shadow.Qb.Tests
             {
                 config.AddProfile<Melvivex.Shadow.DataAccess.Qb.AutoMapperConfiguration>();
                 config.AddProfile<Melvivex.Shadow.DataAccess.Vp.AutoMapperConfiguration>();
+                config.AddProfile<Melvivex.Shadow.Client.Payments.Infrastructure.PaymentsProfile>();
             });
         }
 

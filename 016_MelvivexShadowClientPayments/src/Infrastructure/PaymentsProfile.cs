@@ -83,6 +83,7 @@ namespace Melvivex.Shadow.Client.Payments.Infrastructure
             // Unwraps each view model back to the Payment it carries and keeps the status, so a
             // workflow over view models yields a Payment array in the same order.
             CreateMap<WorkflowResult<PaymentCommandUpViewModel[]>, WorkflowResult<Payment[]>>()
+                .ConstructUsing(r => new WorkflowResult<Payment[]>())
                 .ForMember(d => d.Result, o => o.MapFrom(r => r.Result.Select(s => s.Payment).ToArray()))
                 .ForMember(d => d.Status, o => o.MapFrom(r => r.Status));
         }

@@ -16,11 +16,13 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
     {
         private readonly IBillPaymentCheckRepository _billPaymentCheckRepository;
         private readonly IBillPaymentCreditCardRepository _billPaymentCreditCardRepository;
+        private readonly IBillRepository _billRepository;
 
-        public BillPaymentFinder(IBillPaymentCheckRepository billPaymentCheckRepository, IBillPaymentCreditCardRepository billPaymentCreditCardRepository)
+        public BillPaymentFinder(IBillPaymentCheckRepository billPaymentCheckRepository, IBillPaymentCreditCardRepository billPaymentCreditCardRepository, IBillRepository billRepository)
         {
             _billPaymentCheckRepository = billPaymentCheckRepository;
             _billPaymentCreditCardRepository = billPaymentCreditCardRepository;
+            _billRepository = billRepository;
         }
 
         /// <summary>
@@ -52,6 +54,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                 var payment = Mapper.Map<Payment>(check);
                 payment.Vendor = vendor;
                 payment.BankAccount = bankAccount;
+                AttachBills(payment);
                 payments.Add(payment);
             }
 
@@ -87,6 +90,30 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                 TransactionDate = DateTime.Now.SubtractDays(daysInPast),
                 VendorIds = vendors.Select(v => v.ClientReferenceId).ToArray()
             });
+        }
+
+        private void AttachBills(Payment payment)
+        {
+            var remittances = payment.Remittances?.ToArray() ?? new Remittance[0];
+            if (remittances.Length == 0)
+            {
+                return;
+            }
+
+            var bills = _billRepository.Select(new BillQueryCriteria { TransactionIds = remittances.Select(r => r.ClientReferenceId).ToArray() });
+            foreach (var remittance in remittances)
+            {
+                var billRet = bills.FirstOrDefault(b => b.TransactionId == remittance.ClientReferenceId);
+                if (billRet == null)
+                {
+                    continue;
+                }
+
+                var bill = Mapper.Map<Bill>(billRet);
+                bill.Vendor = payment.Vendor;
+                bill.BalanceDue += remittance.AppliedAmount + remittance.Discount;
+                remittance.Bill = bill;
+            }
         }
 
         private static Vendor[] LinkedVendors(Vendor[] melvivexVendors)

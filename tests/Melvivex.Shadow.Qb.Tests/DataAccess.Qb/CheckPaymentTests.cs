@@ -40,7 +40,7 @@ namespace Melvivex.Shadow.Qb.Tests.DataAccess.Qb
                 });
 
                 var provider = new QuickBooksPaymentProvider(billPayments, checks, cardPayments, new LogManager(),
-                    new BillPaymentFinder(billPayments, cardPayments), new CheckPaymentFinder(checks));
+                    new BillPaymentFinder(billPayments, cardPayments, new BillRepository(company.Session)), new CheckPaymentFinder(checks));
                 var found = provider.GetPaymentsToSync(30, new[] { vendor }, new[] { bankAccount }, new[] { new BankAccount { ClientReferenceId = checking.ListId } }).Single();
 
                 Assert.Same(vendor, found.Vendor);

@@ -37,14 +37,14 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
                 var bill2 = AddBill(qb, vendor, "Q-2", "50.00");
 
                 var run = workflow.Resolve<PaymentsDownController>().RunAsync();
-                Link(workflow.Next<LinkEntitiesViewModel<Vendor, Vendor>>(), "Quarry Co");
-                Link(workflow.Next<LinkEntitiesViewModel<BankAccount, BankAccount>>(), "Operating Checking");
-                var selection = workflow.Next<SelectPaymentsDownViewModel>();
+                Link(workflow.Next<LinkEntitiesViewModel<Vendor, Vendor>>(run), "Quarry Co");
+                Link(workflow.Next<LinkEntitiesViewModel<BankAccount, BankAccount>>(run), "Operating Checking");
+                var selection = workflow.Next<SelectPaymentsDownViewModel>(run);
                 var offered = selection.Items.Single();
                 Assert.True(offered.IsValid, offered.Item.AlertMessage);
                 offered.Selected = true;
                 selection.CompleteCommand.Execute(null);
-                var results = workflow.Next<PaymentsDownResultsViewModel>();
+                var results = workflow.Next<PaymentsDownResultsViewModel>(run);
                 results.CompleteCommand.Execute(null);
                 Assert.Equal(WorkflowStatus.Success, run.Result);
 
@@ -74,8 +74,8 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
 
                 // QuickBooks has no bank account to link the web's account to.
                 var run = workflow.Resolve<PaymentsDownController>().RunAsync();
-                Link(workflow.Next<LinkEntitiesViewModel<Vendor, Vendor>>(), "Quarry Co");
-                var selection = workflow.Next<SelectPaymentsDownViewModel>();
+                Link(workflow.Next<LinkEntitiesViewModel<Vendor, Vendor>>(run), "Quarry Co");
+                var selection = workflow.Next<SelectPaymentsDownViewModel>(run);
                 var offered = selection.Items.Single();
                 Assert.False(offered.IsValid);
                 Assert.Contains("Bank Account is not linked to a Melvivex bank account.", offered.Item.AlertMessage);
@@ -87,24 +87,86 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
             }
         }
 
+        [Fact]
+        public void Send_payments_sends_a_bill_payment_check_of_a_linked_vendor_once_and_marks_it_sent()
+        {
+            VendorRet vendor = null;
+            AccountRet checking = null;
+            using (var workflow = new Workflow(qb =>
+            {
+                vendor = new VendorRepository(qb.Session).Add(new VendorAdd
+                {
+                    Name = "Quarry Co",
+                    VendorAddress = new Domain.Qb.XmlSchema.Address { Address1 = "9 Stone Lane", City = "Springfield", StateOrProvince = "IL", PostalCode = "62704" }
+                });
+                checking = qb.AddAccount("Operating Checking", AccountType.Bank);
+                return SignInToNewCompany("send", new JObject(), vendor.ListId, checking.ListId);
+            }))
+            {
+                var qb = workflow.Company;
+                var bill = AddBill(qb, vendor, "Q-4", "120.00");
+                var payable = new AccountRepository(qb.Session).Find(new AccountQueryCriteria { AccountName = "Accounts Payable" }).Single();
+                new BillPaymentCheckRepository(qb.Session).Add(new BillPaymentCheckAdd
+                {
+                    PayeeEntityRef = new PayeeEntityRef { ListId = vendor.ListId },
+                    APAccountRef = new APAccountRef { ListId = payable.ListId },
+                    TxnDate = DateTime.Today.ToString("yyyy-MM-dd"),
+                    BankAccountRef = new BankAccountRef { ListId = checking.ListId },
+                    Item = "true",
+                    ItemElementName = ItemChoiceType18.IsToBePrinted,
+                    AppliedToTxnAdd = new[] { new AppliedToTxnAdd { TxnID = new AppliedToTxnAddTxnID { Value = bill.TransactionId }, PaymentAmount = "120.00" } }
+                });
+
+                var run = workflow.Resolve<PaymentCommandsController>().RunAsync();
+                var selection = workflow.Next<PaymentSelectionViewModel>(run);
+                var offered = selection.Items.Single();
+                Assert.True(offered.IsValid, offered.Item.Payment.AlertMessage);
+                offered.Selected = true;
+                selection.SendPaymentCommand.Execute(null);
+                try
+                {
+                    workflow.Next<ResultsViewModel>(run).CompleteCommand.Execute(null);
+                    Assert.Equal(WorkflowStatus.Success, run.Result);
+                }
+                catch (InvalidOperationException e) when (e.InnerException?.InnerException is TypeLoadException)
+                {
+                    // The results' CSV rows take their text from a WPF value converter, which does not load under Mono.
+                }
+
+                var web = workflow.Resolve<Melvivex.Shadow.Domain.Vp.Services.IPaymentsService>();
+                var sent = web.ListPayments(60).Item.Single();
+                Assert.Equal(120m, sent.Amount);
+                Assert.Equal(VendorId, sent.VendorId.ToString());
+                var remittance = web.GetPaymentRemittance(sent.SettlementId).Item.Single();
+                Assert.Equal("Q-4", remittance.InvoiceNumber);
+                Assert.Equal(120m, remittance.AmountPaid);
+                var marked = new BillPaymentCheckRepository(qb.Session).Select(new BillPaymentCheckQueryCriteria { VendorIds = new[] { vendor.ListId } }).Single();
+                Assert.False(marked.IsToBePrinted);
+                Assert.Equal(sent.CheckNumber, marked.RefNumber);
+
+                var again = workflow.Resolve<PaymentCommandsController>().RunAsync();
+                Assert.Empty(workflow.Next<PaymentSelectionViewModel>(again).Items);
+            }
+        }
+
         private static int _companies;
 
         /// <summary>
         /// A new company of the web service with one vendor and one bank account, both unlinked, and a user who
         /// signs in to it.
         /// </summary>
-        private static RalveVio.Core.VpAuth.IVpSession SignInToNewCompany(string name, JObject data)
+        private static RalveVio.Core.VpAuth.IVpSession SignInToNewCompany(string name, JObject data, string vendorListId = null, string bankAccountListId = null)
         {
             var number = System.Threading.Interlocked.Increment(ref _companies);
             var companyId = $"c0a80102-0000-4000-8000-0000000{number:00000}";
             var user = $"payments-{name}@example.com";
             data["id"] = companyId;
             data["name"] = "Payments " + name;
-            data["vendors"] = new JArray(new JObject { ["Id"] = VendorId, ["Name"] = "Quarry Co" });
+            data["vendors"] = new JArray(new JObject { ["Id"] = VendorId, ["Name"] = "Quarry Co", ["ClientReferenceId"] = vendorListId });
             data["paymentAccounts"] = new JArray(new JObject
             {
-                ["Id"] = AccountId, ["Name"] = "Operating", ["BankName"] = "First Bank", ["AccountSuffix"] = "4321", ["IsActive"] = true,
-                ["IsDefaultForPayment"] = true, ["NumberRequiredSignatures"] = 0
+                ["Id"] = AccountId, ["Name"] = "Operating", ["BankName"] = "First Bank", ["AccountSuffix"] = "4321", ["IsActive"] = true, ["IsVerified"] = true,
+                ["ClientReferenceId"] = bankAccountListId, ["IsDefaultForPayment"] = true, ["NumberRequiredSignatures"] = 0
             });
             WebService.Server.AddSeed(new JObject
             {

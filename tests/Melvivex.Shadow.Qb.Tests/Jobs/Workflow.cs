@@ -44,8 +44,17 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
         }
 
         public Workflow(IVpSession session)
+            : this(company => session)
+        {
+        }
+
+        /// <summary>
+        /// Signs in once the QuickBooks company file stands, so that the web's records can name its list ids.
+        /// </summary>
+        public Workflow(Func<QuickBooksCompany, IVpSession> signIn)
         {
             Company = new QuickBooksCompany();
+            var session = signIn(Company);
             // The default parent account of the last company file stays in the process's cache; the program
             // starts afresh on another file.
             System.Runtime.Caching.MemoryCache.Default.Remove("DefaultDebitParentAccount");
@@ -58,7 +67,7 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
                 Component.For<IVpSession>().Instance(session),
                 Component.For<IQbSession>().Instance(Company.Session),
                 Component.For<IQbDataContext>().Instance(dataContext),
-                Component.For<IUserSettings, ISyncTimestampSettings>().Instance(settings),
+                Component.For<IUserSettings, ISyncTimestampSettings, IDateRangeSettings>().Instance(settings),
                 Component.For<IMessenger>().Instance(Messenger.Default),
                 Component.For<ILogManager>().ImplementedBy<LogManager>(),
                 Component.For<ICsvExport>().ImplementedBy<CsvExport>(),
@@ -103,12 +112,20 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
         public T Resolve<T>() => _container.Resolve<T>();
 
         /// <summary>
-        /// The next view the workflow waits on, which must be a T.
+        /// The next view the running job waits on, which must be a T.
         /// </summary>
-        public T Next<T>()
+        public T Next<T>(System.Threading.Tasks.Task run)
         {
-            if (!_views.TryTake(out var view, TimeSpan.FromSeconds(30)))
-                throw new TimeoutException($"No view came while waiting for a {typeof(T).Name}.");
+            object view;
+            var waited = 0;
+            while (!_views.TryTake(out view, 100))
+            {
+                if (run.IsCompleted)
+                    throw new InvalidOperationException($"The job ended ({run.Status}) while waiting for a {typeof(T).Name}.", run.Exception);
+                if ((waited += 100) > 30000)
+                    throw new TimeoutException($"No view came while waiting for a {typeof(T).Name}.");
+            }
+
             return view is T t ? t : throw new InvalidOperationException($"{view.GetType().Name} came while waiting for a {typeof(T).Name}.");
         }
 
@@ -145,7 +162,7 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
         /// <summary>
         /// The user's settings as ShadowQb keeps them, in memory.
         /// </summary>
-        private sealed class Settings : IUserSettings, ISyncTimestampSettings
+        private sealed class Settings : IUserSettings, ISyncTimestampSettings, IDateRangeSettings
         {
             public Dictionary<string, object> AccountingPackageConfig { get; set; } = new Dictionary<string, object>();
             public string DeviceId { get; set; }
