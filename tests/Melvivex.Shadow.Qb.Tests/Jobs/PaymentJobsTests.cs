@@ -3,6 +3,8 @@ using System.Linq;
 using Melvivex.Shadow.Client.Common.ViewModels;
 using Melvivex.Shadow.Client.Integration.ViewModels.Linking;
 using Melvivex.Shadow.Client.Payments.Controllers;
+using Melvivex.Shadow.Client.Payments.Controllers.PaymentHistoryUp;
+using Melvivex.Shadow.Client.Payments.ViewModels.PaymentHistory;
 using Melvivex.Shadow.Client.Payments.ViewModels;
 using Melvivex.Shadow.DataAccess.Qb.Repositories;
 using Melvivex.Shadow.Domain.Qb;
@@ -146,6 +148,59 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
 
                 var again = workflow.Resolve<PaymentCommandsController>().RunAsync();
                 Assert.Empty(workflow.Next<PaymentSelectionViewModel>(again).Items);
+            }
+        }
+
+        [Fact]
+        public void Payment_histories_up_sends_an_already_printed_check_that_the_web_lacks_once()
+        {
+            VendorRet vendor = null;
+            AccountRet checking = null;
+            using (var workflow = new Workflow(qb =>
+            {
+                vendor = qb.AddVendor("Quarry Co");
+                checking = qb.AddAccount("Operating Checking", AccountType.Bank);
+                return SignInToNewCompany("history", new JObject
+                {
+                    ["payables"] = new JArray(new JObject
+                    {
+                        ["Id"] = Guid.NewGuid(), ["AddressBookId"] = VendorId, ["InvoiceNumber"] = "Q-5", ["InvoiceDate"] = DateTime.Today.AddDays(-20),
+                        ["DueDate"] = DateTime.Today.AddDays(10), ["TotalAmount"] = 80m, ["Balance"] = 80m, ["Status"] = "New"
+                    })
+                }, vendor.ListId, checking.ListId);
+            }))
+            {
+                var qb = workflow.Company;
+                var bill = AddBill(qb, vendor, "Q-5", "80.00");
+                var payable = new AccountRepository(qb.Session).Find(new AccountQueryCriteria { AccountName = "Accounts Payable" }).Single();
+                new BillPaymentCheckRepository(qb.Session).Add(new BillPaymentCheckAdd
+                {
+                    PayeeEntityRef = new PayeeEntityRef { ListId = vendor.ListId },
+                    APAccountRef = new APAccountRef { ListId = payable.ListId },
+                    TxnDate = DateTime.Today.AddDays(-2).ToString("yyyy-MM-dd"),
+                    BankAccountRef = new BankAccountRef { ListId = checking.ListId },
+                    Item = "6001",
+                    ItemElementName = ItemChoiceType18.RefNumber,
+                    AppliedToTxnAdd = new[] { new AppliedToTxnAdd { TxnID = new AppliedToTxnAddTxnID { Value = bill.TransactionId }, PaymentAmount = "80.00" } }
+                });
+
+                var run = workflow.Resolve<SendPaymentHistoryUpController>().RunAsync();
+                var selection = workflow.Next<SelectPaymentHistoriesUpViewModel>(run);
+                var offered = selection.Items.Single();
+                Assert.True(offered.IsValid, offered.Item.AlertMessage);
+                offered.Selected = true;
+                selection.CompleteCommand.Execute(null);
+                workflow.Next<PaymentHistoriesUpResultsViewModel>(run).CompleteCommand.Execute(null);
+                Assert.Equal(WorkflowStatus.Success, run.Result);
+
+                var web = workflow.Resolve<Melvivex.Shadow.Domain.Vp.Services.IPaymentsService>();
+                var history = web.ListPayments(60).Item.Single();
+                Assert.Equal("6001", history.CheckNumber);
+                Assert.Equal(80m, history.Amount);
+                Assert.Equal("Q-5", web.GetPaymentRemittance(history.SettlementId).Item.Single().InvoiceNumber);
+
+                var again = workflow.Resolve<SendPaymentHistoryUpController>().RunAsync();
+                Assert.Empty(workflow.Next<SelectPaymentHistoriesUpViewModel>(again).Items);
             }
         }
 
