@@ -210,7 +210,7 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
         /// A new company of the web service with one vendor and one bank account, both unlinked, and a user who
         /// signs in to it.
         /// </summary>
-        private static RalveVio.Core.VpAuth.IVpSession SignInToNewCompany(string name, JObject data, string vendorListId = null, string bankAccountListId = null)
+        internal static RalveVio.Core.VpAuth.IVpSession SignInToNewCompany(string name, JObject data, string vendorListId = null, string bankAccountListId = null)
         {
             var number = System.Threading.Interlocked.Increment(ref _companies);
             var companyId = $"c0a80102-0000-4000-8000-0000000{number:00000}";
@@ -231,10 +231,10 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
             return WebService.SignIn(user);
         }
 
-        private static readonly string VendorId = Guid.NewGuid().ToString();
+        internal static readonly string VendorId = Guid.NewGuid().ToString();
         private static readonly string AccountId = Guid.NewGuid().ToString();
 
-        private static JObject Payment(string checkNumber, decimal amount, params JObject[] remittance) => new JObject
+        internal static JObject Payment(string checkNumber, decimal amount, params JObject[] remittance) => new JObject
         {
             ["Id"] = Guid.NewGuid(), ["SettlementId"] = Guid.NewGuid(), ["CheckNumber"] = checkNumber, ["PaymentMethod"] = "MelvivexPaperCheck",
             ["Status"] = "Closed", ["SubmitDate"] = DateTime.Today, ["SentDate"] = DateTime.Today, ["Vendor"] = "Quarry Co", ["VendorId"] = VendorId,
@@ -242,13 +242,13 @@ namespace Melvivex.Shadow.Qb.Tests.Jobs
             ["PayeeAddress"] = new JObject { ["Line1"] = "9 Stone Lane", ["City"] = "Springfield", ["State"] = "IL", ["PostalCode"] = "62704" }
         };
 
-        private static JObject Line(string invoiceNumber, decimal invoiceAmount, decimal paid, decimal discount) => new JObject
+        internal static JObject Line(string invoiceNumber, decimal invoiceAmount, decimal paid, decimal discount) => new JObject
         {
             ["Id"] = Guid.NewGuid(), ["InvoiceNumber"] = invoiceNumber, ["InvoiceAmount"] = invoiceAmount, ["InvoiceDate"] = DateTime.Today.AddDays(-20),
             ["AmountPaid"] = paid, ["Discount"] = discount, ["AmountApplied"] = paid + discount
         };
 
-        private static BillRet AddBill(DataAccess.Qb.QuickBooksCompany qb, VendorRet vendor, string number, string amount)
+        internal static BillRet AddBill(DataAccess.Qb.QuickBooksCompany qb, VendorRet vendor, string number, string amount)
         {
             var payables = new AccountRepository(qb.Session).Find(new AccountQueryCriteria()).FirstOrDefault(x => x.AccountType == AccountType.AccountsPayable)
                            ?? qb.AddAccount("Accounts Payable", AccountType.AccountsPayable);
