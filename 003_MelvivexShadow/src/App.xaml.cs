@@ -155,7 +155,9 @@ namespace Melvivex.Shadow
             // The report dialog restarts the agent itself when the user asks for it.
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
                                                   {
-                                                      new SendErrorReportDialog().ShowDialog();
+                                                      var dialog = new SendErrorReportDialog();
+                                                      ((ViewModels.SendErrorReportViewModel)dialog.DataContext).Error = e;
+                                                      dialog.ShowDialog();
                                                       Shutdown();
                                                   });
         }

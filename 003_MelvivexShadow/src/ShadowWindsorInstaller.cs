@@ -118,6 +118,7 @@ namespace Melvivex.Shadow
             Transient<IImportEmailCsvParser, CsvParser>();
             Transient<IEmailDeduplicator, EmailDeduplicator>();
             Transient<IEmailResultLogger, EmailResultLogger>();
+            Transient<IFileReader, FileReader>();
 
             Transient<IVPSchemaGrantorManager, VpDbGrantorManager>();
             Transient<IVPDbInstallManager, VPDbInstallManager>();

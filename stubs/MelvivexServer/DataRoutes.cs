@@ -46,7 +46,10 @@ namespace MelvivexServer
                 ["Messages"] = new JArray()
             });
             Map("GET", "/sync/package/file/[^/]+", (r, m) => PackageFile());
-            Map("POST", "/telemetry(/errors)?", (r, m) => { _telemetry.Add(r.Text); return new JObject(); }, Auth.None);
+            // The ERP agent's lists: the vendor payments settled in Melvivex and the open payables.
+            Map("GET", "/settlement/listSync", (r, m) => ListPayments(r));
+            Map("GET", "/payables/ap-all", (r, m) => new JObject { ["Items"] = ListInvoices(r, Regex.Match("open", "(?<type>.+)"))["Response"]["Items"] });
+            Map("POST", "/telemetry(/errors|/AddTelemetryMessage)?", (r, m) => { _telemetry.Add(r.Text); return new JObject(); }, Auth.None);
         }
 
         // ---- vendors, customers, links ----
@@ -142,7 +145,7 @@ namespace MelvivexServer
         /// <summary>"open" lists open bills. The other list names are the counterparty's side, as InvoiceClient reads them:
         /// "payables" lists the invoices the company sent (GetInvoiceIdentifiers reads each back as a Receivable),
         /// "receivables" the bills it received.</summary>
-        private object ListInvoices(Req r, Match m)
+        private JObject ListInvoices(Req r, Match m)
         {
             var type = m.Groups["type"].Value.ToLowerInvariant();
             var receivable = type == Payables;
@@ -395,8 +398,8 @@ namespace MelvivexServer
 
         private object ListPayments(Req r)
         {
-            var begin = ParseDate(r.Query["startDate"]);
-            var end = ParseDate(r.Query["endDate"]);
+            var begin = ParseDate(r.Query["startDate"] ?? r.Query["dateRangeStart"]);
+            var end = ParseDate(r.Query["endDate"] ?? r.Query["dateRangeEnd"]);
             var status = r.Query["status"];
             var items = Coll(r, "payments").OfType<JObject>()
                 .Where(p => InRange(Dt(p, "SentDate") ?? Dt(p, "SubmitDate"), begin, end))

@@ -42,9 +42,8 @@ namespace Melvivex.Shadow.OAuth {
             task.StartNew(() => {
                 try {
                     var response = _vpSession.Get(_melvivexContext.DownloadSyncAgentInstallerUri);
-                    // OpenWrite does not truncate an existing file, so a shorter download over an
-                    // older file leaves stale trailing bytes.
-                    using (var fs = File.OpenWrite(handler.TargetFileName)) {
+                    // Create truncates a file chosen for overwriting, so no bytes of it stay behind.
+                    using (var fs = File.Create(handler.TargetFileName)) {
                         response.Content.CopyToAsync(fs).Wait();
                     }
 

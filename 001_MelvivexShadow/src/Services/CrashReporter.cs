@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -11,7 +13,8 @@ using RalveVio.Core.CodeContracts;
 namespace Melvivex.Shadow.Services
 {
     /// <summary>
-    /// Sends the crash reports that are stored because an earlier send failed.
+    /// Sends crash reports to the telemetry service; a report that fails to go is stored, and sent
+    /// by <see cref="ProcessFailedCrashReport"/> later.
     /// </summary>
     public class CrashReporter
     {
@@ -27,6 +30,41 @@ namespace Melvivex.Shadow.Services
         public static string CrashReportFilePath
         {
             get { return Path.Combine(CurrentUserPath.MelvivexAppPath, "CrashReport", "CrashReport.xml"); }
+        }
+
+        /// <summary>
+        /// Sends the report with the user's contact and sign-in; stores it when the send fails.
+        /// </summary>
+        public bool Send(CrashReport report)
+        {
+            report.RequireNotNull("report");
+            var context = new TransportTelemetryContext
+            {
+                ApplicationInstanceId = report.ApplicationId,
+                ApplicationName = Process.GetCurrentProcess().ProcessName,
+                ApplicationVersion = typeof(CrashReporter).Assembly.GetName().Version.ToString(),
+                ContextId = Guid.NewGuid(),
+                HostName = Environment.MachineName
+            };
+            var message = new TransportTelemetryMessage { EventName = "SyncAgent.Exception", ErrorType = "Exception", TimestampUtc = DateTime.UtcNow };
+            message.Payload.Add("Payload", report.Payload);
+            context.Messages.Add(message);
+            context.AdditionalData.Add("Contact", report.Contact);
+            context.AdditionalData.Add("UserId", report.UserId);
+            context.AdditionalData.Add("UserName", report.UserName);
+            context.AdditionalData.Add("CompanyId", report.CompanyId);
+
+            try
+            {
+                _telemetryService.AddTelemetryMessagesAsync(context).Wait();
+                return true;
+            }
+            catch (AggregateException)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(CrashReportFilePath));
+                File.AppendAllText(CrashReportFilePath, Serialize(context));
+                return false;
+            }
         }
 
         /// <summary>
@@ -64,6 +102,15 @@ namespace Melvivex.Shadow.Services
                 {
                     File.Delete(CrashReportFilePath);
                 }
+            }
+        }
+
+        private static string Serialize(TransportTelemetryContext context)
+        {
+            using (var stream = new MemoryStream())
+            {
+                new DataContractSerializer(typeof(TransportTelemetryContext)).WriteObject(stream, context);
+                return Encoding.UTF8.GetString(stream.ToArray());
             }
         }
 

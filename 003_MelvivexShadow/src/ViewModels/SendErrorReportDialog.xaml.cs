@@ -1,10 +1,14 @@
 namespace Melvivex.Shadow.ViewModels {
+    using System;
     using System.Diagnostics;
     using System.Windows;
     using System.Windows.Input;
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;
+    using Core;
+    using Logging.TelemetrySending;
     using Properties;
+    using Services;
 
     /// <summary>
     /// Two-step error dialog: the user first chooses whether to send a report, then closes or
@@ -99,6 +103,11 @@ namespace Melvivex.Shadow.ViewModels {
             }
         }
 
+        /// <summary>
+        /// The unhandled error the dialog reports.
+        /// </summary>
+        public Exception Error { get; set; }
+
         public ICommand NoThanksCommand { get; private set; }
         public ICommand ReportCommand { get; private set; }
         public ICommand RestartCommand { get; private set; }
@@ -113,7 +122,18 @@ namespace Melvivex.Shadow.ViewModels {
             }
         }
 
+        /// <summary>
+        /// The report goes when the user chose Report: the error, the e-mail address when a follow-up
+        /// is wanted, and who was signed in.
+        /// </summary>
         private void CloseWindow() {
+            if (SendReport) {
+                var context = MelvivexContext.Instance;
+                new CrashReporter(new TelemetryService()).Send(new CrashReport(Convert.ToString(Error), FollowUp ? EmailAddress : null,
+                    Convert.ToString(context.CurrentUserId), context.SignedInUser, Convert.ToString(context.CurrentCompanyId),
+                    Convert.ToString(Settings.Default.ApplicationInstanceId)));
+            }
+
             DialogResult = true;
         }
 

@@ -18,7 +18,7 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
         public List<Tuple<string, object[]>> Calls { get; } = new List<Tuple<string, object[]>>();
         public Dictionary<string, Func<IInvocation, object>> Answers { get; } = new Dictionary<string, Func<IInvocation, object>>();
 
-        public T Double<T>() where T : class => (T)Double(typeof(T));
+        public T Double<T>(params Type[] more) where T : class => (T)Generator.CreateInterfaceProxyWithoutTarget(typeof(T), more, this);
 
         private object Double(Type type) => Generator.CreateInterfaceProxyWithoutTarget(type, this);
 

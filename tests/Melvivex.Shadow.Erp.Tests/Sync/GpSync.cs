@@ -24,6 +24,7 @@ using GalaSoft.MvvmLight.Messaging;
 using DORSANO.Sync.Contracts;
 using Melvivex.ContextData;
 using Melvivex.Shadow.Adapter.Shared.Services;
+using Melvivex.Shadow.Adapter.Shared.Logging;
 using Melvivex.Shadow.Core;
 using Melvivex.Shadow.Core.Shadow.DataContract;
 using Melvivex.Shadow.Core.Shadow.Repository;
@@ -49,9 +50,14 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
     internal sealed class GpSync : IDisposable
     {
         public const string Company = "TWO";
+        /// <summary>The newest agent's installer on the service (its 'agent' entry).</summary>
+        public static readonly string AgentInstaller = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "MelvivexSyncAgentSetup.exe");
         public static readonly StubServer Server = StubServer.Start(0, JObject.Parse(@"{
             users: [ { userName: 'ann@example.com', password: 'Secret1', companies: [ 'c0a80101-0000-4000-8000-000000000001' ] } ],
-            companies: [ { id: 'c0a80101-0000-4000-8000-000000000001', name: 'Acme Supplies' } ] }"));
+            companies: [ { id: 'c0a80101-0000-4000-8000-000000000001', name: 'Acme Supplies',
+                payments: [ { Id: 'c0a80101-0000-4000-8000-0000000000f1', SettlementId: 'c0a80101-0000-4000-8000-0000000000f2', Vendor: 'Paper Mill Ltd', Amount: 75.25,
+                              Status: 'Sent', SentDate: '" + DateTime.Today.ToString("yyyy-MM-dd") + @"' } ] } ],
+            agent: { version: '99.0', file: '" + AgentInstaller + @"' } }"));
 
         public GpBoundary Gp { get; } = new GpBoundary();
         public WindsorContainer Container { get; } = new WindsorContainer();
@@ -88,7 +94,7 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
             Container.Kernel.Resolver.AddSubResolver(new ListResolver(Container.Kernel, true));
             Container.AddFacility<TypedFactoryFacility>();
             Container.Register(
-                Component.For<ISqlGPRepository, IERPRepository, IAccountingPackagePollingService>().Instance(Gp.Double<ISqlGPRepository>()),
+                Component.For<ISqlGPRepository, IERPRepository, IAccountingPackagePollingService, Melvivex.Shadow.Core.Shadow.Services.ImportEmails.IEntityEmailService>().Instance(Gp.Double<ISqlGPRepository>(typeof(IERPRepository), typeof(IAccountingPackagePollingService))),
                 Component.For<IDynamicsGPRepository>().Instance(Gp.Double<IDynamicsGPRepository>()),
                 Component.For<IGPSessionFactory>().Instance(Gp.Double<IGPSessionFactory>()),
                 Component.For<IVpSession, IVpLogOnManager>().Instance(session),
@@ -102,7 +108,8 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
                 Component.For<ITimeProvider>().ImplementedBy<TimeProvider>(),
                 Component.For<ILogManager>().ImplementedBy<LogManager>(),
                 Component.For<ITelemetryLogManager>().ImplementedBy<TelemetryLogManager>(),
-                Component.For<CoreTelemetryPublisher>(), Component.For<GpTelemetryPublisher>(),
+                Component.For<CoreTelemetryPublisher>(), Component.For<GpTelemetryPublisher>(), Component.For<SharedTelemetryPublisher>(),
+                Component.For<Melvivex.Shadow.Adapter.Shared.Logging.SharedExceptionInformationProvider>(),
                 Component.For<Melvivex.Shadow.Core.Shadow.Logging.ExceptionInformationProviders.CoreExceptionInformationProvider>(), Component.For<GpExceptionInformationProvider>(),
                 Component.For<Melvivex.Shadow.Core.Shadow.Logging.Factories.ITimestampTelemetryFactory>().ImplementedBy<Melvivex.Shadow.Core.Shadow.Logging.Factories.TimestampTelemetryFactory>(),
                 Component.For<Melvivex.Shadow.Core.Shadow.Logging.Factories.IErrorTelemetryFactory>().ImplementedBy<Melvivex.Shadow.Core.Shadow.Logging.Factories.ErrorTelemetryFactory>(),
@@ -121,7 +128,7 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
                 Component.For<IImportedPaymentTimestampService>().ImplementedBy<ImportedPaymentTimestampService>(),
                 Component.For<IBulkApiGateway>().ImplementedBy<BulkApiGateway>().DependsOn(Dependency.OnValue("sleepAction", (Action<int>)(i => { }))),
                 Component.For<IGPConnectionContextData>().ImplementedBy<GPConnectionContextData>(),
-                Component.For<GPSettingsContext, IGPSettingsContext>().ImplementedBy<GPSettingsContext>(),
+                Component.For<GPSettingsContext, IGPSettingsContext, Melvivex.Shadow.Core.Shadow.ContextData.IErpSettingsContext>().ImplementedBy<GPSettingsContext>(),
                 Component.For<IImportPayablesIntoErpService>().ImplementedBy<Melvivex.Services.ImportPayablesIntoGpService>(),
                 Component.For<Melvivex.Shadow.Adapter.GP.ViewModels.SyncInboundPayableViewModel>().LifestyleTransient(),
                 Component.For<ISyncAdapter>().Named(AccountingPackageType.GP.ToString()).ImplementedBy<GPSyncAdapter>().LifestyleTransient(),

@@ -32,6 +32,7 @@ using Melvivex.Shadow.Core.Shadow.Repository;
 using Melvivex.Shadow.Core.Shadow.Resources;
 using Melvivex.Shadow.Core.Shadow.Services;
 using Melvivex.Shadow.Core.Shadow.Services.Polling;
+using Melvivex.Shadow.Core.Shadow.Services.ImportEmails;
 using Melvivex.Shadow.ViewModels;
 using ISyncRequestFinder = Melvivex.Shadow.Dynamics.SyncAdapters.ISyncRequestFinder;
 using ISyncRequestProvider = Melvivex.Shadow.Dynamics.SyncAdapters.ISyncRequestProvider;
@@ -60,10 +61,10 @@ namespace Melvivex.Shadow.Dynamics
 
             Transient(typeof(IFileSystemWrapper), typeof(FileSystemWrapper));
 
-            // One SqlGPRepository registration serves three interfaces. All three share the
+            // One SqlGPRepository registration serves four interfaces. All four share the
             // lifestyle given here, which is Windsor's default because none is set.
             Container.Register(
-                Component.For(typeof(IERPRepository), typeof(ISqlGPRepository), typeof(IAccountingPackagePollingService))
+                Component.For(typeof(IERPRepository), typeof(ISqlGPRepository), typeof(IAccountingPackagePollingService), typeof(IEntityEmailService))
                     .ImplementedBy<SqlGPRepository>());
             Transient(typeof(IDynamicsGPRepository), typeof(DynamicsGpRepository));
             // Each mapper is registered under its IMapper<,> closed interface, so resolving a

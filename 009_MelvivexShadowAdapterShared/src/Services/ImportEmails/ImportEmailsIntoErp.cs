@@ -10,8 +10,10 @@ using Melvivex.Shadow.Core.Shadow.Services.ImportEmails;
 namespace Melvivex.Shadow.Adapter.Shared.Services.ImportEmails
 {
     /// <summary>
-    /// Imports the e-mail addresses of a CSV file into the ERP: addresses the ERP already holds are
-    /// dropped, each remaining one is written to its partner, and the failures go to a CSV log.
+    /// Imports the e-mail addresses of a CSV file into the ERP: rows of one partner are merged with the
+    /// addresses the ERP holds for it; a partner whose addresses the ERP already holds all of is skipped,
+    /// the others get the merged list (the ERP keeps one field of addresses separated by ';'), and the
+    /// failures go to a CSV log.
     /// </summary>
     public class ImportEmailsIntoErp : IImportEmailsIntoErpService
     {
@@ -37,24 +39,28 @@ namespace Melvivex.Shadow.Adapter.Shared.Services.ImportEmails
         public ImportEmailResult ImportEmails(string csvFilePath, PartnerTypeEnum entityType)
         {
             var fileContacts = _csvParser.ParseCsv(csvFilePath);
-            var erpContacts = _entityEmailService.QueryExistingEmails(entityType);
+            var erpContacts = _entityEmailService.QueryExistingEmails(entityType).ToList();
             var newContacts = _deduplicator.DeduplicateEntityEmails(fileContacts, erpContacts);
 
             var successCount = 0;
             var failures = new List<string>();
             foreach (var contact in newContacts)
             {
-                foreach (var email in contact.Emails)
+                var held = erpContacts.FirstOrDefault(x => x.RefId == contact.RefId);
+                if (held != null && contact.Emails.All(held.Emails.Contains))
                 {
-                    var result = _entityEmailService.UpdateEntityEmail(entityType, contact.RefId, email);
-                    if (result == Resources.SuccessfulEditEmailResult)
-                    {
-                        successCount++;
-                    }
-                    else
-                    {
-                        failures.Add(string.Join(",", contact.RefId, email, result));
-                    }
+                    continue;
+                }
+
+                var emails = string.Join(";", contact.Emails);
+                var result = _entityEmailService.UpdateEntityEmail(entityType, contact.RefId, emails);
+                if (result == Resources.SuccessfulEditEmailResult)
+                {
+                    successCount++;
+                }
+                else
+                {
+                    failures.Add(string.Join(",", contact.RefId, emails, result));
                 }
             }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
+using Melvivex.Shadow.Adapter.Shared.Logging;
 using Melvivex.Shadow.Adapter.Shared.Services;
 using Melvivex.Shadow.Adapter.Shared.Services.Polling;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
@@ -23,7 +24,7 @@ namespace Melvivex.Shadow.Dynamics.PollingService
         private readonly ISyncSettings _syncSettings;
 
         public RecordsToSyncCountPollingService(IMessenger messenger, IAccountingPackagePollingService accountingPackagePollingService, ISyncSettings syncSettings,
-            TelemetryPublisher telemetryPublisher, ISyncFilterSettingsService settingsService)
+            SharedTelemetryPublisher telemetryPublisher, ISyncFilterSettingsService settingsService)
             : base(telemetryPublisher, settingsService)
         {
             _messenger = messenger;

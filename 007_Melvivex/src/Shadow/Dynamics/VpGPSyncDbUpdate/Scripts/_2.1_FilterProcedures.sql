@@ -11,7 +11,7 @@ BEGIN
            ISNULL(f.SyncEnabled, CAST(1 AS BIT)) AS SyncEnabled,
            ISNULL(f.SyncDocumentsEnabled, CAST(1 AS BIT)) AS SyncDocumentsEnabled,
            f.UserId,
-           CAST(CAST(e.EmailToAddress AS VARCHAR(MAX)) AS NVARCHAR(255)) AS EmailAddress,
+           ISNULL(CAST(CAST(e.EmailToAddress AS VARCHAR(MAX)) AS NVARCHAR(255)), N'') AS EmailAddress,
            f.CreatedDate
     FROM dbo.PM00200 v WITH (NOLOCK)
     LEFT JOIN dbo.SY01200 e WITH (NOLOCK) ON e.Master_Type = 'VEN' AND e.Master_ID = v.VENDORID AND e.ADRSCODE = v.VADDCDPR
@@ -30,7 +30,7 @@ BEGIN
            ISNULL(f.SyncEnabled, CAST(1 AS BIT)) AS SyncEnabled,
            ISNULL(f.SyncDocumentsEnabled, CAST(1 AS BIT)) AS SyncDocumentsEnabled,
            f.UserId,
-           CAST(CAST(e.EmailToAddress AS VARCHAR(MAX)) AS NVARCHAR(255)) AS EmailAddress,
+           ISNULL(CAST(CAST(e.EmailToAddress AS VARCHAR(MAX)) AS NVARCHAR(255)), N'') AS EmailAddress,
            f.CreatedDate
     FROM dbo.RM00101 c WITH (NOLOCK)
     LEFT JOIN dbo.SY01200 e WITH (NOLOCK) ON e.Master_Type = 'CUS' AND e.Master_ID = c.CUSTNMBR AND e.ADRSCODE = c.ADRSCODE

@@ -1,0 +1,272 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Castle.MicroKernel.Registration;
+using GalaSoft.MvvmLight.Messaging;
+using Melvivex.Services;
+using Melvivex.Shadow.Adapter.DynamicsGP.Services;
+using Melvivex.Shadow.Adapter.Shared.Logging;
+using Melvivex.Shadow.Adapter.Shared.Managers;
+using Melvivex.Shadow.Adapter.Shared.MelvivexDataAccess;
+using Melvivex.Shadow.Adapter.Shared.Services;
+using Melvivex.Shadow.Adapter.Shared.Services.ImportEmails;
+using Melvivex.Shadow.Adapter.Shared.ViewModels;
+using Melvivex.Shadow.Adapter.Shared.ViewModels.Settings;
+using Melvivex.Shadow.BusEvents;
+using Melvivex.Shadow.Core.Shadow.BusEvents;
+using Melvivex.Shadow.Core.Shadow.DataContract;
+using Melvivex.Shadow.Core.Shadow.Managers;
+using Melvivex.Shadow.Core.Shadow.Services;
+using Melvivex.Shadow.Core.Shadow.Services.ImportEmails;
+using Melvivex.Shadow.Core.Shadow.Services.Polling;
+using Melvivex.Shadow.Dynamics.Domain;
+using Melvivex.Shadow.Dynamics.PollingService;
+using Melvivex.Shadow.Erp.Tests.Sync;
+using Melvivex.Shadow.OAuth;
+using Melvivex.Shadow.SyncExtension;
+using Melvivex.Shadow.ViewModels;
+using Xunit;
+
+namespace Melvivex.Shadow.Erp.Tests.Jobs
+{
+    /// <summary>
+    /// The agent's jobs around the sync: preview polling, settings, e-mail import, update, error report and
+    /// extensions, on the web service stand-in with <see cref="GpBoundary"/> in place of the GP database.
+    /// </summary>
+    public class AgentJobsTests
+    {
+        [Fact]
+        public void Polling_publishes_the_counts_waiting_in_GP_and_the_payments_waiting_in_Melvivex()
+        {
+            using (var sync = new GpSync())
+            {
+                sync.Gp.Answers["GetPreviewInfo"] = i => new SyncPreviewInfo { NoOfRecords = (Type)i.Arguments[0] == typeof(GPPayable) ? 3 : (Type)i.Arguments[0] == typeof(GPVendor) ? 1 : 0 };
+                sync.Gp.Answers["get_PollingIntervalInMinutes"] = i => 60;
+                sync.Container.Register(
+                    Component.For<ISyncSettings>().Instance(sync.Gp.Double<ISyncSettings>()),
+                    Component.For<ISyncFilterSettingsService>().ImplementedBy<GpSyncFilterSettingsService>(),
+                    Component.For<IPaymentClient>().ImplementedBy<PaymentClient>(),
+                    Component.For<IPayablesClient>().ImplementedBy<PayablesClient>(),
+                    Component.For<IPaymentReceiptClient>().ImplementedBy<PaymentReceiptClient>(),
+                    Component.For<IRecordsToSyncCountPollingService>().ImplementedBy<RecordsToSyncCountPollingService>(),
+                    Component.For<IPaymentsSyncPreviewPollingService>().ImplementedBy<PaymentsSyncPreviewPollingService>(),
+                    Component.For<IReceivablesSyncPreviewPollingService>().ImplementedBy<ReceivablesSyncPreviewPollingService>(),
+                    Component.For<IPayablesSyncPreviewPollingService>().ImplementedBy<PayablesSyncPreviewPollingService>(),
+                    Component.For<ISyncWorkflowManager>().ImplementedBy<SyncWorkflowManager>());
+                var messenger = sync.Container.Resolve<IMessenger>();
+                var polled = new CountdownEvent(2);
+                IDictionary<Type, int> counts = null;
+                var payables = -1;
+                messenger.Register<PollingResultMessage>(this, x => { counts = x.Results; polled.Signal(); });
+                messenger.Register<CompletionMessage<IPayablesSyncPreviewPollingService, int>>(this, x => { payables = x.Context; polled.Signal(); });
+
+                sync.Container.Resolve<ISyncWorkflowManager>().Execute();
+                // The payables menu asks for its preview.
+                messenger.Send(new SyncPreviewPollNowMessage(SyncOptionsEnum.AccountsPayable));
+
+                Assert.True(polled.Wait(TimeSpan.FromSeconds(20)));
+                messenger.Send(new SwitchCompanyMessage());
+                Assert.Equal(new[] { 1, 3 }, new[] { counts[typeof(GPVendor)], counts[typeof(GPPayable)] });
+                Assert.Equal(4, counts.Values.Sum());
+                // GP's vendor and payables (1 + 3) and the vendor payment settled in Melvivex.
+                Assert.Equal(5, payables);
+            }
+        }
+
+        [Fact]
+        public void A_saved_vendor_filter_is_read_back()
+        {
+            using (var sync = new GpSync())
+            {
+                var stored = new List<TradingPartnerFilterSetting> { Vendor("V100"), Vendor("V200") };
+                sync.Gp.Answers["GetTradingPartnerFilterSettings"] = i => stored.Where(x => x.PartnerType == (PartnerTypeEnum)i.Arguments[0]).Select(Copy).ToList();
+                sync.Gp.Answers["UpsertTradingPartnerFilterSettings"] = i =>
+                {
+                    foreach (var setting in (IEnumerable<TradingPartnerFilterSetting>)i.Arguments[0])
+                    {
+                        stored.RemoveAll(x => x.Id == setting.Id);
+                        stored.Add(Copy(setting));
+                    }
+                    return null;
+                };
+                RegisterSettings(sync);
+
+                var settings = (SettingsViewModel)sync.Container.Resolve<ISharedViewModelFactory>().Settings(SettingsTabEnum.Payables);
+                settings.VendorSettings.LoadedCommand.Execute(null);
+                settings.VendorSettings.EntityList.Single(x => x.Id == "V200").SyncEnabled = false;
+                settings.VendorSettings.SaveCommand.Execute(null);
+                settings.VendorSettings.RefreshCommand.Execute(null);
+
+                Assert.Equal((int)SettingsTabEnum.Payables, settings.TabIndex);
+                Assert.Equal(new[] { "V100 True", "V200 False" }, settings.VendorSettings.EntityList.OrderBy(x => x.Id).Select(x => x.Id + " " + x.SyncEnabled));
+            }
+        }
+
+        [Fact]
+        public void Importing_emails_updates_a_new_address_skips_one_GP_holds_and_logs_an_unknown_vendor()
+        {
+            using (var sync = new GpSync())
+            {
+                sync.Gp.Answers["QueryExistingEmails"] = i => new[] { new EntityEmails("V100", new[] { "old@paper.com" }), new EntityEmails("V200", new[] { "sales@ink.com" }) }.ToList();
+                // As MELVIVEX.UpsertEntityEmail answers: a vendor without a primary address is refused.
+                sync.Gp.Answers["UpdateEntityEmail"] = i => (string)i.Arguments[1] == "V999" ? "NOADDRESS: V999 has no primary address." : "Success";
+                sync.Container.Register(
+                    Component.For<IFileReader>().ImplementedBy<FileReader>(),
+                    Component.For<IImportEmailsIntoErpService>().ImplementedBy<ImportEmailsIntoErp>(),
+                    Component.For<IImportEmailCsvParser>().ImplementedBy<CsvParser>(),
+                    Component.For<IEmailDeduplicator>().ImplementedBy<EmailDeduplicator>(),
+                    Component.For<IEmailResultLogger>().ImplementedBy<EmailResultLogger>());
+                var csv = Path.GetTempFileName();
+                File.WriteAllLines(csv, new[] { "Vendor ID,Emails", "v100,ann@paper.com", "V200,sales@ink.com", "V999,bob@nowhere.com" });
+
+                var result = sync.Container.Resolve<IImportEmailsIntoErpService>().ImportEmails(csv, PartnerTypeEnum.Vendor);
+
+                try
+                {
+                    Assert.Equal(new[] { "V100 ann@paper.com;old@paper.com", "V999 bob@nowhere.com" }, sync.Gp.CallsOf("UpdateEntityEmail").Select(x => x[1] + " " + x[2]));
+                    Assert.Equal(new[] { 1, 1 }, new[] { result.SuccessCount, result.FailureCount });
+                    Assert.Equal(new[] { "Vendor ID,Email,Message", "V999,bob@nowhere.com,NOADDRESS: V999 has no primary address." }, File.ReadAllLines(result.ErrorLogFilePath));
+                }
+                finally
+                {
+                    File.Delete(csv);
+                    File.Delete(result.ErrorLogFilePath);
+                }
+            }
+        }
+
+        [Fact]
+        public void A_newer_agent_on_the_service_is_offered_and_downloaded()
+        {
+            using (var sync = new GpSync())
+            {
+                File.WriteAllText(GpSync.AgentInstaller, "agent 99.0");
+                var target = Path.GetTempFileName();
+                // A file chosen for overwriting, longer than the new installer.
+                File.WriteAllText(target, "an older and longer installer");
+                sync.Gp.Answers["Execute"] = i => "1.2.0.0";
+                sync.Container.Register(
+                    Component.For<ISyncAgentVersionChecker>().ImplementedBy<InteractiveSyncAgentVersionChecker>(),
+                    Component.For<IDownloadAgentRequest>().ImplementedBy<DownloadAgentRequest>());
+                SyncAgentUpdateCustomMessage offer = null;
+                sync.Container.Resolve<IMessenger>().Register<SyncAgentUpdateCustomMessage>(this, x => offer = x);
+
+                try
+                {
+                    Assert.True(sync.Container.Resolve<ISyncAgentVersionChecker>().ShouldSyncAgentUpdate());
+                    Assert.NotNull(offer);
+
+                    // The user takes the download and saves the installer over the older file. (Its end is reported
+                    // on the UI dispatcher, which the tests do not run: the file is watched instead.)
+                    sync.Container.Resolve<IDownloadAgentRequest>().Execute(new Download(target));
+
+                    Assert.True(SpinWait.SpinUntil(() => Read(target) == "agent 99.0", TimeSpan.FromSeconds(20)), Read(target));
+                }
+                finally
+                {
+                    File.Delete(target);
+                    File.Delete(GpSync.AgentInstaller);
+                }
+            }
+        }
+
+        [Fact]
+        public void An_error_report_reaches_the_service()
+        {
+            using (new GpSync())
+            {
+                var sent = GpSync.Server.Telemetry.Count;
+                var dialog = new SendErrorReportViewModel { Error = new InvalidOperationException("The ledger went away") };
+
+                dialog.ReportCommand.Execute(null);
+                dialog.FollowUp = true;
+                dialog.CloseCommand.Execute(null);
+
+                var report = GpSync.Server.Telemetry.Skip(sent).Single();
+                Assert.Contains("The ledger went away", report);
+                Assert.Contains("\"Contact\":\"ann@example.com\"", report);
+                Assert.True(dialog.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void An_extension_in_the_extensions_folder_is_listed_for_approval_and_one_without_its_description_is_not()
+        {
+            using (var sync = new GpSync())
+            {
+                sync.Container.Register(Component.For<SyncExtensionViewModel>());
+                var folder = Path.Combine(CurrentUserPath.MelvivexAppPath, "extensions");
+                Directory.CreateDirectory(folder);
+                var files = new[]
+                {
+                    Compile(Path.Combine(folder, "LedgerExport.dll"), "[ExtensionDescription(Name = \"Ledger export\")] public class LedgerExport"),
+                    Compile(Path.Combine(folder, "Unnamed.dll"), "public class Unnamed")
+                };
+                var module = new ApplicationSharedModule(new SyncExtensionManager(Messenger.Default));
+                SyncExtensionViewModel approval = null;
+                Messenger.Default.Register<InvokeViewModelMessage>(this, x => approval = x.ViewModel as SyncExtensionViewModel);
+
+                try
+                {
+                    module.Initialize();
+                    Messenger.Default.Send(new ApplicationReady());
+
+                    Assert.Equal(new[] { "Ledger export" }, approval.Items.Select(x => x.Name));
+                }
+                finally
+                {
+                    Messenger.Default.Unregister(this);
+                    Messenger.Default.Unregister(module);
+                    files.ToList().ForEach(File.Delete);
+                }
+            }
+        }
+
+        private static void RegisterSettings(GpSync sync)
+        {
+            sync.Container.Register(
+                Component.For<ISharedViewModelFactory>().ImplementedBy<SharedViewModelFactory>(),
+                Component.For<ISyncFilterSettingsService>().ImplementedBy<GpSyncFilterSettingsService>(),
+                Component.For<ITradingPartnerFilterSettingsService>().ImplementedBy<TradingPartnerFilterSettingsService>(),
+                Component.For<IEditEmailResultMessageConverter>().ImplementedBy<GpEditEmailResultMessageConverter>(),
+                Component.For<VendorSettingViewModel>(), Component.For<CustomerSettingViewModel>(), Component.For<SettingsViewModel>());
+        }
+
+        private static TradingPartnerFilterSetting Vendor(string id) => new TradingPartnerFilterSetting
+        {
+            Id = id, Name = "Vendor " + id, Company = "Fabrikam", SyncEnabled = true, DocumentsEnabled = true, PartnerType = PartnerTypeEnum.Vendor
+        };
+
+        private static TradingPartnerFilterSetting Copy(TradingPartnerFilterSetting x) => new TradingPartnerFilterSetting
+        {
+            Id = x.Id, Name = x.Name, Email = x.Email, Company = x.Company, SyncEnabled = x.SyncEnabled, DocumentsEnabled = x.DocumentsEnabled, PartnerType = x.PartnerType
+        };
+
+        private static string Read(string path)
+        {
+            try { return File.ReadAllText(path); }
+            catch (IOException) { return null; }
+        }
+
+        private static string Compile(string path, string declaration)
+        {
+            var parameters = new CompilerParameters(new[] { "System.dll", typeof(ISyncExtension).Assembly.Location }, path);
+            var results = CodeDomProvider.CreateProvider("CSharp").CompileAssemblyFromSource(parameters,
+                "using Melvivex.Shadow.SyncExtension; " + declaration + " : ISyncExtension { public void Initialize() { } public void Dispose() { } }");
+            Assert.False(results.Errors.HasErrors, string.Join(Environment.NewLine, results.Errors.Cast<CompilerError>()));
+            return path;
+        }
+
+        /// <summary>The download manager's part once the user has chosen where the installer goes.</summary>
+        private sealed class Download : IDownloadAgentHandler
+        {
+            public Download(string targetFileName) { TargetFileName = targetFileName; }
+            public string TargetFileName { get; }
+            public void HandleDownloadProgress(int percentage) { }
+            public void HandleDownloadSuccess() { }
+        }
+    }
+}
