@@ -3,7 +3,7 @@
 // - XxxAddRq stores <XxxAdd> as <XxxRet> with a new ListID (records that have a Name) or TxnID,
 //   EditSequence and times; child elements named ...Add become ...Ret; references (...Ref) are
 //   checked and completed; transactions get Amount/AmountDue/OpenAmount/IsPaid from their lines
-//   (an applied PaymentAmount comes back as Amount),
+//   (an applied PaymentAmount comes back as Amount; invoices also get Subtotal and BalanceRemaining),
 //   and amounts applied to another transaction (AppliedToTxn) reduce its OpenAmount.
 // - XxxModRq replaces the given fields of the record named by ListID/TxnID and EditSequence.
 // - XxxQueryRq returns the XxxRet records that match every filter of the request.
@@ -315,6 +315,13 @@ namespace Interop.QBFC11
             }
 
             transaction.Add(new XElement("AmountDue", Format(total)), new XElement("OpenAmount", Format(total)), new XElement("IsPaid", "false"));
+            if (transaction.Name == "InvoiceRet")
+            {
+                // An invoice gives its total as Subtotal (no sales tax) and what is still owed as
+                // BalanceRemaining; payments applied to it lower that and add to AppliedAmount.
+                transaction.Add(new XElement("Subtotal", Format(total)), new XElement("SalesTaxTotal", Format(0m)),
+                    new XElement("AppliedAmount", Format(0m)), new XElement("BalanceRemaining", Format(total)));
+            }
 
             foreach (var applied in transaction.Elements("AppliedToTxnRet"))
             {
@@ -327,6 +334,12 @@ namespace Interop.QBFC11
                 var open = Amount(paid.Element("OpenAmount").Value) - Amount((string)applied.Element("Amount")) - Amount((string)applied.Element("DiscountAmount"));
                 paid.SetElementValue("OpenAmount", Format(open));
                 paid.SetElementValue("IsPaid", open <= 0 ? "true" : "false");
+                if (paid.Element("BalanceRemaining") != null)
+                {
+                    paid.SetElementValue("BalanceRemaining", Format(open));
+                    paid.SetElementValue("AppliedAmount", Format(Amount(paid.Element("AppliedAmount").Value) - Amount((string)applied.Element("Amount")) - Amount((string)applied.Element("DiscountAmount"))));
+                }
+
                 paid.SetElementValue("EditSequence", NextEditSequence());
                 paid.Add(new XElement("LinkedTxn",
                     new XElement("TxnID", (string)transaction.Element("TxnID")),

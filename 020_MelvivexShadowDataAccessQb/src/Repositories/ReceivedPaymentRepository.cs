@@ -50,9 +50,9 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
             if (criteria.TransactionIds != null)
             {
                 itemsList.AddRange(criteria.TransactionIds);
-                // Each transaction id is sent as its own RefNumber entry; three ids add three
-                // items and three RefNumber names.
-                itemsElementNameList.AddRange(Enumerable.Repeat(TxnQueryItemsType.RefNumber, criteria.TransactionIds.Length));
+                // Each transaction id is sent as its own TxnID entry; three ids add three items
+                // and three TxnID names.
+                itemsElementNameList.AddRange(Enumerable.Repeat(TxnQueryItemsType.TxnID, criteria.TransactionIds.Length));
             }
 
             if (criteria.CustomerIds != null)
