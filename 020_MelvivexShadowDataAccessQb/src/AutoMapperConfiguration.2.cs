@@ -540,12 +540,12 @@ namespace Melvivex.Shadow.DataAccess.Qb
                 .ForMember(d => d.FullName, s => s.MapFrom(z => z.Name))
                 .ForMember(d => d.ListId, s => s.MapFrom(z => z.AccountingPackageId));
 
-            // RefNumber is filled from PaymentMethod, and TxnDate from the document date.
+            // RefNumber is filled from the reference (check) number, and TxnDate from the document date.
             CreateMap<PaymentReceipt, ReceivePaymentAdd>()
                .ForMember(d => d.CustomerRef,
                           s => s.MapFrom(z => z.Customer))
                           .ForMember(d => d.TxnDate,s => s.MapFrom(z => z.DocumentDate.ToQuickBooksDate()))
-                          .ForMember(d => d.RefNumber, s => s.MapFrom(z => z.PaymentMethod))
+                          .ForMember(d => d.RefNumber, s => s.MapFrom(z => z.ReferenceNumber))
                           .ForMember(d => d.TotalAmount, s => s.MapFrom(z => z.Amount.ToString("0.00", CultureInfo.InvariantCulture)));
 
             // CreditTxnID is the credit memo's package id, held in RefId.
