@@ -1,12 +1,13 @@
 // Stand-in for a QuickBooks Desktop company file: answers qbXML message sets from records kept in
 // memory. It knows no record types; the rules below work on element names alone:
-// - XxxAddRq stores <XxxAdd> as <XxxRet> with a new ListID (records that have a Name) or TxnID,
-//   EditSequence and times; child elements named ...Add become ...Ret; references (...Ref) are
+// - XxxAddRq stores <XxxAdd> as <XxxRet> with a new ListID (records that have a Name; with their
+//   Sublevel below a ParentRef) or TxnID, EditSequence and times; child elements named ...Add become ...Ret; references (...Ref) are
 //   checked and completed; transactions get Amount/AmountDue/OpenAmount/IsPaid from their lines
 //   (an applied PaymentAmount comes back as Amount; invoices also get Subtotal and BalanceRemaining),
 //   and amounts applied to another transaction (AppliedToTxn) reduce its OpenAmount.
 // - XxxModRq replaces the given fields of the record named by ListID/TxnID and EditSequence.
-// - XxxQueryRq returns the XxxRet records that match every filter of the request.
+// - XxxQueryRq returns the XxxRet records that match every filter of the request (a RefNumberFilter
+//   by its MatchCriterion).
 // Status codes and texts follow QuickBooks: 0 OK, 1 nothing found, 31xx/3200 errors.
 using System;
 using System.Collections.Generic;
@@ -107,6 +108,9 @@ namespace Interop.QBFC11
             if (name != null)
             {
                 record.SetElementValue("FullName", name);
+                // Nested lists (customers and their jobs, accounts, items) give each record its depth.
+                var parent = Records(entity).FirstOrDefault(r => (string)r.Element("ListID") == (string)record.Element("ParentRef")?.Element("ListID"));
+                record.Add(new XElement("Sublevel", parent == null ? 0 : (int)parent.Element("Sublevel") + 1));
                 if (record.Element("IsActive") == null)
                 {
                     record.Add(new XElement("IsActive", "true"));
@@ -211,6 +215,19 @@ namespace Interop.QBFC11
                         case "EndsWith": return fullName.EndsWith(part, StringComparison.OrdinalIgnoreCase);
                         default: return fullName.IndexOf(part, StringComparison.OrdinalIgnoreCase) >= 0;
                     }
+            }
+
+            if (filter == "RefNumberFilter")
+            {
+                // The record's RefNumber starts with, holds or ends with the given one.
+                var refNumber = (string)record.Element("RefNumber") ?? string.Empty;
+                var wantedNumber = (string)values[0].Element("RefNumber") ?? string.Empty;
+                switch ((string)values[0].Element("MatchCriterion"))
+                {
+                    case "StartsWith": return refNumber.StartsWith(wantedNumber, StringComparison.OrdinalIgnoreCase);
+                    case "EndsWith": return refNumber.EndsWith(wantedNumber, StringComparison.OrdinalIgnoreCase);
+                    default: return refNumber.IndexOf(wantedNumber, StringComparison.OrdinalIgnoreCase) >= 0;
+                }
             }
 
             if (filter.EndsWith("DateRangeFilter"))
