@@ -111,14 +111,17 @@ namespace Melvivex.Shadow.Composition
             Application.Current.MainWindow.Activate();
         }
 
-        private void InitializeContainer()
+        /// <summary>
+        /// Builds the container without resolving MainWindow, and returns it.
+        /// </summary>
+        public IWindsorContainer InitializeContainer()
         {
             // Makes a repeated call a no-op. A second pass would register every component again,
             // and Windsor throws on a duplicate component name.
             if (this._container != null)
             {
                 _log.Info("Skipping Container initialization because it has already been initialized");
-                return;
+                return _container;
             }
 
             this._container = new WindsorContainer();
@@ -303,6 +306,7 @@ namespace Melvivex.Shadow.Composition
             BillsModuleWindsorInstaller.RegisterBillsModuleForWindsor(this._container);
             Windsor.InvoicesModuleWindsorInstaller.RegisterInvoicesModuleForWindsor(this._container);
             Windsor.PaymentsModuleWindsorInstaller.RegisterPaymentsModuleForWindsor(this._container);
+            return _container;
         }
 
         /// <summary>
