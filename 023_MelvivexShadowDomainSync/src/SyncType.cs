@@ -16,11 +16,17 @@ namespace Melvivex.Shadow.Domain.Sync
 		InvoicesDown,
         None,
 		Invoices,
+		Auto,
 		// Other names the modules read the values under.
 		Invoice = InvoicesDown,
 		InvoiceUp = InvoicesUp,
 		MakePayment = PaymentCommandsUp,
 		ReceiptDown = ReceiptsDown,
 		ReceiptUp = ReceiptsUp,
+		PaymentCommands = PaymentCommandsUp,
+		DownloadInvoices = InvoicesDown,
+		UploadInvoices = InvoicesUp,
+		DownloadPaymentReceipts = ReceiptsDown,
+		UploadPaymentReceipts = ReceiptsUp,
 	}
 }

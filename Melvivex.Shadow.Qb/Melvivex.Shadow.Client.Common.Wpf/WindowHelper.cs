@@ -17,6 +17,14 @@ namespace Melvivex.Shadow.Client.Common.Wpf
             return handle != IntPtr.Zero && SetForegroundWindow(handle);
         }
 
+        /// <summary>
+        /// Brings the window with this handle to the front.
+        /// </summary>
+        public static bool SetForeground(IntPtr handle)
+        {
+            return handle != IntPtr.Zero && SetForegroundWindow(handle);
+        }
+
         [DllImport("user32.dll", CharSet = CharSet.Unicode)]
         private static extern IntPtr FindWindow(string className, string windowName);
 

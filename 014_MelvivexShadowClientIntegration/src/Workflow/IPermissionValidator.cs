@@ -10,7 +10,7 @@ namespace Melvivex.Shadow.Client.Integration.Workflow
         /// </summary>
         Task<bool> UserIsAuthorizedAsync(string[] requiredPermissions);
 
-        bool UserIsAuthorized(String[] requiredPermissions);
+        bool UserIsAuthorized(params String[] requiredPermissions);
 
         /// <summary>
         /// Returns the subset of requiredPermissions the user lacks.

@@ -33,7 +33,7 @@ namespace Melvivex.Shadow.Client.Integration.Workflow
             return await _workflowManager.RunAsync(() => UserIsAuthorized(requiredPermissions));
         }
 
-        public bool UserIsAuthorized(string[] requiredPermissions)
+        public bool UserIsAuthorized(params string[] requiredPermissions)
         {
             _log.Info("UserIsAuthorized()");
             var userPermissions = _session.GetUserPermissions();

@@ -16,5 +16,9 @@ namespace Melvivex.Shadow.Domain.Sync.AutoSyncSettings
 		PaymentCommand,
 		PreFilterEntities,
 		PostFilterEntities,
+		PaymentsUp = PaymentReceiptsUp,
+		ReceiptsUp = PaymentReceiptsUp,
+		ReceiptsDown = PaymentReceiptsDown,
+		PaymentHistoriesDown = PaymentHistoriesUp,
 	}
 }

@@ -45,7 +45,7 @@ namespace Melvivex.Shadow.Composition
 			container.Register(Component.For<SelectInvoicesDownValidator>().LifestyleTransient());
 			container.Register(Component.For<InvoiceValidator>().LifestyleTransient());
 
-			container.Register(Component.For<BillValidator>().LifestyleTransient());
+			container.Register(Component.For<Melvivex.Shadow.Domain.Sync.Validators.BillValidator>().LifestyleTransient());
 			container.Register(Component.For<SelectBillUpValidator>().LifestyleTransient());
 			container.Register(Component.For<SendBillUpValidator>().LifestyleTransient());
 			container.Register(Component.For<BillDownValidator>().LifestyleTransient());

@@ -294,11 +294,11 @@ namespace Melvivex.Shadow.Configuration
                     new List<ReceivableWorkflowSelection>(
                         new[]
                             {
-                                ReceivableWorkflowSelection.None,
-                                ReceivableWorkflowSelection.ReceiptsUp,
-                                ReceivableWorkflowSelection.PaymentsDown,
-                                ReceivableWorkflowSelection.ReceiptsDown,
-                                ReceivableWorkflowSelection.PaymentHistories
+                                ReceivableWorkflowSelection.AllReceivables,
+                                ReceivableWorkflowSelection.PaymentReceiptsUp,
+                                ReceivableWorkflowSelection.InvoicesDown,
+                                ReceivableWorkflowSelection.PaymentReceiptDown,
+                                ReceivableWorkflowSelection.InvoicesUp
                             });
             }
 
@@ -308,12 +308,12 @@ namespace Melvivex.Shadow.Configuration
                     new List<PayableWorkflowSelection>(
                         new[]
                             {
-                                PayableWorkflowSelection.None,
+                                PayableWorkflowSelection.AllPayables,
                                 PayableWorkflowSelection.BillsUp,
-                                PayableWorkflowSelection.PaymentsUp,
+                                PayableWorkflowSelection.SendPayments,
                                 PayableWorkflowSelection.BillsDown,
                                 PayableWorkflowSelection.PaymentsDown,
-                                PayableWorkflowSelection.PaymentHistories
+                                PayableWorkflowSelection.PaymentHistoriesUp
                             });
             }
 

@@ -13,6 +13,8 @@ using Melvivex.Shadow.Service;
 using Melvivex.Shadow.ViewModels;
 using Melvivex.ShadowClient.Client.AppUpdate;
 using RalveVio.Core.CodeContracts;
+using RalveVio.Core.Utility;
+using AutoSyncSettings = Melvivex.Shadow.Domain.Sync.AutoSyncSettings;
 
 namespace Melvivex.Shadow.Domain;
 

@@ -13,7 +13,6 @@ namespace Melvivex.Shadow.Domain
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Messaging;
     using Messages;
-    using Responsibility;
     using RalveVio.Core.CodeContracts;
     using Sync.Services;
     using ViewModels;

@@ -1,20 +1,15 @@
 namespace Melvivex.Shadow.Domain
 {
     using System;
-    using Administration;
-    using Authentication;
-    using AppUpdate;
     using Client.Common.Enums;
     using Client.Integration;
     using Client.Integration.Activities;
     using Client.Integration.ViewModels;
     using Client.Integration.Workflow;
-    using FilterEntities;
     using GalaSoft.MvvmLight.Messaging;
     using RalveVio.Core.Log;
     using Sync;
     using Sync.Services;
-    using QuickBooksSettings;
 
     /// <summary>
     /// A sync step whose ActivityType and SyncType are fixed when it is built, so one class serves

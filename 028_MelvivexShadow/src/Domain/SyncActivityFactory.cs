@@ -1,21 +1,14 @@
 namespace Melvivex.Shadow.Domain
 {
-    using Administration;
-    using Cloner;
-    using AppUpdate;
-    using Authentication;
-    using MostRecentBalance;
     using Client.Common.Enums;
     using Client.Integration;
     using Client.Integration.Activities;
     using Client.Integration.ViewModels;
     using Client.Integration.Workflow;
-    using FilterEntities;
     using GalaSoft.MvvmLight.Messaging;
     using RalveVio.Core.Log;
     using Sync;
     using Sync.Services;
-    using QuickBooksSettings;
 
     /// <summary>
     /// Holds the shared services so each step needs only its controller, ActivityType and SyncType.

@@ -118,7 +118,7 @@ namespace Melvivex.Shadow.Service
             _workflowRenderer.InitializeWithoutTimestamp();
 
             _workflowRenderer.PublishLoadingViewWithoutTimestamp(CommunicatingSystem.QuickBooks, string.Empty);
-            TaskEx.Run(() =>
+            Task.Run(() =>
             {
                 _vpSession.SignIn();
                 // Blocking on Result is acceptable only because this runs on a pool thread; the
@@ -176,7 +176,7 @@ namespace Melvivex.Shadow.Service
         {
             _workflowRenderer.InitializeWithoutTimestamp();
             _workflowRenderer.PublishLoadingViewWithoutTimestamp(CommunicatingSystem.QuickBooks, string.Empty);
-            TaskEx.Run(() =>
+            Task.Run(() =>
             {
                 // The QuickBooks session is closed before the company changes, so the old
                 // company's file is not left open.

@@ -79,7 +79,7 @@ namespace Melvivex.Shadow.Service
         /// </summary>
         void LogInfo<T>(T message)
         {
-            TaskEx.Run(() =>
+            Task.Run(() =>
                 {
                     try
                     {
@@ -100,7 +100,7 @@ namespace Melvivex.Shadow.Service
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
         void LogError<T>(T message)
         {
-            TaskEx.Run(() =>
+            Task.Run(() =>
                 {
                     try
                     {

@@ -5,19 +5,12 @@ namespace Melvivex.Shadow.ViewModels
     using System.Windows.Input;
     using System.Windows.Media;
 
-    using Client.AppUpdate.Messages;
-    using Client.Bills.Bus;
     using Client.Common.Enums;
     using Client.Common.Messages;
-    using Client.GeneralSettings.Bus;
     using Client.Integration;
     using Client.Integration.Bus;
     using Client.Integration.ViewModels;
     using Client.Integration.Workflow;
-    using Client.Invoices.Bus;
-    using Client.Payments.Bus;
-    using Client.QbSettings.Bus;
-    using Client.RestoreLinks.Bus;
     using Domain.Sync;
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;

@@ -7,6 +7,7 @@ using MahApps.Metro.Controls.Dialogs;
 using Melvivex.Shadow.Core.Messaging;
 using Melvivex.Shadow.Core.Services;
 using Melvivex.Shadow.Messages;
+using Melvivex.Shadow.Service;
 using Melvivex.Shadow.ViewModels;
 using RalveVio.Core.CodeContracts;
 

@@ -12,7 +12,7 @@ namespace Melvivex.Shadow.Client.Payments.Strategy.AutoSync
     /// Marks Melvivex vendors as Linked when a QuickBooks vendor has the same ClientReferenceId. All
     /// Melvivex vendors are returned, linked or not.
     /// </summary>
-    public class AutoSyncPaymentsDownPairVendorsStrategy : IPaymentsDownPairedVendorsController
+    public class AutoSyncPaymentsDownPairVendorsStrategy : IPaymentsDownPairedVendorsController, IBillsDownPairedVendorsController
     {
         private readonly IMelvivexVendorProvider _melvivexVendorProvider;
         private readonly IQuickBooksVendorProvider _quickBooksVendorProvider;

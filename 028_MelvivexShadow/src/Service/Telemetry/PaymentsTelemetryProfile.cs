@@ -9,10 +9,10 @@ namespace Melvivex.Shadow.Service.Telemetry {
     /// constructor.
     /// </summary>
     public class PaymentsTelemetryProfile : Profile {
-        protected override void Configure() {
-            Mapper.CreateMap<PaymentsLoadedMessage, TelemetryMessage>()
-                .ForMember(d => d.Stream, o => o.UseValue("BI"))
-                .ForMember(d => d.Data, o => o.ResolveUsing(r => {
+        public PaymentsTelemetryProfile() {
+            CreateMap<PaymentsLoadedMessage, TelemetryMessage>()
+                .ForMember(d => d.Stream, o => o.MapFrom((src, dest) => "BI"))
+                .ForMember(d => d.Data, o => o.MapFrom((r, dest) => {
                     dynamic data = new ExpandoObject();
                     data.BillPaymentsLoaded = r.BillPaymentsLoaded;
                     data.CheckPaymentsLoaded = r.CheckPaymentsLoaded;
@@ -24,9 +24,9 @@ namespace Melvivex.Shadow.Service.Telemetry {
 
             // Send results follow the same pattern; the list-valued fields are copied as they
             // stand, so their shape in the payload depends on how they serialize.
-            Mapper.CreateMap<PaymentResultsMessage, TelemetryMessage>()
-                .ForMember(d => d.Stream, o => o.UseValue("BI"))
-                .ForMember(d => d.Data, o => o.ResolveUsing(r => {
+            CreateMap<PaymentResultsMessage, TelemetryMessage>()
+                .ForMember(d => d.Stream, o => o.MapFrom((src, dest) => "BI"))
+                .ForMember(d => d.Data, o => o.MapFrom((r, dest) => {
                     dynamic data = new ExpandoObject();
                     data.PaymentsVoided = r.PaymentsVoided;
                     data.BillPaymentsSent = r.BillPaymentsSent;

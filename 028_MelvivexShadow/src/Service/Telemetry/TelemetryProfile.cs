@@ -8,24 +8,24 @@ using Melvivex.Shadow.Client.Integration.Telemetry;
 namespace Melvivex.Shadow.Service.Telemetry
 {
     /// <summary>
-    /// AutoMapper calls Configure when this profile is added to the mapper configuration.
+    /// The maps are created when the profile is constructed, before it is added to the mapper configuration.
     /// </summary>
     public class TelemetryProfile : Profile
     {
-        protected override void Configure()
+        public TelemetryProfile()
         {
-            Mapper.CreateMap<Client.Integration.Telemetry.QuickBooksVersionInfo, Service.Telemetry.QuickBooksVersionInfo>();
+            CreateMap<Client.Integration.Telemetry.QuickBooksVersionInfo, Service.Telemetry.QuickBooksVersionInfo>();
 
-            Mapper.CreateMap<Client.Integration.Telemetry.TelemetrySession, Service.Telemetry.TelemetrySession>()
-                .ForMember(d => d.WindowsUserName, o => o.UseValue(Environment.UserName));
+            CreateMap<Client.Integration.Telemetry.TelemetrySession, Service.Telemetry.TelemetrySession>()
+                .ForMember(d => d.WindowsUserName, o => o.MapFrom((src, dest) => Environment.UserName));
 
-            Mapper.CreateMap<Client.Integration.Telemetry.TelemetryMessage, Service.Telemetry.TelemetryMessage>();
+            CreateMap<Client.Integration.Telemetry.TelemetryMessage, Service.Telemetry.TelemetryMessage>();
 
             // Plain values go to the "BI" business stream; every error and timing map below goes
             // to "Dev".
-            Mapper.CreateMap<SingleValueTelemetryMessage, Service.Telemetry.TelemetryMessage>()
-                .ForMember(d => d.Stream, o => o.UseValue("BI"))
-                .ForMember(d => d.Data, o => o.ResolveUsing(r =>
+            CreateMap<SingleValueTelemetryMessage, Service.Telemetry.TelemetryMessage>()
+                .ForMember(d => d.Stream, o => o.MapFrom((src, dest) => "BI"))
+                .ForMember(d => d.Data, o => o.MapFrom((r, dest) =>
                 {
                     // ExpandoObject lets each record type send its own set of fields under Data
                     // while sharing one outgoing message type.
@@ -35,9 +35,9 @@ namespace Melvivex.Shadow.Service.Telemetry
                     return dataObject;
                 }));
 
-            Mapper.CreateMap<ErrorTelemetryMessage<Exception>, Service.Telemetry.TelemetryMessage>()
-                .ForMember(d => d.Stream, o => o.UseValue("Dev"))
-                .ForMember(d => d.Data, o => o.ResolveUsing(r =>
+            CreateMap<ErrorTelemetryMessage<Exception>, Service.Telemetry.TelemetryMessage>()
+                .ForMember(d => d.Stream, o => o.MapFrom((src, dest) => "Dev"))
+                .ForMember(d => d.Data, o => o.MapFrom((r, dest) =>
                 {
                     dynamic dataObject = new ExpandoObject();
                     dataObject.Direction = r.Direction.ToString();
@@ -52,9 +52,9 @@ namespace Melvivex.Shadow.Service.Telemetry
                     return dataObject;
                 }));
 
-            Mapper.CreateMap<ItemErrorTelemetryMessage<Exception, Domain.Sync.ITelemeterizable>, Service.Telemetry.TelemetryMessage>()
-                .ForMember(d => d.Stream, o => o.UseValue("Dev"))
-                .ForMember(d => d.Data, o => o.ResolveUsing(r =>
+            CreateMap<ItemErrorTelemetryMessage<Exception, Domain.Sync.ITelemeterizable>, Service.Telemetry.TelemetryMessage>()
+                .ForMember(d => d.Stream, o => o.MapFrom((src, dest) => "Dev"))
+                .ForMember(d => d.Data, o => o.MapFrom((r, dest) =>
                 {
                     dynamic dataObject = new ExpandoObject();
                     dataObject.ExceptionName = r.Exception.Message;
@@ -70,9 +70,9 @@ namespace Melvivex.Shadow.Service.Telemetry
                     return dataObject;
                 }));
 
-            Mapper.CreateMap<ItemsErrorTelemetryMessage<Exception, System.Collections.Generic.IEnumerable<Domain.Sync.ITelemeterizable>>, Service.Telemetry.TelemetryMessage>()
-                .ForMember(d => d.Stream, o => o.UseValue("Dev"))
-                .ForMember(d => d.Data, o => o.ResolveUsing(r =>
+            CreateMap<ItemsErrorTelemetryMessage<Exception, System.Collections.Generic.IEnumerable<Domain.Sync.ITelemeterizable>>, Service.Telemetry.TelemetryMessage>()
+                .ForMember(d => d.Stream, o => o.MapFrom((src, dest) => "Dev"))
+                .ForMember(d => d.Data, o => o.MapFrom((r, dest) =>
                 {
                     dynamic dataObject = new ExpandoObject();
                     dataObject.ExceptionName = r.Exception.Message;
@@ -90,9 +90,9 @@ namespace Melvivex.Shadow.Service.Telemetry
 
             // The unqualified TelemetryMessage here resolves to the service type, since this file
             // sits in the Service.Telemetry namespace.
-            Mapper.CreateMap<Client.Integration.Bus.TimestampTelemetryMessage, TelemetryMessage>()
-                .ForMember(d => d.Stream, o => o.UseValue("Dev"))
-                .ForMember(d => d.Data, o => o.ResolveUsing(r =>
+            CreateMap<Client.Integration.Bus.TimestampTelemetryMessage, TelemetryMessage>()
+                .ForMember(d => d.Stream, o => o.MapFrom((src, dest) => "Dev"))
+                .ForMember(d => d.Data, o => o.MapFrom((r, dest) =>
                 {
                     dynamic dataObject = new ExpandoObject();
                     dataObject.WorkName = r.WorkName;

@@ -10,6 +10,9 @@ namespace Melvivex.Shadow.Client.Integration.Workflow
 		PaymentsDown,
 		BillsUp,
 		SendPayments,
-		PaymentHistoriesUp
+		PaymentHistoriesUp,
+		// Other names the shell reads the values under.
+		GetPaymentCommands = SendPayments,
+		UpdateActivity = PaymentHistoriesUp,
 	}
 }

@@ -10,6 +10,9 @@ namespace Melvivex.Shadow.Client.Integration.Workflow
 		InvoicesDown,
 		PaymentReceiptDown,
 		InvoicesUp,
-		PaymentReceiptsUp
+		PaymentReceiptsUp,
+		// Other names the shell reads the values under.
+		ReceiptsUp = PaymentReceiptsUp,
+		ReceiptsDown = PaymentReceiptDown,
 	}
 }
