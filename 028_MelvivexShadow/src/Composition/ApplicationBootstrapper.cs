@@ -25,10 +25,7 @@ using Melvivex.Shadow.Client.RestoreLinks.Domain;
 using Melvivex.Shadow.Client.QbSettings;
 using Melvivex.Shadow.Client.VpAuth;
 using Melvivex.Shadow.Configuration;
-using Melvivex.Shadow.Core.Configuration;
-using Melvivex.Shadow.Core.Controllers;
 using Melvivex.Shadow.Core.Diagnostics;
-using Melvivex.Shadow.Core.Views;
 using Melvivex.Shadow.DataAccess.Qb.Core;
 using Melvivex.Shadow.DataAccess.Qb.Repositories;
 using Melvivex.Shadow.DataAccess.Qb.Services;
@@ -48,14 +45,8 @@ using Melvivex.Shadow.Views;
 using Castle.Facilities.TypedFactory;
 using Melvivex.Shadow.Client.FilterEntities.Controllers;
 using Melvivex.Shadow.Client.FilterEntities.ViewModels;
-using Melvivex.Shadow.Client.QbSettings.ViewModels;
 using Melvivex.ShadowClient.Client.AppUpdate;
-using Melvivex.ShadowClient.Domain.Views;
-using Melvivex.ShadowClient.Domain.Views.Popups;
-using Melvivex.ShadowClient.Service.AppUpdate;
-using Melvivex.ShadowClient.ViewModels.AppUpdate;
 using RalveVio.Core;
-using RalveVio.Core.Controllers;
 using RalveVio.Core.Log;
 using RalveVio.Core.Telemetry;
 using RalveVio.Core.Utility;
@@ -111,14 +102,17 @@ namespace Melvivex.Shadow.Composition
             Application.Current.MainWindow.Activate();
         }
 
-        private void InitializeContainer()
+        /// <summary>
+        /// Builds the container without resolving MainWindow, and returns it.
+        /// </summary>
+        public IWindsorContainer InitializeContainer()
         {
             // Makes a repeated call a no-op. A second pass would register every component again,
             // and Windsor throws on a duplicate component name.
             if (this._container != null)
             {
                 _log.Info("Skipping Container initialization because it has already been initialized");
-                return;
+                return _container;
             }
 
             this._container = new WindsorContainer();
@@ -303,6 +297,7 @@ namespace Melvivex.Shadow.Composition
             BillsModuleWindsorInstaller.RegisterBillsModuleForWindsor(this._container);
             Windsor.InvoicesModuleWindsorInstaller.RegisterInvoicesModuleForWindsor(this._container);
             Windsor.PaymentsModuleWindsorInstaller.RegisterPaymentsModuleForWindsor(this._container);
+            return _container;
         }
 
         /// <summary>
