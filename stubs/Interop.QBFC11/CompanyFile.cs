@@ -315,6 +315,11 @@ namespace Interop.QBFC11
             }
 
             transaction.Add(new XElement("AmountDue", Format(total)), new XElement("OpenAmount", Format(total)), new XElement("IsPaid", "false"));
+            // Invoices and credit memos give their totals under their own names.
+            if (transaction.Name.LocalName == "InvoiceRet" || transaction.Name.LocalName == "CreditMemoRet")
+            {
+                transaction.Add(new XElement("Subtotal", Format(total)), new XElement(transaction.Name.LocalName == "InvoiceRet" ? "BalanceRemaining" : "CreditRemaining", Format(total)));
+            }
 
             foreach (var applied in transaction.Elements("AppliedToTxnRet"))
             {
@@ -345,7 +350,9 @@ namespace Interop.QBFC11
 
         private IEnumerable<XElement> Records(string entity)
         {
-            return _records.Where(r => r.Name.LocalName == entity + "Ret");
+            // An ItemQuery answers with the items of every kind (ItemServiceRet, ItemInventoryRet, ...).
+            return _records.Where(r => r.Name.LocalName == entity + "Ret"
+                || entity == "Item" && r.Name.LocalName.StartsWith("Item") && r.Name.LocalName.EndsWith("Ret"));
         }
 
         private string NextEditSequence()

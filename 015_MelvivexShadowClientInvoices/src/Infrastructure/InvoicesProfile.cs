@@ -34,11 +34,11 @@ namespace Melvivex.Shadow.Client.Invoices.Infrastructure
 
             // Only the wrapped invoices and the status are copied back. The screen-only selection
             // flag is dropped with each view model.
+            // Converted as a whole, so the selected invoices themselves are handed on (AutoMapper 8
+            // would build the result through its constructor from blank copies).
             CreateMap<Shadow.Client.Common.ViewModels.WorkflowResult<InvoiceViewModel[]>
                     , Shadow.Client.Common.ViewModels.WorkflowResult<SyncInvoice[]>>()
-                    .ForMember(d => d.Result
-                            , o => o.MapFrom(r => r.Result.Select(x => x.Invoice).ToArray()))
-                    .ForMember(d => d.Status, o => o.MapFrom(r => r.Status));
+                    .ConvertUsing(r => new Shadow.Client.Common.ViewModels.WorkflowResult<SyncInvoice[]>(r.Status, r.Result.Select(x => x.Invoice).ToArray()));
 
             CreateMap<Contact, Shadow.Domain.Sync.Contact>();
 

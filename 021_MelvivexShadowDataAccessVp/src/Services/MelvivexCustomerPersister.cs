@@ -50,6 +50,8 @@ namespace Melvivex.Shadow.DataAccess.Vp.Services
             // customer.
             var melvivexCustomer = _metaService.AddCustomer(Mapper.Map<MelvivexCustomer>(customer));
             customer.Id = melvivexCustomer.Id;
+            // Added with its QuickBooks reference, the customer is linked from now on.
+            customer.LinkStatus = LinkStatus.Linked;
             return customer;
         }
     }
