@@ -256,6 +256,11 @@ namespace Melvivex.Shadow.DataAccess.Qb
                 .ForMember(d => d.ListId, s => s.MapFrom(z => z.ClientReferenceId))
                 .ForMember(d => d.FullName, s => s.Ignore());   
 
+            // An invoice holds its rate as ITaxRate, which AutoMapper 8 maps by that declared type.
+            CreateMap<ITaxRate, ItemSalesTaxRef>()
+                .ForMember(d => d.ListId, s => s.MapFrom(z => z.ClientReferenceId))
+                .ForMember(d => d.FullName, s => s.Ignore());
+
             // Builds the line amount from quantity and unit price, so Quantity 3 × UnitPrice 20.0
             // gives Amount 60. A non-taxable line gets a TaxAmount of 0, a taxable one its own
             // TaxAmount.
