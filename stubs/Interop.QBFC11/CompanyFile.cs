@@ -6,7 +6,8 @@
 //   (an applied PaymentAmount comes back as Amount),
 //   and amounts applied to another transaction (AppliedToTxn) reduce its OpenAmount.
 // - XxxModRq replaces the given fields of the record named by ListID/TxnID and EditSequence.
-// - XxxQueryRq returns the XxxRet records that match every filter of the request.
+// - XxxQueryRq returns the XxxRet records that match every filter of the request (ItemQueryRq: items
+//   of every kind); invoices and credit memos also get Subtotal and BalanceRemaining/CreditRemaining.
 // Status codes and texts follow QuickBooks: 0 OK, 1 nothing found, 31xx/3200 errors.
 using System;
 using System.Collections.Generic;

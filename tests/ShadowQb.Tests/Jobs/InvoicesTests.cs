@@ -1,0 +1,222 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using GalaSoft.MvvmLight.Messaging;
+using Interop.QBFC11;
+using Melvivex.Shadow.Client.Integration;
+using Melvivex.Shadow.Client.Integration.ViewModels;
+using Melvivex.Shadow.Client.Invoices.ViewModels;
+using Melvivex.Shadow.Client.Common.ViewModels;
+using Melvivex.Shadow.DataAccess.Qb.Core;
+using Melvivex.Shadow.DataAccess.Qb.Repositories;
+using Melvivex.Shadow.DataAccess.Vp;
+using Melvivex.Shadow.DataAccess.Vp.Services;
+using Melvivex.Shadow.Domain;
+using Melvivex.Shadow.Domain.Qb.Repositories;
+using Melvivex.Shadow.Domain.Qb.XmlSchema;
+using Melvivex.Shadow.Domain.Sync;
+using Melvivex.Shadow.Domain.Sync.Services;
+using Melvivex.Shadow.Service;
+using Melvivex.Shadow.ViewModels;
+using RalveVio.Core.Log;
+using RalveVio.Core.VpAuth;
+using Xunit;
+using Customer = Melvivex.Shadow.Domain.Sync.Customer;
+using Invoice = Melvivex.Shadow.Domain.Sync.Invoice;
+
+namespace ShadowQb.Tests.Jobs
+{
+    /// <summary>
+    /// The invoice jobs as a signed-in user starts them from the receivables tiles of the home
+    /// view, on a QuickBooks company file of the stand-in and the web service stand-in.
+    /// </summary>
+    [Collection("Start")]
+    public class InvoicesTests
+    {
+        [Fact]
+        public void TwoWebReceivablesForALinkedCustomerComeDownAsQuickBooksInvoicesWithTheirLinesTaxAndTotals()
+        {
+            using (var job = new Job())
+            {
+                var suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
+                var qbCustomer = new CustomerRepository(job.Qb, Messenger.Default).Add(new CustomerAdd { Name = "Corner Shop " + suffix, BillAddress = new Melvivex.Shadow.Domain.Qb.XmlSchema.Address() });
+                job.QbXml("<ItemServiceAddRq><ItemServiceAdd><Name>Shelving</Name></ItemServiceAdd></ItemServiceAddRq>");
+                var taxable = job.QbXml("<SalesTaxCodeAddRq><SalesTaxCodeAdd><Name>Tax</Name><IsTaxable>true</IsTaxable></SalesTaxCodeAdd></SalesTaxCodeAddRq>");
+                var nonTaxable = job.QbXml("<SalesTaxCodeAddRq><SalesTaxCodeAdd><Name>Non</Name><IsTaxable>false</IsTaxable></SalesTaxCodeAdd></SalesTaxCodeAddRq>");
+                var rate = job.QbXml("<ItemSalesTaxAddRq><ItemSalesTaxAdd><Name>State</Name><TaxRate>8.25</TaxRate></ItemSalesTaxAdd></ItemSalesTaxAddRq>");
+                job.QbXml("<PreferencesAddRq><PreferencesAdd><SalesTaxPreferences><DefaultItemSalesTaxRef><ListID>" + rate + "</ListID></DefaultItemSalesTaxRef>"
+                    + "<DefaultTaxableSalesTaxCodeRef><ListID>" + taxable + "</ListID></DefaultTaxableSalesTaxCodeRef><DefaultNonTaxableSalesTaxCodeRef><ListID>" + nonTaxable + "</ListID></DefaultNonTaxableSalesTaxCodeRef></SalesTaxPreferences></PreferencesAdd></PreferencesAddRq>");
+                var customer = new Customer { Name = qbCustomer.Name };
+                new MelvivexCustomerPersister(new MetaService(job.Vp, new LogManager()), new LogManager()).AddEntities(new[] { customer });
+                new MetaService(job.Vp, new LogManager()).LinkCustomer(customer.Id.Value, qbCustomer.ListId);
+                // Two receivables of the linked customer on the web, 8.25 % tax on the first line.
+                var invoices = new InvoiceClient(job.Vp, new LogManager());
+                foreach (var number in new[] { "W1-" + suffix, "W2-" + suffix })
+                {
+                    invoices.SendInvoice(new Invoice
+                    {
+                        Customer = customer, InvoiceNumber = number, DocumentDate = DateTime.Today, DueDate = DateTime.Today.AddDays(30), TotalAmount = 129.90m, TaxPercentage = 8.25m,
+                        LineItems = new[]
+                        {
+                            new InvoiceLineItem { Description = "Shelf", Quantity = 2, UnitPrice = 60m, IsTaxable = true, TaxAmount = 9.90m, TotalAmount = 129.90m },
+                            new InvoiceLineItem { Description = "Fitting", Quantity = 1, UnitPrice = 20m, TotalAmount = 20m }
+                        }
+                    });
+                }
+
+                var run = job.Run(SyncType.DownloadInvoices);
+                var selection = job.Shown<InvoicesDownSelectionViewModel>();
+                var offered = selection.Items.Where(i => i.Item.CustomerName == customer.Name).ToArray();
+                Assert.Equal(2, offered.Length);
+                foreach (var item in offered)
+                {
+                    foreach (var line in item.Item.LineItems.ToArray())
+                        line.PackageItem = selection.SellableItems.SingleOrDefault(p => p.Name == "Shelving") ?? throw new Exception("items: " + string.Join(",", selection.SellableItems.Select(p => p.Name + "/" + p.ClientReferenceId)));
+                    item.Selected = true;
+                }
+                Start.Ui.Invoke(() => selection.CompleteCommand.Execute(null));
+                var results = job.Shown<InvoicesDownResultsViewModel>();
+                Assert.All(results.ReceiveInvoiceResults, r => Assert.True(r.Succeeded, r.InvoiceNumber + ": " + r.InfoMessage));
+                Start.Ui.Invoke(() => results.CompleteCommand.Execute(null));
+                run.Wait(TimeSpan.FromSeconds(30));
+
+                var added = new InvoiceRepository(job.Qb, job.Settings).Select(new InvoiceQueryCriteria { CustomerIds = new[] { qbCustomer.ListId }, IncludeLineItems = true }).ToArray();
+                Assert.Equal(new[] { "W1-" + suffix, "W2-" + suffix }, added.Select(i => i.RefNumber).OrderBy(n => n));
+                foreach (var invoice in added)
+                {
+                    Assert.Equal(rate, invoice.ItemSalesTaxRef.ListId);
+                    Assert.Equal(new[] { "Shelving/Shelf/2/120.00/" + taxable, "Shelving/Fitting/1/20.00/" + nonTaxable },
+                        invoice.Lines.Select(l => l.ItemRef.FullName + "/" + l.Desc + "/" + (int)l.Quantity + "/" + l.Amount + "/" + l.SalesTaxCodeRef.ListId));
+                    Assert.Equal(140m, invoice.Subtotal);
+                }
+            }
+        }
+
+        [Fact]
+        public void TwoQuickBooksInvoicesGoUpAndTheWebListsThemAndASecondRunOffersNeitherAgain()
+        {
+            using (var job = new Job())
+            {
+                var suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
+                var qbCustomer = new CustomerRepository(job.Qb, Messenger.Default).Add(new CustomerAdd { Name = "Harbour Cafe " + suffix, Email = "cafe@harbour.example", BillAddress = new Melvivex.Shadow.Domain.Qb.XmlSchema.Address() });
+                job.QbXml("<ItemServiceAddRq><ItemServiceAdd><Name>Coffee</Name></ItemServiceAdd></ItemServiceAddRq>");
+                foreach (var number in new[] { "Q1-" + suffix, "Q2-" + suffix })
+                    job.QbXml("<InvoiceAddRq><InvoiceAdd><CustomerRef><ListID>" + qbCustomer.ListId + "</ListID></CustomerRef><TxnDate>" + DateTime.Today.ToString("yyyy-MM-dd") + "</TxnDate><RefNumber>" + number + "</RefNumber><DueDate>" + DateTime.Today.AddDays(30).ToString("yyyy-MM-dd") + "</DueDate>"
+                        + "<InvoiceLineAdd><ItemRef><FullName>Coffee</FullName></ItemRef><Desc>Beans</Desc><Quantity>4</Quantity><Rate>12.50</Rate><Amount>50.00</Amount></InvoiceLineAdd></InvoiceAdd></InvoiceAddRq>");
+
+                var run = job.Run(SyncType.UploadInvoices);
+                var selection = job.Shown<InvoiceSelectionViewModel>();
+                var offered = selection.Items.Where(i => i.Item.InvoiceNumber.EndsWith(suffix)).ToArray();
+                Assert.True(2 == offered.Length, string.Join(",", selection.Items.Select(i => i.Item.InvoiceNumber + "/" + i.Item.AlertMessage)) + " qb: " + string.Join(",", new InvoiceRepository(job.Qb, job.Settings).Select(new InvoiceQueryCriteria()).Select(i => i.RefNumber + "/" + i.BalanceRemaining + "/" + i.TxnDate)));
+                foreach (var item in offered)
+                    item.Selected = true;
+                Start.Ui.Invoke(() => selection.CompleteCommand.Execute(null));
+                var results = job.Shown<InvoicesUpResultsViewModel>();
+                Assert.All(results.SendInvoiceResults, r => Assert.True(r.Succeeded, r.InvoiceNumber + ": " + r.SendErrorMessage));
+                Start.Ui.Invoke(() => results.CompleteCommand.Execute(null));
+                run.Wait(TimeSpan.FromSeconds(30));
+
+                var listed = new InvoiceClient(job.Vp, new LogManager()).GetInvoiceIdentifiers(DateTime.Today.AddDays(-1)).Where(i => i.InvoiceNumber.EndsWith(suffix)).ToArray();
+                Assert.Equal(new[] { "Q1-" + suffix, "Q2-" + suffix }, listed.Select(i => i.InvoiceNumber).OrderBy(n => n));
+                Assert.All(listed, i => Assert.Equal(50m, i.TotalAmount));
+
+                run = job.Run(SyncType.UploadInvoices);
+                var again = job.Shown<InvoiceSelectionViewModel>(selection);
+                Assert.DoesNotContain(again.Items, i => i.Item.InvoiceNumber.EndsWith(suffix));
+                Start.Ui.Invoke(() => again.CancelCommand.Execute(null));
+            }
+        }
+
+        /// <summary>
+        /// A signed-in user with a QuickBooks company file open and the home view shown.
+        /// </summary>
+        private sealed class Job : IDisposable
+        {
+            private readonly Start _start = new Start();
+            private readonly string _path = ShadowQb.Tests.Start.NewCompanyFile();
+
+            public Job()
+            {
+                // The client's version is read from ShadowApp.Instance: a ShadowApp stands as the
+                // current application, as App does.
+                var shadowApp = typeof(VpUserSignInControllerBase).Assembly.GetType("Melvivex.Shadow.Core.ShadowApp");
+                var tb = System.Reflection.Emit.AssemblyBuilder.DefineDynamicAssembly(new System.Reflection.AssemblyName("ShadowQb.Tests.App"), System.Reflection.Emit.AssemblyBuilderAccess.Run).DefineDynamicModule("m").DefineType("ShadowQb.Tests.App", System.Reflection.TypeAttributes.Public, shadowApp);
+                tb.DefineDefaultConstructor(System.Reflection.MethodAttributes.Public);
+                shadowApp.BaseType.GetProperty("Current").SetValue(null, Activator.CreateInstance(tb.CreateType()));
+                ShadowQb.Tests.Start.Ui.Invoke(() => WorkflowRenderer.InitializeScheduler());
+                _start.Container.Resolve<ApplicationInitializer>().Initialize();
+                ShadowQb.Tests.Start.Ui.Invoke(() => _start.Container.Resolve<MainViewModel>());
+                Vp = _start.Container.Resolve<IVpSession>();
+                var signedIn = Task.Run(() => Vp.SignIn());
+                _start.SignIn("Secret1", company: -1);
+                for (var until = DateTime.UtcNow.AddSeconds(30); !signedIn.IsCompleted && DateTime.UtcNow < until; System.Threading.Thread.Sleep(20))
+                {
+                    if (_start.Regions.AuthRegion is RalveVio.Core.ViewModel.SignIn.SelectMelvivexCompanyViewModel companies)
+                    {
+                        companies.SelectedCompany = companies.Companies[0];
+                        ShadowQb.Tests.Start.Ui.Invoke(() => companies.SelectCommand.Execute(null));
+                    }
+                }
+                signedIn.Wait();
+                Assert.True(Vp.IsConnected, "signed in; the auth region shows " + _start.Regions.AuthRegion);
+
+                // What the QuickBooks connect leaves: a session on the company file, the current
+                // user session, and the home view with all the sync tiles (advanced mode).
+                Qb = new QbSession("Melvivex Sync", _path, new LogManager());
+                Qb.Connect();
+                var settings = _start.Container.Resolve<IResponsibilitySettings>();
+                settings.AdvancedModeEnabled = true;
+                settings.Save();
+                ApplicationManager.CurrentUserSession = new UserSession(Vp, new QbDataContext(Qb, _start.Container.Resolve<IUserSettings>(), Messenger.Default));
+            }
+
+            public IVpSession Vp { get; }
+
+            public IUserSettings Settings => _start.Container.Resolve<IUserSettings>();
+
+            public QbSession Qb { get; }
+
+            /// <summary>Sends one qbXML request to the company file and returns the ListID it answers with.</summary>
+            public string QbXml(string request)
+            {
+                var manager = new QBSessionManager();
+                manager.OpenConnection("", "Tests");
+                manager.BeginSession(_path, ENOpenMode.omDontCare);
+                var response = manager.DoRequests(manager.ToMsgSetRequest("<?xml version=\"1.0\"?><?qbxml version=\"11.0\"?><QBXML><QBXMLMsgsRq onError=\"stopOnError\">" + request + "</QBXMLMsgsRq></QBXML>")).ToXMLString();
+                manager.EndSession();
+                manager.CloseConnection();
+                return System.Text.RegularExpressions.Regex.Match(response, "<ListID>([^<]*)</ListID>").Groups[1].Value;
+            }
+
+            /// <summary>Shows the home view and starts the tile of the given job, as a click does.</summary>
+            public Task Run(SyncType syncType)
+            {
+                var hub = _start.Container.Resolve<IHubControllerFactory>().Resolve();
+                ShadowQb.Tests.Start.Ui.Invoke(() => hub.Run());
+                var home = (HomeViewModel)_start.Regions.MainRegion;
+                var tile = home.Responsibilities.SelectMany(r => r.WorkflowActivities).Single(a => a.SyncType == syncType);
+                return ShadowQb.Tests.Start.Ui.Invoke(() => tile.OnStartActivityAsync());
+            }
+
+            /// <summary>Leaves no application standing for the other tests.</summary>
+            public void Dispose()
+            {
+                typeof(VpUserSignInControllerBase).Assembly.GetType("Melvivex.Shadow.Core.ShadowApp").BaseType.GetProperty("Current").SetValue(null, null);
+            }
+
+            /// <summary>Waits until the workflow shows a view model of type T (other than the given one).</summary>
+            public T Shown<T>(T other = null) where T : class
+            {
+                try
+                {
+                    return _start.Shown<T>(r => (r.MainRegion as WorkflowViewModel)?.ActionState is T shown && shown != other ? shown as GalaSoft.MvvmLight.ObservableObject : null);
+                }
+                catch (TimeoutException)
+                {
+                    var shown = (_start.Regions.MainRegion as WorkflowViewModel)?.ActionState;
+                    throw new TimeoutException(typeof(T).Name + " was not shown; the workflow shows " + ((shown as UnhandledExceptionViewModel)?.Exception ?? shown));
+                }
+            }
+        }
+    }
+}
