@@ -7,7 +7,8 @@
 //   and amounts applied to another transaction (AppliedToTxn) reduce its OpenAmount.
 // - XxxModRq replaces the given fields of the record named by ListID/TxnID and EditSequence.
 // - XxxQueryRq returns the XxxRet records that match every filter of the request (a RefNumberFilter
-//   by its MatchCriterion).
+//   by its MatchCriterion; ItemQueryRq: items of every kind); credit memos also get Subtotal and
+//   CreditRemaining.
 // Status codes and texts follow QuickBooks: 0 OK, 1 nothing found, 31xx/3200 errors.
 using System;
 using System.Collections.Generic;
@@ -347,6 +348,10 @@ namespace Interop.QBFC11
                 transaction.Add(new XElement("Subtotal", Format(total)), new XElement("SalesTaxTotal", Format(0m)),
                     new XElement("AppliedAmount", Format(0m)), new XElement("BalanceRemaining", Format(total)));
             }
+            else if (transaction.Name == "CreditMemoRet")
+            {
+                transaction.Add(new XElement("Subtotal", Format(total)), new XElement("CreditRemaining", Format(total)));
+            }
 
             foreach (var applied in transaction.Elements("AppliedToTxnRet"))
             {
@@ -383,7 +388,9 @@ namespace Interop.QBFC11
 
         private IEnumerable<XElement> Records(string entity)
         {
-            return _records.Where(r => r.Name.LocalName == entity + "Ret");
+            // An ItemQuery answers with the items of every kind (ItemServiceRet, ItemInventoryRet, ...).
+            return _records.Where(r => r.Name.LocalName == entity + "Ret"
+                || entity == "Item" && r.Name.LocalName.StartsWith("Item") && r.Name.LocalName.EndsWith("Ret"));
         }
 
         private string NextEditSequence()
