@@ -90,6 +90,7 @@ namespace Melvivex.Shadow.Composition
             // registered below call UserSettings.Initialize() again each time they are resolved.
             UserSettings.Initialize();
             InitializeContainer();
+            _container.Register(Component.For<MainWindow>().LifestyleSingleton());
 
             // MainWindow is registered as a singleton, so this always returns the same window.
             // Resolving it builds its whole dependency graph, so a missing or broken registration
@@ -234,7 +235,6 @@ namespace Melvivex.Shadow.Composition
                 .Register(Component.For<IDeviceInfoStore>().ImplementedBy<DeviceInfoStore>().LifestyleSingleton())
                 .Register(Component.For<ITelemetryLogManager>().ImplementedBy<TelemetryLogManager>().LifestyleSingleton())
                 .Register(Component.For<IClientIdentifyingInfo>().ImplementedBy<ApplicationIdentifyingInfo>().LifestyleSingleton())
-                .Register(Component.For<MainWindow>().LifestyleSingleton())
                 .Register(Component.For<IProfileManager>().ImplementedBy<ProfileManager>().LifestyleSingleton())
                 .Register(Component.For<ApplicationInitializer>().LifestyleSingleton())
                 .Register(Component.For<ApplicationManager>().LifestyleSingleton())

@@ -18,7 +18,7 @@ namespace Melvivex.Shadow.Composition
 			// each resolution gets a new instance.
 			container
 				.Register(
-					Types.FromThisAssembly()
+					Classes.FromThisAssembly()
 						.BasedOn<ObservableObject>()
 						.LifestyleTransient());
 

@@ -47,6 +47,36 @@ namespace Melvivex.Shadow.ViewModels
         private HeaderViewModel _headerViewModel;
         private bool _isClosing;
 
+        public MainViewModel(ApplicationManager manager, IMainWindowRegions mainWindowRegions, IWorkflowManager workflowManager, GalaSoft.MvvmLight.Messaging.IMessenger messengerInstance)
+        {
+            _manager = manager;
+            _mainWindowRegions = mainWindowRegions;
+            _workflowManager = workflowManager;
+            _messengerInstance = messengerInstance;
+            _signOutAction = new RelayCommand(OnSignOut, CanSignOut);
+            _helpAction = OnHelp;
+            SwitchCompanyCommand = new RelayCommand(OnSwitchCompany, CanSignOut);
+            _version = new VersionNumberViewModel();
+            // Home is where the workflow goes back to once cancelled.
+            _headerViewModel = new HeaderViewModel(() => _workflowManager.CancelWorkflow(), messengerInstance);
+            _settingsActivities = new ActivityCollection();
+            ResetThemeColor();
+
+            _mainWindowRegions.OnMainRegionChanged += _mainWindowRegions_OnMainRegionChanged;
+            _mainWindowRegions.OnAuthRegionChanged += _mainWindowRegions_OnAuthRegionChanged;
+            _mainWindowRegions.OnUserContextChanged += _mainWindowRegions_OnUserContextChanged;
+
+            messengerInstance.Register<BeginSyncActivityMessage>(this, HandleBeginSyncActivity);
+            messengerInstance.Register<EndSyncActivityMessage>(this, HandleEndSyncActivity);
+            messengerInstance.Register<BeginResponsibilityMessage>(this, HandleBeginResponsibility);
+            messengerInstance.Register<EndResponsibilityMessage>(this, HandleEndResponsibility);
+            messengerInstance.Register<SignedInMessage>(this, HandleSignedIn);
+            messengerInstance.Register<InvokeAuthViewMessage>(this, HandleInvokeAuthView);
+            messengerInstance.Register<RequestChangeFileMessage>(this, HandleRequestChangeFile);
+            messengerInstance.Register<RequestRestartMessage>(this, HandleRequestRestart);
+            messengerInstance.Register<ShutdownRequestMessage>(this, HandleShutdownRequest);
+        }
+
         /// <summary>
         /// The panel closes and IsClosing is set first, so the window shows the shutdown at once.
         /// Inside RunAsync the workflow is cancelled before the application closes.
