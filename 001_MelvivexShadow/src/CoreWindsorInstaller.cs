@@ -20,6 +20,8 @@ namespace Melvivex.Shadow
     using Melvivex.Shadow.Core.Shadow.Logging.TelemetrySending;
     using RalveVio.Core.VpAuth;
     using RalveVio.Telemetry.Services;
+    using ITelemetrySender = Melvivex.Shadow.Core.Shadow.Logging.TelemetrySending.ITelemetrySender;
+    using TelemetrySender = Melvivex.Shadow.Core.Shadow.Logging.TelemetrySending.TelemetrySender;
 
     /// <summary>
     /// Core Component Registrar
@@ -62,7 +64,7 @@ namespace Melvivex.Shadow
             // telemetryLogger.
             Container.Register(Component.For<ITelemetryLogger>().ImplementedBy<TelemetryLogger>().DependsOn(Dependency.OnValue("telemetryLogger", telemetryLogger)).LifestyleTransient());
 
-            Container.Register(Component.For<RalveVio.Telemetry.Services.ITelemetrySender>().ImplementedBy<RalveVio.Telemetry.Services.TelemetrySender>().LifestyleSingleton());
+            Container.Register(Component.For<ITelemetrySender>().ImplementedBy<TelemetrySender>().LifestyleSingleton());
             Container.Register(Component.For<ITimestampTelemetryFactory>().ImplementedBy<TimestampTelemetryFactory>().LifestyleTransient());
 
             //register the sleep delegate used in syncAgent bulkAPIRequests method 
@@ -74,10 +76,12 @@ namespace Melvivex.Shadow
                 .LifestyleTransient());
 
             // Registers classes that implement an interface from the ISyncAgent assembly, except
-            // ISyncAgent itself, which is registered below.
+            // ISyncAgent itself, which is registered below; the core's own classes only, not those of
+            // the adapters and CommonUI built into the same assembly, which their installers register.
             Container.Register(
                 Classes.FromThisAssembly()
                     .Where(x => x.GetInterfaces().Any(y => y.Assembly == typeof(ISyncAgent).Assembly) && !x.GetInterfaces().Contains(typeof(ISyncAgent)))
+                    .Unless(x => x.Namespace == null || !x.Namespace.StartsWith("Melvivex.Shadow") || new[] { "Melvivex.Shadow.Dynamics", "Melvivex.Shadow.Adapter", "Melvivex.Shadow.CommonUI" }.Any(x.Namespace.StartsWith))
                     .WithServiceDefaultInterfaces());
 
             // Interceptors run in the listed order: version check, then progress, then web

@@ -77,8 +77,8 @@ namespace Melvivex.Shadow
             container.Register(assemblyFilter.BasedOn<IViewModel>().Unless(x => x == typeof(IDboAccessRequestViewModel)).Unless(x => x == typeof(IBackupERPDbViewModel)).WithServiceDefaultInterfaces().WithServiceSelf().LifestyleSingleton());
 
             container.Register(Component.For<IAgentDownloaderFactory>().AsFactory());
-            // SqlVPDatabaseService is left out of this namespace scan.
-            container.Register(assemblyFilter.InSameNamespaceAs<ILogOnResponseCodeQueryExecuter>().Unless(x => x == typeof(SqlVPDatabaseService)).WithServiceDefaultInterfaces());
+            // SqlVPDatabaseService is left out of this namespace scan, and FileReader, registered transient below.
+            container.Register(assemblyFilter.InSameNamespaceAs<ILogOnResponseCodeQueryExecuter>().Unless(x => x == typeof(SqlVPDatabaseService) || x == typeof(FileReader)).WithServiceDefaultInterfaces());
 
             // The container hands out the same Messenger.Default the modules use directly, so
             // injected and static messengers share subscriptions.

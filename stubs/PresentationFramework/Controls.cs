@@ -25,11 +25,31 @@ namespace System.Windows.Controls
     public class StackPanel
     {
     }
+
+    public class MenuItem
+    {
+    }
+
+    public class Button
+    {
+    }
+
+    public abstract class ValidationRule
+    {
+    }
+
+    public class DataTemplateSelector
+    {
+    }
 }
 
 namespace System.Windows.Controls.Primitives
 {
     public class ToggleButton
+    {
+    }
+
+    public class Popup
     {
     }
 }

@@ -64,7 +64,7 @@ namespace Melvivex.Shadow.Erp.Tests.Managers
             Settings.Default["WebApiServer"] = _server.BaseUri;
 
             // The components ShadowWindsorInstaller, CoreWindsorInstaller and GPWindsorInstaller give
-            // the manager (their assembly scans do not run under Mono: they load WPF-bound types).
+            // the manager.
             _container.AddFacility<TypedFactoryFacility>();
             _container.Register(
                 Component.For<IMessenger>().Instance(_messenger),

@@ -87,8 +87,7 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
             Gp.Answers["List"] = i => Typed(i.Method.ReturnType.GetGenericArguments()[0], InQueue);
             Gp.Answers["FindSyncRequests"] = i => Requests.Where(x => x.RestApiCode == (RestApiCode)i.Arguments[0]).ToList();
 
-            // The registrations of CoreWindsorInstaller and GPWindsorInstaller that the sync takes (their assembly
-            // scans do not run under Mono: they load WPF-bound types), the GP side doubled.
+            // The registrations of CoreWindsorInstaller and GPWindsorInstaller that the sync takes, the GP side doubled.
             var engine = Loadable(typeof(GPWindsorInstaller).Assembly).Where(x => x.Namespace != null && x.Namespace.StartsWith("Melvivex.Shadow.Dynamics") && !x.Namespace.Contains("ViewModels")).ToList();
             Container.Kernel.Resolver.AddSubResolver(new CollectionResolver(Container.Kernel, true));
             Container.Kernel.Resolver.AddSubResolver(new ListResolver(Container.Kernel, true));
@@ -131,6 +130,7 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
                 Component.For<GPSettingsContext, IGPSettingsContext, Melvivex.Shadow.Core.Shadow.ContextData.IErpSettingsContext>().ImplementedBy<GPSettingsContext>(),
                 Component.For<IImportPayablesIntoErpService>().ImplementedBy<Melvivex.Services.ImportPayablesIntoGpService>(),
                 Component.For<Melvivex.Shadow.Adapter.GP.ViewModels.SyncInboundPayableViewModel>().LifestyleTransient(),
+                Component.For<Melvivex.Shadow.Adapter.GP.ViewModels.GPSyncResultViewModel>(),
                 Component.For<ISyncAdapter>().Named(AccountingPackageType.GP.ToString()).ImplementedBy<GPSyncAdapter>().LifestyleTransient(),
                 Classes.From(engine).Where(x => x.Namespace.EndsWith(".SyncAdapters") || x.Namespace.EndsWith(".Utilities") || x == typeof(ValidatorFactory) || x == typeof(ValidationContext))
                     .WithServiceDefaultInterfaces().LifestyleTransient(),
@@ -150,15 +150,15 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
         }
 
         /// <summary>
-        /// Runs a sync through the agent. The results screen the adapter opens last (GPSyncResultViewModel) holds
-        /// WPF types, which do not load under Mono; everything before it has run when it is reached.
+        /// Runs a sync through the agent. The results screen the adapter opens last (GPSyncResultViewModel) sets
+        /// WPF's wait cursor, which does not run under Mono; everything before it has run when it is reached.
         /// </summary>
         public void Sync(SyncOptionsEnum option)
         {
             var agent = Container.Resolve<ISyncAgent>();
             agent.Initialize();
             try { agent.Sync(new SyncOption(option)); }
-            catch (Exception ex) when ((ex.InnerException ?? ex) is TypeLoadException && ex.Message.Contains("GPSyncResultViewModel")) { }
+            catch (TypeLoadException ex) when (ex.StackTrace.Contains("GPSyncResultViewModel.PopulateGPSyncResults")) { }
         }
 
         private static IEnumerable<Type> Loadable(System.Reflection.Assembly assembly)
