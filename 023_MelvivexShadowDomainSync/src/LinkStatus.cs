@@ -12,7 +12,7 @@ namespace Melvivex.Shadow.Domain.Sync
 		AddPending,
 		LinkPending,
 		// Other names the modules read the values under.
-		NoLinksAvailable,
+		NoLinksAvailable = AddPending,
 		NotLinked = Unlinked,
 		None = Unlinked,
 		Pending = Unlinked,

@@ -75,6 +75,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
             // Linking runs only after the add succeeds. If the add throws, no link is made and the
             // catch sets the status instead.
             _vendorLinkingService.LinkVendor(melvivexVendor, quickbooksVendor);
+            melvivexVendor.LinkStatus = LinkStatus.Linked;
 
             return quickbooksVendor;
         }

@@ -42,11 +42,12 @@ namespace Melvivex.Shadow.DataAccess.Vp.Services
 
         /// <summary>
         /// Writes the id returned by the service back onto the same vendor instance the caller
-        /// passed in.
+        /// passed in, which is then linked.
         /// </summary>
         private Vendor AddVendor(Vendor vendor)
         {
             vendor.Id = _metaService.AddVendor(Mapper.Map<Domain.Vp.DataModel.Vendor>(vendor));
+            vendor.LinkStatus = LinkStatus.Linked;
 
             return vendor;
         }
