@@ -256,6 +256,11 @@ namespace Melvivex.Shadow.DataAccess.Qb
                 .ForMember(d => d.ListId, s => s.MapFrom(z => z.ClientReferenceId))
                 .ForMember(d => d.FullName, s => s.Ignore());   
 
+            // An invoice holds its rate as ITaxRate, which AutoMapper 8 maps by that declared type.
+            CreateMap<ITaxRate, ItemSalesTaxRef>()
+                .ForMember(d => d.ListId, s => s.MapFrom(z => z.ClientReferenceId))
+                .ForMember(d => d.FullName, s => s.Ignore());
+
             // Builds the line amount from quantity and unit price, so Quantity 3 × UnitPrice 20.0
             // gives Amount 60. A non-taxable line gets a TaxAmount of 0, a taxable one its own
             // TaxAmount.
@@ -540,12 +545,12 @@ namespace Melvivex.Shadow.DataAccess.Qb
                 .ForMember(d => d.FullName, s => s.MapFrom(z => z.Name))
                 .ForMember(d => d.ListId, s => s.MapFrom(z => z.AccountingPackageId));
 
-            // RefNumber is filled from PaymentMethod, and TxnDate from the document date.
+            // RefNumber is filled from the reference (check) number, and TxnDate from the document date.
             CreateMap<PaymentReceipt, ReceivePaymentAdd>()
                .ForMember(d => d.CustomerRef,
                           s => s.MapFrom(z => z.Customer))
                           .ForMember(d => d.TxnDate,s => s.MapFrom(z => z.DocumentDate.ToQuickBooksDate()))
-                          .ForMember(d => d.RefNumber, s => s.MapFrom(z => z.PaymentMethod))
+                          .ForMember(d => d.RefNumber, s => s.MapFrom(z => z.ReferenceNumber))
                           .ForMember(d => d.TotalAmount, s => s.MapFrom(z => z.Amount.ToString("0.00", CultureInfo.InvariantCulture)));
 
             // CreditTxnID is the credit memo's package id, held in RefId.

@@ -1,12 +1,14 @@
 // Stand-in for a QuickBooks Desktop company file: answers qbXML message sets from records kept in
 // memory. It knows no record types; the rules below work on element names alone:
-// - XxxAddRq stores <XxxAdd> as <XxxRet> with a new ListID (records that have a Name) or TxnID,
-//   EditSequence and times; child elements named ...Add become ...Ret; references (...Ref) are
+// - XxxAddRq stores <XxxAdd> as <XxxRet> with a new ListID (records that have a Name; with their
+//   Sublevel below a ParentRef) or TxnID, EditSequence and times; child elements named ...Add become ...Ret; references (...Ref) are
 //   checked and completed; transactions get Amount/AmountDue/OpenAmount/IsPaid from their lines
-//   (an applied PaymentAmount comes back as Amount),
+//   (an applied PaymentAmount comes back as Amount; invoices also get Subtotal and BalanceRemaining),
 //   and amounts applied to another transaction (AppliedToTxn) reduce its OpenAmount.
 // - XxxModRq replaces the given fields of the record named by ListID/TxnID and EditSequence.
-// - XxxQueryRq returns the XxxRet records that match every filter of the request.
+// - XxxQueryRq returns the XxxRet records that match every filter of the request (a RefNumberFilter
+//   by its MatchCriterion; ItemQueryRq: items of every kind); credit memos also get Subtotal and
+//   CreditRemaining.
 // Status codes and texts follow QuickBooks: 0 OK, 1 nothing found, 31xx/3200 errors.
 using System;
 using System.Collections.Generic;
@@ -107,6 +109,9 @@ namespace Interop.QBFC11
             if (name != null)
             {
                 record.SetElementValue("FullName", name);
+                // Nested lists (customers and their jobs, accounts, items) give each record its depth.
+                var parent = Records(entity).FirstOrDefault(r => (string)r.Element("ListID") == (string)record.Element("ParentRef")?.Element("ListID"));
+                record.Add(new XElement("Sublevel", parent == null ? 0 : (int)parent.Element("Sublevel") + 1));
                 if (record.Element("IsActive") == null)
                 {
                     record.Add(new XElement("IsActive", "true"));
@@ -115,6 +120,14 @@ namespace Interop.QBFC11
             else
             {
                 AddTotals(record);
+
+                // A check is addressed to its payee as the payee's record holds the address.
+                var payeeId = (string)record.Element("PayeeEntityRef")?.Element("ListID");
+                var payeeAddress = _records.FirstOrDefault(r => payeeId != null && (string)r.Element("ListID") == payeeId)?.Element("VendorAddress");
+                if (payeeAddress != null && record.Element("Address") == null)
+                {
+                    record.Add(new XElement("Address", payeeAddress.Elements()));
+                }
             }
 
             _records.Add(record);
@@ -211,6 +224,19 @@ namespace Interop.QBFC11
                         case "EndsWith": return fullName.EndsWith(part, StringComparison.OrdinalIgnoreCase);
                         default: return fullName.IndexOf(part, StringComparison.OrdinalIgnoreCase) >= 0;
                     }
+            }
+
+            if (filter == "RefNumberFilter")
+            {
+                // The record's RefNumber starts with, holds or ends with the given one.
+                var refNumber = (string)record.Element("RefNumber") ?? string.Empty;
+                var wantedNumber = (string)values[0].Element("RefNumber") ?? string.Empty;
+                switch ((string)values[0].Element("MatchCriterion"))
+                {
+                    case "StartsWith": return refNumber.StartsWith(wantedNumber, StringComparison.OrdinalIgnoreCase);
+                    case "EndsWith": return refNumber.EndsWith(wantedNumber, StringComparison.OrdinalIgnoreCase);
+                    default: return refNumber.IndexOf(wantedNumber, StringComparison.OrdinalIgnoreCase) >= 0;
+                }
             }
 
             if (filter.EndsWith("DateRangeFilter"))
@@ -315,6 +341,17 @@ namespace Interop.QBFC11
             }
 
             transaction.Add(new XElement("AmountDue", Format(total)), new XElement("OpenAmount", Format(total)), new XElement("IsPaid", "false"));
+            if (transaction.Name == "InvoiceRet")
+            {
+                // An invoice gives its total as Subtotal (no sales tax) and what is still owed as
+                // BalanceRemaining; payments applied to it lower that and add to AppliedAmount.
+                transaction.Add(new XElement("Subtotal", Format(total)), new XElement("SalesTaxTotal", Format(0m)),
+                    new XElement("AppliedAmount", Format(0m)), new XElement("BalanceRemaining", Format(total)));
+            }
+            else if (transaction.Name == "CreditMemoRet")
+            {
+                transaction.Add(new XElement("Subtotal", Format(total)), new XElement("CreditRemaining", Format(total)));
+            }
 
             foreach (var applied in transaction.Elements("AppliedToTxnRet"))
             {
@@ -327,6 +364,12 @@ namespace Interop.QBFC11
                 var open = Amount(paid.Element("OpenAmount").Value) - Amount((string)applied.Element("Amount")) - Amount((string)applied.Element("DiscountAmount"));
                 paid.SetElementValue("OpenAmount", Format(open));
                 paid.SetElementValue("IsPaid", open <= 0 ? "true" : "false");
+                if (paid.Element("BalanceRemaining") != null)
+                {
+                    paid.SetElementValue("BalanceRemaining", Format(open));
+                    paid.SetElementValue("AppliedAmount", Format(Amount(paid.Element("AppliedAmount").Value) - Amount((string)applied.Element("Amount")) - Amount((string)applied.Element("DiscountAmount"))));
+                }
+
                 paid.SetElementValue("EditSequence", NextEditSequence());
                 paid.Add(new XElement("LinkedTxn",
                     new XElement("TxnID", (string)transaction.Element("TxnID")),
@@ -345,7 +388,9 @@ namespace Interop.QBFC11
 
         private IEnumerable<XElement> Records(string entity)
         {
-            return _records.Where(r => r.Name.LocalName == entity + "Ret");
+            // An ItemQuery answers with the items of every kind (ItemServiceRet, ItemInventoryRet, ...).
+            return _records.Where(r => r.Name.LocalName == entity + "Ret"
+                || entity == "Item" && r.Name.LocalName.StartsWith("Item") && r.Name.LocalName.EndsWith("Ret"));
         }
 
         private string NextEditSequence()
