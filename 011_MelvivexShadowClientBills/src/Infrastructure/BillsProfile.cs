@@ -17,8 +17,9 @@ namespace Melvivex.Shadow.Client.Bills.Infrastructure {
             CreateMap<BillViewModel, Bill>().ForAllMembers(o => o.Ignore());
 
             // Unwraps each view model to its Bill, so the result array keeps the same order and
-            // length.
-            CreateMap<WorkflowResult<BillViewModel[]>, WorkflowResult<Bill[]>>().ForMember(d => d.Result, o => o.MapFrom(r => r.Result.Select(x => x.Bill).ToArray())).ForMember(d => d.Status, o => o.MapFrom(r => r.Status));
+            // length. Converted as a whole, so the selected bills themselves are handed on
+            // (AutoMapper 8 would build the result through its constructor from blank copies).
+            CreateMap<WorkflowResult<BillViewModel[]>, WorkflowResult<Bill[]>>().ConvertUsing(r => new WorkflowResult<Bill[]>(r.Status, r.Result.Select(x => x.Bill).ToArray()));
 
             // DueDate shows as "-" when TotalAmount is zero or negative; Count is always 1 because
             // each summary covers a single bill.

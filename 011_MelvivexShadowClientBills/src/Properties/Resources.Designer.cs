@@ -189,7 +189,7 @@ namespace Melvivex.Shadow.Client.Bills.Properties
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to checking for open bills in {0}..
+        ///   Looks up a localized string similar to Checking for open bills in QuickBooks....
         /// </summary>
         internal static string CheckingForOpenBills
         {
