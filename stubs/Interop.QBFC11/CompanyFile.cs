@@ -7,7 +7,7 @@
 //   and amounts applied to another transaction (AppliedToTxn) reduce its OpenAmount.
 // - XxxModRq replaces the given fields of the record named by ListID/TxnID and EditSequence.
 // - XxxQueryRq returns the XxxRet records that match every filter of the request (a RefNumberFilter
-//   by its MatchCriterion; ItemQueryRq: items of every kind); credit memos also get Subtotal and
+//   by its MatchCriterion; ItemQueryRq: items of every kind; TermsQueryRq: terms of both kinds); credit memos also get Subtotal and
 //   CreditRemaining.
 // Status codes and texts follow QuickBooks: 0 OK, 1 nothing found, 31xx/3200 errors.
 using System;
@@ -388,9 +388,11 @@ namespace Interop.QBFC11
 
         private IEnumerable<XElement> Records(string entity)
         {
-            // An ItemQuery answers with the items of every kind (ItemServiceRet, ItemInventoryRet, ...).
+            // An ItemQuery answers with the items of every kind (ItemServiceRet, ItemInventoryRet, ...),
+            // a TermsQuery with the terms of both kinds (StandardTermsRet, DateDrivenTermsRet).
             return _records.Where(r => r.Name.LocalName == entity + "Ret"
-                || entity == "Item" && r.Name.LocalName.StartsWith("Item") && r.Name.LocalName.EndsWith("Ret"));
+                || entity == "Item" && r.Name.LocalName.StartsWith("Item") && r.Name.LocalName.EndsWith("Ret")
+                || entity == "Terms" && r.Name.LocalName.EndsWith("TermsRet"));
         }
 
         private string NextEditSequence()

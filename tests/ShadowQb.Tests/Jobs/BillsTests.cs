@@ -37,6 +37,8 @@ namespace ShadowQb.Tests.Jobs
                 new MetaService(job.Vp, new LogManager()).LinkVendor(Id("a2"), paperMill);
 
                 job.QbXml("<VendorAddRq><VendorAdd><Name>Toner Depot</Name></VendorAdd></VendorAddRq>");
+                job.QbXml("<StandardTermsAddRq><StandardTermsAdd><Name>Due on receipt</Name><StdDueDays>0</StdDueDays></StandardTermsAdd></StandardTermsAddRq>");
+                job.QbXml("<StandardTermsAddRq><StandardTermsAdd><Name>NET-30</Name><StdDueDays>30</StdDueDays></StandardTermsAdd></StandardTermsAddRq>");
 
                 // Ink Works has no QuickBooks vendor of its own: the user has it added rather than linked to Toner Depot.
                 var run = job.Run(SyncType.BillsDown);
@@ -62,8 +64,10 @@ namespace ShadowQb.Tests.Jobs
                 Assert.Equal(new[] { inkWorks.ListId, paperMill, paperMill }, bills.Select(b => b.VendorRef.ListId));
                 Assert.Equal(new[] { DateTime.Today.AddDays(-1), DateTime.Today.AddDays(-3), DateTime.Today.AddDays(-2) }, bills.Select(b => b.TxnDate.Date));
                 Assert.Equal(new[] { 40m, 120m, 75.5m }, bills.Select(b => b.AmountDue));
-                Assert.Equal(new[] { "Office Supplies/100.00/Copy paper", "/20.00/Delivery" },
-                    bills[1].ExpenseLineRet.Select(l => (l.AccountRef.FullName == "Office Supplies" ? l.AccountRef.FullName : "") + "/" + l.Amount.ToString("0.00") + "/" + l.Memo));
+                Assert.All(bills, b => Assert.Equal("NET-30", b.TermsRef?.FullName));
+                // A line whose item number names an account goes to it; one without, to the program's default expense account.
+                Assert.Equal(new[] { "Office Supplies/100.00/Copy paper", "Melvivex Bill Check Payment Expense/20.00/Delivery" },
+                    bills[1].ExpenseLineRet.Select(l => l.AccountRef.FullName + "/" + l.Amount.ToString("0.00") + "/" + l.Memo));
             }
         }
 
