@@ -8,7 +8,7 @@
 // - XxxModRq replaces the given fields of the record named by ListID/TxnID and EditSequence.
 // - XxxQueryRq returns the XxxRet records that match every filter of the request (a RefNumberFilter
 //   by its MatchCriterion; ItemQueryRq: items of every kind; TermsQueryRq: terms of both kinds); credit memos also get Subtotal and
-//   CreditRemaining.
+//   CreditRemaining, vendor credits CreditAmount.
 // Status codes and texts follow QuickBooks: 0 OK, 1 nothing found, 31xx/3200 errors.
 using System;
 using System.Collections.Generic;
@@ -351,6 +351,10 @@ namespace Interop.QBFC11
             else if (transaction.Name == "CreditMemoRet")
             {
                 transaction.Add(new XElement("Subtotal", Format(total)), new XElement("CreditRemaining", Format(total)));
+            }
+            else if (transaction.Name == "VendorCreditRet")
+            {
+                transaction.Add(new XElement("CreditAmount", Format(total)));
             }
 
             foreach (var applied in transaction.Elements("AppliedToTxnRet"))

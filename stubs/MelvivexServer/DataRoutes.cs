@@ -142,7 +142,7 @@ namespace MelvivexServer
 
         // ---- bills (payables) and invoices (receivables) ----
 
-        /// <summary>"open" lists open bills. The other list names are the counterparty's side, as InvoiceClient reads them:
+        /// <summary>"open" lists open bills (a balance left: a credit's is below zero). The other list names are the counterparty's side, as InvoiceClient reads them:
         /// "payables" lists the invoices the company sent (GetInvoiceIdentifiers reads each back as a Receivable),
         /// "receivables" the bills it received.</summary>
         private JObject ListInvoices(Req r, Match m)
@@ -150,7 +150,7 @@ namespace MelvivexServer
             var type = m.Groups["type"].Value.ToLowerInvariant();
             var receivable = type == Payables;
             var docs = Coll(r, receivable ? Receivables : Payables).OfType<JObject>();
-            if (type == "open") docs = docs.Where(d => S(d, "Status") != "Void" && S(d, "Status") != "Closed" && D(d, "Balance") > 0);
+            if (type == "open") docs = docs.Where(d => S(d, "Status") != "Void" && S(d, "Status") != "Closed" && D(d, "Balance") != 0);
             var status = r.Query["Status"];
             if (!string.IsNullOrEmpty(status) && !status.Equals("All", StringComparison.OrdinalIgnoreCase))
                 docs = docs.Where(d => string.Equals(S(d, "Status"), status, StringComparison.OrdinalIgnoreCase));

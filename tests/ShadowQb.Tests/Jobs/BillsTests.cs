@@ -24,12 +24,13 @@ namespace ShadowQb.Tests.Jobs
     public class BillsTests
     {
         [Fact]
-        public void OpenPayablesOfALinkedAndAnUnlinkedVendorComeDownAsQuickBooksBillsWithTheUnlinkedVendorAdded()
+        public void OpenPayablesOfALinkedAndAnUnlinkedVendorComeDownAsQuickBooksBillsAndACreditAsAVendorCreditWithTheUnlinkedVendorAdded()
         {
             var user = Seed(new JArray(Vendor("a2", "Paper Mill Ltd"), Vendor("a3", "Ink Works")), new JArray(
                 Payable("e1", "a2", "PM-201", 3, Line("Copy paper", "Office Supplies", 4, 25m), Line("Delivery", null, 1, 20m)),
                 Payable("e2", "a2", "PM-202", 2, Line("Envelopes", "Office Supplies", 1, 75.5m)),
-                Payable("e3", "a3", "IW-9", 1, Line("Toner", null, 2, 20m))));
+                Payable("e3", "a3", "IW-9", 1, Line("Toner", null, 2, 20m)),
+                Payable("e4", "a2", "PM-CR1", 1, Line("Returned paper", "Office Supplies", 1, -15m))));
             using (var job = new Job(user))
             {
                 var paperMill = job.QbXml("<VendorAddRq><VendorAdd><Name>Paper Mill Ltd</Name></VendorAdd></VendorAddRq>");
@@ -48,7 +49,7 @@ namespace ShadowQb.Tests.Jobs
                 inkWorksRow.AssignedEntity = inkWorksRow.AvailableEntities.Single(a => a.Entity == null && a.DisplayName == Melvivex.Shadow.Client.Integration.Properties.Resources.LinkEntitiesAddToQuickBooks);
                 Start.Ui.Invoke(() => pairing.CompleteCommand.Execute(null));
                 var selection = job.Shown<BillsDownSelectionViewModel>();
-                Assert.Equal(new[] { "IW-9", "PM-201", "PM-202" }, selection.Items.Select(i => i.Item.Bill.InvoiceNumber).OrderBy(n => n));
+                Assert.Equal(new[] { "IW-9", "PM-201", "PM-202", "PM-CR1" }, selection.Items.Select(i => i.Item.Bill.InvoiceNumber).OrderBy(n => n));
                 foreach (var item in selection.Items)
                     item.Selected = true;
                 Start.Ui.Invoke(() => selection.CompleteCommand.Execute(null));
@@ -57,6 +58,8 @@ namespace ShadowQb.Tests.Jobs
                 Start.Ui.Invoke(() => results.CompleteCommand.Execute(null));
                 run.Wait(TimeSpan.FromSeconds(30));
 
+                var credit = new VendorCreditRepository(job.Qb).Select(new VendorCreditQueryCriteria { IncludeLineItems = true }).Single();
+                Assert.Equal("PM-CR1/" + paperMill + "/15.00", credit.RefNumber + "/" + credit.VendorRef.ListId + "/" + credit.CreditAmount.ToString("0.00"));
                 var inkWorks = new VendorRepository(job.Qb).Find(new CompanyQueryCriteria()).Single(v => v.Name == "Ink Works");
                 Assert.Equal(inkWorks.ListId, job.Resolve<Melvivex.Shadow.Domain.Sync.Services.IMelvivexVendorProvider>().GetEntities().Single(v => v.Name == "Ink Works").ClientReferenceId);
                 var bills = new BillRepository(job.Qb).Select(new BillQueryCriteria { IncludeLineItems = true }).OrderBy(b => b.RefNumber).ToArray();
