@@ -55,6 +55,7 @@ namespace ShadowQb.Tests.Jobs
                 Start.Ui.Invoke(() => selection.CompleteCommand.Execute(null));
                 var results = job.Shown<ReceiveBillsResultsViewModel>();
                 Assert.All(results.ReceiveBillResults, r => Assert.True(r.ReceiveStatus == ReceiveStatus.Success, r.InvoiceNumber + ": " + r.InfoMessage));
+                Assert.Equal(4, results.ReceiveBillResults.Count());
                 Start.Ui.Invoke(() => results.CompleteCommand.Execute(null));
                 run.Wait(TimeSpan.FromSeconds(30));
 
@@ -94,6 +95,7 @@ namespace ShadowQb.Tests.Jobs
                 Start.Ui.Invoke(() => selection.CompleteCommand.Execute(null));
                 var results = job.Shown<PushBillsResultsViewModel>();
                 Assert.All(results.PushBillResults, r => Assert.True(r.SendStatus == SendStatus.Success, r.InvoiceNumber + ": " + r.InfoMessage));
+                Assert.Equal(new[] { "B1-" + suffix, "B2-" + suffix }, results.PushBillResults.Select(r => r.InvoiceNumber).OrderBy(n => n));
                 Start.Ui.Invoke(() => results.CompleteCommand.Execute(null));
                 run.Wait(TimeSpan.FromSeconds(30));
 
