@@ -76,7 +76,7 @@ namespace ShadowQb.Tests.Jobs
         }
 
         [Fact]
-        public void TwoSelectedQuickBooksOpenBillsGoUpAndTheWebListsThemAndTheCsvHoldsThemButNotTheOneLeftOut()
+        public void TwoSelectedQuickBooksOpenBillsGoUpAndTheWebListsThemAndTheCsvHoldsThemButNotTheOneLeftOutAndOneVoidedLaterIsVoidedOnTheWeb()
         {
             var suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
             using (var job = new Job(Seed(new JArray(), new JArray())))
@@ -106,6 +106,21 @@ namespace ShadowQb.Tests.Jobs
                 Assert.Contains("B1-" + suffix, csv);
                 Assert.Contains("B2-" + suffix, csv);
                 Assert.DoesNotContain("B3-" + suffix, csv);
+
+                // B1 voided in QuickBooks: the next run offers it and voids it on the web.
+                var b1 = new BillRepository(job.Qb).Select(new BillQueryCriteria { InvoiceNumbers = new[] { "B1-" + suffix } }).Single();
+                job.QbXml("<BillModRq><BillMod><TxnID>" + b1.TransactionId + "</TxnID><EditSequence>" + b1.EditSequence + "</EditSequence><Memo>VOID: Boards</Memo></BillMod></BillModRq>");
+                run = job.Run(SyncType.BillsUp);
+                var again = job.Shown(selection);
+                Assert.Equal(new[] { "B1-" + suffix, "B3-" + suffix }, again.Items.Select(i => i.Item.InvoiceNumber).OrderBy(n => n));
+                foreach (var item in again.Items)
+                    item.Selected = item.Item.InvoiceNumber.StartsWith("B1");
+                Start.Ui.Invoke(() => again.CompleteCommand.Execute(null));
+                var voided = job.Shown(results);
+                Assert.All(voided.PushBillResults, r => Assert.True(r.SendStatus == SendStatus.Success, r.InvoiceNumber + ": " + r.InfoMessage));
+                Start.Ui.Invoke(() => voided.CompleteCommand.Execute(null));
+                run.Wait(TimeSpan.FromSeconds(30));
+                Assert.Equal(new[] { "B2-" + suffix }, ((IInvoiceService)new InvoiceClient(job.Vp, new LogManager())).GetOpenInvoices(DateTime.Today.AddDays(-1), InvoiceDocumentType.Payables).Select(i => i.InvoiceNumber));
             }
         }
 
