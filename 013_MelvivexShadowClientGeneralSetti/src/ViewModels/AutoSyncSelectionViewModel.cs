@@ -133,7 +133,7 @@ namespace Melvivex.Shadow.Client.GeneralSettings.ViewModels
 
     static bool InvalidMinute(int value)
     {
-      return value < 0 || value > 60;
+      return value < 0 || value > 59;
     }
 
     static bool InvalidHour(int value)

@@ -130,13 +130,15 @@ namespace ShadowQb.Tests.Jobs
         /// <summary>
         /// A signed-in user with a QuickBooks company file open and the home view shown.
         /// </summary>
-        private sealed class Job : IDisposable
+        internal sealed class Job : IDisposable
         {
             private readonly Start _start = new Start();
-            private readonly string _path = ShadowQb.Tests.Start.NewCompanyFile();
+            private readonly string _path;
 
-            public Job()
+            /// <param name="path">The company file of an earlier run, to open again; a new one by default.</param>
+            public Job(string path = null)
             {
+                _path = path ?? ShadowQb.Tests.Start.NewCompanyFile();
                 // The client's version is read from ShadowApp.Instance: a ShadowApp stands as the
                 // current application, as App does.
                 var shadowApp = typeof(VpUserSignInControllerBase).Assembly.GetType("Melvivex.Shadow.Core.ShadowApp");
@@ -161,12 +163,13 @@ namespace ShadowQb.Tests.Jobs
                 Assert.True(Vp.IsConnected, "signed in; the auth region shows " + _start.Regions.AuthRegion);
 
                 // What the QuickBooks connect leaves: a session on the company file, the current
-                // user session, and the home view with all the sync tiles (advanced mode).
+                // user session, the auto-sync timer, and the home view with all the sync tiles (advanced mode).
                 Qb = new QbSession("Melvivex Sync", _path, new LogManager());
                 Qb.Connect();
                 var settings = _start.Container.Resolve<IResponsibilitySettings>();
                 settings.AdvancedModeEnabled = true;
                 settings.Save();
+                typeof(ApplicationManager).GetMethod("StartAutoSyncTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(_start.Container.Resolve<ApplicationManager>(), null);
                 ApplicationManager.CurrentUserSession = new UserSession(Vp, new QbDataContext(Qb, _start.Container.Resolve<IUserSettings>(), Messenger.Default));
             }
 
@@ -175,6 +178,10 @@ namespace ShadowQb.Tests.Jobs
             public IUserSettings Settings => _start.Container.Resolve<IUserSettings>();
 
             public QbSession Qb { get; }
+
+            public string Path => _path;
+
+            public Castle.Windsor.IWindsorContainer Container => _start.Container;
 
             /// <summary>Sends one qbXML request to the company file and returns the ListID it answers with.</summary>
             public string QbXml(string request)
@@ -196,6 +203,18 @@ namespace ShadowQb.Tests.Jobs
                 var home = (HomeViewModel)_start.Regions.MainRegion;
                 var tile = home.Responsibilities.SelectMany(r => r.WorkflowActivities).Single(a => a.SyncType == syncType);
                 return ShadowQb.Tests.Start.Ui.Invoke(() => tile.OnStartActivityAsync());
+            }
+
+            /// <summary>Shows the home view and starts the settings menu entry with the given title, as a click does.</summary>
+            public Task SettingsMenu(string title)
+            {
+                // The hub hands its main view model, with the settings menu, to the window through the messenger.
+                MainViewModel main = null;
+                Messenger.Default.Register<MainViewModel>(this, m => main = m);
+                var hub = _start.Container.Resolve<IHubControllerFactory>().Resolve();
+                ShadowQb.Tests.Start.Ui.Invoke(() => hub.Run());
+                var entry = main.SettingsActivities.Single(a => a.Title == title);
+                return ShadowQb.Tests.Start.Ui.Invoke(() => entry.OnStartActivityAsync());
             }
 
             /// <summary>Leaves no application standing for the other tests.</summary>
