@@ -18,7 +18,7 @@ namespace Melvivex.Shadow.Client.Bills.Infrastructure {
 
             // Unwraps each view model to its Bill, so the result array keeps the same order and
             // length.
-            CreateMap<WorkflowResult<BillViewModel[]>, WorkflowResult<Bill[]>>().ForMember(d => d.Result, o => o.MapFrom(r => r.Result.Select(x => x.Bill).ToArray())).ForMember(d => d.Status, o => o.MapFrom(r => r.Status));
+            CreateMap<WorkflowResult<BillViewModel[]>, WorkflowResult<Bill[]>>().ConvertUsing(r => new WorkflowResult<Bill[]>(r.Status, r.Result.Select(x => x.Bill).ToArray()));
 
             // DueDate shows as "-" when TotalAmount is zero or negative; Count is always 1 because
             // each summary covers a single bill.
