@@ -9,8 +9,8 @@ namespace Melvivex.Shadow.Client.RestoreLinks.ViewModels
 {
     /// <summary>
     /// The screen that pairs each source customer with one of the destination customers. With
-    /// allowsUnlinking a source may be left without a pair; with addsToDestination it may be
-    /// marked to be added instead.
+    /// allowsUnlinking a source may be left without a pair; it may also be marked to be added
+    /// (the new-entity entry), which addsToDestination makes the default.
     /// </summary>
     public sealed class RelinkCustomersViewModel : LinkEntitiesViewModel<Customer, Customer>
     {
@@ -22,7 +22,7 @@ namespace Melvivex.Shadow.Client.RestoreLinks.ViewModels
             bool allowsUnlinking = true, bool addsToSource = false, bool addsToDestination = false)
             : base(title, explanation, confirmButtonText, newEntityButtonText, sourceCompanyDescription,
               destinationCompanyDescription, sourceEntities, destinationEntities, workflowManager, validator, logManager,
-              addsToDestination, !allowsUnlinking, addsToDestination)
+              true, !allowsUnlinking, addsToDestination)
         {
             ManualCrmLink = manualCrmLink;
             SupportsCustomCompany = supportsCustomCompany;

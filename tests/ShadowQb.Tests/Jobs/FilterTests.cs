@@ -32,8 +32,8 @@ namespace ShadowQb.Tests.Jobs
                 kept = Vendor(job, "Rope Works " + suffix, "K-" + suffix);
 
                 var run = job.SettingsMenu("Settings");
-                Start.Ui.Invoke(() => Shown<SettingsLandingViewModel>(job).SelectFilterEntities.Execute(null));
-                Start.Ui.Invoke(() => Shown<FilterLandingViewModel>(job).FilterVendors.Execute(null));
+                job.Click(Shown<SettingsLandingViewModel>(job).SelectFilterEntities);
+                job.Click(Shown<FilterLandingViewModel>(job).FilterVendors);
                 var filter = Shown<VendorFilterSelectionViewModel>(job);
                 filter.Entities.Single(v => v.ClientReferenceId == excluded).IsSyncExcluded = true;
                 Start.Ui.Invoke(() => filter.CompleteCommand.Execute(null));
@@ -44,8 +44,8 @@ namespace ShadowQb.Tests.Jobs
             using (var job = new Job(path))
             {
                 var run = job.SettingsMenu("Settings");
-                Start.Ui.Invoke(() => Shown<SettingsLandingViewModel>(job).SelectFilterEntities.Execute(null));
-                Start.Ui.Invoke(() => Shown<FilterLandingViewModel>(job).FilterVendors.Execute(null));
+                job.Click(Shown<SettingsLandingViewModel>(job).SelectFilterEntities);
+                job.Click(Shown<FilterLandingViewModel>(job).FilterVendors);
                 var filter = Shown<VendorFilterSelectionViewModel>(job);
                 Assert.Equal(new[] { excluded }, filter.Entities.Where(v => v.IsSyncExcluded && v.Name.EndsWith(suffix)).Select(v => v.ClientReferenceId));
                 Start.Ui.Invoke(() => filter.CancelCommand.Execute(null));

@@ -22,7 +22,7 @@ namespace ShadowQb.Tests.Jobs
             using (var job = new Job())
             {
                 var run = job.SettingsMenu("Settings");
-                Start.Ui.Invoke(() => job.Shown<SettingsLandingViewModel>().SelectDateRangeSelection.Execute(null));
+                job.Click(job.Shown<SettingsLandingViewModel>().SelectDateRangeSelection);
                 var dates = job.Shown<DateRangeSelectionViewModel>();
                 dates.OldestBillDate = DateTime.Today.AddDays(-40);
                 dates.OldestInvoiceDate = DateTime.Today.AddDays(-20);
@@ -64,7 +64,7 @@ namespace ShadowQb.Tests.Jobs
 
         private static AutoSyncSelectionViewModel AutoSync(Job job)
         {
-            Start.Ui.Invoke(() => job.Shown<SettingsLandingViewModel>().AutoSyncSettingsCommand.Execute(null));
+            job.Click(job.Shown<SettingsLandingViewModel>().AutoSyncSettingsCommand);
             return job.Shown<AutoSyncSelectionViewModel>();
         }
 

@@ -217,6 +217,9 @@ namespace ShadowQb.Tests.Jobs
                 return ShadowQb.Tests.Start.Ui.Invoke(() => entry.OnStartActivityAsync());
             }
 
+            /// <summary>Executes a command of a shown view model on the UI thread, as a click does.</summary>
+            public void Click(System.Windows.Input.ICommand command) => ShadowQb.Tests.Start.Ui.Invoke(() => command.Execute(null));
+
             /// <summary>Leaves no application standing for the other tests.</summary>
             public void Dispose()
             {
