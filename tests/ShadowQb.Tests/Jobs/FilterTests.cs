@@ -24,33 +24,33 @@ namespace ShadowQb.Tests.Jobs
         public void AVendorExcludedInTheFilterStaysExcludedAfterARestartAndItsBillIsLeftOutOfBillsUp()
         {
             var suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
-            string path, excluded, kept;
+            string path, excluded;
             using (var job = new Job())
             {
                 path = job.Path;
                 excluded = Vendor(job, "Dock Fuel " + suffix, "E-" + suffix);
-                kept = Vendor(job, "Rope Works " + suffix, "K-" + suffix);
+                Vendor(job, "Rope Works " + suffix, "K-" + suffix);
 
-                var run = job.SettingsMenu("Settings");
-                job.Click(Shown<SettingsLandingViewModel>(job).SelectFilterEntities);
-                job.Click(Shown<FilterLandingViewModel>(job).FilterVendors);
-                var filter = Shown<VendorFilterSelectionViewModel>(job);
+                job.SettingsMenu("Settings");
+                job.Click(job.Shown<SettingsLandingViewModel>().SelectFilterEntities);
+                job.Click(job.Shown<FilterLandingViewModel>().FilterVendors);
+                var filter = job.Shown<VendorFilterSelectionViewModel>();
                 filter.Entities.Single(v => v.ClientReferenceId == excluded).IsSyncExcluded = true;
-                Start.Ui.Invoke(() => filter.CompleteCommand.Execute(null));
-                var landing = Shown<SettingsLandingViewModel>(job);
-                Start.Ui.Invoke(() => landing.CancelCommand.Execute(null));
+                job.Click(filter.CompleteCommand);
+                var landing = job.Shown<SettingsLandingViewModel>();
+                job.Click(landing.CancelCommand);
             }
 
             using (var job = new Job(path))
             {
-                var run = job.SettingsMenu("Settings");
-                job.Click(Shown<SettingsLandingViewModel>(job).SelectFilterEntities);
-                job.Click(Shown<FilterLandingViewModel>(job).FilterVendors);
-                var filter = Shown<VendorFilterSelectionViewModel>(job);
+                job.SettingsMenu("Settings");
+                job.Click(job.Shown<SettingsLandingViewModel>().SelectFilterEntities);
+                job.Click(job.Shown<FilterLandingViewModel>().FilterVendors);
+                var filter = job.Shown<VendorFilterSelectionViewModel>();
                 Assert.Equal(new[] { excluded }, filter.Entities.Where(v => v.IsSyncExcluded && v.Name.EndsWith(suffix)).Select(v => v.ClientReferenceId));
-                Start.Ui.Invoke(() => filter.CancelCommand.Execute(null));
-                var landing = Shown<SettingsLandingViewModel>(job);
-                Start.Ui.Invoke(() => landing.CancelCommand.Execute(null));
+                job.Click(filter.CancelCommand);
+                var landing = job.Shown<SettingsLandingViewModel>();
+                job.Click(landing.CancelCommand);
 
                 var results = BillsUp(job, suffix, out var offered);
                 Assert.False(offered.Single(b => b.Item.InvoiceNumber == "E-" + suffix).IsValid);
@@ -98,12 +98,12 @@ namespace ShadowQb.Tests.Jobs
         private static PushBillsResultsViewModel BillsUp(Job job, string suffix, out SelectableItemViewModel<BillViewModel>[] offered)
         {
             var run = job.Run(SyncType.BillsUp);
-            var selection = Shown<BillsUpSelectionViewModel>(job);
+            var selection = job.Shown<BillsUpSelectionViewModel>();
             offered = selection.Items.Where(i => i.Item.InvoiceNumber.EndsWith(suffix)).ToArray();
             selection.AllItemsSelected = true;
-            Start.Ui.Invoke(() => selection.CompleteCommand.Execute(null));
-            var results = Shown<PushBillsResultsViewModel>(job);
-            Start.Ui.Invoke(() => results.CompleteCommand.Execute(null));
+            job.Click(selection.CompleteCommand);
+            var results = job.Shown<PushBillsResultsViewModel>();
+            job.Click(results.CompleteCommand);
             run.Wait(TimeSpan.FromSeconds(30));
             return results;
         }
@@ -114,6 +114,5 @@ namespace ShadowQb.Tests.Jobs
             return System.IO.Directory.Exists(appData) ? System.IO.Directory.GetFiles(appData, "*.csv", System.IO.SearchOption.AllDirectories) : new string[0];
         }
 
-        internal static T Shown<T>(Job job) where T : class => job.Shown<T>();
     }
 }

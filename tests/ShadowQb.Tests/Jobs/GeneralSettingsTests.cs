@@ -21,19 +21,19 @@ namespace ShadowQb.Tests.Jobs
         {
             using (var job = new Job())
             {
-                var run = job.SettingsMenu("Settings");
+                job.SettingsMenu("Settings");
                 job.Click(job.Shown<SettingsLandingViewModel>().SelectDateRangeSelection);
                 var dates = job.Shown<DateRangeSelectionViewModel>();
                 dates.OldestBillDate = DateTime.Today.AddDays(-40);
                 dates.OldestInvoiceDate = DateTime.Today.AddDays(-20);
-                Start.Ui.Invoke(() => dates.CompleteCommand.Execute(null));
+                job.Click(dates.CompleteCommand);
 
                 var autoSync = AutoSync(job);
                 autoSync.TimePeriod = TimePeriod.PM;
                 autoSync.AutoSyncHour = 3;
                 autoSync.AutoSyncMinute = 45;
                 autoSync.AutoSyncSettings.Single(s => s.ControllerName == AutoSyncType.BillsDown).IsEnabled = false;
-                Save(job, autoSync, run);
+                Save(job, autoSync);
 
                 var read = ReadBack();
                 Assert.Equal(new[] { 40, 20 }, new[] { read.MaxBillAgeDays, read.MaxInvoiceAgeDays });
@@ -47,7 +47,7 @@ namespace ShadowQb.Tests.Jobs
         {
             using (var job = new Job())
             {
-                var run = job.SettingsMenu("Settings");
+                job.SettingsMenu("Settings");
                 var autoSync = AutoSync(job);
                 autoSync.TimePeriod = TimePeriod.AM;
                 autoSync.AutoSyncHour = 7;
@@ -56,7 +56,7 @@ namespace ShadowQb.Tests.Jobs
                 autoSync.AutoSyncMinute = 60;
                 autoSync.AutoSyncMinute = -1;
                 Assert.Equal(new[] { 7, 30 }, new[] { autoSync.AutoSyncHour, autoSync.AutoSyncMinute });
-                Save(job, autoSync, run);
+                Save(job, autoSync);
 
                 Assert.Equal(new TimeSpan(7, 30, 0), ReadBack().AutoSyncTime);
             }
@@ -69,11 +69,11 @@ namespace ShadowQb.Tests.Jobs
         }
 
         /// <summary>Saves the schedule (the confirmation answered yes), then leaves the settings.</summary>
-        private static void Save(Job job, AutoSyncSelectionViewModel autoSync, System.Threading.Tasks.Task run)
+        private static void Save(Job job, AutoSyncSelectionViewModel autoSync)
         {
-            Start.Ui.Invoke(() => autoSync.SaveCommand.Execute(null));
+            job.Click(autoSync.SaveCommand);
             var landing = job.Shown<SettingsLandingViewModel>();
-            Start.Ui.Invoke(() => landing.CancelCommand.Execute(null));
+            job.Click(landing.CancelCommand);
         }
 
         /// <summary>The settings as a new run of the program loads them from the file.</summary>

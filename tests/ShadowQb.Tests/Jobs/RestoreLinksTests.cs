@@ -66,12 +66,12 @@ namespace ShadowQb.Tests.Jobs
         /// <summary>Confirms the pairing, passes the screen that offers QuickBooks entries to the web unchanged, and closes the results.</summary>
         private static void Finish<T>(Job job, LinkEntitiesViewModel<T, T> relink) where T : TradingPartner
         {
-            Start.Ui.Invoke(() => relink.CompleteCommand.Execute(null));
+            job.Click(relink.CompleteCommand);
             for (var until = DateTime.UtcNow.AddSeconds(30); DateTime.UtcNow < until; System.Threading.Thread.Sleep(20))
             {
                 var shown = job.Shown<GalaSoft.MvvmLight.ObservableObject>();
                 if (shown is ConfirmationViewModel || (shown is LinkEntitiesViewModel<T, T> && shown != relink) || shown is EmptySourceViewModel)
-                    Start.Ui.Invoke(() => ((System.Windows.Input.ICommand)shown.GetType().GetProperty("CompleteCommand").GetValue(shown)).Execute(null));
+                    job.Click((System.Windows.Input.ICommand)shown.GetType().GetProperty("CompleteCommand").GetValue(shown));
                 if (shown is ConfirmationViewModel)
                     return;
             }
