@@ -24,11 +24,13 @@ namespace ShadowQb.Tests.Jobs
     internal sealed class Job : IDisposable
     {
         private readonly Start _start = new Start();
-        private readonly string _path = ShadowQb.Tests.Start.NewCompanyFile();
+        private readonly string _path;
 
         /// <param name="user">The user who signs in (password Secret1), to the first company offered.</param>
-        public Job(string user = "ann@example.com")
+        /// <param name="path">The company file of an earlier run, to open again; a new one by default.</param>
+        public Job(string user = "ann@example.com", string path = null)
         {
+            _path = path ?? ShadowQb.Tests.Start.NewCompanyFile();
             // The client's version is read from ShadowApp.Instance: a ShadowApp stands as the
             // current application, as App does.
             var shadowApp = typeof(VpUserSignInControllerBase).Assembly.GetType("Melvivex.Shadow.Core.ShadowApp");
@@ -62,6 +64,7 @@ namespace ShadowQb.Tests.Jobs
             var settings = _start.Container.Resolve<IResponsibilitySettings>();
             settings.AdvancedModeEnabled = true;
             settings.Save();
+            typeof(ApplicationManager).GetMethod("StartAutoSyncTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(_start.Container.Resolve<ApplicationManager>(), null);
             ApplicationManager.CurrentUserSession = new UserSession(Vp, new QbDataContext(Qb, _start.Container.Resolve<IUserSettings>(), Messenger.Default));
         }
 
@@ -72,6 +75,25 @@ namespace ShadowQb.Tests.Jobs
         public QbSession Qb { get; }
 
         public T Resolve<T>() => _start.Container.Resolve<T>();
+
+        public string Path => _path;
+
+        public Castle.Windsor.IWindsorContainer Container => _start.Container;
+
+        /// <summary>Shows the home view and starts the settings menu entry with the given title, as a click does.</summary>
+        public Task SettingsMenu(string title)
+        {
+            // The hub hands its main view model, with the settings menu, to the window through the messenger.
+            MainViewModel main = null;
+            Messenger.Default.Register<MainViewModel>(this, m => main = m);
+            var hub = _start.Container.Resolve<IHubControllerFactory>().Resolve();
+            ShadowQb.Tests.Start.Ui.Invoke(() => hub.Run());
+            var entry = main.SettingsActivities.Single(a => a.Title == title);
+            return ShadowQb.Tests.Start.Ui.Invoke(() => entry.OnStartActivityAsync());
+        }
+
+        /// <summary>Executes a command of a shown view model on the UI thread, as a click does.</summary>
+        public void Click(System.Windows.Input.ICommand command) => ShadowQb.Tests.Start.Ui.Invoke(() => command.Execute(null));
 
         /// <summary>Sends one qbXML request to the company file and returns the ListID it answers with.</summary>
         public string QbXml(string request)
