@@ -29,6 +29,10 @@ namespace ShadowQb.Tests.Jobs
         /// <param name="user">The user who signs in (password Secret1), to the first company offered.</param>
         public Job(string user = "ann@example.com")
         {
+            // A new run of the program starts with an empty process-wide cache (accounts and
+            // preferences of the last company file are kept there).
+            foreach (var entry in System.Runtime.Caching.MemoryCache.Default.ToList())
+                System.Runtime.Caching.MemoryCache.Default.Remove(entry.Key);
             // The client's version is read from ShadowApp.Instance: a ShadowApp stands as the
             // current application, as App does.
             var shadowApp = typeof(VpUserSignInControllerBase).Assembly.GetType("Melvivex.Shadow.Core.ShadowApp");
@@ -76,13 +80,19 @@ namespace ShadowQb.Tests.Jobs
         /// <summary>Sends one qbXML request to the company file and returns the ListID it answers with.</summary>
         public string QbXml(string request)
         {
+            return System.Text.RegularExpressions.Regex.Match(QbXmlResponse(request), "<ListID>([^<]*)</ListID>").Groups[1].Value;
+        }
+
+        /// <summary>Sends one qbXML request to the company file and returns the response.</summary>
+        public string QbXmlResponse(string request)
+        {
             var manager = new QBSessionManager();
             manager.OpenConnection("", "Tests");
             manager.BeginSession(_path, ENOpenMode.omDontCare);
             var response = manager.DoRequests(manager.ToMsgSetRequest("<?xml version=\"1.0\"?><?qbxml version=\"11.0\"?><QBXML><QBXMLMsgsRq onError=\"stopOnError\">" + request + "</QBXMLMsgsRq></QBXML>")).ToXMLString();
             manager.EndSession();
             manager.CloseConnection();
-            return System.Text.RegularExpressions.Regex.Match(response, "<ListID>([^<]*)</ListID>").Groups[1].Value;
+            return response;
         }
 
         /// <summary>Shows the home view and starts the tile of the given job, as a click does.</summary>
