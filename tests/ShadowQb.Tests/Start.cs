@@ -143,7 +143,9 @@ namespace ShadowQb.Tests
                     catch (Exception e) { error = e; }
                     finally { done.Set(); }
                 });
-                done.Wait();
+                // A fault on the UI thread fails the test instead of hanging the run.
+                if (!done.Wait(TimeSpan.FromSeconds(60)))
+                    throw new TimeoutException("The UI thread did not run the work within a minute.");
             }
 
             if (error != null)
