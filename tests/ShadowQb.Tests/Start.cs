@@ -118,6 +118,7 @@ namespace ShadowQb.Tests
                 SetSynchronizationContext(this);
                 // The application, current as in WPF; the program reads its version from it.
                 GalaSoft.MvvmLight.Threading.DispatcherHelper.Initialize();
+                _current = this;
                 ready.Set();
                 foreach (var work in _work.GetConsumingEnumerable())
                     work();
@@ -128,6 +129,25 @@ namespace ShadowQb.Tests
         public override void Post(SendOrPostCallback d, object state) => _work.Add(() => d(state));
 
         public override void Send(SendOrPostCallback d, object state) => Invoke(() => { d(state); return 0; });
+
+        /// <summary>
+        /// Mono's WindowsBase leaves Dispatcher.BeginInvoke(Delegate, object[]) unimplemented; MvvmLight's
+        /// DispatcherHelper calls it from worker threads. It is given the WPF behaviour: the delegate is
+        /// queued to the dispatcher's thread, here the UI thread's queue.
+        /// </summary>
+        static UiThread()
+        {
+            var beginInvoke = typeof(System.Windows.Threading.Dispatcher).GetMethod("BeginInvoke", new[] { typeof(Delegate), typeof(object[]) });
+            new HarmonyLib.Harmony("ShadowQb.Tests").Patch(beginInvoke, prefix: new HarmonyLib.HarmonyMethod(typeof(UiThread), nameof(BeginInvoke)));
+        }
+
+        private static bool BeginInvoke(Delegate method, object[] args)
+        {
+            _current.Post(_ => method.DynamicInvoke(args), null);
+            return false;
+        }
+
+        private static UiThread _current;
 
         public void Invoke(Action action) => Invoke(() => { action(); return 0; });
 
