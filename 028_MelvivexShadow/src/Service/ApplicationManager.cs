@@ -185,7 +185,6 @@ namespace Melvivex.Shadow.Service
                 RunQbConnect();
             });
             UpdateUserContextWithMelvivexInformation();
-            UpdateUserContextWithAccountingPackageInformation();
         }
 
         private void UpdateUserContextWithMelvivexInformation()

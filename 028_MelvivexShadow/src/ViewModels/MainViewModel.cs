@@ -75,6 +75,9 @@ namespace Melvivex.Shadow.ViewModels
             messengerInstance.Register<RequestChangeFileMessage>(this, HandleRequestChangeFile);
             messengerInstance.Register<RequestRestartMessage>(this, HandleRequestRestart);
             messengerInstance.Register<ShutdownRequestMessage>(this, HandleShutdownRequest);
+            // Once the window is handed a newer view model (each hub sends its own), this one stops
+            // handling the window's requests, which would otherwise run once per view model.
+            messengerInstance.Register<MainViewModel>(this, other => { if (other != this) messengerInstance.Unregister(this); });
         }
 
         /// <summary>

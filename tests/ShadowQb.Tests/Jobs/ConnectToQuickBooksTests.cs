@@ -31,15 +31,7 @@ namespace ShadowQb.Tests.Jobs
             var first = new Start();
             first.Load();
             SignIn(first, user);
-            var files = first.Shown<SelectFileViewModel>(Setup);
-            var manual = files.RecentFiles.OfType<ManualSelection>().Single();
-            manual.Path = path;
-            files.SelectedItem = manual;
-            Start.Ui.Invoke(() => files.SaveCommand.Execute(null));
-            var open = first.Shown<OpenFileViewModel>(Setup);
-            open.ConfirmOpen = true;
-            Start.Ui.Invoke(() => open.NextCommand.Execute(null));
-            var home = first.Shown<HomeViewModel>(r => r.MainRegion);
+            var home = PickFile(first, path);
 
             Assert.Contains(first.Container.Resolve<IProfileManager>().Profiles, p => p.Id == company && p.FilePath == path);
             Assert.Equal(path, ApplicationManager.CurrentUserSession.QbClientContext.Session.Path);
@@ -54,6 +46,20 @@ namespace ShadowQb.Tests.Jobs
             next.Shown<HomeViewModel>(r => r.MainRegion);
             Assert.DoesNotContain(shown, s => s is ConfigurationWorkflowViewModel);
             Assert.Equal(path, ApplicationManager.CurrentUserSession.QbClientContext.Session.Path);
+        }
+
+        /// <summary>The user answers the setup screens: the file, typed in, then the confirmation to open it.</summary>
+        internal static HomeViewModel PickFile(Start start, string path)
+        {
+            var files = start.Shown<SelectFileViewModel>(Setup);
+            var manual = files.RecentFiles.OfType<ManualSelection>().Single();
+            manual.Path = path;
+            files.SelectedItem = manual;
+            Start.Ui.Invoke(() => files.SaveCommand.Execute(null));
+            var open = start.Shown<OpenFileViewModel>(Setup);
+            open.ConfirmOpen = true;
+            Start.Ui.Invoke(() => open.NextCommand.Execute(null));
+            return start.Shown<HomeViewModel>(r => r.MainRegion);
         }
 
         private static ObservableObject Setup(Melvivex.Shadow.Domain.Sync.IMainWindowRegions regions)
