@@ -52,7 +52,7 @@ namespace Melvivex.Shadow.Client.Payments.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Automatic payments.
+        ///   Looks up a localized string similar to Payments To QuickBooks.
         /// </summary>
         internal static string AutoSyncPaymentsDownSyncType {
             get {
