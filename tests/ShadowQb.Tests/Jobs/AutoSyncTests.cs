@@ -95,8 +95,11 @@ namespace ShadowQb.Tests.Jobs
                 var payment = new BillPaymentCheckRepository(job.Qb).Select(new BillPaymentCheckQueryCriteria { VendorIds = new[] { vendor.ListId } }).Single();
                 Assert.Equal("5101/" + checking.ListId + "/" + bill.TransactionId, payment.RefNumber + "/" + payment.BankAccountRef.ListId + "/" + payment.AppliedToTxnRet.Single().TxnID);
 
-                Assert.Equal(new[] { "Bills To QuickBooks/1/0", "Payments To QuickBooks/1/0" },
-                    summary.Results.Select(r => r.SyncType + "/" + r.SuccessCount.Value + "/" + r.ErrorCount.Value));
+                // The summary has a row for each sync, with its count and total and the file of the records written.
+                Assert.Equal(new[] { "Bills To QuickBooks/1/" + 100m.ToString("C") + "/0", "Payments To QuickBooks/1/" + 100m.ToString("C") + "/0" },
+                    summary.Results.Select(r => r.SyncType + "/" + r.SuccessCount.Value + "/" + r.SuccessTotal.Value + "/" + r.ErrorCount.Value));
+                Assert.Contains("Quarry Co,AS-1,", System.IO.File.ReadAllText(summary.Results[0].SuccessCount.FilePath));
+                Assert.Contains(",5101,", System.IO.File.ReadAllText(summary.Results[1].SuccessCount.FilePath));
                 job.Click(summary.CompleteCommand);
                 // With the summary closed the update check runs: the web offers no newer package, the run ends on the home view.
                 Assert.True(run.Wait(TimeSpan.FromSeconds(30)));
