@@ -13,5 +13,21 @@ namespace System.Windows
         public static Application Current { get; private set; }
 
         public ResourceDictionary Resources { get; set; } = new ResourceDictionary();
+
+        protected virtual void OnStartup(StartupEventArgs e)
+        {
+        }
+
+        protected virtual void OnExit(ExitEventArgs e)
+        {
+        }
+    }
+
+    public class StartupEventArgs : EventArgs
+    {
+    }
+
+    public class ExitEventArgs : EventArgs
+    {
     }
 }
