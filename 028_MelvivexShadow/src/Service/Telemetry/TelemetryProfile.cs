@@ -14,6 +14,10 @@ namespace Melvivex.Shadow.Service.Telemetry
     {
         public TelemetryProfile()
         {
+            // The Data payloads below are ExpandoObjects typed dynamic, so they come as object: they
+            // go to the message as built, not copied member by member (an object has none).
+            CreateMap<object, ExpandoObject>().ConvertUsing(data => (ExpandoObject)data);
+
             CreateMap<Client.Integration.Telemetry.QuickBooksVersionInfo, Service.Telemetry.QuickBooksVersionInfo>();
 
             CreateMap<Client.Integration.Telemetry.TelemetrySession, Service.Telemetry.TelemetrySession>()

@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GalaSoft.MvvmLight.Messaging;
+using log4net;
+using log4net.Config;
+using Melvivex.Shadow;
+using Melvivex.Shadow.Client.Integration.Bus;
+using Melvivex.Shadow.Service;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace ShadowQb.Tests.Jobs
+{
+    /// <summary>
+    /// Telemetry at start: ApplicationInitializer starts 028's TelemetryService, which writes what the
+    /// program reports on its messenger to the AppLogger; the program's app.config posts that to the
+    /// web service stand-in.
+    /// </summary>
+    [Collection("Start")]
+    public class TelemetryTests
+    {
+        [Fact]
+        public void AfterTheStartWhatTheProgramReportsReachesTheServerWithItsData()
+        {
+            var start = new Start();
+            var sent = Start.Server.Telemetry.Count;
+            XmlConfigurator.Configure(new FileInfo(typeof(App).Assembly.Location + ".config"));
+            try
+            {
+                // What ApplicationManager.Load does first.
+                start.Container.Resolve<ApplicationInitializer>().Initialize();
+                // As SelectBillsDownController reports the bills it offers.
+                start.Container.Resolve<IMessenger>().Send(new SingleValueTelemetryMessage(new { BillsValid = 2, BillsInvalid = 1 }) { Name = "BillsDownAvailable" });
+
+                string posted = null;
+                for (var until = DateTime.UtcNow.AddSeconds(10); posted == null && DateTime.UtcNow < until; Thread.Sleep(20))
+                    posted = Start.Server.Telemetry.Skip(sent).FirstOrDefault(b => b.Contains("BillsDownAvailable"));
+                Assert.NotNull(posted);
+                var body = JObject.Parse(posted)["Body"];
+                Assert.Equal("BI", (string)body["Stream"]);
+                Assert.Equal(2, (int?)body["Data"]["Value"]?["BillsValid"]);
+            }
+            finally
+            {
+                LogManager.ResetConfiguration();
+            }
+        }
+    }
+}
