@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Castle.Windsor;
 using GalaSoft.MvvmLight;
@@ -72,6 +73,15 @@ namespace ShadowQb.Tests
             var companies = Shown<SelectMelvivexCompanyViewModel>(r => r.AuthRegion);
             companies.SelectedCompany = companies.Companies[company];
             Ui.Invoke(() => companies.SelectCommand.Execute(null));
+        }
+
+        /// <summary>Stores the company's QuickBooks file, as a finished setup does, in place of an earlier one.</summary>
+        public void StoreProfile(string company, string path)
+        {
+            var profiles = Container.Resolve<Melvivex.Shadow.Client.Integration.IProfileManager>();
+            foreach (var stored in profiles.Profiles.Where(p => p.Id == company).ToArray())
+                profiles.RemoveProfile(stored);
+            profiles.AddProfile(new Melvivex.Shadow.Client.Integration.UserProfile(company, path));
         }
 
         /// <summary>A QuickBooks company file on disk, for the stand-in to open.</summary>

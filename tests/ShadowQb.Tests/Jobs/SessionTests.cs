@@ -80,13 +80,8 @@ namespace ShadowQb.Tests.Jobs
         private static Start Connected(out List<string> requests)
         {
             var start = new Start();
-            var profiles = start.Container.Resolve<IProfileManager>();
-            foreach (var company in new[] { Start.FirstCompany, Start.SecondCompany })
-            {
-                foreach (var stored in profiles.Profiles.Where(p => p.Id == company).ToArray())
-                    profiles.RemoveProfile(stored);
-                profiles.AddProfile(new UserProfile(company, Start.NewCompanyFile()));
-            }
+            start.StoreProfile(Start.FirstCompany, Start.NewCompanyFile());
+            start.StoreProfile(Start.SecondCompany, Start.NewCompanyFile());
 
             start.Load();
             start.SignIn("Secret1", 0);

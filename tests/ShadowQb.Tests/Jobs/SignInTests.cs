@@ -21,7 +21,7 @@ namespace ShadowQb.Tests.Jobs
             var start = new Start();
             // The company has its QuickBooks file already, so the start goes on to the home view
             // and leaves nothing waiting once the test ends.
-            start.Container.Resolve<IProfileManager>().AddProfile(new UserProfile(Start.SecondCompany, Start.NewCompanyFile()));
+            start.StoreProfile(Start.SecondCompany, Start.NewCompanyFile());
             start.Load();
 
             start.SignIn("Secret1", company: 1);

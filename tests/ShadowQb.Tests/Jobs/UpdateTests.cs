@@ -19,6 +19,16 @@ namespace ShadowQb.Tests.Jobs
     [Collection("Start")]
     public class UpdateTests
     {
+        /// <summary>
+        /// The update check reads the version of the entry assembly, which the program, run as
+        /// ShadowQb.exe, has and the test host's domain has not: the program is run in the domain,
+        /// which makes it the entry assembly; its Main, WPF's App.Run, cannot compile under Mono.
+        /// </summary>
+        static UpdateTests()
+        {
+            Assert.Throws<MissingMethodException>(() => AppDomain.CurrentDomain.ExecuteAssembly(typeof(ApplicationManager).Assembly.Location));
+        }
+
         [Fact]
         public void ANewerPackageIsOfferedAndDownloadedWithTheServersBytesAndTheSameVersionOffersNothing()
         {
