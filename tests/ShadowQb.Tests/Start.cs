@@ -62,10 +62,10 @@ namespace ShadowQb.Tests
         }
 
         /// <summary>The user answers the sign-in screens: credentials, then the company to work in.</summary>
-        public void SignIn(string password, int company)
+        public void SignIn(string password, int company, string user = "ann@example.com")
         {
             var credentials = Shown<ChallengeCredentialsViewModel>(r => r.AuthRegion);
-            credentials.UserName = "ann@example.com";
+            credentials.UserName = user;
             credentials.Password = password;
             Ui.Invoke(() => credentials.SignInCommand.Execute(null));
             if (company < 0)

@@ -81,10 +81,11 @@ namespace ShadowQb.Tests.Jobs
                 // The home view offers "run now"; the run is started as the daily timer's tick starts it.
                 var hub = job.Resolve<Melvivex.Shadow.Service.IHubControllerFactory>().Resolve();
                 Start.Ui.Invoke(() => hub.Run());
-                var home = (HomeViewModel)job.Resolve<IMainWindowRegions>().MainRegion;
+                var regions = job.Resolve<IMainWindowRegions>();
+                var home = (HomeViewModel)regions.MainRegion;
                 Assert.True(home.HasUserEnabledAutoSync);
                 var run = Start.Ui.Invoke(() => hub.RunAutoSyncAsync());
-                var regions = job.Resolve<IMainWindowRegions>();
+                // Not an ObservableObject, so Job.Shown cannot wait for it.
                 AutoSyncResultsViewModel summary = null;
                 for (var until = DateTime.UtcNow.AddSeconds(60); summary == null && DateTime.UtcNow < until; System.Threading.Thread.Sleep(20))
                     summary = (regions.MainRegion as Melvivex.Shadow.Client.Integration.ViewModels.WorkflowViewModel)?.ActionState as AutoSyncResultsViewModel;

@@ -8,7 +8,6 @@ using Melvivex.Shadow.Client.QbSettings.QbConnect;
 using Melvivex.Shadow.Service;
 using Melvivex.Shadow.ViewModels;
 using Newtonsoft.Json.Linq;
-using RalveVio.Core.ViewModel.SignIn;
 using Xunit;
 
 namespace ShadowQb.Tests.Jobs
@@ -30,7 +29,7 @@ namespace ShadowQb.Tests.Jobs
 
             var first = new Start();
             first.Load();
-            SignIn(first, user);
+            first.SignIn("Secret1", company: -1, user: user);
             var home = PickFile(first, path);
 
             Assert.Contains(first.Container.Resolve<IProfileManager>().Profiles, p => p.Id == company && p.FilePath == path);
@@ -42,7 +41,7 @@ namespace ShadowQb.Tests.Jobs
             var shown = new List<ObservableObject>();
             next.Regions.OnMainRegionChanged += (s, e) => shown.Add(next.Regions.MainRegion);
             next.Load();
-            SignIn(next, user);
+            next.SignIn("Secret1", company: -1, user: user);
             next.Shown<HomeViewModel>(r => r.MainRegion);
             Assert.DoesNotContain(shown, s => s is ConfigurationWorkflowViewModel);
             Assert.Equal(path, ApplicationManager.CurrentUserSession.QbClientContext.Session.Path);
@@ -65,14 +64,6 @@ namespace ShadowQb.Tests.Jobs
         private static ObservableObject Setup(Melvivex.Shadow.Domain.Sync.IMainWindowRegions regions)
         {
             return (regions.MainRegion as ConfigurationWorkflowViewModel)?.ActionState as ObservableObject;
-        }
-
-        private static void SignIn(Start start, string user)
-        {
-            var credentials = start.Shown<ChallengeCredentialsViewModel>(r => r.AuthRegion);
-            credentials.UserName = user;
-            credentials.Password = "Secret1";
-            Start.Ui.Invoke(() => credentials.SignInCommand.Execute(null));
         }
     }
 }
