@@ -14,6 +14,7 @@ using Melvivex.Shadow.Client.Common.Wpf;
 using Melvivex.Shadow.Composition;
 using Melvivex.Shadow.Core;
 using Melvivex.Shadow.Core.Diagnostics;
+using Melvivex.Shadow.DataAccess.Vp.Diagnostics;
 using Melvivex.Shadow.Views;
 using RalveVio.Core.CodeContracts;
 using Application = System.Windows.Application;
@@ -175,6 +176,10 @@ namespace Melvivex.Shadow
         private void OnUnhandledException(Exception e)
         {
             SyncLogger.Fatal(e);
+            // The error report: the exception, with who was signed in to which company.
+            var session = Service.ApplicationManager.CurrentUserSession?.MelvivexClientContext;
+            new CrashReporter().Send(new CrashReport(Convert.ToString(e), Convert.ToString(session?.UserId), session?.UserName,
+                Convert.ToString(session?.CompanyId), Convert.ToString(ApplicationId)));
 
             // The AppDomain and task handlers may run off the UI thread. This relies on
             // DispatcherHelper.Initialize in the constructor.

@@ -24,7 +24,7 @@ namespace Interop.QBFC11
         private static readonly string[] IgnoredFilters = { "IncludeLineItems", "IncludeLinkedTxns", "IncludeRetElement", "OwnerID", "MaxReturned" };
 
         private readonly List<XElement> _records = new List<XElement>();
-        private int _lastId;
+        private static int _lastId;
 
         public static CompanyFile Open(string path)
         {

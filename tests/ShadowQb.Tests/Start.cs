@@ -31,9 +31,10 @@ namespace ShadowQb.Tests
 
         static Start()
         {
-
             var programFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ShadowQb.Tests." + Guid.NewGuid().ToString("N"))).FullName;
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(programFolder, "config"));
+            // The log file of the program's app.config lies under %APPDATA%, which Linux leaves unset.
+            Environment.SetEnvironmentVariable("APPDATA", programFolder);
             PointAtServer("Melvivex.Shadow.DataAccess.Vp.Properties.Settings", "BulkServer", "SyncServer");
             PointAtServer("Melvivex.Shadow.Domain.Vp.Properties.CommonSettings", "SyncServer", "ApiServer");
         }

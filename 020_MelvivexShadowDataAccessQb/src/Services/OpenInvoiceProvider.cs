@@ -50,7 +50,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                 _timestampService.Timestamp("OpenInvoiceProviderGetOpenOrVoidedInvoiceHeadersStarted");
                 // Only the fields needed for the job link and the merged contact details are
                 // requested; the parent walk needs ParentRef.
-                CustomerRet[] quickBooksCustomers = _customerRepository.GetAllCustomers(new[] { "ListID", "ParentRef", "Email", "Phone", "CompanyName", "BillAddress", "FullName", "FirstName", "LastName", "Malformed" }).ToArray();
+                CustomerRet[] quickBooksCustomers = _customerRepository.GetAllCustomers(new[] { "ListID", "ParentRef", "Email", "Phone", "CompanyName", "BillAddress", "Name", "FullName", "FirstName", "LastName", "Malformed" }).ToArray();
                 _timestampService.Timestamp("OpenInvoiceProviderGetOpenOrVoidedInvoiceHeadersGetAllCustomers", WorkTypeEnum.QuickBooks, "Returned {0} customers.", quickBooksCustomers.Length);
                 // With no customers there is nothing to filter the invoice and credit queries by,
                 // so the result is an empty array.
@@ -237,6 +237,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                     string.IsNullOrEmpty(customer.BillAddress.Address1)
                         ? parentCustomer.BillAddress
                         : customer.BillAddress,
+                Name = parentCustomer.Name,
                 FullName = parentCustomer.FullName,
                 Malformed = parentCustomer.Malformed
             };

@@ -82,6 +82,11 @@ namespace Melvivex.Shadow.Service
             // thread has no synchronization context.
             _scheduler = TaskScheduler.FromCurrentSynchronizationContext();
             WorkflowRenderer.InitializeScheduler();
+            _timer.Tick += async (sender, args) =>
+            {
+                _timer.Interval = TimeSpan.FromDays(1);
+                await _hub.RunAutoSyncAsync();
+            };
             _messenger.Register<RestartAutoSyncTimerMessage>(this, x => ResartAutoSyncTimer());
             _messenger.Register<CloseApplicationMessage>(this, x => CloseApplication());
         }
@@ -253,11 +258,6 @@ namespace Melvivex.Shadow.Service
                 dispatchTimer.Start();
                 dispatchTimer.Interval = TimeSpan.FromDays(0);
                 dispatchTimer.IsEnabled = true;
-                dispatchTimer.Tick += async (sender, args) =>
-                {
-                    dispatchTimer.Interval = TimeSpan.FromDays(1);
-                    await _hub.RunAutoSyncAsync();
-                };
             }, _timer, TimeToNextAutoSync(), TimeSpan.Zero);
         }
 

@@ -62,7 +62,7 @@ namespace ShadowQb.Tests.Jobs
                     }
                 }
             }));
-            using (var job = new Job(user))
+            using (var job = new Job(user, company))
             {
                 // The web's vendor and bank account are linked to QuickBooks ones.
                 var vendor = new VendorRepository(job.Qb).Add(new VendorAdd { Name = "Quarry Co", VendorAddress = new Address() });

@@ -26,12 +26,11 @@ namespace ShadowQb.Tests.Jobs
         [Fact]
         public void OpenPayablesOfALinkedAndAnUnlinkedVendorComeDownAsQuickBooksBillsAndACreditAsAVendorCreditWithTheUnlinkedVendorAdded()
         {
-            var user = Seed(new JArray(Vendor("a2", "Paper Mill Ltd"), Vendor("a3", "Ink Works")), new JArray(
+            using (var job = Seed(new JArray(Vendor("a2", "Paper Mill Ltd"), Vendor("a3", "Ink Works")), new JArray(
                 Payable("e1", "a2", "PM-201", 3, Line("Copy paper", "Office Supplies", 4, 25m), Line("Delivery", null, 1, 20m)),
                 Payable("e2", "a2", "PM-202", 2, Line("Envelopes", "Office Supplies", 1, 75.5m)),
                 Payable("e3", "a3", "IW-9", 1, Line("Toner", null, 2, 20m)),
-                Payable("e4", "a2", "PM-CR1", 1, Line("Returned paper", "Office Supplies", 1, -15m))));
-            using (var job = new Job(user))
+                Payable("e4", "a2", "PM-CR1", 1, Line("Returned paper", "Office Supplies", 1, -15m)))))
             {
                 var paperMill = job.QbXml("<VendorAddRq><VendorAdd><Name>Paper Mill Ltd</Name></VendorAdd></VendorAddRq>");
                 job.QbXml("<AccountAddRq><AccountAdd><Name>Office Supplies</Name><AccountType>Expense</AccountType></AccountAdd></AccountAddRq>");
@@ -79,7 +78,7 @@ namespace ShadowQb.Tests.Jobs
         public void TwoSelectedQuickBooksOpenBillsGoUpAndTheWebListsThemAndTheCsvHoldsThemButNotTheOneLeftOutAndOneVoidedLaterIsVoidedOnTheWeb()
         {
             var suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
-            using (var job = new Job(Seed(new JArray(), new JArray())))
+            using (var job = Seed(new JArray(), new JArray()))
             {
                 var vendor = job.QbXml("<VendorAddRq><VendorAdd><Name>Harbour Timber " + suffix + "</Name></VendorAdd></VendorAddRq>");
                 job.QbXml("<AccountAddRq><AccountAdd><Name>Materials</Name><AccountType>Expense</AccountType></AccountAdd></AccountAddRq>");
@@ -124,8 +123,8 @@ namespace ShadowQb.Tests.Jobs
             }
         }
 
-        /// <summary>A web user of a company of its own, with the given vendors and open payables; returns its name.</summary>
-        private static string Seed(JArray vendors, JArray payables)
+        /// <summary>A web user of a company of its own, with the given vendors and open payables, signed in to it.</summary>
+        private static Job Seed(JArray vendors, JArray payables)
         {
             var user = "bills." + Guid.NewGuid().ToString("N") + "@example.com";
             var company = Guid.NewGuid().ToString();
@@ -134,7 +133,7 @@ namespace ShadowQb.Tests.Jobs
                 ["users"] = new JArray(new JObject { ["userName"] = user, ["password"] = "Secret1", ["companies"] = new JArray(company) }),
                 ["companies"] = new JArray(new JObject { ["id"] = company, ["name"] = "Bills Test Company", ["vendors"] = vendors, ["payables"] = payables, ["storage"] = new JObject { ["RecentSyncTimes"] = "[]" } })
             });
-            return user;
+            return new Job(user, company);
         }
 
         private static Guid Id(string key) => new Guid(key + "000000-0000-4000-8000-000000000001");

@@ -119,6 +119,8 @@ namespace ShadowQb.Tests.Jobs
                 var listed = new InvoiceClient(job.Vp, new LogManager()).GetInvoiceIdentifiers(DateTime.Today.AddDays(-1)).Where(i => i.InvoiceNumber.EndsWith(suffix)).ToArray();
                 Assert.Equal(new[] { "Q1-" + suffix, "Q2-" + suffix }, listed.Select(i => i.InvoiceNumber).OrderBy(n => n));
                 Assert.All(listed, i => Assert.Equal(50m, i.TotalAmount));
+                // The customer went up with them, under its QuickBooks name.
+                Assert.Equal(qbCustomer.Name, Assert.Single(job.Resolve<Melvivex.Shadow.Domain.Vp.Services.ICompanyInfoService>().ListCustomers(), c => c.ClientReferenceId == qbCustomer.ListId).Name);
 
                 run = job.Run(SyncType.UploadInvoices);
                 var again = job.Shown<InvoiceSelectionViewModel>(selection);

@@ -3,18 +3,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Messaging;
 using Interop.QBFC11;
-using Melvivex.Shadow.Client.Integration;
 using Melvivex.Shadow.Client.Integration.ViewModels;
-using Melvivex.Shadow.Client.Common.ViewModels;
 using Melvivex.Shadow.DataAccess.Qb.Core;
 using Melvivex.Shadow.Domain;
 using Melvivex.Shadow.Domain.Sync;
-using Melvivex.Shadow.Domain.Sync.Services;
 using Melvivex.Shadow.Service;
 using Melvivex.Shadow.ViewModels;
-using RalveVio.Core.Log;
 using RalveVio.Core.VpAuth;
-using Xunit;
 
 namespace ShadowQb.Tests.Jobs
 {
@@ -26,57 +21,46 @@ namespace ShadowQb.Tests.Jobs
         private readonly Start _start = new Start();
         private readonly string _path;
 
-        /// <param name="user">The user who signs in (password Secret1), to the first company offered.</param>
+        /// <param name="user">The user who signs in (password Secret1).</param>
+        /// <param name="company">The user's company to work in, whose QuickBooks file is stored.</param>
         /// <param name="path">The company file of an earlier run, to open again; a new one by default.</param>
-        public Job(string user = "ann@example.com", string path = null)
+        public Job(string user = "ann@example.com", string company = ShadowQb.Tests.Start.FirstCompany, string path = null)
         {
             _path = path ?? ShadowQb.Tests.Start.NewCompanyFile();
             // A new run of the program starts with an empty process-wide cache (accounts and
             // preferences of the last company file are kept there).
             foreach (var entry in System.Runtime.Caching.MemoryCache.Default.ToList())
                 System.Runtime.Caching.MemoryCache.Default.Remove(entry.Key);
-            // The client's version is read from ShadowApp.Instance: a ShadowApp stands as the
-            // current application, as App does.
-            var shadowApp = typeof(VpUserSignInControllerBase).Assembly.GetType("Melvivex.Shadow.Core.ShadowApp");
-            var tb = System.Reflection.Emit.AssemblyBuilder.DefineDynamicAssembly(new System.Reflection.AssemblyName("ShadowQb.Tests.App"), System.Reflection.Emit.AssemblyBuilderAccess.Run).DefineDynamicModule("m").DefineType("ShadowQb.Tests.App", System.Reflection.TypeAttributes.Public, shadowApp);
-            tb.DefineDefaultConstructor(System.Reflection.MethodAttributes.Public);
-            shadowApp.BaseType.GetProperty("Current").SetValue(null, Activator.CreateInstance(tb.CreateType()));
-            ShadowQb.Tests.Start.Ui.Invoke(() => WorkflowRenderer.InitializeScheduler());
-            _start.Container.Resolve<ApplicationInitializer>().Initialize();
-            ShadowQb.Tests.Start.Ui.Invoke(() => _start.Container.Resolve<MainViewModel>());
-            Vp = _start.Container.Resolve<IVpSession>();
-            var signedIn = Task.Run(() => Vp.SignIn());
-            var credentials = _start.Shown<RalveVio.Core.ViewModel.SignIn.ChallengeCredentialsViewModel>(r => r.AuthRegion);
-            credentials.UserName = user;
-            credentials.Password = "Secret1";
-            ShadowQb.Tests.Start.Ui.Invoke(() => credentials.SignInCommand.Execute(null));
-            for (var until = DateTime.UtcNow.AddSeconds(30); !signedIn.IsCompleted && DateTime.UtcNow < until; System.Threading.Thread.Sleep(20))
-            {
-                if (_start.Regions.AuthRegion is RalveVio.Core.ViewModel.SignIn.SelectMelvivexCompanyViewModel companies)
-                {
-                    companies.SelectedCompany = companies.Companies[0];
-                    ShadowQb.Tests.Start.Ui.Invoke(() => companies.SelectCommand.Execute(null));
-                }
-            }
-            signedIn.Wait();
-            Assert.True(Vp.IsConnected, "signed in; the auth region shows " + _start.Regions.AuthRegion);
-
-            // What the QuickBooks connect leaves: a session on the company file, the current
-            // user session, and the home view with all the sync tiles (advanced mode).
-            Qb = new QbSession("Melvivex Sync", _path, new LogManager());
-            Qb.Connect();
+            // The home view shows all the sync tiles (advanced mode); the company's file is stored.
             var settings = _start.Container.Resolve<IResponsibilitySettings>();
             settings.AdvancedModeEnabled = true;
             settings.Save();
-            typeof(ApplicationManager).GetMethod("StartAutoSyncTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(_start.Container.Resolve<ApplicationManager>(), null);
-            ApplicationManager.CurrentUserSession = new UserSession(Vp, new QbDataContext(Qb, _start.Container.Resolve<IUserSettings>(), Messenger.Default));
+            _start.StoreProfile(company, _path);
+
+            // The program's start: sign-in, update check, QuickBooks connect, home.
+            _start.Load();
+            _start.SignIn("Secret1", -1, user);
+            // A user of more than one company picks the one to work in.
+            object picked = null;
+            _start.Shown<HomeViewModel>(r =>
+            {
+                if (r.AuthRegion is RalveVio.Core.ViewModel.SignIn.SelectMelvivexCompanyViewModel companies && companies != picked)
+                {
+                    picked = companies;
+                    companies.SelectedCompany = companies.Companies.Single(c => c.CompanyId.ToString() == company);
+                    ShadowQb.Tests.Start.Ui.Invoke(() => companies.SelectCommand.Execute(null));
+                }
+
+                return r.MainRegion;
+            });
+            Vp = _start.Container.Resolve<IVpSession>();
         }
 
         public IVpSession Vp { get; }
 
         public IUserSettings Settings => _start.Container.Resolve<IUserSettings>();
 
-        public QbSession Qb { get; }
+        public IQbSession Qb => ApplicationManager.CurrentUserSession.QbClientContext.Session;
 
         public T Resolve<T>() => _start.Container.Resolve<T>();
 
@@ -127,11 +111,8 @@ namespace ShadowQb.Tests.Jobs
             return ShadowQb.Tests.Start.Ui.Invoke(() => tile.OnStartActivityAsync());
         }
 
-        /// <summary>Leaves no application standing for the other tests.</summary>
-        public void Dispose()
-        {
-            typeof(VpUserSignInControllerBase).Assembly.GetType("Melvivex.Shadow.Core.ShadowApp").BaseType.GetProperty("Current").SetValue(null, null);
-        }
+        /// <summary>What App's exit does: the container closes the QuickBooks and web sessions.</summary>
+        public void Dispose() => _start.Container.Dispose();
 
         /// <summary>Waits until the workflow shows a view model of type T (other than the given one).</summary>
         public T Shown<T>(T other = null) where T : class

@@ -40,7 +40,7 @@ namespace ShadowQb.Tests.Jobs
         [Fact]
         public void ASettledPaymentOfTwoBillsWithADiscountComesDownAsOneBillPaymentPayingBothWithTheDiscountOnTheDiscountAccount()
         {
-            using (var job = new Job(Company("down", new JObject { ["payments"] = new JArray(Payment("5001", 148m, Line("Q-1", 100m, 98m, 2m), Line("Q-2", 50m, 50m, 0m))) })))
+            using (var job = Company("down", new JObject { ["payments"] = new JArray(Payment("5001", 148m, Line("Q-1", 100m, 98m, 2m), Line("Q-2", 50m, 50m, 0m))) }))
             {
                 var vendor = AddVendor(job);
                 var checking = AddAccount(job, "Operating Checking", AccountType.Bank);
@@ -75,7 +75,7 @@ namespace ShadowQb.Tests.Jobs
         [Fact]
         public void APaymentWhoseBankAccountIsNotLinkedIsHeldBack()
         {
-            using (var job = new Job(Company("unlinked", new JObject { ["payments"] = new JArray(Payment("5002", 50m, Line("Q-3", 50m, 50m, 0m))) })))
+            using (var job = Company("unlinked", new JObject { ["payments"] = new JArray(Payment("5002", 50m, Line("Q-3", 50m, 50m, 0m))) }))
             {
                 var vendor = AddVendor(job);
                 AddBill(job, vendor, "Q-3", "50.00");
@@ -98,7 +98,7 @@ namespace ShadowQb.Tests.Jobs
         [Fact]
         public void ABillPaymentCheckOfALinkedVendorIsSentOnceWithItsAmountAndRemittanceAndMarkedSent()
         {
-            using (var job = new Job(Company("send", new JObject())))
+            using (var job = Company("send", new JObject()))
             {
                 var vendor = new VendorRepository(job.Qb).Add(new VendorAdd
                 {
@@ -144,7 +144,7 @@ namespace ShadowQb.Tests.Jobs
                 ["Id"] = Guid.NewGuid(), ["AddressBookId"] = VendorId, ["InvoiceNumber"] = "Q-5", ["InvoiceDate"] = DateTime.Today.AddDays(-20),
                 ["DueDate"] = DateTime.Today.AddDays(10), ["TotalAmount"] = 80m, ["Balance"] = 80m, ["Status"] = "New"
             });
-            using (var job = new Job(Company("history", new JObject { ["payables"] = payables })))
+            using (var job = Company("history", new JObject { ["payables"] = payables }))
             {
                 var vendor = AddVendor(job);
                 var checking = Linked(job, vendor);
@@ -175,7 +175,7 @@ namespace ShadowQb.Tests.Jobs
         [Fact]
         public void AWebRemittanceMayApplyUpToTheQuickBooksBillsOpenBalanceAndNoMore()
         {
-            using (var job = new Job(Company("overapply", new JObject { ["payments"] = new JArray(Payment("7001", 60m, Line("Q-7", 100m, 60m, 0m)), Payment("7002", 120m, Line("Q-8", 100m, 120m, 0m))) })))
+            using (var job = Company("overapply", new JObject { ["payments"] = new JArray(Payment("7001", 60m, Line("Q-7", 100m, 60m, 0m)), Payment("7002", 120m, Line("Q-8", 100m, 120m, 0m))) }))
             {
                 var vendor = AddVendor(job);
                 var partlyPaid = AddBill(job, vendor, "Q-7", "100.00");
@@ -200,9 +200,9 @@ namespace ShadowQb.Tests.Jobs
 
         /// <summary>
         /// A new company of the web service with the vendor Quarry Co and one bank account, both
-        /// unlinked, and the data given; returns the user who signs in to it.
+        /// unlinked, and the data given, with its user signed in.
         /// </summary>
-        private static string Company(string name, JObject data)
+        private static Job Company(string name, JObject data)
         {
             var number = System.Threading.Interlocked.Increment(ref _companies);
             var companyId = $"c0a80103-0000-4000-8000-0000000{number:00000}";
@@ -220,7 +220,7 @@ namespace ShadowQb.Tests.Jobs
                 ["users"] = new JArray(new JObject { ["userName"] = user, ["password"] = "Secret1", ["companies"] = new JArray(companyId) }),
                 ["companies"] = new JArray(data)
             });
-            return user;
+            return new Job(user, companyId);
         }
 
         private static JObject Payment(string checkNumber, decimal amount, params JObject[] remittance) => new JObject
