@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using GalaSoft.MvvmLight;
 using Melvivex.Shadow.Domain.Sync;
 
@@ -17,6 +18,9 @@ namespace Melvivex.Shadow.Client.Common.ViewModels
             Item = item;
             HasChildren = hasChildren;
             _showChildren = showChildren;
+            // The row's IsValid is the item's, so a validity change the item reports is the row's too.
+            if (item is INotifyPropertyChanged notifyingItem)
+                notifyingItem.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(IsValid)) RaisePropertyChanged(() => IsValid); };
         }
 
         public T Item { get; private set; }

@@ -73,6 +73,7 @@ namespace Melvivex.ShadowClient.Client.AppUpdate
                 {
                     _selection = value;
                     RaisePropertyChanged(() => Selection);
+                    ((RelayCommand)ContinueCommand).RaiseCanExecuteChanged();
                 }
             }
         }
