@@ -1,4 +1,6 @@
-namespace Melvivex.Shadow.OAuth
+using Melvivex.Api;
+
+namespace RalveVio.Core.VpAuth
 {
     /// <summary>
     /// User Authentication result.
@@ -13,6 +15,21 @@ namespace Melvivex.Shadow.OAuth
         {
             // A success result has no response code and no token.
             return new UserAuthenticationResult { IsSuccess = true};
+        }
+
+        /// <summary>
+        /// Creates an object indicating a successful step of the sign-in, carrying the session the
+        /// server returned; an empty reply gives a null session and no tokens.
+        /// </summary>
+        public static UserAuthenticationResult Success(SessionResource session)
+        {
+            return new UserAuthenticationResult
+            {
+                IsSuccess = true,
+                Session = session,
+                Token = session == null ? null : session.SessionToken,
+                RefreshToken = session == null ? null : session.RefreshToken
+            };
         }
 
         /// <summary>
@@ -48,8 +65,18 @@ namespace Melvivex.Shadow.OAuth
         public string ResponseCode { get; private set; }
 
         /// <summary>
-        /// The token associated with a failure.
+        /// The session token of a success, or the token associated with a failure.
         /// </summary>
         public string Token { get; private set; }
+
+        /// <summary>
+        /// The refresh token of a success, when the server returned one.
+        /// </summary>
+        public string RefreshToken { get; private set; }
+
+        /// <summary>
+        /// The session returned with a success: its status tells which sign-in step comes next.
+        /// </summary>
+        public SessionResource Session { get; private set; }
     }
 }
