@@ -44,11 +44,12 @@ namespace Melvivex.Shadow.CommonUI.ViewModels
         protected static IApplicationCloser ApplicationCloser => ServiceLocator.Current.GetInstance<IApplicationCloser>();
 
         /// <summary>
-        /// Called when the shell shows this view model; false keeps it from being shown.
+        /// Called when the shell is asked to show this view model; true means the view model handles its own
+        /// showing and the shell does not place it.
         /// </summary>
         public virtual bool OnInvoke()
         {
-            return true;
+            return false;
         }
 
         /// <summary>
