@@ -55,9 +55,11 @@ WHERE c.INACTIVE = 0
   AND NOT EXISTS (SELECT 1 FROM MELVIVEX.FilterSettingDetail f WHERE f.EntityType = 'Customers' AND f.EntityKey = RTRIM(c.CUSTNMBR) AND f.SyncEnabled = 0)
 GO
 
+-- A voucher's reference is its document type then its number, as the payment commands' remittance
+-- names it (ReadFromPaymentCommandMapper) and the vendor payments' remittance returns it.
 CREATE VIEW [MELVIVEX].[PayableSource] AS
 SELECT RTRIM(p.VCHRNMBR) AS EntityKey,
-       RTRIM(p.VCHRNMBR) AS VoucherRefId,
+       CAST(p.DOCTYPE AS NVARCHAR(5)) + RTRIM(p.VCHRNMBR) AS VoucherRefId,
        RTRIM(p.DOCNUMBR) AS VendInvoiceNumber,
        RTRIM(p.VENDORID) AS Payee,
        RTRIM(v.VENDNAME) AS VendorCompanyName,

@@ -133,7 +133,7 @@ AS
 BEGIN
     SET NOCOUNT ON;
     SELECT r.Id,
-           CAST(r.SyncOption AS NVARCHAR(255)) AS SyncOption,
+           r.SyncOption,
            r.IsCompleted,
            (SELECT TOP 1 d.Status FROM [MELVIVEX].[SyncRequestDetail] d
             WHERE d.SyncRequestId = r.Id ORDER BY d.Id DESC) AS Status,

@@ -24,6 +24,7 @@ BEGIN
         IsValid = CASE WHEN v.VENDORID IS NULL OR d.VCHRNMBR IS NOT NULL THEN 0 ELSE 1 END,
         ReasonInvalid = CASE WHEN v.VENDORID IS NULL THEN 'The vendor does not exist in Dynamics GP.'
                              WHEN d.VCHRNMBR IS NOT NULL THEN 'The vendor already has an invoice with this number.'
+                             ELSE ''
                         END,
         ModifiedDate = GETDATE()
     FROM [MELVIVEX].[InQueueOpenPayable] i
@@ -56,7 +57,8 @@ END
 GO
 
 -- Checks the staged vendor payments: the vendor and checkbook must exist, and each line's
--- voucher must be open with a balance that covers the line.
+-- voucher must be open with a balance that covers the line. A row the agent's validator has
+-- already refused stays refused, with the validator's reason.
 CREATE PROCEDURE [MELVIVEX].[InsertPaymentApplicationPreProc] @SysDbName SYSNAME, @IsTest BIT
 AS
 BEGIN
@@ -69,13 +71,14 @@ BEGIN
         LineDocumentDate = o.DOCDATE,
         LineApplyToDocumentNumber = ISNULL(c.LineApplyToDocumentNumber, RTRIM(o.DOCNUMBR)),
         LineDiscountAvailable = o.DISAVAMT,
-        IsValidPayment = CASE WHEN v.VENDORID IS NULL OR b.CHEKBKID IS NULL THEN 0 ELSE 1 END,
-        IsValidRemittance = CASE WHEN o.VCHRNMBR IS NULL OR o.CURTRXAM < c.LineApplyToAmount + ISNULL(c.LineDiscountTaken, 0) THEN 0 ELSE 1 END,
-        ReasonInvalid = CASE WHEN v.VENDORID IS NULL THEN 'The vendor does not exist in Dynamics GP.'
+        IsValidPayment = CASE WHEN c.IsValidPayment = 0 OR v.VENDORID IS NULL OR b.CHEKBKID IS NULL THEN 0 ELSE 1 END,
+        IsValidRemittance = CASE WHEN c.IsValidRemittance = 0 OR o.VCHRNMBR IS NULL OR o.CURTRXAM < c.LineApplyToAmount + ISNULL(c.LineDiscountTaken, 0) THEN 0 ELSE 1 END,
+        ReasonInvalid = COALESCE(NULLIF(c.ReasonInvalid, ''),
+                        CASE WHEN v.VENDORID IS NULL THEN 'The vendor does not exist in Dynamics GP.'
                              WHEN b.CHEKBKID IS NULL THEN 'The checkbook does not exist in Dynamics GP.'
                              WHEN o.VCHRNMBR IS NULL THEN 'The voucher is not open in Dynamics GP.'
                              WHEN o.CURTRXAM < c.LineApplyToAmount + ISNULL(c.LineDiscountTaken, 0) THEN 'The payment exceeds the voucher balance.'
-                        END,
+                        END),
         ModifiedDate = GETDATE()
     FROM [MELVIVEX].[InQueuePayableCheckDetail] c
     LEFT JOIN dbo.PM00200 v ON v.VENDORID = c.ERPVendorId
