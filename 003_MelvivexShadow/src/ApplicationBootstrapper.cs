@@ -33,6 +33,7 @@ using Melvivex.Shadow.Core.Shadow.Repository;
 using Melvivex.Shadow.Adapter.Shared.SqlService;
 using Melvivex.Shadow.Views;
 using Melvivex.Shadow.Logging;
+using ITelemetrySender = Melvivex.Shadow.Core.Shadow.Logging.TelemetrySending.ITelemetrySender;
 
 namespace Melvivex.Shadow
 {
@@ -81,6 +82,10 @@ namespace Melvivex.Shadow
 
         protected override void LoadModules()
         {
+            // The telemetry sender passes what the program publishes on the messenger to the telemetry log; it is
+            // started first, so that what the modules report reaches it.
+            _container.Resolve<ITelemetrySender>();
+
             foreach (var module in _sl.GetAllInstances<ISharedModule>())
             {
                 Log.DebugFormat("Initializing Module {0}", module.GetType().Name);

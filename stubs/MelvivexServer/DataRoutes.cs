@@ -49,7 +49,8 @@ namespace MelvivexServer
             // The ERP agent's lists: the vendor payments settled in Melvivex and the open payables.
             Map("GET", "/settlement/listSync", (r, m) => ListPayments(r));
             Map("GET", "/payables/ap-all", (r, m) => new JObject { ["Items"] = ListInvoices(r, Regex.Match("open", "(?<type>.+)"))["Response"]["Items"] });
-            Map("POST", "/telemetry(/errors|/AddTelemetryMessage)?", (r, m) => { _telemetry.Add(r.Text); return new JObject(); }, Auth.None);
+            // Telemetry: ShadowQb's and the error report's routes, and the ERP agent's telemetry log (001's TelemetryAppender).
+            Map("POST", "/(telemetry(/errors|/AddTelemetryMessage)?|logs)", (r, m) => { _telemetry.Add(r.Text); return new JObject(); }, Auth.None);
         }
 
         // ---- vendors, customers, links ----
