@@ -46,9 +46,10 @@ namespace MelvivexServer
                 ["Messages"] = new JArray()
             });
             Map("GET", "/sync/package/file/[^/]+", (r, m) => PackageFile());
-            // The ERP agent's lists: the vendor payments settled in Melvivex and the open payables.
+            // The ERP agent's lists: the vendor payments settled in Melvivex, the open payables and the payment receipts.
             Map("GET", "/settlement/listSync", (r, m) => ListPayments(r));
             Map("GET", "/payables/ap-all", (r, m) => new JObject { ["Items"] = ListInvoices(r, Regex.Match("open", "(?<type>.+)"))["Response"]["Items"] });
+            Map("GET", "/payment-receipts", (r, m) => ListReceipts(r));
             // Telemetry: ShadowQb's and the error report's routes, and the ERP agent's telemetry log (001's TelemetryAppender).
             Map("POST", "/(telemetry(/errors|/AddTelemetryMessage)?|logs)", (r, m) => { _telemetry.Add(r.Text); return new JObject(); }, Auth.None);
         }
@@ -446,8 +447,8 @@ namespace MelvivexServer
 
         private object ListReceipts(Req r)
         {
-            var begin = ParseDate(r.Query["startDate"]);
-            var end = ParseDate(r.Query["endDate"]);
+            var begin = ParseDate(r.Query["startDate"] ?? r.Query["BeginDate"]);
+            var end = ParseDate(r.Query["endDate"] ?? r.Query["EndDate"]);
             var page = Math.Max(1, Int(r.Query["page"], 1));
             var size = Math.Max(1, Int(r.Query["pageSize"], 500));
             var all = Coll(r, "receipts").OfType<JObject>().Where(x => InRange(Dt(x, "ReceivedDate") ?? Dt(x, "SentDate"), begin, end)).ToList();
