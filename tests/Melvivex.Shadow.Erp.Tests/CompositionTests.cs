@@ -6,7 +6,6 @@ using Castle.MicroKernel.Registration;
 using Castle.Windsor;
 using DORSANO.Sync.Contracts;
 using GalaSoft.MvvmLight.Messaging;
-using Melvivex.Shadow.Erp.Tests.Managers;
 using Xunit;
 
 namespace Melvivex.Shadow.Erp.Tests
@@ -14,6 +13,11 @@ namespace Melvivex.Shadow.Erp.Tests
     public class CompositionTests : IDisposable
     {
         private readonly WindsorContainer _container = new WindsorContainer();
+
+        public CompositionTests()
+        {
+            AgentProgram.Prepare();
+        }
 
         /// <summary>The resolved view models and managers subscribe to the shared messenger: the next test starts without them.</summary>
         public void Dispose()
@@ -85,6 +89,18 @@ namespace Melvivex.Shadow.Erp.Tests
             }
 
             public new void InitializeContainer() => base.InitializeContainer();
+        }
+    }
+
+    /// <summary>
+    /// The agent's version as FileVersionExtractor reads it from the entry assembly, which a
+    /// test host does not have.
+    /// </summary>
+    public class ShadowFileVersion : IFileVersionExtractor
+    {
+        public string Execute()
+        {
+            return System.Diagnostics.FileVersionInfo.GetVersionInfo(typeof(ApplicationBootstrapper).Assembly.Location).FileVersion;
         }
     }
 }

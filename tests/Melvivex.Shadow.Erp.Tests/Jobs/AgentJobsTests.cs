@@ -4,75 +4,62 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Castle.MicroKernel.Registration;
 using GalaSoft.MvvmLight.Messaging;
-using Melvivex.Services;
-using Melvivex.Shadow.Adapter.DynamicsGP.Services;
-using Melvivex.Shadow.Adapter.Shared.Logging;
-using Melvivex.Shadow.Adapter.Shared.Managers;
-using Melvivex.Shadow.Adapter.Shared.MelvivexDataAccess;
-using Melvivex.Shadow.Adapter.Shared.Services;
-using Melvivex.Shadow.Adapter.Shared.Services.ImportEmails;
-using Melvivex.Shadow.Adapter.Shared.ViewModels;
+using log4net;
+using log4net.Config;
 using Melvivex.Shadow.Adapter.Shared.ViewModels.Settings;
 using Melvivex.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.DataContract;
+using Melvivex.Shadow.Core.Shadow.Logging;
 using Melvivex.Shadow.Core.Shadow.Managers;
-using Melvivex.Shadow.Core.Shadow.Services;
 using Melvivex.Shadow.Core.Shadow.Services.ImportEmails;
 using Melvivex.Shadow.Core.Shadow.Services.Polling;
 using Melvivex.Shadow.Dynamics.Domain;
-using Melvivex.Shadow.Dynamics.PollingService;
 using Melvivex.Shadow.Erp.Tests.Sync;
 using Melvivex.Shadow.OAuth;
 using Melvivex.Shadow.SyncExtension;
 using Melvivex.Shadow.ViewModels;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Melvivex.Shadow.Erp.Tests.Jobs
 {
     /// <summary>
-    /// The agent's jobs around the sync: preview polling, settings, e-mail import, update, error report and
-    /// extensions, on the web service stand-in with <see cref="GpBoundary"/> in place of the GP database.
+    /// The agent's jobs around the sync: preview polling, settings, e-mail import, update, error report, extensions
+    /// and telemetry, from the program's composition on the web service stand-in with <see cref="GpBoundary"/> in
+    /// place of the GP database.
     /// </summary>
     public class AgentJobsTests
     {
         [Fact]
-        public void Polling_publishes_the_counts_waiting_in_GP_and_the_payments_waiting_in_Melvivex()
+        public void Polling_publishes_the_counts_waiting_in_GP_and_the_payments_and_receipts_waiting_in_Melvivex()
         {
             using (var sync = new GpSync())
             {
-                sync.Gp.Answers["GetPreviewInfo"] = i => new SyncPreviewInfo { NoOfRecords = (Type)i.Arguments[0] == typeof(GPPayable) ? 3 : (Type)i.Arguments[0] == typeof(GPVendor) ? 1 : 0 };
-                sync.Gp.Answers["get_PollingIntervalInMinutes"] = i => 60;
-                sync.Container.Register(
-                    Component.For<ISyncSettings>().Instance(sync.Gp.Double<ISyncSettings>()),
-                    Component.For<ISyncFilterSettingsService>().ImplementedBy<GpSyncFilterSettingsService>(),
-                    Component.For<IPaymentClient>().ImplementedBy<PaymentClient>(),
-                    Component.For<IPayablesClient>().ImplementedBy<PayablesClient>(),
-                    Component.For<IPaymentReceiptClient>().ImplementedBy<PaymentReceiptClient>(),
-                    Component.For<IRecordsToSyncCountPollingService>().ImplementedBy<RecordsToSyncCountPollingService>(),
-                    Component.For<IPaymentsSyncPreviewPollingService>().ImplementedBy<PaymentsSyncPreviewPollingService>(),
-                    Component.For<IReceivablesSyncPreviewPollingService>().ImplementedBy<ReceivablesSyncPreviewPollingService>(),
-                    Component.For<IPayablesSyncPreviewPollingService>().ImplementedBy<PayablesSyncPreviewPollingService>(),
-                    Component.For<ISyncWorkflowManager>().ImplementedBy<SyncWorkflowManager>());
+                var waiting = new Dictionary<Type, int> { [typeof(GPPayable)] = 3, [typeof(GPVendor)] = 1, [typeof(GPReceivable)] = 2 };
+                sync.Gp.Answers["GetPreviewInfo"] = i => new SyncPreviewInfo { NoOfRecords = waiting.TryGetValue((Type)i.Arguments[0], out var count) ? count : 0 };
                 var messenger = sync.Container.Resolve<IMessenger>();
-                var polled = new CountdownEvent(2);
+                var polled = new CountdownEvent(3);
                 IDictionary<Type, int> counts = null;
-                var payables = -1;
-                messenger.Register<PollingResultMessage>(this, x => { counts = x.Results; polled.Signal(); });
-                messenger.Register<CompletionMessage<IPayablesSyncPreviewPollingService, int>>(this, x => { payables = x.Context; polled.Signal(); });
+                int payables = -1, receivables = -1;
+                messenger.Register<PollingResultMessage>(this, x => { counts = x.Results; polled.Signal(); }, keepTargetAlive: true);
+                messenger.Register<CompletionMessage<IPayablesSyncPreviewPollingService, int>>(this, x => { payables = x.Context; polled.Signal(); }, keepTargetAlive: true);
+                messenger.Register<CompletionMessage<IReceivablesSyncPreviewPollingService, int>>(this, x => { receivables = x.Context; polled.Signal(); }, keepTargetAlive: true);
 
                 sync.Container.Resolve<ISyncWorkflowManager>().Execute();
-                // The payables menu asks for its preview.
+                // The payables and receivables menus ask for their previews.
                 messenger.Send(new SyncPreviewPollNowMessage(SyncOptionsEnum.AccountsPayable));
+                messenger.Send(new SyncPreviewPollNowMessage(SyncOptionsEnum.AccountsReceivable));
 
                 Assert.True(polled.Wait(TimeSpan.FromSeconds(20)));
                 messenger.Send(new SwitchCompanyMessage());
-                Assert.Equal(new[] { 1, 3 }, new[] { counts[typeof(GPVendor)], counts[typeof(GPPayable)] });
-                Assert.Equal(4, counts.Values.Sum());
+                Assert.Equal(new[] { 1, 3, 2 }, new[] { counts[typeof(GPVendor)], counts[typeof(GPPayable)], counts[typeof(GPReceivable)] });
+                Assert.Equal(6, counts.Values.Sum());
                 // GP's vendor and payables (1 + 3) and the vendor payment settled in Melvivex.
                 Assert.Equal(5, payables);
+                // GP's receivables (2) and the customer's payment received in Melvivex.
+                Assert.Equal(3, receivables);
             }
         }
 
@@ -92,8 +79,6 @@ namespace Melvivex.Shadow.Erp.Tests.Jobs
                     }
                     return null;
                 };
-                RegisterSettings(sync);
-
                 var settings = (SettingsViewModel)sync.Container.Resolve<ISharedViewModelFactory>().Settings(SettingsTabEnum.Payables);
                 settings.VendorSettings.LoadedCommand.Execute(null);
                 settings.VendorSettings.EntityList.Single(x => x.Id == "V200").SyncEnabled = false;
@@ -113,12 +98,6 @@ namespace Melvivex.Shadow.Erp.Tests.Jobs
                 sync.Gp.Answers["QueryExistingEmails"] = i => new[] { new EntityEmails("V100", new[] { "old@paper.com" }), new EntityEmails("V200", new[] { "sales@ink.com" }) }.ToList();
                 // As MELVIVEX.UpsertEntityEmail answers: a vendor without a primary address is refused.
                 sync.Gp.Answers["UpdateEntityEmail"] = i => (string)i.Arguments[1] == "V999" ? "NOADDRESS: V999 has no primary address." : "Success";
-                sync.Container.Register(
-                    Component.For<IFileReader>().ImplementedBy<FileReader>(),
-                    Component.For<IImportEmailsIntoErpService>().ImplementedBy<ImportEmailsIntoErp>(),
-                    Component.For<IImportEmailCsvParser>().ImplementedBy<CsvParser>(),
-                    Component.For<IEmailDeduplicator>().ImplementedBy<EmailDeduplicator>(),
-                    Component.For<IEmailResultLogger>().ImplementedBy<EmailResultLogger>());
                 var csv = Path.GetTempFileName();
                 File.WriteAllLines(csv, new[] { "Vendor ID,Emails", "v100,ann@paper.com", "V200,sales@ink.com", "V999,bob@nowhere.com" });
 
@@ -147,12 +126,9 @@ namespace Melvivex.Shadow.Erp.Tests.Jobs
                 var target = Path.GetTempFileName();
                 // A file chosen for overwriting, longer than the new installer.
                 File.WriteAllText(target, "an older and longer installer");
-                sync.Gp.Answers["Execute"] = i => "1.2.0.0";
-                sync.Container.Register(
-                    Component.For<ISyncAgentVersionChecker>().ImplementedBy<InteractiveSyncAgentVersionChecker>(),
-                    Component.For<IDownloadAgentRequest>().ImplementedBy<DownloadAgentRequest>());
                 SyncAgentUpdateCustomMessage offer = null;
-                sync.Container.Resolve<IMessenger>().Register<SyncAgentUpdateCustomMessage>(this, x => offer = x);
+                // The user is asked (the agent, Shadow.exe, is of version 0.0.0.0).
+                sync.OnUpdateOffered = x => offer = x;
 
                 try
                 {
@@ -197,7 +173,6 @@ namespace Melvivex.Shadow.Erp.Tests.Jobs
         {
             using (var sync = new GpSync())
             {
-                sync.Container.Register(Component.For<SyncExtensionViewModel>());
                 var folder = Path.Combine(CurrentUserPath.MelvivexAppPath, "extensions");
                 Directory.CreateDirectory(folder);
                 var files = new[]
@@ -205,34 +180,48 @@ namespace Melvivex.Shadow.Erp.Tests.Jobs
                     Compile(Path.Combine(folder, "LedgerExport.dll"), "[ExtensionDescription(Name = \"Ledger export\")] public class LedgerExport"),
                     Compile(Path.Combine(folder, "Unnamed.dll"), "public class Unnamed")
                 };
-                var module = new ApplicationSharedModule(new SyncExtensionManager(Messenger.Default));
-                SyncExtensionViewModel approval = null;
-                Messenger.Default.Register<InvokeViewModelMessage>(this, x => approval = x.ViewModel as SyncExtensionViewModel);
-
                 try
                 {
-                    module.Initialize();
+                    // The program's start: the modules, then the shell's ApplicationReady (MainWindow.StartApplication).
+                    sync.LoadModules();
                     Messenger.Default.Send(new ApplicationReady());
 
+                    // The approval screen is placed in the main region.
+                    var approval = Assert.IsType<SyncExtensionViewModel>(sync.Shown.Last());
                     Assert.Equal(new[] { "Ledger export" }, approval.Items.Select(x => x.Name));
                 }
                 finally
                 {
-                    Messenger.Default.Unregister(this);
-                    Messenger.Default.Unregister(module);
                     files.ToList().ForEach(File.Delete);
                 }
             }
         }
 
-        private static void RegisterSettings(GpSync sync)
+        [Fact]
+        public void What_the_agent_reports_reaches_the_service_through_its_telemetry_log()
         {
-            sync.Container.Register(
-                Component.For<ISharedViewModelFactory>().ImplementedBy<SharedViewModelFactory>(),
-                Component.For<ISyncFilterSettingsService>().ImplementedBy<GpSyncFilterSettingsService>(),
-                Component.For<ITradingPartnerFilterSettingsService>().ImplementedBy<TradingPartnerFilterSettingsService>(),
-                Component.For<IEditEmailResultMessageConverter>().ImplementedBy<GpEditEmailResultMessageConverter>(),
-                Component.For<VendorSettingViewModel>(), Component.For<CustomerSettingViewModel>(), Component.For<SettingsViewModel>());
+            using (var sync = new GpSync())
+            {
+                var sent = GpSync.Server.Telemetry.Count;
+                // As App does: log4net from the program's configuration (Shadow.exe.config).
+                XmlConfigurator.Configure(new FileInfo(typeof(ApplicationBootstrapper).Assembly.Location + ".config"));
+                try
+                {
+                    sync.LoadModules();
+                    // As MainViewModel reports the dashboard shown.
+                    sync.Container.Resolve<CoreTelemetryPublisher>().PublishSingleValueTelemetryMessage("ShowDashboard");
+
+                    string posted = null;
+                    for (var until = DateTime.UtcNow.AddSeconds(10); posted == null && DateTime.UtcNow < until; Thread.Sleep(20))
+                        posted = GpSync.Server.Telemetry.Skip(sent).FirstOrDefault(x => x.Contains("ShowDashboard"));
+                    Assert.NotNull(posted);
+                    Assert.Equal("Info", (string)JObject.Parse(posted)["LogLevel"]);
+                }
+                finally
+                {
+                    LogManager.ResetConfiguration();
+                }
+            }
         }
 
         private static TradingPartnerFilterSetting Vendor(string id) => new TradingPartnerFilterSetting

@@ -17,6 +17,12 @@ namespace Melvivex.Shadow.Erp.Tests.Setup
     /// <summary>The first-run wizard's system database step refuses a name it cannot use.</summary>
     public class GpSystemDbSetupTests
     {
+        /// <summary>The wizard's settings context reads the agent's settings.</summary>
+        public GpSystemDbSetupTests()
+        {
+            AgentProgram.Prepare();
+        }
+
         [Theory]
         [InlineData("DYN;DROP", false)]   // not letters, digits and '_': refused before asking SQL Server
         [InlineData("DYNAMICS2", true)]   // well formed, but SQL Server has no such database

@@ -1,80 +1,74 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Castle.Facilities.TypedFactory;
-using Castle.MicroKernel.Resolvers.SpecializedResolvers;
-using FluentValidation;
-using Melvivex.Logging;
-using Melvivex.Shadow.ApiGateway;
-using Melvivex.Shadow.Dynamics.Handlers.RequestGenerators;
-using Melvivex.Shadow.Dynamics.Handlers.ResponseHandlers;
-using Melvivex.Shadow.Dynamics.Importers;
-using Melvivex.Shadow.Dynamics.Mapper;
-using Melvivex.Shadow.Dynamics.Parsers;
-using Melvivex.Shadow.Dynamics.Processors;
-using Melvivex.Shadow.Dynamics.SyncAdapters;
-using Melvivex.Shadow.Dynamics.Validator;
-using Melvivex.Shadow.Core.Shadow;
-using Melvivex.Shadow.Core.Shadow.Logging;
-using TelemetryLogManager = Melvivex.Shadow.Core.Diagnostics.TelemetryLogManager;
-using RalveVio.Core.Utility.Csv;
+using System.Threading;
 using Castle.MicroKernel.Registration;
 using Castle.Windsor;
-using GalaSoft.MvvmLight.Messaging;
 using DORSANO.Sync.Contracts;
+using GalaSoft.MvvmLight.Messaging;
 using Melvivex.ContextData;
-using Melvivex.Shadow.Adapter.Shared.Services;
-using Melvivex.Shadow.Adapter.Shared.Logging;
-using Melvivex.Shadow.Core;
+using Melvivex.Shadow.BusEvents;
+using Melvivex.Shadow.Core.Services;
+using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.DataContract;
-using Melvivex.Shadow.Core.Shadow.Repository;
-using Melvivex.Shadow.Core.Diagnostics;
 using Melvivex.Shadow.Core.Shadow.Managers;
+using Melvivex.Shadow.Core.Shadow.Repository;
+using Melvivex.Shadow.Core.Shadow.Services.ImportEmails;
+using Melvivex.Shadow.Adapter.Shared.Services;
 using Melvivex.Shadow.Dynamics;
 using Melvivex.Shadow.Dynamics.Domain;
+using Melvivex.Shadow.Dynamics.Enums;
 using Melvivex.Shadow.Dynamics.Repositories;
+using Melvivex.Shadow.ViewModels;
 using MelvivexServer;
 using Newtonsoft.Json.Linq;
-using RalveVio.Core.Log;
-using RalveVio.Core.VpAuth;
-using RalveVio.Core;
-using Melvivex.Api;
-using RalveVio.Core.Telemetry;
+using RalveVio.Core.ViewModel.SignIn;
+using Xunit;
+using Settings = Melvivex.Shadow.Core.Settings;
 
 namespace Melvivex.Shadow.Erp.Tests.Sync
 {
     /// <summary>
-    /// The agent as the program composes it (001's CoreWindsorInstaller, 007's GPWindsorInstaller), signed in to
-    /// the web service stand-in, with <see cref="GpBoundary"/> in place of the GP database.
+    /// The agent as the program composes it (003's ApplicationBootstrapper with its installers), signed in to the
+    /// web service stand-in through its own VpLogOnManager, with <see cref="GpBoundary"/> in place of the GP
+    /// database only (ISqlGPRepository, IDynamicsGPRepository, IGPSessionFactory, IVPSqlRepository). The test
+    /// plays the shell (it shows the screens sent to it and answers the alerts) and the user.
     /// </summary>
     internal sealed class GpSync : IDisposable
     {
         public const string Company = "TWO";
+        public const string CompanyId = "c0a80101-0000-4000-8000-000000000001";
         /// <summary>The newest agent's installer on the service (its 'agent' entry).</summary>
         public static readonly string AgentInstaller = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "MelvivexSyncAgentSetup.exe");
         public static readonly StubServer Server = StubServer.Start(0, JObject.Parse(@"{
-            users: [ { userName: 'ann@example.com', password: 'Secret1', companies: [ 'c0a80101-0000-4000-8000-000000000001' ] } ],
-            companies: [ { id: 'c0a80101-0000-4000-8000-000000000001', name: 'Acme Supplies',
+            users: [ { userName: 'ann@example.com', password: 'Secret1', companies: [ '" + CompanyId + @"' ] },
+                     { userName: 'cat@example.com', password: 'Secret2', companies: [ '" + CompanyId + @"' ],
+                       bulkElements: [ 'import:vendors', 'import:payableInvoices', 'import:paymentCommands', 'import:vendorPayments' ] } ],
+            companies: [ { id: '" + CompanyId + @"', name: 'Acme Supplies',
                 payments: [ { Id: 'c0a80101-0000-4000-8000-0000000000f1', SettlementId: 'c0a80101-0000-4000-8000-0000000000f2', Vendor: 'Paper Mill Ltd', Amount: 75.25,
-                              Status: 'Sent', SentDate: '" + DateTime.Today.ToString("yyyy-MM-dd") + @"' } ] } ],
+                              Status: 'Sent', SentDate: '" + DateTime.Today.ToString("yyyy-MM-dd") + @"' } ],
+                receipts: [ { Id: 'c0a80101-0000-4000-8000-0000000000e1', ReferenceNumber: 'R-501', PayorCompanyName: 'Contoso Retail', ReceivedDate: '" + DateTime.Today.ToString("yyyy-MM-dd") + @"',
+                              PayorRemittanceSummary: { Paid: 40.00 } } ] } ],
             agent: { version: '99.0', file: '" + AgentInstaller + @"' } }"));
 
-        public GpBoundary Gp { get; } = new GpBoundary();
-        public WindsorContainer Container { get; } = new WindsorContainer();
-        public List<SyncRequestInfo> Requests { get; } = new List<SyncRequestInfo>();
-        /// <summary>The rows the importers queued in GP (MELVIVEX.InQueue* tables).</summary>
-        public List<object> InQueue { get; } = new List<object>();
         /// <summary>Checkpoint per sync type, kept as GP keeps it, across the tests (the stand-in holds its exports).</summary>
         private static readonly Dictionary<string, long> Checkpoints = new Dictionary<string, long>();
 
-        public GpSync()
+        private readonly ManualResetEventSlim _signedIn = new ManualResetEventSlim();
+        private readonly Bootstrapper _bootstrapper;
+        private string _user = "ann@example.com", _password = "Secret1";
+
+        /// <param name="signIn">Whether the user signs in (as ann@example.com) once the agent is composed.</param>
+        /// <param name="vpSql">The install scripts' side of the GP database, if not a <see cref="GpBoundary"/> double.</param>
+        public GpSync(bool signIn = true, IVPSqlRepository vpSql = null)
         {
+            AgentProgram.Prepare();
+            // Each agent stands for a new run of the program, whose modules and view models subscribe afresh.
+            Messenger.Reset();
             ApplicationContext.Instance.Package = AccountingPackageType.GP;
             Settings.Default["SyncServer"] = Settings.Default["WebApiServer"] = Server.BaseUri;
-            var session = new SignedInSession(Server.BaseUri);
-            session.SignIn();
 
-            Gp.Answers["InsertSyncRequestEntry"] = i => new SyncRequest { Id = 7 };
+            Gp.Answers["InsertSyncRequestEntry"] = i => new SyncRequest { Id = 7, SyncOption = ((SyncOption)i.Arguments[1]).CurrentOption };
             Gp.Answers["OpenSyncSession"] = i => new SyncSession { SyncSessionId = 3 };
             Gp.Answers["QuerySyncFilterSetting"] = i => ((FilterSettingType[])Enum.GetValues(typeof(FilterSettingType)))
                 .Select(x => new FilterSetting { SettingType = x, SettingValue = true }).ToList();
@@ -86,85 +80,113 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
             // NHibernate's QueryOver(...).List() over the queue (its filter is not applied).
             Gp.Answers["List"] = i => Typed(i.Method.ReturnType.GetGenericArguments()[0], InQueue);
             Gp.Answers["FindSyncRequests"] = i => Requests.Where(x => x.RestApiCode == (RestApiCode)i.Arguments[0]).ToList();
+            // The company is set up: its fee vendor, its MELVIVEX objects of the scripts' version, its discount accounts.
+            Gp.Answers["GetMelvivexFeeVendor"] = i => "MELVIVEXFEE";
+            Gp.Answers["GetGpDiscountSetting"] = i => SetUp(new GpDiscountSetting());
+            Gp.Answers["ExecuteScalar"] = i => (string)i.Arguments[0] == Container.Resolve<ISharedSqlQueryProvider>().CurrentSchemaVersionQuery
+                ? Container.Resolve<IERPSqlQueryProvider>().CurrentScriptVersion : 1;
+            Gp.Answers["GetSyncResultMetadata"] = i => Metadata((int)i.Arguments[0]);
+            Gp.Answers["GetSyncResultSummary"] = i => Summary((int)i.Arguments[0]);
 
-            // The registrations of CoreWindsorInstaller and GPWindsorInstaller that the sync takes, the GP side doubled.
-            var engine = Loadable(typeof(GPWindsorInstaller).Assembly).Where(x => x.Namespace != null && x.Namespace.StartsWith("Melvivex.Shadow.Dynamics") && !x.Namespace.Contains("ViewModels")).ToList();
-            Container.Kernel.Resolver.AddSubResolver(new CollectionResolver(Container.Kernel, true));
-            Container.Kernel.Resolver.AddSubResolver(new ListResolver(Container.Kernel, true));
-            Container.AddFacility<TypedFactoryFacility>();
             Container.Register(
-                Component.For<ISqlGPRepository, IERPRepository, IAccountingPackagePollingService, Melvivex.Shadow.Core.Shadow.Services.ImportEmails.IEntityEmailService>().Instance(Gp.Double<ISqlGPRepository>(typeof(IERPRepository), typeof(IAccountingPackagePollingService))),
+                Component.For<ISqlGPRepository, IERPRepository, IAccountingPackagePollingService, IEntityEmailService>()
+                    .Instance(Gp.Double<ISqlGPRepository>(typeof(IERPRepository), typeof(IAccountingPackagePollingService))),
                 Component.For<IDynamicsGPRepository>().Instance(Gp.Double<IDynamicsGPRepository>()),
                 Component.For<IGPSessionFactory>().Instance(Gp.Double<IGPSessionFactory>()),
-                Component.For<IVpSession, IVpLogOnManager>().Instance(session),
-                Component.For<IMessenger>().Instance(new Messenger()),
-                Component.For<ISyncAdapterFactory>().AsFactory(x => x.SelectedWith<NameSelector>()),
-                Component.For<NameSelector>(),
-                Component.For<ISyncAgent>().ImplementedBy<SyncAgent>(),
-                Component.For<ISyncAgentContext>().ImplementedBy<SyncAgentContext>(),
-                Component.For<IMelvivexContext>().ImplementedBy<MelvivexContext>(),
-                Component.For<Melvivex.Shadow.Logging.ISyncLogger>().ImplementedBy<SyncLogger>(),
-                Component.For<ITimeProvider>().ImplementedBy<TimeProvider>(),
-                Component.For<ILogManager>().ImplementedBy<LogManager>(),
-                Component.For<ITelemetryLogManager>().ImplementedBy<TelemetryLogManager>(),
-                Component.For<CoreTelemetryPublisher>(), Component.For<GpTelemetryPublisher>(), Component.For<SharedTelemetryPublisher>(),
-                Component.For<Melvivex.Shadow.Adapter.Shared.Logging.SharedExceptionInformationProvider>(),
-                Component.For<Melvivex.Shadow.Core.Shadow.Logging.ExceptionInformationProviders.CoreExceptionInformationProvider>(), Component.For<GpExceptionInformationProvider>(),
-                Component.For<Melvivex.Shadow.Core.Shadow.Logging.Factories.ITimestampTelemetryFactory>().ImplementedBy<Melvivex.Shadow.Core.Shadow.Logging.Factories.TimestampTelemetryFactory>(),
-                Component.For<Melvivex.Shadow.Core.Shadow.Logging.Factories.IErrorTelemetryFactory>().ImplementedBy<Melvivex.Shadow.Core.Shadow.Logging.Factories.ErrorTelemetryFactory>(),
-                Component.For<ITelemetryContextProvider>().ImplementedBy<TelemetryContextProvider>(),
-                Component.For<IFileVersionExtractor>().Instance(Gp.Double<IFileVersionExtractor>()), // reads the entry assembly: the test host has none,
-                Component.For<ProductVersionExtractorNameSelector>(),
-                Component.For<IProductVersionExtractorFactory>().AsFactory(x => x.SelectedWith<ProductVersionExtractorNameSelector>()),
-                Component.For<IProductVersionExtractor>().Named(AccountingPackageType.GP + "ProductVersionExtractor").ImplementedBy<GPProductVersionExtractor>(),
-                Component.For<ICsvExport>().ImplementedBy<CsvExport>(),
-                Component.For<IQueryPayablesByBatchService>().ImplementedBy<QueryPayablesByBatchService>(),
-                Component.For<IQueryVendorsByBatchService>().ImplementedBy<QueryVendorsByBatchService>(),
-                Component.For<IErpDomainBaseRepository>().ImplementedBy<ErpDomainBaseRepository>(),
-                Component.For<Melvivex.Shadow.Core.Shadow.ContextData.IPaymentBatchSelectionContext>().ImplementedBy<PaymentBatchSelectionContext>(),
-                Component.For<Melvivex.Shadow.Core.Shadow.Resources.IERPStringResources>().ImplementedBy<Melvivex.GPResources.GPStringResources>(),
-                Component.For<IGenericStorageService>().ImplementedBy<GenericStorageService>(),
-                Component.For<IImportedPaymentTimestampService>().ImplementedBy<ImportedPaymentTimestampService>(),
-                Component.For<IBulkApiGateway>().ImplementedBy<BulkApiGateway>().DependsOn(Dependency.OnValue("sleepAction", (Action<int>)(i => { }))),
-                Component.For<IGPConnectionContextData>().ImplementedBy<GPConnectionContextData>(),
-                Component.For<GPSettingsContext, IGPSettingsContext, Melvivex.Shadow.Core.Shadow.ContextData.IErpSettingsContext>().ImplementedBy<GPSettingsContext>(),
-                Component.For<IImportPayablesIntoErpService>().ImplementedBy<Melvivex.Services.ImportPayablesIntoGpService>(),
-                Component.For<Melvivex.Shadow.Adapter.GP.ViewModels.SyncInboundPayableViewModel>().LifestyleTransient(),
-                Component.For<Melvivex.Shadow.Adapter.GP.ViewModels.GPSyncResultViewModel>(),
-                Component.For<ISyncAdapter>().Named(AccountingPackageType.GP.ToString()).ImplementedBy<GPSyncAdapter>().LifestyleTransient(),
-                Classes.From(engine).Where(x => x.Namespace.EndsWith(".SyncAdapters") || x.Namespace.EndsWith(".Utilities") || x == typeof(ValidatorFactory) || x == typeof(ValidationContext))
-                    .WithServiceDefaultInterfaces().LifestyleTransient(),
-                Classes.From(engine).BasedOn(typeof(IMapper<,>)).WithServiceBase().LifestyleTransient(),
-                Classes.From(engine).BasedOn(typeof(IParser<>)).WithServiceAllInterfaces().LifestyleTransient(),
-                Classes.From(engine).BasedOn(typeof(IValidator<>)).WithServiceAllInterfaces().LifestyleTransient(),
-                Classes.From(engine).BasedOn(typeof(IPayloadImporter<,>)).WithServiceAllInterfaces().LifestyleTransient(),
-                Classes.From(engine).BasedOn(typeof(IPayloadProcessor<>)).WithServiceAllInterfaces().LifestyleTransient(),
-                Classes.From(engine).BasedOn<ISyncRequestGenerator>().WithServiceAllInterfaces().LifestyleTransient(),
-                Classes.From(engine).BasedOn<ISyncResponseHandler>().WithServiceAllInterfaces().LifestyleTransient());
-            var locator = new Locator(Container);
-            CommonServiceLocator.ServiceLocator.SetLocatorProvider(() => locator);
+                Component.For<IVPSqlRepository>().Instance(vpSql ?? Gp.Double<IVPSqlRepository>()));
+            _bootstrapper = new Bootstrapper(Container);
+            _bootstrapper.InitializeContainer();
+            // As LoadShell does, before the shell's view model reads it.
             MelvivexContext.Instance = Container.Resolve<IMelvivexContext>();
-            MelvivexContext.Instance.SetSignedInContext(session.UserId, session.UserName, session.CompanyId, session.CompanyName);
-            var connection = Container.Resolve<IGPConnectionContextData>();
-            connection.SetGpCompanies(new[] { new GpSettingsCompany { CompanyDbName = Company, GpCompanyName = "Fabrikam" } });
+            PlayTheShell();
+            Container.Resolve<IGPConnectionContextData>().SetGpCompanies(new[] { new GpSettingsCompany { CompanyDbName = Company, GpCompanyName = "Fabrikam" } });
+
+            if (signIn)
+            {
+                SignIn();
+                Assert.Equal("ann@example.com", MelvivexContext.Instance.SignedInUser);
+                // The company's archive folder, as the first run's setup leaves it: the sync's result files go there.
+                Container.Resolve<IGPSettingsContext>().ArchivePath = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(AgentProgram.UserFolder, "archive")).FullName;
+            }
         }
 
-        /// <summary>
-        /// Runs a sync through the agent. The results screen the adapter opens last (GPSyncResultViewModel) sets
-        /// WPF's wait cursor, which does not run under Mono; everything before it has run when it is reached.
-        /// </summary>
+        public GpBoundary Gp { get; } = new GpBoundary();
+        public WindsorContainer Container { get; } = new WindsorContainer();
+        public List<SyncRequestInfo> Requests { get; } = new List<SyncRequestInfo>();
+        /// <summary>The rows the importers queued in GP (MELVIVEX.InQueue* tables).</summary>
+        public List<object> InQueue { get; } = new List<object>();
+        /// <summary>The screens the program sent to the shell to be placed, oldest first.</summary>
+        public List<IViewModel> Shown { get; } = new List<IViewModel>();
+        /// <summary>The sign-in prompts the program showed, oldest first.</summary>
+        public List<object> Prompts { get; } = new List<object>();
+        public List<string> Alerts { get; } = new List<string>();
+        /// <summary>The user's answer to a question the program asks: yes.</summary>
+        public Func<string, bool> Answer { get; set; } = question => true;
+        /// <summary>The user's answer to an offer of a newer agent: remind me later.</summary>
+        public Action<SyncAgentUpdateCustomMessage> OnUpdateOffered { get; set; } = x => x.NoAction();
+
+        /// <summary>The bootstrapper's modules step (LoadModules), which Run takes after the shell is loaded.</summary>
+        public void LoadModules() => _bootstrapper.LoadModules();
+
+        /// <summary>The user signs in with these credentials (and closes a failure notice).</summary>
+        public void SignIn(string user = "ann@example.com", string password = "Secret1")
+        {
+            _user = user;
+            _password = password;
+            _signedIn.Reset();
+            Container.Resolve<IVpLogOnManager>().Execute(false);
+            Assert.True(_signedIn.Wait(TimeSpan.FromSeconds(30)), "sign-in did not complete");
+        }
+
+        /// <summary>Runs a sync through the agent, as the ready-to-sync screen does.</summary>
         public void Sync(SyncOptionsEnum option)
         {
             var agent = Container.Resolve<ISyncAgent>();
             agent.Initialize();
-            try { agent.Sync(new SyncOption(option)); }
-            catch (TypeLoadException ex) when (ex.StackTrace.Contains("GPSyncResultViewModel.PopulateGPSyncResults")) { }
+            agent.Sync(new SyncOption(option));
         }
 
-        private static IEnumerable<Type> Loadable(System.Reflection.Assembly assembly)
+        public void Dispose()
         {
-            try { return assembly.GetTypes(); }
-            catch (System.Reflection.ReflectionTypeLoadException ex) { return ex.Types.Where(x => x != null); }
+            Container.Dispose();
+            Messenger.Reset();
+        }
+
+        private void PlayTheShell()
+        {
+            var messenger = Messenger.Default;
+            NotificationManager.Instance = new Notifications(this);
+            // As MainViewModel does: a screen that does not handle its own showing is placed in the main region.
+            // (The shell's handlers are kept alive: the messenger holds a handler's target weakly.)
+            messenger.Register<InvokeViewModelMessage>(this, x =>
+            {
+                if (x.ViewModel != null && x.ViewModel.OnInvoke()) return;
+                lock (Shown) Shown.Add(x.ViewModel);
+            }, keepTargetAlive: true);
+            messenger.Register<SyncAgentUpdateCustomMessage>(this, x => OnUpdateOffered(x), keepTargetAlive: true);
+            messenger.Register<YesNoWithActionsMessage>(this, x => messenger.Send(new CompletionMessage<YesNoWithActionsMessage, bool>(
+                NotificationManager.Instance.SendConfirm(x.YesString, x.NoString, x.ConfirmPrompt)), x), keepTargetAlive: true);
+            messenger.Register<CompletionMessage<IVpLogOnManager>>(this, _ => _signedIn.Set(), keepTargetAlive: true);
+            messenger.Register<InvokeSignInViewModelMessage>(this, x =>
+            {
+                if (x.ViewModel == null) return;
+                Prompts.Add(x.ViewModel);
+                if (x.ViewModel is ChallengeCredentialsViewModel credentials)
+                {
+                    credentials.UserName = _user;
+                    credentials.Password = _password;
+                    credentials.SignInCommand.Execute(null);
+                }
+                (x.ViewModel as FailedLogOnViewModel)?.CloseCommand.Execute(null);
+            }, keepTargetAlive: true);
+        }
+
+        /// <summary>Every flag of a GP setting record set.</summary>
+        private static T SetUp<T>(T setting)
+        {
+            foreach (var flag in typeof(T).GetProperties().Where(x => x.PropertyType == typeof(bool)))
+                flag.SetValue(setting, true);
+            return setting;
         }
 
         private static object Typed(Type type, IEnumerable<object> items)
@@ -182,52 +204,64 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
             return null;
         }
 
-        public void Dispose() => Container.Dispose();
-
-        /// <summary>Answers the sign-in with the seeded user's credentials; no other prompt is expected.</summary>
-        private sealed class SignedInSession : VpUserSignInControllerBase, IVpLogOnManager
+        /// <summary>MELVIVEX.GetSyncSummaryMetadata: the sync request, completed when all its chunks are.</summary>
+        private SyncResultMetadata Metadata(int syncRequestId)
         {
-            public SignedInSession(Uri server) : this(server, new Store()) { }
-
-            private SignedInSession(Uri server, Store store)
-                : base(server, server, store, "key", "secret", new LogManager(), new TelemetryLogManager(), store, store, new RetryBufferSetter()) { }
-
-            public bool IsChangingCompanies => false;
-            public void Execute(bool switchingMelvivexCompany) => SignIn();
-
-            protected override bool ChallengeUser(string logOnMessage, out UserCredential credentials)
+            var chunks = Requests.Where(x => x.SyncRequestId == syncRequestId).ToList();
+            var request = Gp.Calls.Where(x => x.Method == "InsertSyncRequestEntry").Select(x => (SyncRequest)x.Result).LastOrDefault(x => x.Id == syncRequestId);
+            return request == null ? null : new SyncResultMetadata
             {
-                credentials = new UserCredential("ann@example.com", "Secret1");
-                return logOnMessage == null;
+                Id = syncRequestId, SyncOption = request.SyncOption, SyncBegin = DateTime.UtcNow, IsCompleted = chunks.All(x => x.IsCompleted), Status = chunks.Select(x => x.Status).LastOrDefault() ?? string.Empty
+            };
+        }
+
+        /// <summary>
+        /// MELVIVEX.GetSyncSummaryStatistics over what the sync wrote: per artifact saved (sync type and direction),
+        /// the result rows of its type, those the response handlers insert over the queue ids the service imported
+        /// and those they and the processors insert one by one (InsertSyncResult).
+        /// </summary>
+        private List<GPSyncResult> Summary(int syncRequestId)
+        {
+            var results = Gp.Calls.Where(x => x.Method == "ExecuteUpdate").Select(x => Gp.ParametersOf(x.Target))
+                .Select(p => new
+                {
+                    Type = p.TryGetValue("SyncTypeCode", out var type) ? (string)type : null,
+                    Rows = p.TryGetValue("Ids", out var ids) ? ((Array)ids).Length : p.ContainsKey("QueueID") ? 1 : 0,
+                    Success = !p.TryGetValue("Result", out var result) || (bool)result
+                }).ToList();
+            return Gp.CallsOf("SaveSyncRequestArtifacts").Where(x => (int)x[0] == syncRequestId)
+                .Select(x => new { Type = (string)x[3], Direction = x.Length == 8 ? (SyncDirection)x[4] : SyncDirection.ToMelvivex })
+                .Distinct()
+                .Select(a => new GPSyncResult
+                {
+                    SyncRequestId = syncRequestId, CompanyDB = Company, SyncType = a.Type, Direction = a.Direction,
+                    Total = results.Where(r => r.Type == a.Type).Sum(r => r.Rows),
+                    Success = results.Where(r => r.Type == a.Type && r.Success).Sum(r => r.Rows),
+                    Failed = results.Where(r => r.Type == a.Type && !r.Success).Sum(r => r.Rows)
+                }).ToList();
+        }
+
+        /// <summary>ApplicationBootstrapper's steps that need no WPF: the container, and the modules once the shell is loaded.</summary>
+        private sealed class Bootstrapper : ApplicationBootstrapper
+        {
+            public Bootstrapper(IWindsorContainer container) : base(container)
+            {
             }
 
-            protected override bool ChallengeUser(string logOnMessage, string user, out string password) => throw new NotSupportedException();
-            protected override void PromptForSecurityQuestionAnswers(string logOnMessage, List<SecurityQuestionResource> securityQuestions) => throw new NotSupportedException();
-            protected override bool GetTwoFactorAuthenticationCode(string logOnMessage, out string authenticationCode) => throw new NotSupportedException();
-            protected override Guid ChooseCurrentCompany(MelvivexCompany[] availableMelvivexCompanies) => throw new NotSupportedException();
-            protected override bool PromptToKickExistingSession() => throw new NotSupportedException();
-            protected override bool PromptToAcceptNewTermsAndConditions() => throw new NotSupportedException();
-            protected override bool PromptToResendEmailVerification() => throw new NotSupportedException();
-            protected override bool NotifyLogOnFailure(string logOnMessage, bool canRetry) => throw new InvalidOperationException(logOnMessage);
+            public new void InitializeContainer() => base.InitializeContainer();
+
+            public new void LoadModules() => base.LoadModules();
         }
 
-        private sealed class Locator : CommonServiceLocator.ServiceLocatorImplBase
+        /// <summary>The shell's notifications (MainViewModel's): alerts are noted, questions go to the user (<see cref="Answer"/>).</summary>
+        private sealed class Notifications : NotificationManager
         {
-            private readonly IWindsorContainer _container;
-            public Locator(IWindsorContainer container) { _container = container; }
-            protected override object DoGetInstance(Type serviceType, string key) => key == null ? _container.Resolve(serviceType) : _container.Resolve(key, serviceType);
-            protected override IEnumerable<object> DoGetAllInstances(Type serviceType) => _container.ResolveAll(serviceType).Cast<object>();
-        }
-
-        private sealed class Store : IDeviceInfoStore, IClientIdentifyingInfo, IRecentUserNamesStore
-        {
-            public string DeviceId => "device";
-            public string DeviceToken { get; set; }
-            public string Name => "Tests";
-            public string Version => "1.0";
-            public string[] GetRecentUserNames() => new string[0];
-            public void SaveRecentUserNames(string[] userNames) { }
-            public void AddRecentUserName(string userName) { }
+            private readonly GpSync _sync;
+            public Notifications(GpSync sync) { _sync = sync; }
+            public override bool SendConfirm(string yesText, string noText, string messageText) => _sync.Answer(messageText);
+            public override void SendAlert(string messageText, string buttonText = "OK") { lock (_sync.Alerts) _sync.Alerts.Add(messageText); }
+            public override void SendAlertWithAction(string messageText, string buttonText) => SendAlert(messageText);
+            public override void SendNotify(string messageText) => SendAlert(messageText);
         }
     }
 }

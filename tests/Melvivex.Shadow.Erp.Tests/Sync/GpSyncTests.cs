@@ -14,26 +14,34 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
         private static readonly XNamespace Rq = "http://www.melvivex.com/interchange/request";
 
         [Fact]
-        public void Payables_go_up_as_one_bulk_request_and_the_result_is_recorded()
+        public void Payables_go_up_as_one_bulk_request_and_the_results_screen_shows_them_imported()
         {
             using (var sync = new GpSync())
             {
                 var sent = GpSync.Server.BulkRequests.Count;
                 sync.Gp.Answers["QueryOutQueueByFilters"] = i => i.Method.GetGenericArguments()[0] == typeof(GPPayable)
-                    ? new[] { Payable("V100", "INV-1", 120.50m), Payable("V100", "INV-2", 80m) }.ToList()
+                    ? new[] { Payable("V100", "INV-1", "PV-1001", 120.50m), Payable("V100", "INV-2", "PV-1002", 80m) }.ToList()
                     : (object)System.Activator.CreateInstance(typeof(System.Collections.Generic.List<>).MakeGenericType(i.Method.GetGenericArguments()[0]));
 
                 sync.Sync(SyncOptionsEnum.AccountsPayable);
 
+                // The agent checked its version first (its interceptors run): the newer agent was offered, and put off.
+                Assert.True(sync.Container.Resolve<ISyncAgentContext>().IsSyncAgentUpdateAvailable);
                 var requests = GpSync.Server.BulkRequests.Skip(sent).ToList();
                 Assert.Single(requests);
                 var invoices = XDocument.Parse(requests[0]).Descendants(Rq + "payableInvoice").ToList();
-                Assert.Equal(new[] { "INV-1 120.50", "INV-2 80" }, invoices.Select(x => x.Element(Rq + "invoiceNumber").Value + " " + x.Element(Rq + "amount").Value));
-                // The service's answer (both imported) is written as the request's results in GP, and the chunk completed.
-                Assert.Contains(sync.Gp.CallsOf("SetParameterList"), x => (string)x[0] == "Ids" && ((string[])x[1]).SequenceEqual(new[] { "PINV-1", "PINV-2" }));
+                Assert.Equal(new[] { "1PV-1001 INV-1 120.50", "1PV-1002 INV-2 80" },
+                             invoices.Select(x => x.Attribute("refId").Value + " " + x.Element(Rq + "invoiceNumber").Value + " " + x.Element(Rq + "amount").Value));
+                // The service's answer (both imported) is written as the results of the vouchers' queue rows in GP, and the chunk completed.
+                Assert.Contains(sync.Gp.CallsOf("SetParameterList"), x => (string)x[0] == "Ids" && ((string[])x[1]).SequenceEqual(new[] { "PV-1001", "PV-1002" }));
                 Assert.Contains(sync.Gp.CallsOf("GetNamedQuery"), x => (string)x[0] == StoredProcedureNames.UpdatersByType["GPPayable"]);
                 Assert.Contains(sync.Gp.CallsOf("Commit"), x => true);
                 Assert.Equal(RestApiCode.Complete, sync.Requests.Single(x => x.SyncRequestId == 7).RestApiCode);
+                // The results screen is shown: the payables sent, and the payables sync's other types with nothing to do.
+                var results = Assert.IsType<GPSyncResultViewModel>(sync.Shown.Last());
+                Assert.Equal(new[] { "Vendors 0 0 0", "Open Payables 2 2 0", "Non-VP Payments 0 0 0", "Payments Made 0 0 0", "Invoices Received 0 0 0" },
+                             results.GpSyncResults.Select(x => $"{x.SyncType} {x.Total} {x.Success} {x.Failed}"));
+                Assert.Empty(sync.Alerts);
             }
         }
 
@@ -42,8 +50,9 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
         {
             using (var sync = new GpSync())
             {
-                GpSync.Server.AddBulkExport("vendorPayments", VendorPayment("VP-1", "V_V100", "1001", 200.50m, "<payableInvoice><refId>PINV-1</refId><invoiceNumber>INV-1</invoiceNumber><paidAmount>120.50</paidAmount><discountAmount>0</discountAmount></payableInvoice>" +
-                                                                                                          "<payableInvoice><refId>PINV-2</refId><invoiceNumber>INV-2</invoiceNumber><paidAmount>80</paidAmount><discountAmount>0</discountAmount></payableInvoice>"));
+                                // The remittance names the vouchers as the payables went up (PayableSource: document type, then voucher number).
+                GpSync.Server.AddBulkExport("vendorPayments", VendorPayment("VP-1", "V_V100", "1001", 200.50m, "<payableInvoice><refId>1PV-1001</refId><invoiceNumber>INV-1</invoiceNumber><paidAmount>120.50</paidAmount><discountAmount>0</discountAmount></payableInvoice>" +
+                                                                                                          "<payableInvoice><refId>1PV-1002</refId><invoiceNumber>INV-2</invoiceNumber><paidAmount>80</paidAmount><discountAmount>0</discountAmount></payableInvoice>"));
                 sync.Gp.Answers["CreateBatchHeaderRecordForPaymentHistory"] = i => true;
                 sync.Gp.Answers["QueryNextPaymentNumberFromGP"] = i => "PMT000001";
                 sync.Gp.Answers["InsertPaymentHistoryHeader"] = i => new GPRepositoryResult<InProcessPaymentHistory> { Success = true };
@@ -52,7 +61,7 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
 
                 var check = (InProcessPaymentHistory)sync.Gp.CallsOf("InsertPaymentHistoryHeader").Single()[4];
                 Assert.Equal(new object[] { "V100", "1001", 200.50m, "PMT000001" }, new object[] { check.VendorId, check.CheckNumber, check.CheckAmount, check.CheckVoucherNumber });
-                Assert.Equal(new[] { "INV-1 PINV-1 120.50", "INV-2 PINV-2 80" }, check.ApplyToLineItems.Select(x => x.DocumentNumber + " P" + x.VoucherNumber + " " + x.Amount));
+                Assert.Equal(new[] { "INV-1 PV-1001 120.50", "INV-2 PV-1002 80" }, check.ApplyToLineItems.Select(x => x.DocumentNumber + " " + x.VoucherNumber + " " + x.Amount));
             }
         }
 
@@ -109,7 +118,8 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
             $"<status>Processed</status><originator>Melvivex</originator><remittance>{remittance}</remittance><melvivexId>{System.Guid.NewGuid()}</melvivexId>" +
             $"<checkNumber>{checkNumber}</checkNumber><bankAccountRefId>UPTOWN</bankAccountRefId><bankAccountNumberLastFour>1234</bankAccountNumberLastFour><memo><line1>Thanks</line1></memo></vendorPayment>";
 
-        private static GPPayable Payable(string vendor, string number, decimal amount) =>
-            new GPPayable { Payee = vendor, VendInvoiceNumber = number, VoucherRefId = "P" + number, Amount = amount, Balance = amount, CurrencyCode = "USD" };
+        /// <summary>An open voucher as MELVIVEX.PayableSource gives it.</summary>
+        private static GPPayable Payable(string vendor, string number, string voucher, decimal amount) =>
+            new GPPayable { Payee = vendor, VendInvoiceNumber = number, VoucherRefId = "1" + voucher, Amount = amount, Balance = amount, CurrencyCode = "USD" };
     }
 }
