@@ -14,6 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 
 namespace Interop.QBFC11
@@ -101,7 +102,7 @@ namespace Interop.QBFC11
 
             var now = Now();
             var record = new XElement(entity + "Ret",
-                new XElement(name != null ? "ListID" : "TxnID", $"{++_lastId:X}-{DateTime.Now.Ticks / TimeSpan.TicksPerSecond}"),
+                new XElement(name != null ? "ListID" : "TxnID", $"{Interlocked.Increment(ref _lastId):X}-{DateTime.Now.Ticks / TimeSpan.TicksPerSecond}"),
                 new XElement("TimeCreated", now),
                 new XElement("TimeModified", now),
                 new XElement("EditSequence", NextEditSequence()));
@@ -401,7 +402,7 @@ namespace Interop.QBFC11
 
         private string NextEditSequence()
         {
-            return (++_lastId).ToString(CultureInfo.InvariantCulture);
+            return Interlocked.Increment(ref _lastId).ToString(CultureInfo.InvariantCulture);
         }
 
         private static string Now()

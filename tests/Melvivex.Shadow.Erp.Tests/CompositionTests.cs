@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Castle.MicroKernel;
-using Castle.MicroKernel.Registration;
 using Castle.Windsor;
 using DORSANO.Sync.Contracts;
 using GalaSoft.MvvmLight.Messaging;
@@ -35,15 +34,13 @@ namespace Melvivex.Shadow.Erp.Tests
         {
             ApplicationContext.Instance.Package = AccountingPackageType.GP;
             var container = _container;
-            // FileVersionExtractor reads the entry assembly's version: the test host has none.
-            container.Register(Component.For<IFileVersionExtractor>().ImplementedBy<ShadowFileVersion>().IsDefault());
             new Bootstrapper(container).InitializeContainer();
             // As LoadShell does, then signed in: the package's screens read the signed-in company's settings.
             MelvivexContext.Instance = container.Resolve<IMelvivexContext>();
             MelvivexContext.Instance.SetSignedInContext(Guid.NewGuid(), "ann@example.com", Guid.NewGuid(), "Acme Supplies");
 
             var failures = container.Kernel.GetAssignableHandlers(typeof(object))
-                .Where(h => !typeof(System.Windows.Window).IsAssignableFrom(h.ComponentModel.Implementation) && h.ComponentModel.Implementation != typeof(FileVersionExtractor)
+                .Where(h => !typeof(System.Windows.Window).IsAssignableFrom(h.ComponentModel.Implementation)
                             && !h.ComponentModel.Implementation.ContainsGenericParameters && !TakesValues(container.Kernel, h))
                 .SelectMany(h => h.ComponentModel.Services.Where(s => !s.ContainsGenericParameters).Select(s => new { Handler = h, Service = s }))
                 .Select(c =>
@@ -89,18 +86,6 @@ namespace Melvivex.Shadow.Erp.Tests
             }
 
             public new void InitializeContainer() => base.InitializeContainer();
-        }
-    }
-
-    /// <summary>
-    /// The agent's version as FileVersionExtractor reads it from the entry assembly, which a
-    /// test host does not have.
-    /// </summary>
-    public class ShadowFileVersion : IFileVersionExtractor
-    {
-        public string Execute()
-        {
-            return System.Diagnostics.FileVersionInfo.GetVersionInfo(typeof(ApplicationBootstrapper).Assembly.Location).FileVersion;
         }
     }
 }
