@@ -4,7 +4,7 @@ using System.IO;
 using Melvivex.Shadow.DataAccess.Qb.Services;
 using System.Linq;
 using System.Threading.Tasks;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Threading;
 using Melvivex.Shadow.Client.Common.ViewModels;
 using Melvivex.Shadow.Core.Diagnostics;
@@ -175,7 +175,7 @@ namespace Melvivex.Shadow.Client.QbSettings.QbConnect
                                              {
                                                  Title = "Authorization failed",
                                                  Message = tsk.Exception.InnerException.Message,
-                                                 BackCommand = new RelayCommand(() => FileSelections())
+                                                 BackCommand = new RelayCommand(FileSelections)
                                              };
                               DispatcherHelper.CheckBeginInvokeOnUI(() => { stateContext.Publish(appError); });
 

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace Melvivex.Shadow.Client.QbSettings.QbConnect
 {

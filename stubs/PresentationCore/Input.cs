@@ -1,5 +1,5 @@
-// Stand-ins for WPF's routed events and cursors (PresentationCore), which Mono does not have: let the
-// ERP side's WPF helpers and view models that hold one load under the tests; the cursor the program sets
+// Stand-ins for WPF's routed events, cursors and command manager (PresentationCore), which Mono does not
+// have: let the WPF helpers, commands and view models that hold one load under the tests; the cursor the program sets
 // over itself (Mouse.OverrideCursor, as WithCursor sets it) is kept and shows nowhere.
 namespace System.Windows
 {
@@ -26,5 +26,16 @@ namespace System.Windows.Input
     public static class Mouse
     {
         public static Cursor OverrideCursor { get; set; }
+    }
+
+    // The WPF RelayCommand hooks its CanExecuteChanged here; a requery raises it at once.
+    public static class CommandManager
+    {
+        public static event EventHandler RequerySuggested;
+
+        public static void InvalidateRequerySuggested()
+        {
+            RequerySuggested?.Invoke(null, EventArgs.Empty);
+        }
     }
 }

@@ -15,7 +15,7 @@ using System.Windows.Threading;
 using Castle.Core;
 using Castle.Windsor;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
 using Newtonsoft.Json;
@@ -107,13 +107,13 @@ namespace Melvivex.Shadow.ViewModels
             : base(messenger)
         {
 
-            CodeContractExtensions.RequireNotNull(syncAgent, () => syncAgent);
-            CodeContractExtensions.RequireNotNull(syncMenu, () => syncMenu);
+            CodeContractExtensions.RequireNotNull(syncAgent, "syncAgent");
+            CodeContractExtensions.RequireNotNull(syncMenu, "syncMenu");
             CodeContractExtensions.RequireNotNull(messenger, "messenger");
             CodeContractExtensions.RequireNotNull(erpViewModelFactory, "erpViewModelFactory");
             CodeContractExtensions.RequireNotNull(erpEmailDensityService, "erpEmailDensityService");
             CodeContractExtensions.RequireNotNull(sharedViewModelFactory, "sharedViewModelFactory");
-            CodeContractExtensions.RequireNotNull(syncAgentWorkflowManager, () => syncAgentWorkflowManager);
+            CodeContractExtensions.RequireNotNull(syncAgentWorkflowManager, "syncAgentWorkflowManager");
 
             _syncAgent = syncAgent;
             _erpViewModelFactory = erpViewModelFactory;

@@ -4,7 +4,7 @@ namespace Melvivex.Shadow.ViewModels {
     using System.Windows;
     using System.Windows.Input;
     using GalaSoft.MvvmLight;
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using Core;
     using Logging.TelemetrySending;
     using Properties;

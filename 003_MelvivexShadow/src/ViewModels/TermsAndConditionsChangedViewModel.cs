@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using System.Windows.Input;
 
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 
 using Melvivex.Shadow.CommonUI.ViewModels;

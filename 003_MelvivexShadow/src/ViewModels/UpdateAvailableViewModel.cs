@@ -10,7 +10,7 @@ namespace Melvivex.Shadow.ViewModels {
     using CommonUI.ViewModels;
     using CommonUI.Wpf;
     using Castle.Core;
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
     using log4net;
     using OAuth;

@@ -1,7 +1,7 @@
 namespace Melvivex.Shadow.ViewModels {
     using BusEvents;
     using CommonUI.ViewModels;
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
     using Properties;
 

@@ -1,6 +1,6 @@
 namespace Melvivex.Shadow.Views
 {
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
     using ViewModels;
 

@@ -4,7 +4,7 @@ using System.IO;
 using Castle.Core.Internal;
 using Melvivex.Extensions;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using System.Windows.Forms;
 using System.Windows.Input;

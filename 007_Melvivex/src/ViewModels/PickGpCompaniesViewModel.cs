@@ -4,7 +4,7 @@ using System.Linq;
 using Castle.Core.Internal;
 using Melvivex.Extensions;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Adapter.DynamicsGP.Properties;
 using Melvivex.Shadow.Adapter.GP.ViewModels;

@@ -1,6 +1,6 @@
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Core.Shadow.BusEvents.ViewModelEvents;
 using RalveVio.Core.CodeContracts;

@@ -1,6 +1,6 @@
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using ICommandGrid = Melvivex.Shadow.Core.Shadow.ViewModels.ICommandGrid;
 using Melvivex.Shadow.Core.Shadow.Services.Polling;

@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.ViewModels;

@@ -1,6 +1,6 @@
 using System.Windows.Input;
 using Castle.Core;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.CommonUI.ViewModels;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Melvivex.Shadow.Domain.Sync;
 using Melvivex.Shadow.Domain.Sync.Validators;
 using RalveVio.Core.CodeContracts;

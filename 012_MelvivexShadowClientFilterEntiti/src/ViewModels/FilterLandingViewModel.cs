@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 using System.Windows.Input;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Threading;
 using Melvivex.Shadow.Client.Common.ViewModels;
 using Melvivex.Shadow.Client.Integration.ViewModels;

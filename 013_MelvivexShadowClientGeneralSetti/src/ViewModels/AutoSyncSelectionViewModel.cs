@@ -5,7 +5,7 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Client.GeneralSettings.Messages;
 using Melvivex.Shadow.Client.Integration.Bus;

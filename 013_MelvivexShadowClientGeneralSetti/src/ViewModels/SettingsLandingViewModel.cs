@@ -3,7 +3,7 @@ namespace Melvivex.Shadow.Client.GeneralSettings.ViewModels
     using System;
     using System.Diagnostics;
     using System.Windows.Input;
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
     using Common.Messages;
     using Integration.Bus;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Client.Integration.Messages;
 using Melvivex.Shadow.Domain.Sync;

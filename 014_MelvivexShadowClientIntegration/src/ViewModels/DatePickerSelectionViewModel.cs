@@ -1,5 +1,5 @@
 using System;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Melvivex.Shadow.Client.Integration.Workflow;
 using Melvivex.Shadow.Core.Extensions;
 using Melvivex.Shadow.Domain.Sync;

@@ -6,7 +6,7 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels
     using System.Windows.Input;
 
     using GalaSoft.MvvmLight;
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
 
     using Melvivex.Shadow.Domain.Sync;
 

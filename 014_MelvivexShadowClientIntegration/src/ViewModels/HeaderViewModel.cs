@@ -4,7 +4,7 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels
     using System.Windows.Input;
 
     using GalaSoft.MvvmLight;
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
 
     using Melvivex.Shadow.Client.Integration.Workflow;

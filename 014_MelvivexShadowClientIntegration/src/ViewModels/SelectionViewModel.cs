@@ -5,7 +5,7 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels
     using System.Linq;
     using System.Windows.Input;
 
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
 
     using Melvivex.Shadow.Client.Common.ViewModels;
     using Melvivex.Shadow.Client.Integration.Workflow;

@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Melvivex.Shadow.Client.Common.ViewModels;
 using RalveVio.Core.CodeContracts;
 

@@ -1,6 +1,6 @@
 using System.Diagnostics;
 using System.Windows.Input;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Melvivex.Shadow.Client.Integration.ViewModels;
 using Melvivex.Shadow.Client.Integration.Workflow;
 using Melvivex.Shadow.Domain.Vp.Properties;

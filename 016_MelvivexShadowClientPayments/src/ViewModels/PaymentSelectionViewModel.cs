@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Input;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Melvivex.Shadow.Client.Common.ViewModels;
 using Melvivex.Shadow.Client.Integration.ViewModels;
 using Melvivex.Shadow.Client.Integration.Workflow;

@@ -13,7 +13,7 @@ namespace Melvivex.Shadow.ViewModels
     using Client.Integration.Workflow;
     using Domain.Sync;
     using GalaSoft.MvvmLight;
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
 
     using Messages;

@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Client.Common.Messages;
 
@@ -14,16 +14,18 @@ namespace Melvivex.Shadow.Client.Common.ViewModels
     public class QuickBooksConnectionFailureViewModel : ObservableObject
     {
         private readonly TaskCompletionSource<bool> _taskCompletionSource = new TaskCompletionSource<bool>();
+        private readonly IMessenger _messenger;
         private string _title;
         private string _message;
 
         public QuickBooksConnectionFailureViewModel(IMessenger messenger, string message)
         {
             _message = message;
+            _messenger = messenger;
             RetryCommand = new RelayCommand(() => _taskCompletionSource.TrySetResult(true));
             ChangeFileCommand = new RelayCommand(() =>
             {
-                messenger.Send(new RequestChangeFileMessage());
+                _messenger.Send(new RequestChangeFileMessage());
                 _taskCompletionSource.TrySetResult(false);
             });
         }

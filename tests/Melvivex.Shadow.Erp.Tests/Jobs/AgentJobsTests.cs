@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using GalaSoft.MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Threading;
 using log4net;
 using log4net.Config;
 using Melvivex.Shadow.Adapter.Shared.ViewModels.Settings;
@@ -46,6 +47,14 @@ namespace Melvivex.Shadow.Erp.Tests.Jobs
                 messenger.Register<PollingResultMessage>(this, x => { counts = x.Results; polled.Signal(); }, keepTargetAlive: true);
                 messenger.Register<CompletionMessage<IPayablesSyncPreviewPollingService, int>>(this, x => { payables = x.Context; polled.Signal(); }, keepTargetAlive: true);
                 messenger.Register<CompletionMessage<IReceivablesSyncPreviewPollingService, int>>(this, x => { receivables = x.Context; polled.Signal(); }, keepTargetAlive: true);
+                // As App and LoadShell do: the UI dispatcher and the shell's view model, whose handlers must outlive a
+                // collection. The user has put off the newer agent (the shell offers it in a dialog), and signs in again.
+                DispatcherHelper.Initialize();
+                var shell = sync.Container.Resolve<MainViewModel>();
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                sync.Container.Resolve<ISyncAgentContext>().SetIsRemindMeLaterSelected(true);
+                sync.SignIn();
 
                 sync.Container.Resolve<ISyncWorkflowManager>().Execute();
                 // The payables and receivables menus ask for their previews.
@@ -53,6 +62,8 @@ namespace Melvivex.Shadow.Erp.Tests.Jobs
                 messenger.Send(new SyncPreviewPollNowMessage(SyncOptionsEnum.AccountsReceivable));
 
                 Assert.True(polled.Wait(TimeSpan.FromSeconds(20)));
+                Assert.True(shell.ShowDashboardCommand.CanExecute(null));
+                Assert.Equal("Melvivex Sync Agent - Acme Supplies", shell.Title);
                 messenger.Send(new SwitchCompanyMessage());
                 Assert.Equal(new[] { 1, 3, 2 }, new[] { counts[typeof(GPVendor)], counts[typeof(GPPayable)], counts[typeof(GPReceivable)] });
                 Assert.Equal(6, counts.Values.Sum());

@@ -68,7 +68,7 @@ namespace Melvivex.Services
                 // Reached only if the creator or closer returns without throwing; an exception
                 // there leaves Wait below blocked.
                 completionSource.SetResult(null);
-            });
+            }, keepTargetAlive: true);
 
             _messenger.Send(yesNoMessage);
 

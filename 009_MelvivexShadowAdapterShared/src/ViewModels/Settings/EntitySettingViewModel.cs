@@ -51,10 +51,10 @@ namespace Melvivex.Shadow.Adapter.Shared.ViewModels.Settings
             _telemetryPublisher = telemetryPublisher;
             _editEmailResultMessageConverter = editEmailResultMessageConverter;
             _tradingPartnerFilterSettingsService = tradingPartnerFilterSettingsService;
-            RefreshCommand = new GalaSoft.MvvmLight.Command.RelayCommand(OnRefresh);
-            LoadedCommand = new GalaSoft.MvvmLight.Command.RelayCommand(OnLoaded);
-            SaveCommand = new GalaSoft.MvvmLight.Command.RelayCommand(SaveFilterSetting, CanSave);
-            EditEmailCommand = new GalaSoft.MvvmLight.Command.RelayCommand<string>(OnEditEmail);
+            RefreshCommand = new GalaSoft.MvvmLight.CommandWpf.RelayCommand(OnRefresh);
+            LoadedCommand = new GalaSoft.MvvmLight.CommandWpf.RelayCommand(OnLoaded);
+            SaveCommand = new GalaSoft.MvvmLight.CommandWpf.RelayCommand(SaveFilterSetting, CanSave);
+            EditEmailCommand = new GalaSoft.MvvmLight.CommandWpf.RelayCommand<string>(OnEditEmail);
         }
 
         public System.Windows.Input.ICommand SaveCommand { get; }

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Input;
 using FluentValidation.Results;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Melvivex.Shadow.Domain.Sync;
 using RalveVio.Core.CodeContracts;
 

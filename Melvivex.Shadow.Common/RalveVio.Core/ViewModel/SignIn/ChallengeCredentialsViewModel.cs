@@ -1,5 +1,5 @@
 using System.Linq;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace RalveVio.Core.ViewModel.SignIn
 {

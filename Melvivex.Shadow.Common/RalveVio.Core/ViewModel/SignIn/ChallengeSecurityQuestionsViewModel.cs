@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Melvivex.Api;
 
 namespace RalveVio.Core.ViewModel.SignIn

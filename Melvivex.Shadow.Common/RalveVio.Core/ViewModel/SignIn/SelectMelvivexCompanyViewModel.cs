@@ -1,5 +1,5 @@
 using System.Linq;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using RalveVio.Core.VpAuth;
 
 namespace RalveVio.Core.ViewModel.SignIn

@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace RalveVio.Core.ViewModel.SignIn
 {
@@ -9,12 +9,15 @@ namespace RalveVio.Core.ViewModel.SignIn
     /// </summary>
     public class TermsAndConditionsChangedViewModel : SignInViewModelBase<bool>
     {
+        private readonly Uri _syncServer;
+
         public TermsAndConditionsChangedViewModel(Uri syncServer)
         {
+            _syncServer = syncServer;
             AcceptCommand = new RelayCommand(() => Complete(true));
             CancelCommand = new RelayCommand(() => Complete(false));
             // Opens the web site, where the terms can be read, in the default browser.
-            ViewTermsCommand = new RelayCommand(() => Process.Start(syncServer.ToString()));
+            ViewTermsCommand = new RelayCommand(() => Process.Start(_syncServer.ToString()));
         }
 
         public RelayCommand AcceptCommand { get; private set; }

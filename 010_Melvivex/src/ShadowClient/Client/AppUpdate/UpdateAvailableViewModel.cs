@@ -1,7 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using Microsoft.Win32;
 using System.Windows.Input;
 using Melvivex.Shadow.Client.Common.Wpf;
@@ -73,7 +73,6 @@ namespace Melvivex.ShadowClient.Client.AppUpdate
                 {
                     _selection = value;
                     RaisePropertyChanged(() => Selection);
-                    ((RelayCommand)ContinueCommand).RaiseCanExecuteChanged();
                 }
             }
         }

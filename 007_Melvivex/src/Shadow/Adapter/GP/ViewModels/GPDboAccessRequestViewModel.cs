@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Input;
 using Castle.Core;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Adapter.DynamicsGP.Properties;
 using Melvivex.Shadow.CommonUI.ViewModels;

@@ -15,7 +15,7 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
     using Dynamics;
     using Dynamics.Repositories;
     using Dynamics.Utilities;
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
     using Melvivex.ContextData;
     using Melvivex.Logging;

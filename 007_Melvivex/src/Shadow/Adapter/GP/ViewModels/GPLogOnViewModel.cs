@@ -18,7 +18,7 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
     using Dynamics.Repositories;
     using Dynamics.Utilities;
     using Logging;
-    using GalaSoft.MvvmLight.Command;
+    using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
     using GalaSoft.MvvmLight.Threading;
     using Melvivex.ContextData;

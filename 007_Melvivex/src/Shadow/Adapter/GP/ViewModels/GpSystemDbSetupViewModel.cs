@@ -5,7 +5,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows.Input;
 using Castle.Core;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Adapter.DynamicsGP.Properties;
 using Melvivex.Shadow.Core.Shadow.BusEvents;

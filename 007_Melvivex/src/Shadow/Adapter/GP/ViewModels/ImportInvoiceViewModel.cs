@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using RalveVio.Core.CodeContracts;
 using Melvivex.Shadow.Core.Shadow.DataInterface;
 using Melvivex.Shadow.Core;

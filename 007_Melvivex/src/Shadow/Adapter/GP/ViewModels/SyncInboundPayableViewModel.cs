@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Input;
 using Castle.Core;
 using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Melvivex.Shadow.Adapter.Shared.Services;
 using Melvivex.Shadow.BusEvents;
@@ -96,7 +96,7 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
                     {
                         MessengerInstance.Send(new InvokeViewModelMessage(obj.NewViewModel));
                     }
-                });
+                }, keepTargetAlive: true);
                 MessengerInstance.Send(msg);
             }
             else
