@@ -234,7 +234,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                 Phone = string.IsNullOrEmpty(customer.Phone) ? parentCustomer.Phone : customer.Phone,
                 CompanyName = parentCustomer.CompanyName,
                 BillAddress =
-                    string.IsNullOrEmpty(customer.BillAddress.Address1)
+                    string.IsNullOrEmpty(customer.BillAddress?.Address1)
                         ? parentCustomer.BillAddress
                         : customer.BillAddress,
                 Name = parentCustomer.Name,

@@ -99,9 +99,11 @@ namespace ShadowQb.Tests.Jobs
             {
                 var suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
                 var qbCustomer = new CustomerRepository(job.Qb, Messenger.Default).Add(new CustomerAdd { Name = "Harbour Cafe " + suffix, Email = "cafe@harbour.example", BillAddress = new Melvivex.Shadow.Domain.Qb.XmlSchema.Address() });
+                // A job of the customer with no bill address of its own, which QuickBooks leaves out: its invoice goes up under the customer.
+                var qbJob = job.QbXml("<CustomerAddRq><CustomerAdd><Name>Harbour Kiosk " + suffix + "</Name><ParentRef><ListID>" + qbCustomer.ListId + "</ListID></ParentRef></CustomerAdd></CustomerAddRq>");
                 job.QbXml("<ItemServiceAddRq><ItemServiceAdd><Name>Coffee</Name></ItemServiceAdd></ItemServiceAddRq>");
-                foreach (var number in new[] { "Q1-" + suffix, "Q2-" + suffix })
-                    job.QbXml("<InvoiceAddRq><InvoiceAdd><CustomerRef><ListID>" + qbCustomer.ListId + "</ListID></CustomerRef><TxnDate>" + DateTime.Today.ToString("yyyy-MM-dd") + "</TxnDate><RefNumber>" + number + "</RefNumber><DueDate>" + DateTime.Today.AddDays(30).ToString("yyyy-MM-dd") + "</DueDate>"
+                foreach (var (number, customerId) in new[] { ("Q1-" + suffix, qbCustomer.ListId), ("Q2-" + suffix, qbJob) })
+                    job.QbXml("<InvoiceAddRq><InvoiceAdd><CustomerRef><ListID>" + customerId + "</ListID></CustomerRef><TxnDate>" + DateTime.Today.ToString("yyyy-MM-dd") + "</TxnDate><RefNumber>" + number + "</RefNumber><DueDate>" + DateTime.Today.AddDays(30).ToString("yyyy-MM-dd") + "</DueDate>"
                         + "<InvoiceLineAdd><ItemRef><FullName>Coffee</FullName></ItemRef><Desc>Beans</Desc><Quantity>4</Quantity><Rate>12.50</Rate><Amount>50.00</Amount></InvoiceLineAdd></InvoiceAdd></InvoiceAddRq>");
 
                 var run = job.Run(SyncType.UploadInvoices);
