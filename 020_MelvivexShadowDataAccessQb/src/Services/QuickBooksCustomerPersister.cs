@@ -78,6 +78,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
             var melvivexAddedCustomer = Mapper.Map<Customer>(qbCustomerRet);
 
             _customerLinkingService.LinkEntity(melvivexCustomer, melvivexAddedCustomer);
+            melvivexCustomer.LinkStatus = LinkStatus.Linked;
 
             return melvivexAddedCustomer;
         }

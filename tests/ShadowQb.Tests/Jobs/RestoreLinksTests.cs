@@ -54,16 +54,18 @@ namespace ShadowQb.Tests.Jobs
                 var relink = job.Shown<RelinkCustomersViewModel>();
                 var row = relink.UnlinkedEntities.Single(u => u.UnlinkedEntity.Id == web.Id);
                 row.AssignedEntity = row.AvailableEntities.Single(a => a.Entity == null && a.DisplayName == "Add Customer");
-                Finish(job, relink);
+                var results = Finish(job, relink);
 
                 var added = new CustomerRepository(job.Qb, GalaSoft.MvvmLight.Messaging.Messenger.Default).GetAllCustomers().Where(c => c.Name == name).ToArray();
                 Assert.Single(added);
                 Assert.Equal(added[0].ListId, job.Container.Resolve<IMelvivexCustomerProvider>().GetEntities().Single(c => c.Id == web.Id).ClientReferenceId);
+                // The results screen reports it as linked.
+                Assert.Equal(LinkStatus.Linked, results.Items.Single(i => i.Id == web.Id).LinkStatus);
             }
         }
 
-        /// <summary>Confirms the pairing, passes the screen that offers QuickBooks entries to the web unchanged, and closes the results.</summary>
-        private static void Finish<T>(Job job, LinkEntitiesViewModel<T, T> relink) where T : TradingPartner
+        /// <summary>Confirms the pairing, passes the screen that offers QuickBooks entries to the web unchanged, and closes and returns the results.</summary>
+        private static ConfirmationViewModel Finish<T>(Job job, LinkEntitiesViewModel<T, T> relink) where T : TradingPartner
         {
             job.Click(relink.CompleteCommand);
             for (var until = DateTime.UtcNow.AddSeconds(30); DateTime.UtcNow < until; System.Threading.Thread.Sleep(20))
@@ -71,8 +73,8 @@ namespace ShadowQb.Tests.Jobs
                 var shown = job.Shown<GalaSoft.MvvmLight.ObservableObject>();
                 if (shown is ConfirmationViewModel || (shown is LinkEntitiesViewModel<T, T> && shown != relink) || shown is EmptySourceViewModel)
                     job.Click((System.Windows.Input.ICommand)shown.GetType().GetProperty("CompleteCommand").GetValue(shown));
-                if (shown is ConfirmationViewModel)
-                    return;
+                if (shown is ConfirmationViewModel confirmation)
+                    return confirmation;
             }
 
             throw new TimeoutException("the results of restore links were not shown");
