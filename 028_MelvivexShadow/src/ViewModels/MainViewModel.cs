@@ -77,7 +77,7 @@ namespace Melvivex.Shadow.ViewModels
             messengerInstance.Register<ShutdownRequestMessage>(this, HandleShutdownRequest);
             // Once the window is handed a newer view model (each hub sends its own), this one stops
             // handling the window's requests, which would otherwise run once per view model.
-            messengerInstance.Register<MainViewModel>(this, other => { if (other != this) messengerInstance.Unregister(this); });
+            messengerInstance.Register<MainViewModel>(this, other => { if (other != this) _messengerInstance.Unregister(this); });
         }
 
         /// <summary>
