@@ -6,8 +6,10 @@ using Castle.MicroKernel.Registration;
 using Castle.Windsor;
 using DORSANO.Sync.Contracts;
 using GalaSoft.MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Threading;
 using Melvivex.ContextData;
 using Melvivex.Shadow.BusEvents;
+using Melvivex.Shadow.CommonUI.ViewModels;
 using Melvivex.Shadow.Core.Services;
 using Melvivex.Shadow.Core.Shadow.BusEvents;
 using Melvivex.Shadow.Core.Shadow.DataContract;
@@ -150,6 +152,10 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
         {
             Container.Dispose();
             Messenger.Reset();
+            // The process-wide UI state a test's shell view model takes over (it is the window's) goes with the agent.
+            NotificationManager.Instance = null;
+            HelpMenuManager.Instance = null;
+            DispatcherHelper.Reset();
         }
 
         private void PlayTheShell()
