@@ -427,6 +427,11 @@ namespace Melvivex.Shadow.ViewModels
             get { return !_vpLogOnManager.IsChangingCompanies && _vpSession.IsSwitchCompaniesAvailable; }
         }
 
+        public override string ConfirmExitMessage
+        {
+            get { return Resources.ConfirmExit; }
+        }
+
         #region Commands
         public ICommand ExitCommand { get; private set; }
         public ICommand SwitchCompanyCommand { get; private set; }
