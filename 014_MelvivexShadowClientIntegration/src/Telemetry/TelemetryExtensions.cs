@@ -28,7 +28,7 @@ namespace Melvivex.Shadow.Client.Integration.Telemetry
             TelemetrySyncDirection? direction = null) 
             where T : Exception
         {
-            var message = new ErrorTelemetryMessage<T>(ex) { Direction = direction };
+            var message = new ErrorTelemetryMessage<Exception>(ex) { Direction = direction };
             FillErrorTelemetryMessage(message);
             Messenger.Default.Send(message);
         }
@@ -40,7 +40,7 @@ namespace Melvivex.Shadow.Client.Integration.Telemetry
             where T : Exception
             where TItem : ITelemeterizable
         {
-            var message = new ItemErrorTelemetryMessage<T, TItem>(ex, item) { Direction = direction };
+            var message = new ItemErrorTelemetryMessage<Exception, ITelemeterizable>(ex, item) { Direction = direction };
             FillErrorTelemetryMessage(message);
             Messenger.Default.Send(message);
         }
@@ -52,7 +52,7 @@ namespace Melvivex.Shadow.Client.Integration.Telemetry
             where T : Exception
             where TItemList : IEnumerable<ITelemeterizable>
         {
-            var message = new ItemsErrorTelemetryMessage<T, TItemList>(ex, items) { Direction = direction };
+            var message = new ItemsErrorTelemetryMessage<Exception, IEnumerable<ITelemeterizable>>(ex, items) { Direction = direction };
             FillErrorTelemetryMessage(message);
             Messenger.Default.Send(message);
         }

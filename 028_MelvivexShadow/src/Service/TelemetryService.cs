@@ -39,7 +39,6 @@ namespace Melvivex.Shadow.Service
             Messenger.Default.Register<ErrorTelemetryMessage<Exception>>(this, LogError);
             // Each closed generic type needs its own registration, because the messenger matches
             // on the exact message type.
-            Messenger.Default.Register<ErrorTelemetryMessage<Domain.Sync.Exceptions.ErrorCodedExceptions.UnhandledViewException>>(this, LogError);
             Messenger.Default.Register<ItemErrorTelemetryMessage<Exception, ITelemeterizable>>(this, LogError);
             Messenger.Default.Register<ItemsErrorTelemetryMessage<Exception, System.Collections.Generic.IEnumerable<ITelemeterizable>>>(this, LogError);
 

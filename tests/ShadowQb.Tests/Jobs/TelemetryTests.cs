@@ -7,6 +7,9 @@ using log4net;
 using log4net.Config;
 using Melvivex.Shadow;
 using Melvivex.Shadow.Client.Integration.Bus;
+using Melvivex.Shadow.Client.Integration.Telemetry;
+using Melvivex.Shadow.Domain.Sync;
+using Melvivex.Shadow.Domain.Sync.Exceptions.ErrorCodedExceptions;
 using Melvivex.Shadow.Service;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -34,18 +37,36 @@ namespace ShadowQb.Tests.Jobs
                 // As SelectBillsDownController reports the bills it offers.
                 start.Container.Resolve<IMessenger>().Send(new SingleValueTelemetryMessage(new { BillsValid = 2, BillsInvalid = 1 }) { Name = "BillsDownAvailable" });
 
-                string posted = null;
-                for (var until = DateTime.UtcNow.AddSeconds(10); posted == null && DateTime.UtcNow < until; Thread.Sleep(20))
-                    posted = Start.Server.Telemetry.Skip(sent).FirstOrDefault(b => b.Contains("BillsDownAvailable"));
-                Assert.NotNull(posted);
-                var body = JObject.Parse(posted)["Body"];
+                var body = Posted(sent, "BillsDownAvailable");
                 Assert.Equal("BI", (string)body["Stream"]);
                 Assert.Equal(2, (int?)body["Data"]["Value"]?["BillsValid"]);
+
+                // As PullBillsDownController reports a bill that fails to come down, and as
+                // UnhandledExceptionViewModel reports an unexpected job failure: each with its data.
+                new InvalidOperationException("Vendor not found").LogException(new Bill { InvoiceNumber = "B-17" }, TelemetrySyncDirection.Down);
+                body = Posted(sent, "Vendor not found");
+                Assert.Equal("Dev", (string)body["Stream"]);
+                Assert.Equal("Vendor not found", (string)body["Data"]["ExceptionName"]);
+                Assert.Equal("B-17", (string)body["Data"]["ItemInformation"]?["InvoiceNumber"]);
+                new UnhandledViewException("Job failed", new InvalidOperationException("Job failed")).LogException();
+                body = Posted(sent, "Job failed");
+                Assert.Equal("Dev", (string)body["Stream"]);
+                Assert.Equal("Job failed", (string)body["Data"]["ExceptionName"]);
+                Assert.False(string.IsNullOrEmpty((string)body["Data"]["ErrorCode"]));
             }
             finally
             {
                 LogManager.ResetConfiguration();
             }
+        }
+
+        private static JToken Posted(int sent, string text)
+        {
+            string posted = null;
+            for (var until = DateTime.UtcNow.AddSeconds(10); posted == null && DateTime.UtcNow < until; Thread.Sleep(20))
+                posted = Start.Server.Telemetry.Skip(sent).FirstOrDefault(b => b.Contains(text));
+            Assert.NotNull(posted);
+            return JObject.Parse(posted)["Body"];
         }
     }
 }
