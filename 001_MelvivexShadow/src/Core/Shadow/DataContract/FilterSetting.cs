@@ -29,7 +29,7 @@ namespace Melvivex.Shadow.Core.Shadow.DataContract
         };
 
         [IgnoreDataMember]
-        const bool DefaultDefaultSettingValue = false;
+        const bool DefaultDefaultSettingValue = true;
 
         public virtual int Id { get; set; }
 
