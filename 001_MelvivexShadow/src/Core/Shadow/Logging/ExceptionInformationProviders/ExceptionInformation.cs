@@ -33,9 +33,14 @@ namespace Melvivex.Shadow.Core.Shadow.Logging.ExceptionInformationProviders
 
         public override int GetHashCode()
         {
-            // The hash code is per instance, so two equal instances usually hash differently and
-            // will not match each other as dictionary or set keys.
-            return base.GetHashCode();
+            // The hash code uses the read-only fields, so equal instances hash alike.
+            unchecked
+            {
+                var hash = 17;
+                hash = (hash * 31) + (this.ErrorCode?.GetHashCode() ?? 0);
+                hash = (hash * 31) + (this.Name?.GetHashCode() ?? 0);
+                return hash;
+            }
         }
     }
 }
