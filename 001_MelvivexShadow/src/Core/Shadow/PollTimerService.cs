@@ -77,6 +77,7 @@ namespace Melvivex.Shadow.Core.Shadow
             {
                 // Detach from the replaced timer so only the newest timer calls the client.
                 _timer.Elapsed -= TimerOnElapsed;
+                _timer.Dispose();
             }
 
             // A fresh timer waits the full interval from now, so each reset postpones the next
