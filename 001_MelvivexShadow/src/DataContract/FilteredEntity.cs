@@ -12,7 +12,7 @@ namespace Melvivex.Shadow.DataContract
 
         public string Email
         {
-            get { return this._email; }
+            get { return this._email ?? string.Empty; }
 
             // Null becomes empty, so Email is never null and Clone can copy it.
             set { this._email = value ?? string.Empty; }
