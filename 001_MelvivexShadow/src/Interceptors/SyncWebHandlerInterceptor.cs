@@ -52,6 +52,11 @@ namespace Melvivex.Shadow.Interceptors
 
                         needBreak = true;
                     }
+
+                    if (needBreak)
+                    {
+                        webResponse.Close();
+                    }
                 }
 
                 if (!needBreak)
