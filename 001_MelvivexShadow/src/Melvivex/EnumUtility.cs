@@ -74,7 +74,7 @@ namespace Melvivex
             // can be null.
             FieldInfo fieldInfo = value.GetType().GetField(value.ToString());   
 
-            if (Attribute.GetCustomAttribute(fieldInfo, typeof(DescriptionAttribute)) is DescriptionAttribute attribute)
+            if (fieldInfo != null && Attribute.GetCustomAttribute(fieldInfo, typeof(DescriptionAttribute)) is DescriptionAttribute attribute)
             {
                 return attribute.Description;
             }
