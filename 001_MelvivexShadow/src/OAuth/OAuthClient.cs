@@ -256,6 +256,7 @@ namespace Melvivex.Shadow.OAuth
                     // On 401 the session is thrown away and a new request token is started, so the
                     // next attempt can wait on it.
                     _clientAuth = null;
+                    _hasSession = false;
                     AuthenticateClientAsync();
                     return UserAuthenticationResult.Failure("SessionExpired");
                 }
@@ -422,11 +423,11 @@ namespace Melvivex.Shadow.OAuth
             // The redirects are followed, and the verifier is read from the final URL's query.
             var response = request.GetResponse();
 
-            // Closing the response releases the connection; only its final URI is needed
-            // afterwards.
-            response.Close();
-
             var oauthParameters = HttpUtility.ParseQueryString(response.ResponseUri.Query);
+
+            // Closing the response releases the connection; its final URI has already been
+            // read.
+            response.Close();
 
             _verifier = oauthParameters["oauth_verifier"];
         }
