@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -163,17 +164,17 @@ namespace DORSANO.Sync.Contracts.Hashing
             {
                 // Enums are written as their number, so renaming a member keeps the hash but
                 // renumbering it changes it.
-                textWriter.Write((int)o);
+                textWriter.Write(((Enum)o).ToString("D"));
                 return;
             }
-            textWriter.Write( o.ToString( ) );
+            textWriter.Write( Convert.ToString( o, CultureInfo.InvariantCulture ) );
         }
 
         private static void SerializeDecimal( TextWriter textWriter, object o )
         {
             var value = (decimal) o;
             //http://msdn.microsoft.com/en-us/library/0c899ak8.aspx#RFormatString
-            textWriter.Write( value.ToString( "G29" ) );
+            textWriter.Write( value.ToString( "G29", CultureInfo.InvariantCulture ) );
         }
 
         private static void SerializeString( TextWriter textWriter, object o )
