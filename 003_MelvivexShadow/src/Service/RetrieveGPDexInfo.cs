@@ -65,8 +65,15 @@ namespace Melvivex.Shadow.Service
 
             var fileKeyValuePairs = fileContent.ToDictionary(l => l.Groups["Key"].Value, l => l.Groups["Value"].Value);
 
-            SqlLastUser = fileKeyValuePairs["SQLLastUser"];
-            LastSqlDataSource = fileKeyValuePairs["SQLLastDataSource"];
+            if (fileKeyValuePairs.ContainsKey("SQLLastUser"))
+            {
+                SqlLastUser = fileKeyValuePairs["SQLLastUser"];
+            }
+
+            if (fileKeyValuePairs.ContainsKey("SQLLastDataSource"))
+            {
+                LastSqlDataSource = fileKeyValuePairs["SQLLastDataSource"];
+            }
 
             return true;
         }
