@@ -73,8 +73,9 @@ namespace Melvivex.Shadow
             container.Register(Classes.FromThisAssembly().InSameNamespaceAs<ApplicationCloser>().WithServiceDefaultInterfaces());
             container.Register(Types.FromThisAssembly().BasedOn<Window>().LifestyleTransient());
             // Every view model is a singleton resolvable by interface and by its own type; the two
-            // excluded types are left out of this scan.
-            container.Register(assemblyFilter.BasedOn<IViewModel>().Unless(x => x == typeof(IDboAccessRequestViewModel)).Unless(x => x == typeof(IBackupERPDbViewModel)).WithServiceDefaultInterfaces().WithServiceSelf().LifestyleSingleton());
+            // excluded types are transient, so each request waits on a new answer of the user's.
+            container.Register(assemblyFilter.BasedOn<IViewModel>().Unless(x => typeof(IDboAccessRequestViewModel).IsAssignableFrom(x)).Unless(x => typeof(IBackupERPDbViewModel).IsAssignableFrom(x)).WithServiceDefaultInterfaces().WithServiceSelf().LifestyleSingleton());
+            container.Register(assemblyFilter.BasedOn<IViewModel>().If(x => typeof(IDboAccessRequestViewModel).IsAssignableFrom(x) || typeof(IBackupERPDbViewModel).IsAssignableFrom(x)).WithServiceDefaultInterfaces().WithServiceSelf().LifestyleTransient());
 
             container.Register(Component.For<IAgentDownloaderFactory>().AsFactory());
             // SqlVPDatabaseService is left out of this namespace scan, and FileReader, registered transient below.

@@ -32,10 +32,10 @@ namespace Melvivex.Shadow.Erp.Tests.Database
         }
 
         /// <summary>
-        /// The user: asked for database owner access, gives it; asked to confirm a backup, ticks the box and
-        /// creates; asked to update the database objects, answers yes.
+        /// The user: asked for database owner access, gives it (or, at the given ask, goes back); asked to confirm
+        /// a backup, ticks the box and creates; asked to update the database objects, answers yes.
         /// </summary>
-        private GpSync Agent()
+        private GpSync Agent(int ownerAccessRefusedAt = 0)
         {
             var agent = new GpSync(signIn: false, vpSql: _repository);
             _repository.Shared = agent.Container.Resolve<ISharedSqlQueryProvider>();
@@ -49,6 +49,11 @@ namespace Melvivex.Shadow.Erp.Tests.Database
                 if (m.ViewModel is GPDboAccessRequestViewModel access)
                 {
                     _log.Add("owner access asked");
+                    if (_log.Count(x => x == "owner access asked") == ownerAccessRefusedAt)
+                    {
+                        access.PreviousCommand.Execute(null);
+                        return;
+                    }
                     access.AdminUserId = "sa";
                     access.AdminPassword = "Secret3";
                     access.NextCommand.Execute(null);
@@ -78,6 +83,17 @@ namespace Melvivex.Shadow.Erp.Tests.Database
                 // The owner's credentials were those the user gave.
                 Assert.Equal("sa", agent.Container.Resolve<IGPConnectionContextData>().AdminUser);
             }
+        }
+
+        [Fact]
+        public void Owner_access_refused_when_asked_again_stops_the_install_before_the_access_is_granted()
+        {
+            using (var agent = Agent(ownerAccessRefusedAt: 2))
+            {
+                Assert.Throws<OperationCanceledException>(() => agent.Container.Resolve<IVPDbInstallManager>().Execute());
+            }
+
+            Assert.Equal(new[] { "owner access asked", "backup confirmed", "schema", "role", "owner access asked" }, _log);
         }
 
         [Fact]
