@@ -298,23 +298,24 @@ namespace Melvivex.OAuth
 				return parameter;
 			}
 
-			// The capacity covers the worst case, where every character becomes three ("%XX").
+			// The initial capacity covers the case where every character becomes three ("%XX").
 			var builder = new StringBuilder(parameter.Length * 3);
 			var unreservedChars = "-_.~".ToCharArray();
 
-			foreach (char symbol in parameter)
+			foreach (byte symbolByte in Encoding.UTF8.GetBytes(parameter))
 			{
-				// Char.IsLetterOrDigit is true for non-ASCII letters as well, so those characters
-				// pass through unencoded.
-				if (Char.IsLetterOrDigit(symbol) || unreservedChars.Contains(symbol))
+				char symbol = (char) symbolByte;
+
+				// Only ASCII letters and digits pass through unencoded.
+				if ((symbol < 0x80 && Char.IsLetterOrDigit(symbol)) || unreservedChars.Contains(symbol))
 				{
 					builder.Append(symbol);
 				}
 				else
 				{
-					// The UTF-16 code unit is written in hex. For example, a space becomes "%20"
+					// Each UTF-8 byte is written in hex. For example, a space becomes "%20"
 					// and "&" becomes "%26".
-					builder.AppendFormat(CultureInfo.InvariantCulture, "%{0:X2}", (int) symbol);
+					builder.AppendFormat(CultureInfo.InvariantCulture, "%{0:X2}", (int) symbolByte);
 				}
 			}
 
