@@ -36,8 +36,8 @@ namespace Melvivex.OAuth
                 throw new ArgumentNullException("tokenSecret");
             }
 
-            // The result is the two secrets joined by "&". For example, "abc" and "" give "abc&".
-            return string.Format("{0}&{1}", consumerSecret, tokenSecret);
+            // The result is the two percent-encoded secrets joined by "&". For example, "abc" and "" give "abc&".
+            return string.Format("{0}&{1}", Uri.EscapeDataString(consumerSecret), Uri.EscapeDataString(tokenSecret));
         }
 
         /// <summary>
