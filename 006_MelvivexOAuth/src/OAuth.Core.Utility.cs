@@ -166,19 +166,18 @@ namespace Melvivex.OAuth
         return parameter;
       }
       var result = new StringBuilder(parameter.Length * 3);
-      foreach (var c in parameter)
+      foreach (var b in Encoding.UTF8.GetBytes(parameter))
       {
-        // char.IsLetterOrDigit also accepts non-ASCII letters and digits, so those pass through
-        // unencoded.
-        if (char.IsLetterOrDigit(c) || "-_.~".ToCharArray().Contains(c))
+        var c = (char)b;
+        // Only ASCII letters, digits and "-_.~" pass through unencoded.
+        if ((c >= 'A' && c <= 'Z') || (c >= 'a' && c <= 'z') || (c >= '0' && c <= '9') || "-_.~".ToCharArray().Contains(c))
         {
           result.Append(c);
         }
         else
         {
-          // Each char is written as its UTF-16 code value, e.g. ' ' gives "%20"; a char above 0xFF
-          // gives four hex digits, e.g. "%20AC".
-          result.AppendFormat("%{0:X2}", (int)c);
+          // Each UTF-8 byte is written as two hex digits, e.g. ' ' gives "%20".
+          result.AppendFormat("%{0:X2}", (int)b);
         }
       }
       return result.ToString();
