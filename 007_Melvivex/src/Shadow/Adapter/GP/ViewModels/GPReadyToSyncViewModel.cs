@@ -358,6 +358,12 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
 						TotalEligibleRecords += summaryInfo.NoOfRecords;
 						syncRow.Enabled = summaryInfo.Enabled;
 					}
+					else
+					{
+						syncRow.IsSuccess = false;
+						syncRow.NoOfRecords = 0;
+						syncRow.Total = 0.0m;
+					}
 					// A row is marked updated even on a failed result, so a failure also uses up
 					// that row's one update until ResetEligibleRecordCount clears the flag.
 					syncRow.IsUpdated = true;
