@@ -294,8 +294,8 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
 
         private void SetSyncResultStatuses()
         {
-            // Order matters. This must be assigned before the notifying setters below, since their
-            // change events are what make bindings re-read the header.
+            // Order matters. This must be assigned before the header notification below, since
+            // that change event is what makes bindings re-read the header.
             HasNeverSynced = _syncResultsMetadata.IsNullOrEmpty();
             string[] exceptionStrings = { "failed", "error", "exception" };
             // The match is case-sensitive substring matching on the status text. For example,
@@ -304,6 +304,7 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
             // All() is true on an empty list. That case is already caught by HasNeverSynced, which
             // the caller checks first.
             IsSyncFinished = _syncResultsMetadata.All(x => x.IsCompleted);
+            RaisePropertyChanged(() => SyncFinishedHeaderText);
         }
 
         [SuppressMessage("Microsoft.Globalization", "CA1308:NormalizeStringsToUppercase")]
