@@ -192,6 +192,8 @@ namespace Melvivex.Shadow.Adapter.GP.ViewModels
             _telemetryPublisher.PublishSingleValueTelemetryMessage("InvoicesFromVendorsImportLoaded", telemetryMessage);
 
             // These registrations run on every load, including the reload after Submit.
+            MessengerInstance.Unregister<InboundOpenPayableRemoved>(this);
+            MessengerInstance.Unregister<InboundOpenPayablePdfViewed>(this);
             MessengerInstance.Register<InboundOpenPayableRemoved>(this, RemoveItem);
             MessengerInstance.Register<InboundOpenPayablePdfViewed>(this, ViewPdf);
         }
