@@ -84,8 +84,7 @@ namespace Melvivex.Shadow.Dynamics.Domain
         public virtual DateTime CreatedDate { get; set; }
 
         /// <summary>
-        /// Equality uses Id alone even though the mapped key also includes CheckDexRowId, so two
-        /// rows with the same Id and different CheckDexRowId compare equal.
+        /// Equality uses both parts of the mapped key, Id and CheckDexRowId.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -96,15 +95,15 @@ namespace Melvivex.Shadow.Dynamics.Domain
             if (obj is GPPaymentCommand)
             {
                 var compareTo = obj as GPPaymentCommand;
-                return Id == compareTo.Id;
+                return Id == compareTo.Id && CheckDexRowId == compareTo.CheckDexRowId;
             }
             return false;
         }
 
         public override int GetHashCode()
         {
-            // The id itself serves as the hash, consistent with Equals comparing Id only.
-            return Id;
+            // Both key parts feed the hash, consistent with Equals.
+            return unchecked((Id * 397) ^ CheckDexRowId);
         }
 
 
@@ -141,7 +140,7 @@ namespace Melvivex.Shadow.Dynamics.Domain
                 Map(x => x.CheckDate);
                 Map(x => x.CurrencyCode);
                 Map(x => x.CheckAmount);
-                Map(x => x.CheckDexRowId);
+                Map(x => x.CheckDexRowId).Not.Insert().Not.Update();
                 Map(x => x.CheckComment);
                 Map(x => x.AppliedToVoucherNumber);
                 Map(x => x.AppliedToDocumentNumber);
