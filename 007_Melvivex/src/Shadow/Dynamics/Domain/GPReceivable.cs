@@ -128,9 +128,8 @@ namespace Melvivex.Shadow.Dynamics.Domain
         public virtual decimal LineTradeDiscountAmount { get; set; }
 
         /// <summary>
-        /// Equality looks only at Id, even though the mapping keys rows on Id, RefId and
-        /// CustomerRefId together. Two rows that differ only in RefId or CustomerRefId therefore
-        /// count as equal here.
+        /// Equality compares Id, RefId and CustomerRefId, matching the composite key in the
+        /// mapping. Two rows that differ in any of these parts count as different here.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -144,18 +143,26 @@ namespace Melvivex.Shadow.Dynamics.Domain
             if (obj is GPReceivable)
             {
                 var object2 = (GPReceivable)obj;
-                return this.Id == object2.Id;
+                return this.Id == object2.Id
+                    && string.Equals(this.RefId, object2.RefId)
+                    && string.Equals(this.CustomerRefId, object2.CustomerRefId);
             }
             return false;
         }
 
         /// <summary>
-        /// Hashes on Id alone to stay consistent with Equals. Changing Id after the object is
+        /// Hashes on Id, RefId and CustomerRefId to stay consistent with Equals. Changing Id after the object is
         /// placed in a hashed set or dictionary key leaves it unreachable.
         /// </summary>
         public override int GetHashCode()
         {
-            return this.Id;
+            unchecked
+            {
+                int hash = this.Id;
+                hash = hash * 31 + (this.RefId != null ? this.RefId.GetHashCode() : 0);
+                hash = hash * 31 + (this.CustomerRefId != null ? this.CustomerRefId.GetHashCode() : 0);
+                return hash;
+            }
         }
 
         /// <summary>
