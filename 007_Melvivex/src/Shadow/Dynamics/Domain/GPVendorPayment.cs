@@ -105,8 +105,8 @@ namespace Melvivex.Shadow.Dynamics.Domain
             Map(x => x.CreatedDate).CustomSqlType("datetime");
             // ModifiedDate and CreatedDate both map to the CreatedDate column. If a column is
             // mapped twice and both copies are writable, NHibernate can fail, or emit the column
-            // twice, on insert. A change to either property affects that one shared column.
-            Map(x => x.ModifiedDate).Column("CreatedDate").CustomSqlType("datetime");
+            // twice, on insert. Only CreatedDate writes that shared column; ModifiedDate is read-only.
+            Map(x => x.ModifiedDate).Column("CreatedDate").CustomSqlType("datetime").ReadOnly();
         }
     }
 }
