@@ -11,8 +11,7 @@ namespace Melvivex.Shadow.Dynamics.Domain
 
 
         /// <summary>
-        /// Equality uses only DexterityRowId, while the mapped key also includes ReferenceId; two
-        /// rows with the same DexterityRowId and different ReferenceId compare equal.
+        /// Equality uses both DexterityRowId and ReferenceId, matching the mapped two-part key.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -27,15 +26,15 @@ namespace Melvivex.Shadow.Dynamics.Domain
             }
 
             var info = obj as SyncResultWithDexterityRowIdInfo;
-            return info != null && DexterityRowId == info.DexterityRowId;
+            return info != null && DexterityRowId == info.DexterityRowId && ReferenceId == info.ReferenceId;
         }
 
         /// <summary>
-        /// Matches Equals: hash is the DexterityRowId alone, so equal objects give equal hashes.
+        /// Matches Equals: hash combines DexterityRowId and ReferenceId, so equal objects give equal hashes.
         /// </summary>
         public override int GetHashCode()
         {
-            return DexterityRowId;
+            unchecked { return (DexterityRowId * 397) ^ (ReferenceId != null ? ReferenceId.GetHashCode() : 0); }
         }
     }
 
