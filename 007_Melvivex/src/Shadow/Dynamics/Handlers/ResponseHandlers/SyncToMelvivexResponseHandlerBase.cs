@@ -133,7 +133,7 @@ namespace Melvivex.Shadow.Dynamics.Handlers.ResponseHandlers
 
                         // Several failed records for one refId merge into one summary with all
                         // messages, so SingleOrDefault below cannot find duplicates.
-                        var failedRecords = responseResults.Where(x => x.result == responseRecordsRecordResult.failed).GroupBy(x => x.refId).Select(x => new FailedRecordSummary { RefId = x.Key, Messages = x.SelectMany(y => y.messages).ToList() }).ToList();
+                        var failedRecords = responseResults.Where(x => x.result == responseRecordsRecordResult.failed).GroupBy(x => x.refId).Select(x => new FailedRecordSummary { RefId = x.Key, Messages = x.SelectMany(y => y.messages ?? new string[0]).ToList() }).ToList();
 
                         if (failedRecords.Any())
                         {
@@ -141,7 +141,13 @@ namespace Melvivex.Shadow.Dynamics.Handlers.ResponseHandlers
 
                             // Only queue rows from this sync request are marked failed; refIds
                             // with no such row get no result row.
-                            var failedIds = session.QueryOver<T2>().Where(x => x.SyncRequestId == syncRequestId).And(y => y.AccountingPackageId.IsIn(failedRecords.Select(z => z.RefId).ToList())).List();
+                            var failedRefIds = failedRecords.Select(z => z.RefId).ToList();
+                            var failedIds = new List<T2>();
+                            for (int i = 0; i < failedRefIds.Count; i += InClauseMax)
+                            {
+                                var failedIdChunk = failedRefIds.Skip(i).Take(InClauseMax).ToList();
+                                failedIds.AddRange(session.QueryOver<T2>().Where(x => x.SyncRequestId == syncRequestId).And(y => y.AccountingPackageId.IsIn(failedIdChunk)).List());
+                            }
 
                             foreach (var failedRecord in failedIds)
                             {
