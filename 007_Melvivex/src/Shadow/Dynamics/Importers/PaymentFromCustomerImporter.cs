@@ -170,6 +170,7 @@ namespace Melvivex.Shadow.Dynamics.Importers
                                                 PaymentAmount = x.Key.paymentAmount,
                                                 CurrencyCode = x.Key.currencyCode.TruncateWithEllipsis(4),
                                                 BankAccountName = x.Key.bankAccountName.TruncateWithEllipsis(50),
+                                                BankAccountRefId = x.Key.bankAccountRefId.TruncateWithEllipsis(20),
                                                 BankAccountNumber = x.Key.bankAccountNumberLastFour,
                                                 PaymentMethodType = x.Key.paymentMethodType.ToString(),
                                                 IsValidPayment = x.Value.IsValid,
