@@ -162,13 +162,15 @@ namespace Melvivex.Shadow.Dynamics.Processors
                             query.SetParameter("PaymentVoucherNumber", record.CheckVoucherNumber);
                             query.ExecuteUpdate();
                         }
-                        catch (SqlException ex)
+                        catch (Exception ex) when (ex is SqlException || ex is ADOException)
                         {
                             _telemetryPublisher.PublishErrorTelemetry("ProcessPaymentHistoryRecordSqlException", ex, "");
                             archive = false;
+                            result.IsSuccess = false;
+                            result.CheckErrorMessage = "Exception thrown inserting detail record: " + ex.Message;
                             // Applications failed, so the staged rows are archived with the SQL
                             // error and archiving as successful is skipped. The result object is
-                            // not marked failed here.
+                            // marked failed here.
                             ArchivePaymentHistoryRecord(record.SyncRequestId, payableChecks, SupportedSyncType, record.CheckNumber, false, ex.Message);
                         }
                     }
@@ -294,9 +296,9 @@ namespace Melvivex.Shadow.Dynamics.Processors
             if (hasFailedRecords)
             {
                 // The whole daily batch is created against the bank account of the first check
-                // group, even if that group has already failed. Other groups are not compared
+                // group that is still successful. Other groups are not compared
                 // against it.
-                var bankAccountId = inProcessCheckRecords.First().record.BankAccountId;
+                var bankAccountId = inProcessCheckRecords.First(x => x.result.IsSuccess).record.BankAccountId;
                 batchIsValid = _dynamicsGpRepository.CreateBatchHeaderRecordForPaymentHistory(batchName, bankAccountId);
             }
 
