@@ -364,9 +364,9 @@ namespace Melvivex.Shadow.Dynamics.Processors
 
             if (isSuccess)
             {
-                // The batch header takes the bank account of the first grouped payment, which may
-                // be a failed one, and that account is used for every payment in the batch.
-                var bankAccountRefId = paymentFromCustomerRecords.First().record.BankAccountRefId;
+                // The batch header takes the bank account of the first successful grouped payment,
+                // and that account is used for every payment in the batch.
+                var bankAccountRefId = paymentFromCustomerRecords.First(x => x.result.IsSuccess).record.BankAccountRefId;
                 batchCreated = _dynamicsGPRepository.CreateBatchHeaderRecordForPaymentsFromCustomer(batchName, bankAccountRefId);
             }
 
