@@ -27,9 +27,11 @@ namespace Melvivex.Shadow.Dynamics.Repositories
         private static string _gpSessionDbName = string.Empty;
         private static string _gpSessionUserId = string.Empty;
         private static string _gpSessionPassword = string.Empty;
+        private static string _gpSessionDsn = string.Empty;
         private static string _sqlSessionDbName = string.Empty;
         private static string _sqlSessionUserId = string.Empty;
         private static string _sqlSessionPassword = string.Empty;
+        private static string _sqlSessionDsn = string.Empty;
 
         /// <summary>
         /// Created once per process, so settings such as the timeout are read from this single
@@ -107,10 +109,9 @@ namespace Melvivex.Shadow.Dynamics.Repositories
         private static ISessionFactory GpConnectionSessionFactory(string systemSqlDsn, string dbName, string userId,
             string password)
         {
-            // Fast path: reuses the last factory when the database, user and password match. The
-            // DSN is not part of this check, so a change of server alone keeps the previous
-            // factory.
+            // Fast path: reuses the last factory when the DSN, database, user and password match.
             if (_gpConnectionSessionFactory == null ||
+                !string.Equals(_gpSessionDsn, systemSqlDsn) ||
                 !_gpSessionDbName.Equals(dbName) ||
                 !_gpSessionUserId.Equals(userId) ||
                 !_gpSessionPassword.Equals(password))
@@ -134,6 +135,7 @@ namespace Melvivex.Shadow.Dynamics.Repositories
                 _gpSessionDbName = dbName;
                 _gpSessionUserId = userId;
                 _gpSessionPassword = password;
+                _gpSessionDsn = systemSqlDsn;
             }
 
             return _gpConnectionSessionFactory;
@@ -143,7 +145,8 @@ namespace Melvivex.Shadow.Dynamics.Repositories
             string password)
         {
             if (_regularSqlSessionFactory == null || !_sqlSessionDbName.Equals(dbName) ||
-                !_sqlSessionUserId.Equals(userId) || !_sqlSessionPassword.Equals(password))
+                !_sqlSessionUserId.Equals(userId) || !_sqlSessionPassword.Equals(password) ||
+                !string.Equals(_sqlSessionDsn, systemSqlDsn))
             {
                 // The key stores the raw DSN, but the factory itself is built with the server name
                 // resolved from it.
@@ -158,6 +161,7 @@ namespace Melvivex.Shadow.Dynamics.Repositories
                 _sqlSessionDbName = dbName;
                 _sqlSessionUserId = userId;
                 _sqlSessionPassword = password;
+                _sqlSessionDsn = systemSqlDsn;
             }
             return _regularSqlSessionFactory;
         }
