@@ -522,6 +522,7 @@ namespace Melvivex.Shadow.Dynamics.Repositories
 
                 // No explicit transaction is opened here, unlike the user-setting upsert.
                 session.Save(dto);
+                session.Flush();
             }
         }
 
