@@ -85,8 +85,8 @@ namespace Melvivex.Shadow.Dynamics.SyncAdapters
             var syncTypeRequests = new List<GPSyncTypeRequest>();
 
             var size = _gpAccountingPackageContext.RequestChunkSize;
-            // size2 is decremented and reset but never read. Every AppendToRequest call is given
-            // the full size.
+            // size2 tracks the room left in the current chunk and is given to every
+            // AppendToRequest call.
             var size2 = size;
             
             //new chunk
@@ -127,7 +127,7 @@ namespace Melvivex.Shadow.Dynamics.SyncAdapters
                 while (true)
                 {
                     int numSynced;
-                    var stop = generator.AppendToRequest(currentChunk, syncTypeRequest.TypeRequest, position, size, out numSynced);
+                    var stop = generator.AppendToRequest(currentChunk, syncTypeRequest.TypeRequest, position, size2, out numSynced);
 
                     size2 -= numSynced;
 
