@@ -225,6 +225,11 @@ namespace Melvivex.ViewModels
                 _telemetryPublisher.PublishErrorTelemetry("ArchiveFileCreationException", ex, string.Empty);
                 return false;
             }
+            catch (IOException ex)
+            {
+                _telemetryPublisher.PublishErrorTelemetry("ArchiveFileCreationException", ex, string.Empty);
+                return false;
+            }
         }
     }
 }
