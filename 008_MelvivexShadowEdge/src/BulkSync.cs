@@ -219,6 +219,11 @@ namespace Melvivex.Shadow.Edge
                     _entityBaseRepository.UpdateWaitingImportEntitiesStatusById(session, importEntities.Customers.Select(x => x.Id).ToList(), syncLogId, InboundSyncStatus.Sent);
                 }
 
+                if (_syncCapabilities.CanSyncOpenReceivableDetail && importEntities.OpenReceivables.Any())
+                {
+                    _entityBaseRepository.UpdateWaitingImportEntitiesStatusById(session, importEntities.OpenReceivables.Select(x => x.Id).ToList(), syncLogId, InboundSyncStatus.Sent);
+                }
+
                 if (_syncCapabilities.CanSyncPayableUpdates && importEntities.PayableInvoiceUpdates.Any())
                 {
                     _entityBaseRepository.UpdateWaitingImportEntitiesStatusById(session, importEntities.PayableInvoiceUpdates.Select(x => x.Id).ToList(), syncLogId, InboundSyncStatus.Sent);
