@@ -187,14 +187,14 @@ namespace Melvivex.Shadow.Edge.Extensions
                 {
                     var openReceivableLineItems = new List<OpenReceivableDetail>();
 
-                    // Rows are scanned newest first and collection stops at the first row whose
-                    // LineTotalAmount is zero. Any older rows after that point are dropped even if
-                    // they carry non-zero amounts. Example: Ids 9, 8, 7 with line totals 5, 0, 3
-                    // give one line item, Id 9.
+                    // Rows are scanned newest first and any row whose LineTotalAmount is zero is
+                    // skipped. Older rows after it are still collected when they carry non-zero
+                    // amounts. Example: Ids 9, 8, 7 with line totals 5, 0, 3 give two line items,
+                    // Ids 9 and 7.
                     foreach (var x in openReceivable)
                     {
                         if (x.LineTotalAmount == 0)
-                            break;
+                            continue;
 
                         openReceivableLineItems.Add(x);
                     }
