@@ -39,7 +39,7 @@ namespace Melvivex.Shadow.Adapter.Shared.MelvivexDataAccess
         }
 
         /// <summary>
-        /// Fetches all payables for the last maxAge days, 100 days per request, and concatenates
+        /// Fetches all open payables for the last maxAge days, 100 days per request, and concatenates
         /// them in order.
         /// </summary>
         public VpResponse<IEnumerable<QueryPayablesResponseData>> ListOpenPayables(int maxAge)
@@ -52,7 +52,7 @@ namespace Melvivex.Shadow.Adapter.Shared.MelvivexDataAccess
                 // The format arguments are placed in the settings template by position: filter,
                 // start, end.
                 var uri = new Uri(Shadow.Core.Settings.Default.WebApiServer, new Uri(
-                    string.Format(Melvivex.Shadow.Adapter.Shared.Properties.Settings.Default.ListPayablesUri, PayableStatusFilter.All, startDate, endDate), UriKind.Relative));
+                    string.Format(Melvivex.Shadow.Adapter.Shared.Properties.Settings.Default.ListPayablesUri, PayableStatusFilter.AllOpen, startDate, endDate), UriKind.Relative));
 
                 HttpResponseMessage response = _session.Get(uri);
 
