@@ -34,7 +34,7 @@ namespace MelvivexServer
             Map("GET", "/payments/(?<id>[^/]+)", (r, m) => PaymentDetails(r, FindPayment(r, Id(m))));
             Map("POST", "/payment-history", (r, m) => PaymentHistory(r));
             Map("GET", "/receipts", (r, m) => ListReceipts(r));
-            Map("GET", "/receipts/(?<id>[^/]+)/remittance", (r, m) => ReceiptRemittance(Find(r, "receipts", Id(m), "Payment receipt")));
+            Map("GET", "/receipts/(?<id>[^/]+)/remittance", (r, m) => ReceiptRemittance(r, Find(r, "receipts", Id(m), "Payment receipt")));
             Map("GET", "/receipts/(?<id>[^/]+)", (r, m) => Without(Find(r, "receipts", Id(m), "Payment receipt"), "Remittance"));
             Map("POST", "/receipts/sync", (r, m) => SendReceipt(r));
             Map("GET", "/storage/(?<key>.+)", (r, m) => GetStored(r, Uri.UnescapeDataString(m.Groups["key"].Value)));
@@ -461,8 +461,10 @@ namespace MelvivexServer
             };
         }
 
-        private static object ReceiptRemittance(JObject receipt)
+        private static object ReceiptRemittance(Req r, JObject receipt)
         {
+            var page = Math.Max(1, Int(r.Query["page"], 1));
+            var size = Math.Max(1, Int(r.Query["pageSize"], 500));
             var items = (G(receipt, "Remittance") as JArray ?? new JArray()).OfType<JObject>().Select(x =>
             {
                 var item = (JObject)x.DeepClone();
@@ -470,7 +472,7 @@ namespace MelvivexServer
                     if (G(item, name) == null) Put(item, name, 0m);
                 return item;
             }).ToList();
-            return new JObject { ["Items"] = new JArray(items), ["TotalCount"] = items.Count, ["Page"] = 1, ["PageSize"] = items.Count };
+            return new JObject { ["Items"] = new JArray(items.Skip((page - 1) * size).Take(size)), ["TotalCount"] = items.Count, ["Page"] = page, ["PageSize"] = size };
         }
 
         /// <summary>Records a ReceivablesPaymentModel as a payment receipt of the customer, applied to the invoices it names.</summary>

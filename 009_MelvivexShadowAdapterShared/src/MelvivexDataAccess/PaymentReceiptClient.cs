@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Newtonsoft.Json;
 using Melvivex.Api;
@@ -43,10 +44,10 @@ namespace Melvivex.Shadow.Adapter.Shared.MelvivexDataAccess
                 int page = 1;
                 while (true)
                 {
-                    // Short date formatting follows the current culture and drops the time, so the
+                    // Short date formatting uses the invariant culture and drops the time, so the
                     // server's date parsing has to accept that format.
-                    string formattedFromDate = startDate.ToShortDateString();
-                    string formattedToDate = endDate.ToShortDateString();
+                    string formattedFromDate = startDate.ToString("d", CultureInfo.InvariantCulture);
+                    string formattedToDate = endDate.ToString("d", CultureInfo.InvariantCulture);
 
                     var uri = new Uri(Shadow.Core.Settings.Default.WebApiServer,  
                         new Uri(string.Format(Melvivex.Shadow.Adapter.Shared.Properties.Settings.Default.ListPaymentReceiptsUri,

@@ -213,7 +213,7 @@ namespace Melvivex.Shadow.DataAccess.Vp.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("/receipts/{0}/remittance")]
+        [global::System.Configuration.DefaultSettingValueAttribute("/receipts/{0}/remittance?page={1}&pageSize={2}")]
         public string GetPaymentReceiptRemittanceUri {
             get {
                 return ((string)(this["GetPaymentReceiptRemittanceUri"]));

@@ -8,6 +8,7 @@ using Melvivex.Shadow.Domain.Sync;
 using RalveVio.Core.Log;
 using RalveVio.Core.VpAuth;
 using Xunit;
+using VpModel = Melvivex.Shadow.Domain.Vp.DataModel;
 
 namespace Melvivex.Shadow.Qb.Tests.DataAccess.Vp
 {
@@ -67,6 +68,25 @@ namespace Melvivex.Shadow.Qb.Tests.DataAccess.Vp
 
             Assert.Equal(new[] { "Bills", "Payments" }, storage.Get<string[]>("RecentSyncTimes-" + _suffix));
             Assert.Null(storage.Get<string[]>("Unknown-" + _suffix));
+        }
+
+        [Fact]
+        public void A_receipt_remittance_longer_than_a_page_is_read_page_by_page_to_its_end()
+        {
+            var customer = new Customer { Name = "Corner Shop " + _suffix };
+            new MelvivexCustomerPersister(new MetaService(_session, new LogManager()), new LogManager()).AddEntities(new[] { customer });
+            var receipts = new PaymentReceiptClient(_session, new LogManager());
+            receipts.SendReceipt(new VpModel.ReceivablesPaymentModel
+            {
+                AddressBookId = customer.Id.Value, Amount = 501m, PaymentDate = DateTime.Today, ReceivedDate = DateTime.Today, ReferenceNumber = "R-" + _suffix,
+                InvoiceRemittances = Enumerable.Range(1, 501).Select(i => (VpModel.PaymentInvoiceReferenceModel)new VpModel.PaymentReceiptInvoiceReferenceModel { InvoiceNumber = "I-" + i, AmountApplied = 1m }).ToList()
+            });
+            var sent = receipts.GetPaymentReceipts(DateTime.Today.AddDays(-1)).Single(x => x.ReferenceNumber == "R-" + _suffix);
+
+            var read = System.Threading.Tasks.Task.Run(() => receipts.GetPaymentReceiptRemittance(new Guid(sent.Id)).Select(x => x.InvoiceNumber).ToArray());
+
+            Assert.True(read.Wait(TimeSpan.FromSeconds(30)), "The remittance was still being read.");
+            Assert.Equal(Enumerable.Range(1, 501).Select(i => "I-" + i), read.Result);
         }
 
         [Fact]
