@@ -90,12 +90,18 @@ namespace Melvivex.Shadow.Adapter.Shared.ViewModels
         }
 
         /// <summary>
-        /// The hash is reference-based, so equal rows can hash differently; hash-based collections
-        /// will not treat them as duplicates.
+        /// The hash is built from the same fields as Equals, so equal rows hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (this.Name?.GetHashCode() ?? 0);
+                hash = hash * 31 + (this.BankAccountName?.GetHashCode() ?? 0);
+                hash = hash * 31 + (this.GpCompanyDbName?.GetHashCode() ?? 0);
+                return hash;
+            }
         }
     }
 }
