@@ -52,15 +52,21 @@ namespace Melvivex.Shadow.Adapter.Shared.ViewModels
 
         private void PerformOperation()
         {
-            // Operation must be set before invoke; if it throws, the completion message is never
-            // sent.
-            this.Operation();
-            // A short fixed pause after the work, before completion is reported.
-            Thread.Sleep(777);
+            // Operation must be set before invoke; the completion message is sent even if it
+            // throws.
+            try
+            {
+                this.Operation();
+            }
+            finally
+            {
+                // A short fixed pause after the work, before completion is reported.
+                Thread.Sleep(777);
 
-            // Sent on the UI thread with the stored token, so only listeners registered for that
-            // token receive it.
-            this.InvokeOnUI(() => this.MessengerInstance.Send(this.CompletionMessage, this.Token));
+                // Sent on the UI thread with the stored token, so only listeners registered for that
+                // token receive it.
+                this.InvokeOnUI(() => this.MessengerInstance.Send(this.CompletionMessage, this.Token));
+            }
         }
     }
 }
