@@ -74,8 +74,11 @@ namespace Melvivex.Shadow.Erp.Tests.Jobs
             }
         }
 
-        [Fact]
-        public void A_saved_vendor_filter_is_read_back()
+        /// <param name="searchedAway">Before saving, the user searches for the other vendor, so the changed one is hidden.</param>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void A_saved_vendor_filter_is_read_back(bool searchedAway)
         {
             using (var sync = new GpSync())
             {
@@ -93,6 +96,8 @@ namespace Melvivex.Shadow.Erp.Tests.Jobs
                 var settings = (SettingsViewModel)sync.Container.Resolve<ISharedViewModelFactory>().Settings(SettingsTabEnum.Payables);
                 settings.VendorSettings.LoadedCommand.Execute(null);
                 settings.VendorSettings.EntityList.Single(x => x.Id == "V200").SyncEnabled = false;
+                if (searchedAway)
+                    settings.VendorSettings.EntitySearchPhrase = "V100";
                 settings.VendorSettings.SaveCommand.Execute(null);
                 settings.VendorSettings.RefreshCommand.Execute(null);
 

@@ -295,16 +295,16 @@ namespace Melvivex.Shadow.Adapter.Shared.ViewModels.Settings
 
         private bool CanSave()
         {
-            return EntityList != null && EntityList.Any(x => x.IsDirty);
+            return EntityList != null && (_allEntities ?? EntityList).Any(x => x.IsDirty);
         }
 
         private void SaveFilterSetting()
         {
-            // Only dirty rows in the visible list are sent, so dirty rows hidden by a search or
-            // filter are not saved.
-            _tradingPartnerFilterSettingsService.UpsertTradingPartnerFilterSettings(EntityList.Where(x => x.IsDirty).Select(x => x.FilteredEntity));
-            // Clears the dirty flag on every visible row, not only the ones just sent.
-            foreach (var dirty in EntityList)
+            // Dirty rows from the full loaded set are sent, including rows hidden by a search or
+            // filter.
+            _tradingPartnerFilterSettingsService.UpsertTradingPartnerFilterSettings((_allEntities ?? EntityList).Where(x => x.IsDirty).Select(x => x.FilteredEntity));
+            // Clears the dirty flag on every loaded row, not only the ones just sent.
+            foreach (var dirty in (_allEntities ?? EntityList))
             {
                 dirty.IsDirty = false;
             }
@@ -323,7 +323,7 @@ namespace Melvivex.Shadow.Adapter.Shared.ViewModels.Settings
             }
             // Prompts only when there are unsaved edits. Saving happens only on a Yes reply,
             // handled in SaveFilterSettingsAction.
-            if (EntityList.Any(x => x.IsDirty))
+            if ((_allEntities ?? EntityList).Any(x => x.IsDirty))
             {
                 var message = new YesNoWithActionsMessage
                 {
