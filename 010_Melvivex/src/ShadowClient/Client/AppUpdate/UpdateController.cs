@@ -65,7 +65,8 @@ namespace Melvivex.ShadowClient.Client.AppUpdate
                                                              CommunicatingSystem = CommunicatingSystem.VpServer,
                                                              CommunicationStatus = "Downloading...",
                                                          };
-                                                     Task.Factory.StartNew(()=>this.HandleSelectionMade(viewModel),CancellationToken.None, TaskCreationOptions.None,TaskScheduler.Default);
+                                                     Task.Factory.StartNew(()=>this.HandleSelectionMade(viewModel),CancellationToken.None, TaskCreationOptions.None,TaskScheduler.Default)
+                                                         .ContinueWith(t => _resultsTaskCompletionSource.TrySetException(t.Exception.InnerExceptions), CancellationToken.None, TaskContinuationOptions.OnlyOnFaulted, TaskScheduler.Default);
                                                  };
             _mainWindowRegions.MainRegion = viewModel;
             return _resultsTaskCompletionSource.Task;
