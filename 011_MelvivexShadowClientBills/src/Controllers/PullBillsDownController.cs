@@ -110,7 +110,14 @@ namespace Melvivex.Shadow.Client.Bills.Controllers
                     bill.Vendor?.Id ?? Guid.Empty
                 ));
             }
-            _savedSelectionService.SaveSelectedDistributions(selectedDistributions.ToArray());
+            try
+            {
+                _savedSelectionService.SaveSelectedDistributions(selectedDistributions.ToArray());
+            }
+            catch (Exception ex)
+            {
+                _log.ErrorFormat("Failed to save selected distributions for bill {0}. Ex: {1}", bill.InvoiceNumber, ex.Message);
+            }
 
             try
             {
