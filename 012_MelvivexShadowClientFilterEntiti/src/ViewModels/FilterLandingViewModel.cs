@@ -20,13 +20,13 @@ namespace Melvivex.Shadow.Client.FilterEntities.ViewModels
         public FilterLandingViewModel(IWorkflowManager workflowManager, ILogManager logManager)
             : base(workflowManager, logManager)
         {
-            // SetResult throws if the task is already resolved, so a second click after the first
-            // pick would raise an exception.
+            // TrySetResult leaves an already resolved task untouched, so a second click after the
+            // first pick is ignored.
             FilterCustomers = new RelayCommand(
-                () => TaskCompletionSource.SetResult(
+                () => TaskCompletionSource.TrySetResult(
                     new WorkflowResult<EntityType>(WorkflowStatus.Complete, EntityType.Customer)));
             FilterVendors = new RelayCommand(
-                () => TaskCompletionSource.SetResult(
+                () => TaskCompletionSource.TrySetResult(
                     new WorkflowResult<EntityType>(WorkflowStatus.Complete, EntityType.Vendor)));
         }
 
