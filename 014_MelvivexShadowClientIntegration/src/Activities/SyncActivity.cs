@@ -76,7 +76,8 @@ namespace Melvivex.Shadow.Client.Integration.Activities
             }
 
             // The in-progress flag and the begin message go out before the lock is taken. The
-            // finally block clears them only when lockEntered is still true.
+            // finally block clears them when lockEntered is still true; otherwise the catch clears
+            // the flag and the running workflow sends the end message.
             IsActivityInProgress = true;
             _messengerInstance.Send(new BeginSyncActivityMessage(ActivityType));
 
@@ -131,6 +132,8 @@ namespace Melvivex.Shadow.Client.Integration.Activities
             catch (ExistingWorkflowInProgressException)
             {
                 lockEntered = false;
+                IsActivityInProgress = false;
+                _lock.ExitWriteLock();
                 throw;
             }
             finally
