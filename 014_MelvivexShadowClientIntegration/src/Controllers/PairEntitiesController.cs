@@ -60,7 +60,7 @@ namespace Melvivex.Shadow.Client.Integration.Controllers
             // defaults if the delegate does not run.
             await _workflowManager.RunAsync(() =>
             {
-                sourceEntities = _sourceProvider.GetEntities();
+                sourceEntities = _sourceProvider.GetEntities().ToArray();
                 this._log.Info(string.Format("sourceEntities:{0}", sourceEntities.Count()));
 
                 destinationEntities = _destinationProvider.GetEntities();
@@ -79,8 +79,7 @@ namespace Melvivex.Shadow.Client.Integration.Controllers
 
             var linkStatus = await _linkEntitiesController.LinkEntitiesAsync(sourceEntities, destinationEntities);
 
-            // Counts sources still NotLinked after linking; this re-enumerates sourceEntities,
-            // which was never materialised.
+            // Counts sources still NotLinked after linking, using the materialised sourceEntities.
             this._log.Info(string.Format("linkResults:{0}", sourceEntities.Count(x => x.LinkStatus == LinkStatus.NotLinked)));
 
             // A non-success link status is passed through unchanged and the add and failure-report
