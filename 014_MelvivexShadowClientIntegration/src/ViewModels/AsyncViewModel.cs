@@ -91,8 +91,13 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels
                 CanCancel);
 
             // When the workflow is cancelled elsewhere, the view cancels itself. This bypasses
-            // CanCancel, but the completed-task guard still prevents a double result.
-            _workflowManager.CancellationToken.Register(() => CancelCommand.Execute(null));
+            // CanCancel, but the completed-task check and TrySetResult still prevent a double result.
+            _workflowManager.CancellationToken.Register(() =>
+            {
+                Log.Info("Workflow cancellation token cancelled.");
+                if (!TaskCompletionSource.Task.IsCompleted)
+                    TaskCompletionSource.TrySetResult(new WorkflowResult<TResult>(WorkflowStatus.Cancelled, OnCancel()));
+            });
         }
 
         public TaskCompletionSource<WorkflowResult<TResult>> TaskCompletionSource { get; private set; }
