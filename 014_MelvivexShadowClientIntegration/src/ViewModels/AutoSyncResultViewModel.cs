@@ -73,6 +73,7 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels
         private void RemoveDetail(AutoSyncDocumentDetailViewModel detail)
         {
             Details.Remove(detail);
+            Details = new List<AutoSyncDocumentDetailViewModel>(Details);
             RaisePropertyChanged(nameof(Details));
             RaisePropertyChanged(nameof(HasFailedRecords));
 
