@@ -126,8 +126,8 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels.Linking
         {
             if (IsEntityPreviouslyLinked())
             {
-                // The Any check allows null or empty ids while this First does not, so a match on
-                // empty ids makes First throw.
+                // The Any check applies the same conditions as this First, so a match is always
+                // found here.
                 return AvailableEntities.First(e =>
                     e.Entity != null &&
                     !string.IsNullOrEmpty(e.Entity.ClientReferenceId) &&
@@ -152,7 +152,9 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels.Linking
         {
             return AvailableEntities.Any(e =>
                 e.Entity != null &&
+                !string.IsNullOrEmpty(e.Entity.ClientReferenceId) &&
                 UnlinkedEntity != null &&
+                !string.IsNullOrEmpty(UnlinkedEntity.ClientReferenceId) &&
                 UnlinkedEntity.ClientReferenceId == e.Entity.ClientReferenceId);
         }
 
@@ -160,7 +162,9 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels.Linking
         {
             return AvailableEntities.Any(e =>
                 e.Entity != null &&
+                !string.IsNullOrEmpty(e.Entity.DisplayName) &&
                 UnlinkedEntity != null &&
+                !string.IsNullOrEmpty(UnlinkedEntity.DisplayName) &&
                 UnlinkedEntity.DisplayName == e.Entity.DisplayName);
         }
 
