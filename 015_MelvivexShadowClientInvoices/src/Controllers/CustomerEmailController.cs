@@ -84,7 +84,7 @@ namespace Melvivex.Shadow.Client.Invoices.Controllers
                         {
                             // SingleOrDefault throws if the listed customers hold the same Id
                             // twice; a customer missing from that list is skipped.
-                            var melvivexCustomer = melvivexCustomers.SingleOrDefault(v => v.Id.Value == quickbooksCustomer.Id.Value);
+                            var melvivexCustomer = melvivexCustomers.SingleOrDefault(v => v.Id.HasValue && quickbooksCustomer.Id.HasValue && v.Id.Value == quickbooksCustomer.Id.Value);
                             if (melvivexCustomer != null)
                             {
                                 // Only one side is filled: a valid address on both sides is left
