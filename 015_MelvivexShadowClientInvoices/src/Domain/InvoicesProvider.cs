@@ -127,7 +127,7 @@ namespace Melvivex.Shadow.Client.Invoices.Domain
             // Keeps only invoices with a resolved customer whose invoice number plus customer
             // reference is not already among the fetched headers, so invoices already in the
             // package are not offered again.
-            return unreceivedMelvivexInvoices.Where(vi => vi.Customer != null && quickbooksInvoices.All(qi => (vi.InvoiceNumber + vi.Customer.ClientReferenceId) != (qi.InvoiceNumber + qi.Customer.ClientReferenceId))).ToArray();
+            return unreceivedMelvivexInvoices.Where(vi => vi.Customer != null && quickbooksInvoices.All(qi => (vi.InvoiceNumber + vi.Customer.ClientReferenceId) != (qi.InvoiceNumber + qi.Customer?.ClientReferenceId))).ToArray();
         }
 
         /// <summary>
