@@ -147,8 +147,9 @@ namespace Melvivex.Shadow.Client.Payments.Controllers
 
 		private static bool BillMatchesOnVendorReferenceNumberAndTotalAmount(Bill packageBill, Bill melvivexBill)
 		{
-			// Assumes both bills have a vendor; a null vendor throws here.
+			// A bill without a vendor never matches here.
 			return melvivexBill.InvoiceNumber == packageBill.InvoiceNumber
+				&& melvivexBill.Vendor != null && packageBill.Vendor != null
 				&& melvivexBill.Vendor.Id == packageBill.Vendor.Id
 				&& melvivexBill.TotalAmount == packageBill.TotalAmount;
 		}
