@@ -89,7 +89,7 @@ namespace Melvivex.Shadow.Client.Payments.Controllers.PaymentCommands
                         // ClientReferenceId. That exception escapes this block and ends the whole
                         // send.
                         Vendor pairedVendor = pairVendorResult.Result.SingleOrDefault(x =>
-                                                      x.ClientReferenceId == selectedPayment.ClientReferenceId);
+                                                      x.ClientReferenceId == selectedPayment.Vendor.ClientReferenceId);
 
                         if (pairedVendor != null)
                         {
