@@ -53,12 +53,12 @@ namespace Melvivex.Shadow.Client.Payments.Controllers.PaymentHistoryUp
 
         private List<Payment> FindPaymentsByVendor(Vendor[] linkedVendors, Bill[] melvivexBills)
         {
-            // Bills with a null vendor are skipped here, but the filter on the next statement
-            // reads x.Vendor.Id without a null check.
+            // Bills with a null vendor are skipped here, and the filter on the next statement
+            // skips them as well.
             var vendorsWithBills = linkedVendors.Where(x => melvivexBills.Any(b => b.Vendor?.Id == x.Id)).ToArray();
 
             var billsWithVendors = melvivexBills
-                .Where(x => vendorsWithBills.Select(v => v.Id).Contains(x.Vendor.Id)).ToArray();
+                .Where(x => x.Vendor != null && vendorsWithBills.Select(v => v.Id).Contains(x.Vendor.Id)).ToArray();
 
             if (!billsWithVendors.Any())
             {
@@ -97,7 +97,7 @@ namespace Melvivex.Shadow.Client.Payments.Controllers.PaymentHistoryUp
                 {
                     // A remittance matches a bill only when both the vendor and the invoice number
                     // are equal; the first such bill wins when invoice numbers repeat.
-                    var relatedBill = melvivexBills.FirstOrDefault(x => x.Vendor.Id == payment.Vendor.Id && x.InvoiceNumber == remittance.InvoiceNumber);
+                    var relatedBill = melvivexBills.FirstOrDefault(x => x.Vendor?.Id == payment.Vendor.Id && x.InvoiceNumber == remittance.InvoiceNumber);
 
                     if (relatedBill != null)
                     {
