@@ -68,8 +68,8 @@ namespace Melvivex.Shadow.Client.Payments.Controllers.PaymentReceipts
 
             PaymentReceipt[] selectedPaymentReceipts = new PaymentReceipt[] { };
                 
-            // Repeats authorize-then-select until a usable selection is made. Only an
-            // authorization failure or an empty selection returns early.
+            // Repeats authorize-then-select until a usable selection is made. An authorization
+            // failure, an empty selection or a failed selection returns early.
             while (true)
             {
                 _workflowRenderer.PublishLoadingView(CommunicatingSystem.QuickBooks, "Getting Payment Receipts from QuickBooks...");
@@ -94,10 +94,10 @@ namespace Melvivex.Shadow.Client.Payments.Controllers.PaymentReceipts
                 if (selection?.Result.Length == 0)
                     return WorkflowStatus.PaymentReceiptsDontHaveLinkedInvoices;
 
-                // Any other non-success status also loops back to authorization rather than
-                // returning. Only SelectionSucceeded with at least one receipt leaves the loop.
+                // Any other non-success status ends the workflow with that status. Only
+                // SelectionSucceeded with at least one receipt continues past the loop.
                 if (selection.Status != WorkflowStatus.SelectionSucceeded)
-                    continue;
+                    return selection.Status;
 
                 selectedPaymentReceipts = selection.Result;
                 break;
