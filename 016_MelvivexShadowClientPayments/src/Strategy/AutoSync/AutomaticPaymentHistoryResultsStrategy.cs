@@ -53,7 +53,7 @@ namespace Melvivex.Shadow.Client.Payments.Strategy.AutoSync
                             Amount = x.Amount
                         }).ToArray(),
                 "RecordQuickBooksPaymentsOnMelvivex",
-                x => x.Status == ResultsStatusEnum.Invalid || x.Status == ResultsStatusEnum.Success);
+                x => x.Status == ResultsStatusEnum.Success);
 
             // Only Warnings payments become detail rows. Invalid payments are counted below but
             // get no row.
