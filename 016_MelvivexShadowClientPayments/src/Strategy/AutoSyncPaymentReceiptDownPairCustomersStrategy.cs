@@ -26,14 +26,14 @@ namespace Melvivex.Shadow.Client.Payments.Strategy
             var melvivexCustomers = _melvivexCustomerProvider.GetEntities().ToArray();
             var quickBooksCustomers = _quickBooksCustomerProvider.GetEntities().ToArray();
 
-            // Here the QuickBooks customers are marked Linked when any local customer shares their
-            // ClientReferenceId. Unmatched ones keep their status. Each check scans the full local
+            // Here the local customers are marked Linked when any QuickBooks customer shares their
+            // ClientReferenceId. Unmatched ones keep their status. Each check scans the full QuickBooks
             // list.
-            foreach (var quickBooksCustomer in quickBooksCustomers)
+            foreach (var melvivexCustomer in melvivexCustomers)
             {
-                if (melvivexCustomers.Any(x => x.ClientReferenceId == quickBooksCustomer.ClientReferenceId))
+                if (quickBooksCustomers.Any(x => x.ClientReferenceId == melvivexCustomer.ClientReferenceId))
                 {
-                    quickBooksCustomer.LinkStatus = LinkStatus.Linked;
+                    melvivexCustomer.LinkStatus = LinkStatus.Linked;
                 }
             }
 
