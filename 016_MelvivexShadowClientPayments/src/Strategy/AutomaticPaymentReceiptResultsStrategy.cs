@@ -45,7 +45,7 @@ namespace Melvivex.Shadow.Client.Payments.Strategy
 			// remittance results when they are exported and counted.
 			results.ForEach(x => x.FlattenEntityAndChildDocumentResults(x.Remittance));
 
-			// The predicate matches only Pass and Fail rows, so Warn rows never satisfy it.
+			// The predicate matches only Pass and Warn rows, so Fail rows never satisfy it.
 			await _resultExporter.ExportAsync(results.Select(x => new
 			{
 				Status = x.ResultStatus,
@@ -55,7 +55,7 @@ namespace Melvivex.Shadow.Client.Payments.Strategy
 				ReciptNumber = x.ReferenceNumber,
 				ReceiptDate = x.DocumentDate,
 				ReceiptAmount = x.Amount
-			}).ToArray(), $"PaymentReceiptsTo{Destination}", x => x.Status == ResultsStatusEnum.Fail || x.Status == ResultsStatusEnum.Pass);
+			}).ToArray(), $"PaymentReceiptsTo{Destination}", x => x.Status == ResultsStatusEnum.Warn || x.Status == ResultsStatusEnum.Pass);
 
 			// Only Warn receipts get a detail row, while the attention count below also includes
 			// Fail. With 2 Warn and 3 Fail receipts, the count is 5 but the list holds 2.
