@@ -48,18 +48,18 @@ namespace Melvivex.Shadow.Client.RestoreLinks.Domain
                 // items. A lazy sequence would otherwise be enumerated again on each pass.
                 var arrayedVendors = links as EntityLink<Vendor, Vendor>[] ?? links.ToArray();
 
-                // The first failure stops the rest of the unlink pass, but it is only logged. The
-                // link pass still runs for every pair.
-                try
+                // Each unlink is tried separately, and a failure is only logged. The link pass
+                // still runs for every pair.
+                foreach (var link in arrayedVendors.Where(l => l.WasLinked()))
                 {
-                    foreach (var link in arrayedVendors.Where(l => l.WasLinked()))
+                    try
                     {
                         this._metaService.UnlinkVendor(link.Unlinked.Id.Value);
                     }
-                }
-                catch (Exception ex)
-                {
-                     _log.Info("Could not unlink vendors:", ex);
+                    catch (Exception ex)
+                    {
+                         _log.Info("Could not unlink vendors:", ex);
+                    }
                 }
                 // Each link is tried separately, so one failure marks only that vendor Failed and
                 // the rest go on.
