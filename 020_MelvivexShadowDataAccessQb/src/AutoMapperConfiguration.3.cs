@@ -114,9 +114,10 @@ namespace Melvivex.Shadow.DataAccess.Qb
             if (!receipt.Remittance.Any()) return null;
             var invoices = receipt.Remittance.Where(x => x.RemittanceType == RemittanceType.Invoice).ToList();
             // Selects each invoice's AR account list id, including null when the invoice or its
-            // account is missing. Single() throws unless all invoice remittances share exactly one
-            // value, and it also throws when there are no invoice remittances at all.
+            // account is missing. Unless all invoice remittances share exactly one value, including
+            // when there are no invoice remittances at all, no account reference is returned.
             var resolveArAccounts = invoices.Select(x => x.Invoice?.ARAccount?.ListId).Distinct().ToList();
+            if (resolveArAccounts.Count != 1) return null;
             return new ARAccountRef
             {
                 ListId = resolveArAccounts.Single()
