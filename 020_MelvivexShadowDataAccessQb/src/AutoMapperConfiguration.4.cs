@@ -143,7 +143,7 @@ namespace Melvivex.Shadow.DataAccess.Qb
             CreateMap<ItemGroupRet, SalesTaxCodeRet>()
                 .ForMember(r => r.IsTaxable, o => o.MapFrom(r => r.PrintItemsOnSalesTaxForms))
                 .ForMember(r => r.Name, o => o.MapFrom(r => r.Name))
-                .ForMember(r => r.ListID, o => o.UseValue(Guid.NewGuid().ToString()))
+                .ForMember(r => r.ListID, o => o.ResolveUsing(r => Guid.NewGuid().ToString()))
                 .ForMember(r => r.PrintItemsOnSalesTaxForms, o => o.MapFrom(r => (!string.IsNullOrWhiteSpace(r.PrintItemsOnSalesTaxForms) && r.PrintItemsOnSalesTaxForms.Equals("false"))? "false":"true"))
                 .ForMember(r => r.IsTaxExempt, o => o.MapFrom(r => r.PrintItemsOnSalesTaxForms))
                 .ForMember(r => r.Description, o => o.MapFrom(r => r.Description))
