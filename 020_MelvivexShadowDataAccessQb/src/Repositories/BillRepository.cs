@@ -111,8 +111,12 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
             if (criteria.VendorIds != null)
             {
                 // One ListID element type is emitted per vendor, so three vendor IDs yield three
-                // items and three matching type entries. An empty, non-null list still adds the
-                // filter with no vendors in it.
+                // items and three matching type entries. An empty, non-null list skips the query.
+                if (!criteria.VendorIds.Any())
+                {
+                    return EmptyQueryResponse<BillRet>.Instance;
+                }
+
                 filterItems.Add(
                     new EntityFilter()
                     {
@@ -221,6 +225,10 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
         /// </returns>
         public Dictionary<string, BillRet> GetBills(string vendorId, string[] invoiceNumbers)
         {
+            if (invoiceNumbers != null && invoiceNumbers.Length == 0)
+            {
+                return new Dictionary<string, BillRet>();
+            }
             // The vendor is matched in memory after the query, so every bill with one of these
             // reference numbers is fetched first, whatever its vendor.
             var response = this.Select(
