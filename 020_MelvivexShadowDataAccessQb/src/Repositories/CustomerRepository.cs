@@ -123,6 +123,13 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
                     throw;
                 }
 
+                // A query by ID does not fall back; its error is reported as QuickBooksException
+                // so the per-customer loop can handle it.
+                if (criteria.ListIds != null)
+                {
+                    throw new QuickBooksException(comException.Message);
+                }
+
                 QuickBooksDataAccessTelemetryMessage msg =
                     new QuickBooksDataAccessTelemetryMessage("InvalidCharInBulkCustomerNames", string.Empty);
                 _messenger.Send<QuickBooksDataAccessTelemetryMessage>(msg);
@@ -135,8 +142,8 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
                     try
                     {
                         // This is a recursive call for one ID. Single throws if the lookup does
-                        // not return exactly one customer, and a COM error here runs the outer
-                        // fallback again for that single query.
+                        // not return exactly one customer, and a COM error here is reported as
+                        // QuickBooksException.
                         customers.Add(
                             Find(new CompanyQueryCriteria { ListIds = new[] { customerId } }).Single());
                     }
@@ -306,8 +313,8 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
         }
 
         /// <summary>
-        /// This mutates the caller's object. BillAddress is dereferenced without a check, so a
-        /// CustomerAdd without a BillAddress throws here.
+        /// This mutates the caller's object. Address fields are truncated only when a
+        /// BillAddress is present.
         /// </summary>
         private void TruncateFields(CustomerAdd customerAdd)
         {
@@ -324,6 +331,11 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
             customerAdd.Contact = StringExtensions.TruncateWithEllipsis(customerAdd.Contact, 41);
             customerAdd.AccountNumber = StringExtensions.TruncateWithEllipsis(customerAdd.AccountNumber, 99);
             customerAdd.Notes = StringExtensions.TruncateWithEllipsis(customerAdd.Notes, 4095);
+
+            if (customerAdd.BillAddress == null)
+            {
+                return;
+            }
 
             customerAdd.BillAddress.Address1 = StringExtensions.TruncateWithEllipsis(customerAdd.BillAddress.Address1, 41);
             customerAdd.BillAddress.Address2 = StringExtensions.TruncateWithEllipsis(customerAdd.BillAddress.Address2, 41);
