@@ -171,12 +171,12 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
         {
             invoice.RequireNotNull("invoice");
 
-            // Only ListID is requested back, so the returned InvoiceRet carries little beyond that
+            // Only TxnID is requested back, so the returned InvoiceRet carries little beyond that
             // field.
             var invoiceRequest = new InvoiceAddRqType
                                      {
                                          InvoiceAdd = invoice,
-                                         IncludeRetElement = new[] { "ListID" },
+                                         IncludeRetElement = new[] { "TxnID" },
                                          RequestId = "0"
                                      };
             var invoiceResponse =
