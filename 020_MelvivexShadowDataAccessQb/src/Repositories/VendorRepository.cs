@@ -152,7 +152,11 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
 
             vendorAdd.VendorTaxIdent = vendorAdd.VendorTaxIdent.TruncateWithEllipsis(15);
 
-            // VendorAddress is read without a null check, so an add without an address fails here.
+            // VendorAddress is optional, so its fields are only truncated when an address is set.
+            if (vendorAdd.VendorAddress == null)
+            {
+                return;
+            }
             vendorAdd.VendorAddress.Address1 = vendorAdd.VendorAddress.Address1.TruncateWithEllipsis(41);
             vendorAdd.VendorAddress.Address2 = vendorAdd.VendorAddress.Address2.TruncateWithEllipsis(41);
             vendorAdd.VendorAddress.Address3 = vendorAdd.VendorAddress.Address3.TruncateWithEllipsis(41);
