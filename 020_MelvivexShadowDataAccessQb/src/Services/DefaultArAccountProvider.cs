@@ -104,8 +104,9 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
 
             if (historicalInvoiceArAccount == null)
             {
-                // A null result is not cached, so the next call repeats the full lookup.
-                return null;
+                // The invoice's account is no longer usable, so the active receivable account with
+                // the largest balance is taken instead.
+                historicalInvoiceArAccount = accounts.OrderByDescending(a => a.Balance).First();
             }
 
             _glAccountCache.Add(cacheKey, historicalInvoiceArAccount, _cacheItemPolicy);
