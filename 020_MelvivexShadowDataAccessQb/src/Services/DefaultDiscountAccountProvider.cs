@@ -33,11 +33,18 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
 
             var accounts = _accountRepository.Find(new AccountQueryCriteria { AccountName = IncomeAccountName });
             // Unlike the expense lookup, duplicates are tolerated here: the first active match
-            // wins, and inactive matches are ignored, so a new account is created instead of
-            // reactivating one.
+            // wins, otherwise the first inactive match is reactivated rather than a duplicate
+            // being added.
             var activeAccount = accounts.FirstOrDefault(a => a.IsActive);
             if (activeAccount != null)
                 return new DiscountAccountRef { FullName = activeAccount.FullName, ListId = activeAccount.ListId };
+
+            var inactiveAccount = accounts.FirstOrDefault(a => !a.IsActive);
+            if (inactiveAccount != null)
+            {
+                _accountRepository.Modify(new AccountMod { ListID = inactiveAccount.ListId, IsActive = "true", EditSequence = inactiveAccount.EditSequence });
+                return new DiscountAccountRef { FullName = inactiveAccount.FullName, ListId = inactiveAccount.ListId };
+            }
 
             return CreateDefaultDiscountIncomeAccount();
         }

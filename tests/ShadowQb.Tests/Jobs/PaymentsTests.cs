@@ -37,11 +37,16 @@ namespace ShadowQb.Tests.Jobs
         private static readonly string AccountId = Guid.NewGuid().ToString();
         private static int _companies;
 
-        [Fact]
-        public void ASettledPaymentOfTwoBillsWithADiscountComesDownAsOneBillPaymentPayingBothWithTheDiscountOnTheDiscountAccount()
+        /// <param name="discountAccountInactive">QuickBooks already has the discount account, made inactive.</param>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ASettledPaymentOfTwoBillsWithADiscountComesDownAsOneBillPaymentPayingBothWithTheDiscountOnTheDiscountAccount(bool discountAccountInactive)
         {
-            using (var job = Company("down", new JObject { ["payments"] = new JArray(Payment("5001", 148m, Line("Q-1", 100m, 98m, 2m), Line("Q-2", 50m, 50m, 0m))) }))
+            using (var job = Company(discountAccountInactive ? "down-inactive" : "down", new JObject { ["payments"] = new JArray(Payment("5001", 148m, Line("Q-1", 100m, 98m, 2m), Line("Q-2", 50m, 50m, 0m))) }))
             {
+                if (discountAccountInactive)
+                    new AccountRepository(job.Qb).Add(new AccountAdd { Name = "VP Early Pay Discount Income", AccountType = AccountType.OtherIncome, IsActive = "false" });
                 var vendor = AddVendor(job);
                 var checking = AddAccount(job, "Operating Checking", AccountType.Bank);
                 var bill1 = AddBill(job, vendor, "Q-1", "100.00");
