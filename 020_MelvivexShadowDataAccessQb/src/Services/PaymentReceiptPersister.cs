@@ -75,8 +75,8 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                         .Select(x => new AppliedToTxnAdd
                         {
                             DiscountAccountRef = discountAccount,
-                            DiscountAmount = x.Discount.ToString("0.00"),
-                            PaymentAmount = x.AppliedAmount.ToString("0.00"),
+                            DiscountAmount = x.Discount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture),
+                            PaymentAmount = x.AppliedAmount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture),
                             SetCredit = Mapper.Map<SetCredit[]>(x.AppliedCredits.ToArray()),
                             TxnID = new AppliedToTxnAddTxnID { Value = x.Invoice.ClientReferenceId }
                         }).ToArray();
