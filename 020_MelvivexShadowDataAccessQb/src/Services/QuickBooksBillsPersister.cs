@@ -65,9 +65,11 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                             {
                                 var item = Mapper.Map<ItemLineAdd>(x);
                                 item.Amount = Math.Abs(decimal.Parse(item.Amount)).ToString("0.00");
-                                // Quantity is negated, not made absolute: a mapped "-3" becomes
-                                // "3.00", but a positive "2" becomes "-2.00".
-                                item.Quantity = (-decimal.Parse(item.Quantity)).ToString("0.00");
+                                // Quantity and cost are made absolute, like the amount, so the
+                                // quantity times the cost is still the amount: 1 x -15 and -1 x 15
+                                // both become 1 x 15.
+                                item.Quantity = Math.Abs(decimal.Parse(item.Quantity)).ToString("0.00");
+                                item.Cost = Math.Abs(decimal.Parse(item.Cost)).ToString();
                                 return item;
                             }).ToArray()
                     };
