@@ -180,9 +180,9 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
         {
             _log.InfoFormat("Loading payment receipt. {0}", receivePaymentRet);
 
-            // The receipt customer is matched only through job RefIds, so a customer without jobs
-            // is never found here and the receipt's customer stays null.
-            var customer = customers.FirstOrDefault(y => y.Jobs.Any(j => j.RefId == receivePaymentRet.CustomerRef.ListId));
+            // Customers without jobs match on their own reference id; customers with jobs
+            // match only through a job's RefId.
+            var customer = customers.FirstOrDefault(y => (!y.Jobs.Any() ? y.ClientReferenceId == receivePaymentRet.CustomerRef.ListId : y.Jobs.Any(j => j.RefId == receivePaymentRet.CustomerRef.ListId)));
 
             // A payment applied only to non-invoice transactions yields no receipt at all. A
             // payment with no applied transactions still yields a receipt, with an empty
