@@ -3,8 +3,8 @@ using Microsoft.Win32;
 namespace Melvivex.Shadow.DataAccess.Qb.Services
 {
     /// <summary>
-    /// Wraps a RegistryKey that may be null. Every member except OpenSubKey returns an empty result
-    /// (null, 0 or an empty array) instead of throwing.
+    /// Wraps a RegistryKey that may be null. Every member returns an empty result
+    /// (null, 0, an empty array or an empty wrapper) instead of throwing.
     /// </summary>
     public class RegistryKeyWrapper : IRegistryKey
     {
@@ -26,8 +26,8 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
 
         public IRegistryKey OpenSubKey(string name)
         {
-            // Unlike the other members, this one calls into _key directly and has no null check.
-            return new RegistryKeyWrapper(_key.OpenSubKey(name));
+            // Like the other members, this one yields an empty wrapper when _key is null.
+            return new RegistryKeyWrapper(_key?.OpenSubKey(name));
         }
 
         public string[] GetValueNames()
