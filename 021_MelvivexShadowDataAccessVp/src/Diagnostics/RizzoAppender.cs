@@ -44,8 +44,12 @@ namespace Melvivex.Shadow.DataAccess.Vp.Diagnostics
                 // other exceptions reach log4net.
                 request.GetResponse().Close();
             }
-            catch (WebException)
+            catch (WebException ex)
             {
+                if (ex.Response != null)
+                {
+                    ex.Response.Close();
+                }
             }
         }
     }
