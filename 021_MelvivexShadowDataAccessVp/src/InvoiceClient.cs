@@ -2,6 +2,7 @@ namespace Melvivex.Shadow.DataAccess.Vp
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
     using System.Net.Http;
     using AutoMapper;
@@ -256,7 +257,7 @@ namespace Melvivex.Shadow.DataAccess.Vp
                     var uri = new Uri(
                         Settings.Default.SyncServer,
                         new Uri(
-                            string.Format(InvoicesUriTemplate, startDate.ToShortDateString(), endDate.ToShortDateString(),
+                            string.Format(InvoicesUriTemplate, startDate.ToString("d", CultureInfo.InvariantCulture), endDate.ToString("d", CultureInfo.InvariantCulture),
                                 page*PageSize, PageSize, type.ToString().ToLower()),
                             UriKind.Relative));
                     var response =
