@@ -104,11 +104,10 @@ namespace Melvivex.Shadow.DataAccess.Vp
 
             while (true)
             {
-                // The page number is not part of this uri, so every pass fetches the same data; a
-                // full page of 500 would repeat without end.
+                // The page number and page size are passed so that each pass fetches the next page.
                 var uri =
                     new Uri(Settings.Default.BulkServer,
-                            string.Format(Settings.Default.GetPaymentReceiptRemittanceUri, id));
+                            string.Format(Settings.Default.GetPaymentReceiptRemittanceUri, id, currentPage, PageSize));
 
                 var remittanceCollection = JsonConvert.DeserializeObject<ResourceCollection<RemittanceResource>>(_session.GetString(uri));
 
