@@ -81,14 +81,14 @@ namespace Melvivex.Shadow.DataAccess.Vp.Services
                 Amount = paymentReceiptHeader.Amount,
                 SentDate = receiptResource.SentDate.GetValueOrDefault(),
                 Remittance = remittanceResource
-                    .Where(x => x.Paid.Value + x.Discount.Value != 0)
+                    .Where(x => x.Paid.GetValueOrDefault() + x.Discount.GetValueOrDefault() != 0)
                     .Select(r => new PaymentReceiptRemittance
                 {
                     InvoiceNumber = r.InvoiceNumber,
                     InvoiceDate = r.InvoiceDate,
-                    Paid = r.Paid.Value,
-                    Discount = r.Discount.Value,
-                    AppliedAmount = r.Paid.Value + r.Discount.Value,
+                    Paid = r.Paid.GetValueOrDefault(),
+                    Discount = r.Discount.GetValueOrDefault(),
+                    AppliedAmount = r.Paid.GetValueOrDefault() + r.Discount.GetValueOrDefault(),
                     RemittanceType = r.Discount == 0 && r.InvoiceAmount < 0 ? RemittanceType.Deduction : RemittanceType.Invoice,
                 }).ToArray(),
             };
