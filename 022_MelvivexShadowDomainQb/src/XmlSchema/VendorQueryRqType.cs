@@ -21,7 +21,7 @@ namespace Melvivex.Shadow.Domain.Qb.XmlSchema {
         [System.Xml.Serialization.XmlElement("MaxReturned", typeof(string), DataType="integer")]
         [System.Xml.Serialization.XmlElement("NameFilter", typeof(NameFilter))]
         [System.Xml.Serialization.XmlElement("NameRangeFilter", typeof(NameRangeFilter))]
-        [System.Xml.Serialization.XmlElement("ToModifiedDate", typeof(System.DateTime))]
+        [System.Xml.Serialization.XmlElement("ToModifiedDate", typeof(string))]
         [System.Xml.Serialization.XmlElement("TotalBalanceFilter", typeof(TotalBalanceFilter))]
         [System.Xml.Serialization.XmlChoiceIdentifier("ItemsElementName")]
         public object[] Items {
