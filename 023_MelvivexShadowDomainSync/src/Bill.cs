@@ -77,9 +77,9 @@ namespace Melvivex.Shadow.Domain.Sync
 
         public decimal RemainingBalanceAfterCredits
         {
-            // Credit memos carry negative totals, so subtracting their sum raises the result:
-            // balance 100 with one memo of -30 gives 130.
-            get { return BalanceDue - AppliedCreditMemos.Sum(x => x.TotalAmount); }
+            // Credit memos carry negative totals, so adding their sum lowers the result:
+            // balance 100 with one memo of -30 gives 70.
+            get { return BalanceDue + AppliedCreditMemos.Sum(x => x.TotalAmount); }
         }
 
         public override bool IsTradingPartnerExcluded
