@@ -167,11 +167,17 @@ namespace Melvivex.Shadow.Domain.Sync
         }
 
         /// <summary>
-        /// Uses the base hash, not the fields Equals compares.
+        /// Uses the same fields Equals compares.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                var hash = Customer?.Id?.GetHashCode() ?? 0;
+                hash = (hash * 397) ^ (InvoiceNumber?.GetHashCode() ?? 0);
+                hash = (hash * 397) ^ InvoiceType.GetHashCode();
+                return hash;
+            }
         }
 
         /// <summary>
