@@ -75,7 +75,14 @@ namespace Melvivex.Shadow.Domain.Sync
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 23 + (Customer?.ClientReferenceId?.GetHashCode() ?? 0);
+                hash = hash * 23 + (CheckNumber == null ? 0 : (CheckNumber.LeftTruncateWithEllipsis(PackageMaximumCheckLength)?.GetHashCode() ?? 0));
+                hash = hash * 23 + Amount.GetHashCode();
+                return hash;
+            }
         }
     }
 }
