@@ -69,10 +69,9 @@ namespace Melvivex.Shadow.Domain.Sync {
                 telemetry.ItemName = "Remittance";
                 telemetry.MelvivexDocumentId = this.Id;
                 telemetry.DocumentClientReferenceId = this.ClientReferenceId;
-                // Bill may be null here, but RemittanceType on the next line still dereferences
-                // it.
+                // Bill may be null here, so RemittanceType is read only when Bill is set.
                 telemetry.Bill = this.Bill?.TelemetryInformation;
-                telemetry.RemittanceType = this.RemittanceType.ToString();
+                telemetry.RemittanceType = this.Bill == null ? null : this.RemittanceType.ToString();
                 return telemetry;
             }
         }
