@@ -13,9 +13,9 @@ namespace Melvivex.Shadow.Domain.Sync.Services
         public static string GenerateReferenceNumber(DateTime date, decimal amount)
         {
             // The amount is written with two decimals and the point removed, so 15 March 2024 and
-            // 12.50 give "202403151250". The "F" format uses the current culture, so a comma
-            // separator would not be removed.
-            return string.Format("{0}{1}", date.ToString(DateFormat), amount.ToString("F").Replace(".", string.Empty));
+            // 12.50 give "202403151250". Both use the invariant culture, so the calendar is
+            // the Gregorian one and the separator always a point.
+            return string.Format("{0}{1}", date.ToString(DateFormat, CultureInfo.InvariantCulture), amount.ToString("F2", CultureInfo.InvariantCulture).Replace(".", string.Empty));
         }
 
         [SuppressMessage("Microsoft.Design", "CA1062:ValidateArgumentsOfPublicMethods", Scope = "member")]
