@@ -9,11 +9,11 @@ namespace Melvivex.Shadow.Domain.Sync.Validators
         public MelvivexInvoiceValidator()
         {
             RuleFor(i => i.LineItems)
-                .Must(items => items.All(i => i.IsValid)).WithMessage(Resources.LineItemsAlertMessage);
+                .Must(items => items != null && items.All(i => i.IsValid)).WithMessage(Resources.LineItemsAlertMessage);
 
             // No message is set, so the library's default text is reported.
             RuleFor(i => i.Customer)
-                .Must(c => !c.Malformed);
+                .Must(c => c != null && !c.Malformed);
 
             RuleFor(i => i.InvoiceNumber)
                 .NotEmpty()
