@@ -21,7 +21,7 @@ namespace Melvivex.Shadow.Domain.Sync.Validators.Payments
                 .WithMessage(string.Format(Resources.PropertyAbsentMessage, "Check Number"));
             // Without remittances there is nothing to apply the payment to, so a GL account must
             // be chosen.
-            When(p => !p.Remittances.Any(), MustHaveGLAccount
+            When(p => p.Remittances == null || !p.Remittances.Any(), MustHaveGLAccount
             );
         }
 
