@@ -49,6 +49,7 @@ namespace Melvivex.ShadowCastQb {
         public Bundle(string id, string displayName, System.Version version)
             : base(id, displayName) {
             _packages = new List<BundlePackage>();
+            _version = version;
         }
 
         /// <summary>
