@@ -58,9 +58,15 @@ namespace Melvivex.ShadowCastQb.Controllers
             _bootstrapper.Progress += ( sender, e ) => model.Progress = e.OverallPercentage;
             _shell.Publish( model );
 
-            // The continuation ignores the apply status and always shows the completion page, and
+            // The continuation shows the completion page only when the apply succeeds, and
             // it publishes from a pool thread rather than through a UI scheduler.
-            _context.ApplyAsync().ContinueWith( ( tsk ) => this.ApplyComplete() );
+            _context.ApplyAsync().ContinueWith( ( tsk ) =>
+                {
+                    if ( tsk.IsFaulted || tsk.IsCanceled || tsk.Result.Status < 0 )
+                        model.HeaderText = "Uninstall failed";
+                    else
+                        this.ApplyComplete();
+                } );
         }      
 
         void ApplyComplete()
