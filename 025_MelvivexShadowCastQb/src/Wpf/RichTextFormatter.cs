@@ -10,6 +10,7 @@ namespace Melvivex.ShadowCastQb.Wpf {
     /// directions.
     /// </summary>
     public class RichTextFormatter : DependencyObject {
+        private static bool writingBack;
         public static readonly DependencyProperty RtfSourceProperty =
             DependencyProperty.RegisterAttached("RtfSource", typeof(string), typeof(RichTextFormatter), new FrameworkPropertyMetadata(HandleRtfSourceChanged));
 
@@ -27,6 +28,8 @@ namespace Melvivex.ShadowCastQb.Wpf {
             var src = GetRtfSource(box);
             // A null source leaves the current document in place.
             if (src == null) { return; }
+            // A value written back from the document's own edits is already shown.
+            if (writingBack) { return; }
 
             var doc = new FlowDocument();
             var range = new TextRange(doc.ContentStart, doc.ContentEnd);
@@ -39,7 +42,12 @@ namespace Melvivex.ShadowCastQb.Wpf {
                 if (box.Document == doc) {
                     MemoryStream buffer = new MemoryStream();
                     range.Save(buffer, DataFormats.Rtf);
-                    SetRtfSource(box, Encoding.UTF8.GetString(buffer.ToArray()));
+                    writingBack = true;
+                    try {
+                        SetRtfSource(box, Encoding.UTF8.GetString(buffer.ToArray()));
+                    } finally {
+                        writingBack = false;
+                    }
                 }
             };
         }
