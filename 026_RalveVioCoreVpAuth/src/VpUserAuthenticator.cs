@@ -272,7 +272,7 @@ namespace RalveVio.Core.VpAuth
         /// </summary>
         private UserAuthenticationResult HandleResponseCore(HttpResponseMessage message)
         {
-            UserAuthenticationResult result = UserAuthenticationResult.Success();
+            UserAuthenticationResult result = message.IsSuccessStatusCode ? UserAuthenticationResult.Success() : UserAuthenticationResult.Failure("Unknown error");
 
             if (message.IsSuccessStatusCode)
             {
