@@ -97,9 +97,15 @@ namespace Melvivex.Shadow.Composition
             // If the class is not already registered, then we will auto-register the type             
             if (!container.Kernel.HasComponent(typeof(TServiceType)))
             {
+                var componentName = typeof(TClassType).FullName;
+                if (container.Kernel.HasComponent(componentName))
+                {
+                    componentName = componentName + "_" + typeof(TServiceType).FullName;
+                }
+
                 var registration = Component.For(typeof(TServiceType))
                     .ImplementedBy(typeof(TClassType))
-                    .Named(typeof(TClassType).FullName);
+                    .Named(componentName);
 
                 if (singleton)
                 {
