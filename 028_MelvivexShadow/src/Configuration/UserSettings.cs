@@ -262,7 +262,7 @@ namespace Melvivex.Shadow.Configuration
                 if (!File.Exists(filePath))
                 {
                     Instance = new UserSettings();
-                    return Instance;
+                    return FileInitialize();
                 }
 
                 var bytes = File.ReadAllBytes(filePath);
