@@ -133,7 +133,7 @@ namespace Melvivex.Shadow.Domain
         /// <summary>
         /// Runs the enabled, selected steps one after another. A cancelled step stops the rest, and
         /// the end message is still sent. Exceptions other than cancellation escape this async void
-        /// handler after the begin message has gone out, so the end message is skipped.
+        /// handler after the end message has gone out.
         /// </summary>
         private async void OnStartResponsibilityAsync(object sender, EventArgs e)
         {
@@ -142,19 +142,24 @@ namespace Melvivex.Shadow.Domain
             // ResponsibilityType.
             _messenger.Send(new BeginResponsibilityMessage(WorkflowActivities.First().ActivityType, this));
 
-            foreach (var workflow in WorkflowActivities.Where(a => a.IsEnabled && a.Selected))
+            try
             {
-                try
+                foreach (var workflow in WorkflowActivities.Where(a => a.IsEnabled && a.Selected))
                 {
-                    await workflow.OnStartActivityAsync();
-                }
-                catch (WorkflowCancellationException)
-                {
-                    break;
+                    try
+                    {
+                        await workflow.OnStartActivityAsync();
+                    }
+                    catch (WorkflowCancellationException)
+                    {
+                        break;
+                    }
                 }
             }
-
-            _messenger.Send(new EndResponsibilityMessage());
+            finally
+            {
+                _messenger.Send(new EndResponsibilityMessage());
+            }
         }
 
         /// <summary>
