@@ -42,6 +42,11 @@ namespace Melvivex.Shadow.Domain
 
         protected override ActivityType ActivityType { get; }
 
+        /// <summary>
+        /// The card type this step was built for, read by its view model.
+        /// </summary>
+        public ActivityType ResponsibilityActivityType => ActivityType;
+
         protected override SyncType SyncType { get; }
 
         /// <summary>

@@ -35,9 +35,9 @@ namespace Melvivex.Shadow.Domain
             SyncType = syncType;
             HeaderText = headerText;
 
-            // Only this class's own SyncActivity property is set from the constructor argument.
-            // ActivityType has no setter call here, so it keeps its default.
+            // This class's own SyncActivity and ActivityType properties are set from the constructor argument.
             SyncActivity = syncActivity;
+            ActivityType = (syncActivity as ResponsibilitySyncActivity)?.ResponsibilityActivityType ?? ActivityType.None;
         }
 
         #region Private
