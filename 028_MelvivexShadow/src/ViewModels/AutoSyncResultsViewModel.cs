@@ -38,8 +38,8 @@ namespace Melvivex.Shadow.ViewModels
 
         public ObservableCollection<AutoSyncResultViewModel> Results { get; }
         /// <summary>
-        /// Each read of this property builds a new command; running it twice throws, because
-        /// SetResult may only be called once on the task source.
+        /// Each read of this property builds a new command; running it again after the task
+        /// source has completed does nothing.
         /// </summary>
         public ICommand CompleteCommand
         {
@@ -48,6 +48,9 @@ namespace Melvivex.Shadow.ViewModels
                 return new RelayCommand(
                     () =>
                     {
+                        if (TaskCompletionSource.Task.IsCompleted)
+                            return;
+
                         // The end-activity message is sent before the task completes, pairing the
                         // begin message sent in the constructor.
                         _messenger.Send(new EndSyncActivityMessage());
