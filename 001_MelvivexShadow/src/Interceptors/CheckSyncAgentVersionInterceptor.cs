@@ -115,6 +115,11 @@ namespace Melvivex.Shadow.Interceptors
 
                         needBreak = true;
                     }
+
+                    if (needBreak)
+                    {
+                        webResponse.Close();
+                    }
                 }
 
                 if (!needBreak)
