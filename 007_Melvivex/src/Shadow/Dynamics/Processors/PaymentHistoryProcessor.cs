@@ -190,7 +190,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
                     ArchivePaymentHistoryRecord(record.SyncRequestId, payableChecks, SupportedSyncType, record.CheckNumber, false, insertHeaderResult.Message);
                 }
             }
-            catch (SqlException ex)
+            catch (Exception ex) when (ex is SqlException || ex is ADOException)
             {
                 _telemetryPublisher.PublishErrorTelemetry("ProcessPaymentHistoryRecordSqlException", ex, "");
                 result.IsSuccess = false;

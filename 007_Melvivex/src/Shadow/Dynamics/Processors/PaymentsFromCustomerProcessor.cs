@@ -190,7 +190,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
                             }
                         }
                     }
-                    catch (SqlException ex)
+                    catch (Exception ex) when (ex is SqlException || ex is ADOException)
                     {
                         _telemetryPublisher.PublishErrorTelemetry("ProcessCustomerPaymentRecordSqlException", ex);
                         result.IsSuccess = false;
@@ -241,7 +241,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
                     }
                 }
             }
-            catch (SqlException ex)
+            catch (Exception ex) when (ex is SqlException || ex is ADOException)
             {
                 _telemetryPublisher.PublishErrorTelemetry("SetNextPaymentNumberSqlException", ex);
                 result.IsSuccess = false;

@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Xml;
 using log4net;
+using NHibernate;
 using NHibernate.Criterion;
 using Melvivex.Extensions;
 using RalveVio.Core.CodeContracts;
@@ -183,7 +184,7 @@ namespace Melvivex.Shadow.Dynamics.Handlers.ResponseHandlers
                 }
 
             }
-            catch (SqlException sql)
+            catch (Exception sql) when (sql is SqlException || sql is ADOException)
             {
                 //something went wrong SQL side with the db operations, so export
                 //what was found in the response to a file before cascading the exception.
