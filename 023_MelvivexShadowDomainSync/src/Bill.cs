@@ -187,8 +187,14 @@ namespace Melvivex.Shadow.Domain.Sync
 
         public override int GetHashCode()
         {
-            // Inherited hash differs for equal bills, so hashed collections will not match them.
-            return base.GetHashCode();
+            // Uses the same fields Equals compares.
+            unchecked
+            {
+                var hash = Vendor?.Id?.GetHashCode() ?? 0;
+                hash = (hash * 397) ^ (InvoiceNumber?.GetHashCode() ?? 0);
+                hash = (hash * 397) ^ BillType.GetHashCode();
+                return hash;
+            }
         }
 
         public int CompareTo(object obj)
