@@ -280,7 +280,9 @@ namespace Melvivex.Shadow.Adapter.Shared.ViewModels.Settings
 
         private void OnLoaded()
         {
-            // Runs on each load and refresh, so registration happens again each time.
+            // Runs on each load and refresh, so the earlier registrations are dropped first.
+            MessengerInstance.Unregister<MainRegionChangingMessage>(this);
+            MessengerInstance.Unregister<TabControlIndexChangingMessage>(this);
             MessengerInstance.Register<MainRegionChangingMessage>(this, OnNavigateAway);
             MessengerInstance.Register<TabControlIndexChangingMessage>(this, OnChangeTabs);
 
