@@ -139,9 +139,9 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels
         protected void OnRefresh()
         {
             SaveExcludedItems();
-            // SetResult throws if the task has already finished, so this can only succeed once per
-            // view model instance.
-            TaskCompletionSource.SetResult(new WorkflowResult<T[]>(WorkflowStatus.Refresh, new T[0]));
+            // TrySetResult leaves an already finished task untouched, so only the first refresh
+            // per view model instance ends it.
+            TaskCompletionSource.TrySetResult(new WorkflowResult<T[]>(WorkflowStatus.Refresh, new T[0]));
         }
 
         private void SaveExcludedItems()
