@@ -37,12 +37,12 @@ namespace Melvivex.Shadow.Client.Payments.Strategy
         public async Task<WorkflowStatus> PresentResultsAsync(Payment[] results)
         {
             // Rows are flattened to display names. A missing vendor or bank account gives a null
-            // column, not an exception. Only Warning and Failure rows meet the flag predicate.
+            // column, not an exception. Warning and Success rows go to the success file.
             await _resultExporter.ExportAsync(
                 (from x in results
                     select new { Status = x.ResultStatus, x.ResultMessage, Vendor = x.Vendor?.DisplayName, BankAccount = x.BankAccount?.DisplayName, x.PaymentMethod, x.CheckNumber, x.CheckDate, x.Amount })
                     .ToArray(),
-                "RecordQuickBooksPaymentsOnMelvivex", x => x.Status == ResultsStatusEnum.Warning || x.Status == ResultsStatusEnum.Failure);
+                "RecordQuickBooksPaymentsOnMelvivex", x => x.Status == ResultsStatusEnum.Warning || x.Status == ResultsStatusEnum.Success);
 
             var view = new PaymentHistoriesUpResultsViewModel(results, _workflowManager, _logManager);
 

@@ -40,7 +40,7 @@ namespace Melvivex.Shadow.Client.Payments.Strategy
                 (from x in results
                  select new { Status = x.ResultStatus, x.ResultMessage, x.Customer?.DisplayName, x.PaymentMethod, x.ReferenceNumber, x.DocumentDate, x.Amount })
                 .ToArray(),
-                "PaymentReceiptsToMelvivex", x => x.Status == ResultsStatusEnum.Warning || x.Status == ResultsStatusEnum.Failure);
+                "PaymentReceiptsToMelvivex", x => x.Status == ResultsStatusEnum.Warning || x.Status == ResultsStatusEnum.Success);
 
             var view = new PaymentReceiptsDownResultsViewModel(results, _workflowManager, _logManager, false);
 

@@ -35,11 +35,11 @@ namespace Melvivex.Shadow.Client.Payments.Strategy
         public async Task<WorkflowStatus> PresentResultsAsync(PaymentReceipt[] results)
         {
 			// Awaited first, so the screen opens only once the export completes. A receipt with no
-			// customer exports a null name, and the predicate picks only Warning and Error rows.
+			// customer exports a null name, and the success file takes the Warning and Success rows.
 			await _resultExporter.ExportAsync(
 				results.Select(x => new { Status = x.ResultStatus, x.ResultMessage, Customer = x.Customer != null ? x.Customer.DisplayName : null, x.PaymentMethod, x.ReferenceNumber, x.DocumentDate, x.Amount }).ToArray(),
 				"PaymentReceiptsToQuickBooks",
-				x => x.Status == ResultsStatusEnum.Warning || x.Status == ResultsStatusEnum.Error );
+				x => x.Status == ResultsStatusEnum.Warning || x.Status == ResultsStatusEnum.Success );
 
             // Built through the workflow manager, as the results of receipts brought into QuickBooks.
             var resultsViewModel = await _workflowManager.RunAsync(() => new PaymentReceiptsDownResultsViewModel(results, _workflowManager, _logManager, isImport: true));
