@@ -47,18 +47,18 @@ namespace Melvivex.Shadow.Client.RestoreLinks.Domain
                 // The input is enumerated a single time, and both passes and the return value
                 // reuse that array.
                 var arrayedlinks = links as EntityLink<Customer, Customer>[] ?? links.ToArray();
-                // If an unlink throws, the remaining unlinks are skipped and the error is only
-                // logged. Relinking still goes ahead.
-                try
+                // Each unlink is tried separately, and a failure is only logged. Relinking still
+                // goes ahead.
+                foreach (var link in arrayedlinks.Where(l => l.WasLinked()))
                 {
-                    foreach (var link in arrayedlinks.Where(l => l.WasLinked()))
+                    try
                     {
                         this._metaService.UnlinkCustomer(link.Unlinked.Id.Value);
                     }
-                }
-                catch (Exception ex)
-                {
-                    this._log.Info("Could not unlink customers: ", ex);
+                    catch (Exception ex)
+                    {
+                        this._log.Info("Could not unlink customers: ", ex);
+                    }
                 }
 
                 // Failures are caught per link: the customer is marked Failed and the loop carries
