@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Melvivex.Api;
 using Melvivex.Shadow.Core.Diagnostics;
@@ -51,11 +52,11 @@ namespace Melvivex.Shadow.DataAccess.Vp
 
                         while (true)
                         {
-                            // Dates are sent as short date strings, so the time of day is dropped
-                            // and depends on the local culture.
+                            // Dates are sent as short date strings in the invariant culture, so the
+                            // time of day is dropped.
                             var uri =
                                 new Uri(Settings.Default.BulkServer,
-                                        string.Format(Settings.Default.ListPaymentReceiptsUri, startDate.ToShortDateString(), endDate.ToShortDateString(),
+                                        string.Format(Settings.Default.ListPaymentReceiptsUri, startDate.ToString("d", CultureInfo.InvariantCulture), endDate.ToString("d", CultureInfo.InvariantCulture),
                                                       currentPage, PageSize));
 
                             var paymentResource = JsonConvert.DeserializeObject<ResourceCollection<PaymentReceiptResource>>(_session.GetString(uri));
