@@ -66,8 +66,12 @@ namespace Melvivex.Shadow.DataAccess.Vp.Diagnostics
                 }
                 request.GetResponse().Close();
             }
-            catch (WebException)
+            catch (WebException ex)
             {
+                if (ex.Response != null)
+                {
+                    ex.Response.Close();
+                }
             }
         }
     }
