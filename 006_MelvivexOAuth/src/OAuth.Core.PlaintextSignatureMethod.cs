@@ -23,7 +23,7 @@ namespace Melvivex.OAuth
       {
         throw new ArgumentNullException("tokenSecret");
       }
-      return string.Format("{0}&{1}", consumerSecret, tokenSecret);
+      return string.Format("{0}&{1}", Uri.EscapeDataString(consumerSecret), Uri.EscapeDataString(tokenSecret));
     }
 
     public override string ToString()
