@@ -32,8 +32,7 @@ namespace Melvivex.Shadow.Dynamics.Domain
         public virtual DateTime CreatedDate { get; set; }
 
         /// <summary>
-        /// Equality and hash use only Id although the mapped key also includes CheckbookId, so two
-        /// checkbooks with the same Id count as equal in sets and caches.
+        /// Equality and hash use Id and CheckbookId, the parts of the mapped key.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -42,7 +41,7 @@ namespace Melvivex.Shadow.Dynamics.Domain
             if (obj is GPCheckbook)
             {
                 var item = obj as GPCheckbook;
-                return this.Id == item.Id;
+                return this.Id == item.Id && this.CheckbookId == item.CheckbookId;
             }
 
             return false;
@@ -50,8 +49,8 @@ namespace Melvivex.Shadow.Dynamics.Domain
 
         public override int GetHashCode()
         {
-            // Id is returned as the hash, keeping it consistent with the Id-only equality.
-            return this.Id;
+            // Both key parts feed the hash, consistent with Equals.
+            unchecked { return (this.Id * 397) ^ (this.CheckbookId != null ? this.CheckbookId.GetHashCode() : 0); }
         }
     }
 

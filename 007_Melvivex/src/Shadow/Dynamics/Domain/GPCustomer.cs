@@ -6,8 +6,8 @@ using RalveVio.Core.Utility.Csv;
 namespace Melvivex.Shadow.Dynamics.Domain
 {
     /// <summary>
-    /// Customer row staged for sync; the key is Id plus RefId, while Equals and GetHashCode use Id
-    /// alone.
+    /// Customer row staged for sync; the key is Id plus RefId, and Equals and GetHashCode use
+    /// both.
     /// </summary>
     public class GPCustomer : ErpDomainBase
     {
@@ -68,16 +68,14 @@ namespace Melvivex.Shadow.Dynamics.Domain
             if (obj is GPCustomer)
             {
                 var compareTo = obj as GPCustomer;
-                // Rows with the same Id and different RefId compare equal here although they are
-                // distinct keys to NHibernate.
-                return Id == compareTo.Id;
+                return Id == compareTo.Id && RefId == compareTo.RefId;
             }
             return false;
         }
 
         public override int GetHashCode()
         {
-            return Id;
+            unchecked { return (Id * 397) ^ (RefId != null ? RefId.GetHashCode() : 0); }
         }
 
         public class GPCustomerMap : ClassMap<GPCustomer>

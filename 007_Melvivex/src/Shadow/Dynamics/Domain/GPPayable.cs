@@ -6,7 +6,7 @@ namespace Melvivex.Shadow.Dynamics.Domain
 {
     /// <summary>
     /// Vendor bill row whose three-part key is Id, VoucherRefId and VendInvoiceNumber; Equals
-    /// compares Id only.
+    /// compares all three.
     /// </summary>
     public class GPPayable : ErpDomainBase
     {
@@ -51,16 +51,20 @@ namespace Melvivex.Shadow.Dynamics.Domain
             if (obj is GPPayable)
             {
                 var compareTo = obj as GPPayable;
-                // Only Id is compared, so rows that differ by voucher or invoice number and share
-                // an Id count as equal.
-                return Id == compareTo.Id;
+                return Id == compareTo.Id && VoucherRefId == compareTo.VoucherRefId && VendInvoiceNumber == compareTo.VendInvoiceNumber;
             }
             return false;
         }
 
         public override int GetHashCode()
         {
-            return Id;
+            unchecked
+            {
+                int hash = Id;
+                hash = hash * 31 + (VoucherRefId != null ? VoucherRefId.GetHashCode() : 0);
+                hash = hash * 31 + (VendInvoiceNumber != null ? VendInvoiceNumber.GetHashCode() : 0);
+                return hash;
+            }
         }
     }
 

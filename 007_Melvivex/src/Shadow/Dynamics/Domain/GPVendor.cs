@@ -107,8 +107,7 @@ namespace Melvivex.Shadow.Dynamics.Domain
         public virtual System.DateTime CreatedDate { get; set; }
       
         /// <summary>
-        /// Equality uses Id alone, while the mapping keys rows on Id and RefId together; two
-        /// vendors sharing an Id but differing in RefId compare equal here.
+        /// Equality uses Id and RefId, on which the mapping keys rows together.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -116,18 +115,18 @@ namespace Melvivex.Shadow.Dynamics.Domain
             if (obj is GPVendor)
             {
                 var that = obj as GPVendor;
-                return this.Id == that.Id;
+                return this.Id == that.Id && this.RefId == that.RefId;
             }
             return false;
         }
 
         /// <summary>
-        /// Consistent with Equals, the hash is the Id itself, so Id must not change while the
+        /// Consistent with Equals, the hash combines Id and RefId, so neither may change while the
         /// object sits in a hash set or dictionary.
         /// </summary>
         public override int GetHashCode()
         {
-            return this.Id;
+            unchecked { return (this.Id * 397) ^ (this.RefId != null ? this.RefId.GetHashCode() : 0); }
         }
 
         /// <summary>

@@ -44,8 +44,7 @@ namespace Melvivex.Shadow.Dynamics.Domain
         public virtual DateTime CreatedDate { get; set; }
 
         /// <summary>
-        /// Compares Id only, while the mapping keys on Id, RefId and ReferenceNumber. Rows sharing
-        /// an Id compare equal even when the other key parts differ.
+        /// Compares Id, RefId and ReferenceNumber, the parts of the mapped key.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -56,17 +55,23 @@ namespace Melvivex.Shadow.Dynamics.Domain
             if (obj is GPVendorPayment)
             {
                 var object2 = (GPVendorPayment)obj;
-                return this.Id == object2.Id;
+                return this.Id == object2.Id && this.RefId == object2.RefId && this.ReferenceNumber == object2.ReferenceNumber;
             }
             return false;
         }
 
         /// <summary>
-        /// Hash matches Equals by using Id alone.
+        /// Hash matches Equals by using the same key parts.
         /// </summary>
         public override int GetHashCode()
         {
-            return this.Id;
+            unchecked
+            {
+                int hash = this.Id;
+                hash = hash * 31 + (this.RefId != null ? this.RefId.GetHashCode() : 0);
+                hash = hash * 31 + (this.ReferenceNumber != null ? this.ReferenceNumber.GetHashCode() : 0);
+                return hash;
+            }
         }
     }
 
