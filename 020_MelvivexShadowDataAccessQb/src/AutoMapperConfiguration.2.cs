@@ -196,7 +196,7 @@ namespace Melvivex.Shadow.DataAccess.Qb
             // Expense lines go out with the GL account as AccountRef and the package class as
             // ClassRef.
             CreateMap<ExpenseLine, ExpenseLineAdd>()
-                .ForMember(d => d.Amount, s => s.MapFrom(z => z.Amount))
+                .ForMember(d => d.Amount, s => s.MapFrom(z => z.Amount.ToString(CultureInfo.InvariantCulture)))
                 .ForMember(d => d.AccountRef, s => s.MapFrom(z => z.GlAccount))
                 .ForMember(d => d.ClassRef, s => s.MapFrom(z => z.PackageClass))
                 .ForMember(d => d.Memo, s => s.MapFrom(z => z.Description));
@@ -521,10 +521,10 @@ namespace Melvivex.Shadow.DataAccess.Qb
             // the item.
             CreateMap<ExpenseLine, ItemLineAdd>()
                 .ForMember(d => d.ItemRef, s => s.MapFrom(z => z.PackageItem))
-                .ForMember(d => d.Amount, s => s.MapFrom(z => z.Amount))
+                .ForMember(d => d.Amount, s => s.MapFrom(z => z.Amount.ToString(CultureInfo.InvariantCulture)))
                 .ForMember(d => d.Desc, s => s.MapFrom(z => z.Description))
-                .ForMember(d => d.Quantity, s => s.MapFrom(z => z.Quantity))
-                .ForMember(d => d.Cost, s => s.MapFrom(z => z.UnitCost))
+                .ForMember(d => d.Quantity, s => s.MapFrom(z => z.Quantity.ToString(CultureInfo.InvariantCulture)))
+                .ForMember(d => d.Cost, s => s.MapFrom(z => z.UnitCost.ToString(CultureInfo.InvariantCulture)))
                 .ForMember(d => d.ClassRef, s => s.MapFrom(z => z.PackageClass))
                 .ForMember(d => d.BillableStatus, s => s.MapFrom(z => BillableStatus.Billable))
                 .ForMember(d => d.OverrideItemAccountRef, s => s.MapFrom(z => z.GlAccount));

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices;
 using AutoMapper;
@@ -54,22 +55,22 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                             .Select(x =>
                             {
                                 var expense = Mapper.Map<ExpenseLineAdd>(x);
-                                // Credits take positive amounts; parsing uses the current culture,
-                                // so the mapped text must match it. Example: "-12.5" becomes
-                                // "12.50".
-                                expense.Amount = Math.Abs(decimal.Parse(expense.Amount)).ToString("0.00");
+                                // Credits take positive amounts; the mapped text is in the
+                                // invariant culture, as QuickBooks reads it. Example: "-12.5"
+                                // becomes "12.50".
+                                expense.Amount = Math.Abs(decimal.Parse(expense.Amount, CultureInfo.InvariantCulture)).ToString("0.00", CultureInfo.InvariantCulture);
                                 return expense;
                             }).ToArray(),
                         Items = bill.ExpenseLines.Where(x => x.LineType == LineTypeEnum.Item)
                             .Select(x =>
                             {
                                 var item = Mapper.Map<ItemLineAdd>(x);
-                                item.Amount = Math.Abs(decimal.Parse(item.Amount)).ToString("0.00");
+                                item.Amount = Math.Abs(decimal.Parse(item.Amount, CultureInfo.InvariantCulture)).ToString("0.00", CultureInfo.InvariantCulture);
                                 // Quantity and cost are made absolute, like the amount, so the
                                 // quantity times the cost is still the amount: 1 x -15 and -1 x 15
                                 // both become 1 x 15.
-                                item.Quantity = Math.Abs(decimal.Parse(item.Quantity)).ToString("0.00");
-                                item.Cost = Math.Abs(decimal.Parse(item.Cost)).ToString();
+                                item.Quantity = Math.Abs(decimal.Parse(item.Quantity, CultureInfo.InvariantCulture)).ToString("0.00", CultureInfo.InvariantCulture);
+                                item.Cost = Math.Abs(decimal.Parse(item.Cost, CultureInfo.InvariantCulture)).ToString(CultureInfo.InvariantCulture);
                                 return item;
                             }).ToArray()
                     };
