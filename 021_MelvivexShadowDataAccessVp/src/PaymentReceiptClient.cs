@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Melvivex.Api;
 using Melvivex.Shadow.Core.Diagnostics;
@@ -51,11 +52,11 @@ namespace Melvivex.Shadow.DataAccess.Vp
 
                         while (true)
                         {
-                            // Dates are sent as short date strings, so the time of day is dropped
-                            // and depends on the local culture.
+                            // Dates are sent as short date strings in the invariant culture, so the
+                            // time of day is dropped.
                             var uri =
                                 new Uri(Settings.Default.BulkServer,
-                                        string.Format(Settings.Default.ListPaymentReceiptsUri, startDate.ToShortDateString(), endDate.ToShortDateString(),
+                                        string.Format(Settings.Default.ListPaymentReceiptsUri, startDate.ToString("d", CultureInfo.InvariantCulture), endDate.ToString("d", CultureInfo.InvariantCulture),
                                                       currentPage, PageSize));
 
                             var paymentResource = JsonConvert.DeserializeObject<ResourceCollection<PaymentReceiptResource>>(_session.GetString(uri));
@@ -104,11 +105,10 @@ namespace Melvivex.Shadow.DataAccess.Vp
 
             while (true)
             {
-                // The page number is not part of this uri, so every pass fetches the same data; a
-                // full page of 500 would repeat without end.
+                // The page number and page size are passed so that each pass fetches the next page.
                 var uri =
                     new Uri(Settings.Default.BulkServer,
-                            string.Format(Settings.Default.GetPaymentReceiptRemittanceUri, id));
+                            string.Format(Settings.Default.GetPaymentReceiptRemittanceUri, id, currentPage, PageSize));
 
                 var remittanceCollection = JsonConvert.DeserializeObject<ResourceCollection<RemittanceResource>>(_session.GetString(uri));
 
