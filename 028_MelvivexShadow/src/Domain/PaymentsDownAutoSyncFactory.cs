@@ -60,7 +60,7 @@ namespace Melvivex.Shadow.Domain
             return new PaymentsDownController(
                 _pairVendorsStrategy,
                 _pairBankAccountsStrategy,
-                CreatePaymentsDownController(),
+                CreateSelectPaymentsDownController(),
                 _pullPaymentsDownController,
                 _logManager,
                 _workflowRenderer,
@@ -69,10 +69,7 @@ namespace Melvivex.Shadow.Domain
                 );
         }
 
-        /// <summary>
-        /// Despite its name, this returns the selection controller, not a PaymentsDownController.
-        /// </summary>
-        private ISelectPaymentsDownController CreatePaymentsDownController()
+        private ISelectPaymentsDownController CreateSelectPaymentsDownController()
         {
             return new SelectPaymentsDownController(_validator, _availablePaymentsDownController, _workflowRenderer, _workflowManager, _logManager, _messenger, _selectionStrategy);
         }

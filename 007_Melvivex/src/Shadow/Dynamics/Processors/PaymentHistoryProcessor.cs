@@ -283,17 +283,16 @@ namespace Melvivex.Shadow.Dynamics.Processors
                 ArchivePaymentHistoryRecords(failedRecords, false, string.Empty);
             }
 
-            // Despite its name, this flag is true when at least one check group is still marked
-            // successful, meaning there is work to post. It is false only when every group has
-            // already failed.
-            var hasFailedRecords = inProcessCheckRecords.Any(x => x.result.IsSuccess);
+            // True when at least one check group is still marked successful, meaning there is work
+            // to post. It is false only when every group has already failed.
+            var hasSuccessfulRecords = inProcessCheckRecords.Any(x => x.result.IsSuccess);
 
             // Create the batch to process the records with if needed
             var batchIsValid = false;
             // The batch name is built from the current local date in MMddyy form, so every run on
             // the same day targets the same batch name.
             var batchName = ("VP_PMTMDE" + DateTime.Now.ToString("MMddyy"));
-            if (hasFailedRecords)
+            if (hasSuccessfulRecords)
             {
                 // The whole daily batch is created against the bank account of the first check
                 // group that is still successful. Other groups are not compared
