@@ -85,9 +85,8 @@ namespace Melvivex.Shadow.Dynamics.SyncAdapters
             var syncTypeRequests = new List<GPSyncTypeRequest>();
 
             var size = _gpAccountingPackageContext.RequestChunkSize;
-            // size2 tracks the room left in the current chunk and is given to every
-            // AppendToRequest call.
-            var size2 = size;
+            // The room left in the current chunk, given to every AppendToRequest call.
+            var roomLeft = size;
             
             //new chunk
             var currentChunk = new request {
@@ -127,9 +126,9 @@ namespace Melvivex.Shadow.Dynamics.SyncAdapters
                 while (true)
                 {
                     int numSynced;
-                    var stop = generator.AppendToRequest(currentChunk, syncTypeRequest.TypeRequest, position, size2, out numSynced);
+                    var stop = generator.AppendToRequest(currentChunk, syncTypeRequest.TypeRequest, position, roomLeft, out numSynced);
 
-                    size2 -= numSynced;
+                    roomLeft -= numSynced;
 
                     if (stop)
                     {
@@ -139,7 +138,7 @@ namespace Melvivex.Shadow.Dynamics.SyncAdapters
                     position += numSynced;
 
                     //new chunk
-                    size2 = size;
+                    roomLeft = size;
                     currentChunk = new request {
                         requestCreationTime = _timeProvider.UtcNow,
                         requestIdModifier = "1",
