@@ -1,15 +1,15 @@
 namespace Melvivex.Shadow.Adapter.Shared.MelvivexDataAccess
 {
     /// <summary>
-    /// Carries a typed result together with the response status.
+    /// An answer of the Melvivex web API with its response status.
     /// </summary>
-    public class VpResponse<T> : VpResponse
+    public class VpResponse : IResponse
     {
-        public VpResponse(VpResponseInfo info, T item) : base(info)
+        public VpResponse(VpResponseInfo info)
         {
-            Item = item;
+            Info = info;
         }
 
-        public T Item { get; private set; }
+        public VpResponseInfo Info { get; private set; }
     }
 }
