@@ -2,6 +2,8 @@ namespace Melvivex.Shadow.Core.Diagnostics
 {
     /// <summary>
     /// Provides a standard logging factory.
+    /// Callers choose the name, and whether equal names share one logger is up to the
+    /// implementation.
     /// </summary>
     public interface ILoggerFactory
     {
