@@ -6,7 +6,7 @@ namespace Melvivex.Shadow.ViewModels
 
     /// <summary>
     /// The version of the running program as shown to the user, e.g. "v1.2.3.4". The Shadow sync
-    /// agent (003) has its own copy over the ERP view-model base; this one serves ShadowQb.
+    /// agent has its own copy over the ERP view-model base; this one serves ShadowQb.
     /// </summary>
     public class VersionNumberViewModel : ObservableObject
     {

@@ -1,4 +1,4 @@
-// Stands in for the Melvivex payments web service: the data routes that 021 (DataAccess.Vp) and 010 (app update)
+// Stands in for the Melvivex payments web service: the data routes that DataAccess.Vp and the app update
 // call, kept in the signed-in company's part of the store so that what one call writes a later call reads.
 using System;
 using System.IO;
@@ -50,7 +50,7 @@ namespace MelvivexServer
             Map("GET", "/settlement/listSync", (r, m) => ListPayments(r));
             Map("GET", "/payables/ap-all", (r, m) => new JObject { ["Items"] = ListInvoices(r, Regex.Match("open", "(?<type>.+)"))["Response"]["Items"] });
             Map("GET", "/payment-receipts", (r, m) => ListReceipts(r));
-            // Telemetry: ShadowQb's and the error report's routes, and the ERP agent's telemetry log (001's TelemetryAppender).
+            // Telemetry: ShadowQb's and the error report's routes, and the ERP agent's telemetry log (the core's TelemetryAppender).
             Map("POST", "/(telemetry(/errors|/AddTelemetryMessage)?|logs)", (r, m) => { _telemetry.Add(r.Text); return new JObject(); }, Auth.None);
         }
 

@@ -1,5 +1,5 @@
 // Stands in for the Melvivex payments web service: the seeded users, their sessions and the sign-in routes that
-// 026's VpUserAuthenticator calls (POST /sessions, PATCH/DELETE /sessions/current, PATCH /sessions/current/refresh,
+// RalveVio.Core's VpUserAuthenticator calls (POST /sessions, PATCH/DELETE /sessions/current, PATCH /sessions/current/refresh,
 // PATCH /terms/current), plus the user profile, permissions (and missing bulk permissions) and context routes.
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 // Stand-in for Microsoft Dynamics GP's connection library (GPConnNet.dll, Microsoft.Dexterity.GPConnection),
 // which ships with the GP host program and is not served as a package. It holds only the members
-// 007's SqlConnectionWorker calls. GP's own library turns a GP user's password into the SQL login's;
+// the GP adapter's SqlConnectionWorker calls. GP's own library turns a GP user's password into the SQL login's;
 // this stand-in logs in with the password as given.
 namespace Microsoft.Dexterity
 {

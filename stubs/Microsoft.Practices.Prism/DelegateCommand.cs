@@ -1,5 +1,5 @@
 // Stand-in for Prism 4's Microsoft.Practices.Prism.Commands.DelegateCommand (Prism 4 is not served):
-// only the members the installer (025) calls.
+// only the members the installer (ShadowCastQb) calls.
 using System;
 using System.Windows.Input;
 

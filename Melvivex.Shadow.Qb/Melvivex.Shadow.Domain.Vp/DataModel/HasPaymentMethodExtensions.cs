@@ -4,7 +4,7 @@ using Melvivex.Api;
 namespace Melvivex.Shadow.Domain.Vp.DataModel
 {
     /// <summary>
-    /// The payment method texts shown to the user and kept on the synced payments; 016 tells card
+    /// The payment method texts shown to the user and kept on the synced payments; Client.Payments tells card
     /// payments by "Credit Card". A text the service sends that names no PaymentMethodTypeDto is
     /// shown as sent.
     /// </summary>

@@ -10,7 +10,7 @@ using Status = Melvivex.Api.SessionResource.SessionStatus;
 namespace Melvivex.Shadow.Common.Tests.VpAuth
 {
     /// <summary>
-    /// Sign-in through 026's VpUserAuthenticator, signed by OAuthRequestSigningStrategy, against the
+    /// Sign-in through RalveVio.Core's VpUserAuthenticator, signed by OAuthRequestSigningStrategy, against the
     /// web service stand-in.
     /// </summary>
     public class VpUserAuthenticatorTests : IDisposable

@@ -31,7 +31,7 @@ using Settings = Melvivex.Shadow.Core.Settings;
 namespace Melvivex.Shadow.Erp.Tests.Sync
 {
     /// <summary>
-    /// The agent as the program composes it (003's ApplicationBootstrapper with its installers), signed in to the
+    /// The agent as the program composes it (Shadow's ApplicationBootstrapper with its installers), signed in to the
     /// web service stand-in through its own VpLogOnManager, with <see cref="GpBoundary"/> in place of the GP
     /// database only (ISqlGPRepository, IDynamicsGPRepository, IGPSessionFactory, IVPSqlRepository). The test
     /// plays the shell (it shows the screens sent to it and answers the alerts) and the user.

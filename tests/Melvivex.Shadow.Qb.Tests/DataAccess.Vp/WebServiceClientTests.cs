@@ -13,7 +13,7 @@ using VpModel = Melvivex.Shadow.Domain.Vp.DataModel;
 namespace Melvivex.Shadow.Qb.Tests.DataAccess.Vp
 {
     /// <summary>
-    /// 021's clients over a signed-in session on the web service stand-in.
+    /// DataAccess.Vp's clients over a signed-in session on the web service stand-in.
     /// </summary>
     public class WebServiceClientTests
     {

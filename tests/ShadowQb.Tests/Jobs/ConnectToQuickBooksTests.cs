@@ -14,7 +14,7 @@ namespace ShadowQb.Tests.Jobs
 {
     /// <summary>
     /// After signing in, the start connects to a QuickBooks company file of the stand-in: the first
-    /// start asks for the file through 017's screens and keeps it; the next start uses it.
+    /// start asks for the file through Client.QbSettings' screens and keeps it; the next start uses it.
     /// </summary>
     [Collection("Start")]
     public class ConnectToQuickBooksTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace ShadowQb.Tests.Jobs
 {
     /// <summary>
-    /// The start signs in through 019's VpUserSignInController against the web service stand-in;
+    /// The start signs in through Client.VpAuth's VpUserSignInController against the web service stand-in;
     /// the test answers the sign-in screens the main window shows.
     /// </summary>
     [Collection("Start")]

@@ -17,7 +17,7 @@ using Xunit;
 namespace ShadowQb.Tests.Jobs
 {
     /// <summary>
-    /// Telemetry at start: ApplicationInitializer starts 028's TelemetryService, which writes what the
+    /// Telemetry at start: ApplicationInitializer starts ShadowQb's TelemetryService, which writes what the
     /// program reports on its messenger to the AppLogger; the program's app.config posts that to the
     /// web service stand-in.
     /// </summary>
