@@ -23,7 +23,7 @@ namespace Melvivex.OAuth
       {
         throw new ArgumentNullException("tokenSecret");
       }
-      return string.Format("{0}&{1}", Uri.EscapeDataString(consumerSecret), Uri.EscapeDataString(tokenSecret));
+      return string.Format("{0}&{1}", OAuthUtility.UrlEncode(consumerSecret), OAuthUtility.UrlEncode(tokenSecret));
     }
 
     public override string ToString()

@@ -37,7 +37,7 @@ namespace Melvivex.OAuth
             }
 
             // The result is the two percent-encoded secrets joined by "&". For example, "abc" and "" give "abc&".
-            return string.Format("{0}&{1}", Uri.EscapeDataString(consumerSecret), Uri.EscapeDataString(tokenSecret));
+            return string.Format("{0}&{1}", OAuthUtility.UrlEncode(consumerSecret), OAuthUtility.UrlEncode(tokenSecret));
         }
 
         /// <summary>
