@@ -220,12 +220,7 @@ namespace Melvivex.ViewModels
 
                 return true;
             }
-            catch (UnauthorizedAccessException ex)
-            {
-                _telemetryPublisher.PublishErrorTelemetry("ArchiveFileCreationException", ex, string.Empty);
-                return false;
-            }
-            catch (IOException ex)
+            catch (Exception ex) when (ex is UnauthorizedAccessException || ex is IOException)
             {
                 _telemetryPublisher.PublishErrorTelemetry("ArchiveFileCreationException", ex, string.Empty);
                 return false;
