@@ -124,48 +124,18 @@ namespace Melvivex.Shadow.Client.Integration.ViewModels.Linking
         /// </summary>
         private AvailableUnlinkedEntityViewModel<TAssigned> MatchedEntity()
         {
-            if (IsEntityPreviouslyLinked())
-            {
-                // The Any check applies the same conditions as this First, so a match is always
-                // found here.
-                return AvailableEntities.First(e =>
+            return AvailableEntities.FirstOrDefault(e =>
                     e.Entity != null &&
                     !string.IsNullOrEmpty(e.Entity.ClientReferenceId) &&
                     UnlinkedEntity != null &&
                     !string.IsNullOrEmpty(UnlinkedEntity.ClientReferenceId) &&
-                    UnlinkedEntity.ClientReferenceId == e.Entity.ClientReferenceId);
-            }
-            if (DoesEntityHaveNameMatch())
-            {
-                return AvailableEntities.First(e =>
+                    UnlinkedEntity.ClientReferenceId == e.Entity.ClientReferenceId)
+                ?? AvailableEntities.FirstOrDefault(e =>
                     e.Entity != null &&
                     !string.IsNullOrEmpty(e.Entity.DisplayName) &&
                     UnlinkedEntity != null &&
                     !string.IsNullOrEmpty(UnlinkedEntity.DisplayName) &&
                     UnlinkedEntity.DisplayName == e.Entity.DisplayName);
-            }
-
-            return null;
-        }
-
-        private bool IsEntityPreviouslyLinked()
-        {
-            return AvailableEntities.Any(e =>
-                e.Entity != null &&
-                !string.IsNullOrEmpty(e.Entity.ClientReferenceId) &&
-                UnlinkedEntity != null &&
-                !string.IsNullOrEmpty(UnlinkedEntity.ClientReferenceId) &&
-                UnlinkedEntity.ClientReferenceId == e.Entity.ClientReferenceId);
-        }
-
-        private bool DoesEntityHaveNameMatch()
-        {
-            return AvailableEntities.Any(e =>
-                e.Entity != null &&
-                !string.IsNullOrEmpty(e.Entity.DisplayName) &&
-                UnlinkedEntity != null &&
-                !string.IsNullOrEmpty(UnlinkedEntity.DisplayName) &&
-                UnlinkedEntity.DisplayName == e.Entity.DisplayName);
         }
 
         private void UpdateAvailableEntities()
