@@ -48,6 +48,13 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
                 return EmptyQueryResponse<BillRet>.Instance;
             }
 
+            // Likewise an empty, non-null vendor list skips the query instead of sending a vendor
+            // filter with no vendors in it.
+            if (criteria.VendorIds != null && !criteria.VendorIds.Any())
+            {
+                return EmptyQueryResponse<BillRet>.Instance;
+            }
+
             // The two lists run in parallel: each filter object's position must match the element
             // type at the same position, so every Add or AddRange to one needs a matching call on
             // the other.
@@ -111,12 +118,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Repositories
             if (criteria.VendorIds != null)
             {
                 // One ListID element type is emitted per vendor, so three vendor IDs yield three
-                // items and three matching type entries. An empty, non-null list skips the query.
-                if (!criteria.VendorIds.Any())
-                {
-                    return EmptyQueryResponse<BillRet>.Instance;
-                }
-
+                // items and three matching type entries.
                 filterItems.Add(
                     new EntityFilter()
                     {
