@@ -55,22 +55,21 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                             .Select(x =>
                             {
                                 var expense = Mapper.Map<ExpenseLineAdd>(x);
-                                // Credits take positive amounts; the mapped text is in the
-                                // invariant culture, as QuickBooks reads it. Example: "-12.5"
-                                // becomes "12.50".
-                                expense.Amount = Math.Abs(decimal.Parse(expense.Amount, CultureInfo.InvariantCulture)).ToString("0.00", CultureInfo.InvariantCulture);
+                                // Credits take positive amounts, written in the invariant culture
+                                // as QuickBooks reads them. Example: -12.5 becomes "12.50".
+                                expense.Amount = Math.Abs(x.Amount).ToString("0.00", CultureInfo.InvariantCulture);
                                 return expense;
                             }).ToArray(),
                         Items = bill.ExpenseLines.Where(x => x.LineType == LineTypeEnum.Item)
                             .Select(x =>
                             {
                                 var item = Mapper.Map<ItemLineAdd>(x);
-                                item.Amount = Math.Abs(decimal.Parse(item.Amount, CultureInfo.InvariantCulture)).ToString("0.00", CultureInfo.InvariantCulture);
+                                item.Amount = Math.Abs(x.Amount).ToString("0.00", CultureInfo.InvariantCulture);
                                 // Quantity and cost are made absolute, like the amount, so the
                                 // quantity times the cost is still the amount: 1 x -15 and -1 x 15
                                 // both become 1 x 15.
-                                item.Quantity = Math.Abs(decimal.Parse(item.Quantity, CultureInfo.InvariantCulture)).ToString("0.00", CultureInfo.InvariantCulture);
-                                item.Cost = Math.Abs(decimal.Parse(item.Cost, CultureInfo.InvariantCulture)).ToString(CultureInfo.InvariantCulture);
+                                item.Quantity = Math.Abs(x.Quantity).ToString("0.00", CultureInfo.InvariantCulture);
+                                item.Cost = Math.Abs(x.UnitCost).ToString(CultureInfo.InvariantCulture);
                                 return item;
                             }).ToArray()
                     };
