@@ -62,16 +62,7 @@ namespace MelvivexServer
             var vendor = relationship.Equals("Vendor", StringComparison.OrdinalIgnoreCase);
             if (!vendor && !relationship.Equals("Customer", StringComparison.OrdinalIgnoreCase))
                 throw new ApiException(400, "PropertyInvalid", "relationship must be Vendor or Customer.");
-            var page = Math.Max(1, Int(r.Query["page"], 1));
-            var size = Math.Max(1, Int(r.Query["pageSize"], 500));
-            var all = Coll(r, vendor ? Vendors : Customers).OfType<JObject>().ToList();
-            return new JObject
-            {
-                ["TotalCount"] = all.Count,
-                ["Page"] = page,
-                ["PageSize"] = size,
-                ["Items"] = new JArray(all.Skip((page - 1) * size).Take(size).Select(c => CompanyItem(c, vendor)))
-            };
+            return Paged(r, Coll(r, vendor ? Vendors : Customers).OfType<JObject>().ToList(), c => CompanyItem(c, vendor));
         }
 
         private static JObject CompanyItem(JObject company, bool vendor) => new JObject
@@ -449,30 +440,19 @@ namespace MelvivexServer
         {
             var begin = ParseDate(r.Query["startDate"] ?? r.Query["BeginDate"]);
             var end = ParseDate(r.Query["endDate"] ?? r.Query["EndDate"]);
-            var page = Math.Max(1, Int(r.Query["page"], 1));
-            var size = Math.Max(1, Int(r.Query["pageSize"], 500));
             var all = Coll(r, "receipts").OfType<JObject>().Where(x => InRange(Dt(x, "ReceivedDate") ?? Dt(x, "SentDate"), begin, end)).ToList();
-            return new JObject
-            {
-                ["Items"] = new JArray(all.Skip((page - 1) * size).Take(size).Select(x => Without(x, "Remittance"))),
-                ["TotalCount"] = all.Count,
-                ["Page"] = page,
-                ["PageSize"] = size
-            };
+            return Paged(r, all, x => Without(x, "Remittance"));
         }
 
         private static object ReceiptRemittance(Req r, JObject receipt)
         {
-            var page = Math.Max(1, Int(r.Query["page"], 1));
-            var size = Math.Max(1, Int(r.Query["pageSize"], 500));
-            var items = (G(receipt, "Remittance") as JArray ?? new JArray()).OfType<JObject>().Select(x =>
+            return Paged(r, (G(receipt, "Remittance") as JArray ?? new JArray()).OfType<JObject>().ToList(), x =>
             {
                 var item = (JObject)x.DeepClone();
                 foreach (var name in new[] { "Paid", "Discount", "Applied", "Adjustment" })
                     if (G(item, name) == null) Put(item, name, 0m);
                 return item;
-            }).ToList();
-            return new JObject { ["Items"] = new JArray(items.Skip((page - 1) * size).Take(size)), ["TotalCount"] = items.Count, ["Page"] = page, ["PageSize"] = size };
+            });
         }
 
         /// <summary>Records a ReceivablesPaymentModel as a payment receipt of the customer, applied to the invoices it names.</summary>
@@ -602,6 +582,14 @@ namespace MelvivexServer
             var copy = (JObject)o.DeepClone();
             foreach (var p in copy.Properties().Where(p => names.Contains(p.Name, StringComparer.OrdinalIgnoreCase)).ToList()) p.Remove();
             return copy;
+        }
+
+        /// <summary>The page of the items that the query's page and pageSize (500 by default) ask for.</summary>
+        private static JObject Paged(Req r, System.Collections.Generic.List<JObject> all, Func<JObject, JToken> item)
+        {
+            var page = Math.Max(1, Int(r.Query["page"], 1));
+            var size = Math.Max(1, Int(r.Query["pageSize"], 500));
+            return new JObject { ["Items"] = new JArray(all.Skip((page - 1) * size).Take(size).Select(item)), ["TotalCount"] = all.Count, ["Page"] = page, ["PageSize"] = size };
         }
 
         private static JObject Page(JToken items) => new JObject { ["Items"] = items ?? new JArray(), ["TotalCount"] = (items as JArray)?.Count ?? 0 };
