@@ -64,11 +64,11 @@ namespace ShadowQb.Tests.Jobs
             using (var job = new Job())
             {
                 Vendor(job, "Sail Loft " + suffix, "H-" + suffix);
-                var before = History();
+                var before = Job.History();
                 var results = BillsUp(job, suffix, out _);
                 Assert.Equal(SendStatus.Sent, results.PushBillResults.Single().SendStatus);
 
-                var written = History().Except(before).Single();
+                var written = Job.History().Except(before).Single();
                 // The program joins its history folder with Windows separators.
                 Assert.Matches(@"^\d{8}_\d{6}_Acme Supplies_BillsToMelvivex_Success\.csv$", System.IO.Path.GetFileName(written).Split('\\').Last());
                 var lines = System.IO.File.ReadAllLines(written);
@@ -105,12 +105,6 @@ namespace ShadowQb.Tests.Jobs
             job.Click(results.CompleteCommand);
             run.Wait(TimeSpan.FromSeconds(30));
             return results;
-        }
-
-        private static string[] History()
-        {
-            var appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            return System.IO.Directory.Exists(appData) ? System.IO.Directory.GetFiles(appData, "*.csv", System.IO.SearchOption.AllDirectories) : new string[0];
         }
 
     }

@@ -68,6 +68,13 @@ namespace ShadowQb.Tests.Jobs
 
         public Castle.Windsor.IWindsorContainer Container => _start.Container;
 
+        /// <summary>The history files (CSV) the program has written under the user's application data.</summary>
+        public static string[] History()
+        {
+            var appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            return System.IO.Directory.Exists(appData) ? System.IO.Directory.GetFiles(appData, "*.csv", System.IO.SearchOption.AllDirectories) : new string[0];
+        }
+
         /// <summary>Shows the home view and starts the settings menu entry with the given title, as a click does.</summary>
         public Task SettingsMenu(string title)
         {

@@ -70,7 +70,7 @@ namespace ShadowQb.Tests.Jobs
                 var sent = Received(job, "Dock Bakery " + suffix, "orders@dockbakery.example", "U-" + suffix, "C-" + suffix, "D-" + suffix);
                 var held = Received(job, "Quay Deli " + suffix, null, "V-" + suffix, "E-" + suffix, "F-" + suffix);
 
-                var before = History();
+                var before = Job.History();
                 var run = job.Run(SyncType.UploadPaymentReceipts);
                 var selection = job.Shown<PaymentReceiptsSelectionViewModel>();
                 Assert.Equal(new[] { "U-" + suffix, "V-" + suffix }, selection.Items.Select(x => x.Item.ReferenceNumber).OrderBy(x => x));
@@ -86,7 +86,7 @@ namespace ShadowQb.Tests.Jobs
                 Assert.Contains("Invoice is not valid: The email for the customer is missing or invalid.", unlinked);
                 Assert.Contains("Could not identify Melvivex invoice to apply", unlinked);
                 // The history files of the run: the sent receipt in the success file, the held one in the failure file.
-                var written = History().Except(before).ToArray();
+                var written = Job.History().Except(before).ToArray();
                 Assert.Contains("U-" + suffix, System.IO.File.ReadAllText(written.Single(x => x.EndsWith("_Success.csv"))));
                 Assert.Contains("V-" + suffix, System.IO.File.ReadAllText(written.Single(x => x.EndsWith("_Failure.csv"))));
                 Start.Ui.Invoke(() => results.CompleteCommand.Execute(null));
@@ -103,12 +103,6 @@ namespace ShadowQb.Tests.Jobs
                 Assert.DoesNotContain(again.Items, x => x.Item.ReferenceNumber == "U-" + suffix);
                 Start.Ui.Invoke(() => again.CancelCommand.Execute(null));
             }
-        }
-
-        private static string[] History()
-        {
-            var appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            return System.IO.Directory.Exists(appData) ? System.IO.Directory.GetFiles(appData, "*.csv", System.IO.SearchOption.AllDirectories) : new string[0];
         }
 
         /// <summary>
