@@ -26,9 +26,9 @@ namespace DORSANO.Sync.Contracts
         }
 
         /// <summary>
-        /// Copies only the fields set below. CurrencyCode, PaymentMethodType, Status and the bank
-        /// and address details stay at their defaults, so PaymentOriginator stays Melvivex, the
-        /// first enum value. The check number becomes ReferenceNumber, and the seller key becomes
+        /// Copies only the fields set below and marks the payment as originated by a payment
+        /// command. CurrencyCode, PaymentMethodType, Status and the bank and address details stay
+        /// at their defaults. The check number becomes ReferenceNumber, and the seller key becomes
         /// the vendor key.
         /// </summary>
         public static TransportVendorPayment FromPaymentCommand(DateTime sentDate,
@@ -43,6 +43,7 @@ namespace DORSANO.Sync.Contracts
             {
                 AccountingPackageId = paymentCommand.AccountingPackageId,
                 AccountingPackageVendorKey = paymentCommand.AccountingPackageSellerKey,
+                PaymentOriginator = VendorPaymentPaymentOriginator.PaymentCommand,
                 VendorCompanyName = paymentCommand.VendorCompanyName,
                 PayToTheOrderOf = paymentCommand.PayToTheOrderOf,
                 SentDate = sentDate,
