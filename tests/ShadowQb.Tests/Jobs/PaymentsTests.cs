@@ -141,15 +141,18 @@ namespace ShadowQb.Tests.Jobs
             }
         }
 
-        [Fact]
-        public void AnAlreadyPrintedChecksHistoryGoesUpOnce()
+        /// <param name="resultsClosed">The user closes the results instead of completing them: the run ends cancelled, with no sync time.</param>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AnAlreadyPrintedChecksHistoryGoesUpOnce(bool resultsClosed)
         {
             var payables = new JArray(new JObject
             {
                 ["Id"] = Guid.NewGuid(), ["AddressBookId"] = VendorId, ["InvoiceNumber"] = "Q-5", ["InvoiceDate"] = DateTime.Today.AddDays(-20),
                 ["DueDate"] = DateTime.Today.AddDays(10), ["TotalAmount"] = 80m, ["Balance"] = 80m, ["Status"] = "New"
             });
-            using (var job = Company("history", new JObject { ["payables"] = payables }))
+            using (var job = Company(resultsClosed ? "history-closed" : "history", new JObject { ["payables"] = payables }))
             {
                 var vendor = AddVendor(job);
                 var checking = Linked(job, vendor);
@@ -163,8 +166,10 @@ namespace ShadowQb.Tests.Jobs
                 offered.Selected = true;
                 Start.Ui.Invoke(() => selection.CompleteCommand.Execute(null));
                 var results = job.Shown<PaymentHistoriesUpResultsViewModel>();
-                Start.Ui.Invoke(() => results.CompleteCommand.Execute(null));
-                Assert.True(run.Wait(TimeSpan.FromSeconds(30)));
+                var synced = job.Resolve<IRecentSyncTimesService>().GetLastLocalSyncTimeForType(SyncType.PaymentHistoriesUp);
+                Start.Ui.Invoke(() => (resultsClosed ? results.CancelCommand : results.CompleteCommand).Execute(null));
+                Assert.True(((IAsyncResult)run).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(30)));
+                Assert.Equal(resultsClosed, synced == job.Resolve<IRecentSyncTimesService>().GetLastLocalSyncTimeForType(SyncType.PaymentHistoriesUp));
 
                 var web = job.Resolve<IPaymentsService>();
                 var history = web.ListPayments(60).Item.Single();

@@ -39,7 +39,7 @@ namespace Melvivex.Shadow.Client.Payments.Controllers.PaymentHistoryUp
 
         /// <summary>
         /// Runs the send workflow: authorize, let the user pick payments, then send them. Any
-        /// non-success status from authorization or selection is returned unchanged.
+        /// non-success status from authorization, selection or the send is returned unchanged.
         /// </summary>
         public async Task<WorkflowStatus> RunAsync()
         {
@@ -64,9 +64,10 @@ namespace Melvivex.Shadow.Client.Payments.Controllers.PaymentHistoryUp
             // sending anything.
             if (selectResult.Status == WorkflowStatus.Success && selectResult.Result.Any())
             {
-                // The send status is not checked, so this method returns Success once a non-empty
-                // selection has been handed over.
+                // A failed or cancelled send ends the run with its status.
                 var sendResult = await _sendSelectedPaymentHistoriesController.SendSelectedPaymentHistoriesAsync(selectResult.Result);
+                if (sendResult != WorkflowStatus.Success)
+                    return sendResult;
             }
             else
             {
