@@ -120,9 +120,10 @@ namespace Melvivex.Shadow.Client.Payments.Controllers.PaymentReceipts
                 );
 
                 // Pairing runs before the push so that the customers of the uploaded receipts are
-                // already linked. Its result is not inspected, so the push follows whatever
-                // pairing returns.
-                await _pairCustomersController.PairCustomersAsync(customers.Values.ToArray());
+                // already linked. A cancelled or failed pairing ends the workflow with its status.
+                var pairStatus = await _pairCustomersController.PairCustomersAsync(customers.Values.ToArray());
+                if (pairStatus != WorkflowStatus.Success)
+                    return pairStatus;
             #endregion render workflow
 
             _log.Info("Pushing up payment receipts to Melvivex.");
