@@ -103,8 +103,16 @@ namespace Melvivex.Shadow
         {
             _singleInstanceMutex = new Mutex(false, "Shadow");
 
-            if (_singleInstanceMutex.WaitOne(TimeSpan.FromSeconds(8)))
+            try
+            {
+                if (_singleInstanceMutex.WaitOne(TimeSpan.FromSeconds(8)))
+                    return false;
+            }
+            catch (AbandonedMutexException)
+            {
+                // An instance that was killed left the mutex behind; the wait has acquired it.
                 return false;
+            }
 
             MessageBox.Show("Another instance of the Melvivex Sync Agent is already running.");
             return true;

@@ -101,8 +101,16 @@ namespace Melvivex.Shadow
 
             // Waits up to 8 seconds rather than failing at once, so a copy started by the restart
             // below can take over once the old process exits and releases the mutex.
-            if (_singleInstanceMutex.WaitOne(TimeSpan.FromSeconds(8)))
+            try
+            {
+                if (_singleInstanceMutex.WaitOne(TimeSpan.FromSeconds(8)))
+                    return false;
+            }
+            catch (AbandonedMutexException)
+            {
+                // An instance that was killed left the mutex behind; the wait has acquired it.
                 return false;
+            }
 
             MessageBox.Show("Another instance of RalveVio is already running.");
 
