@@ -241,7 +241,8 @@ namespace Melvivex.Shadow.Service
         private void ResartAutoSyncTimer()
         {
             // Drops the pending one-shot timer so the next start is computed from the current
-            // settings.
+            // settings. Before QuickBooks is connected there is none; the connect starts it.
+            if (_timeStarter == null) return;
             _timeStarter.Dispose();
             StartAutoSyncTimer();
         }
