@@ -1,7 +1,8 @@
 namespace Melvivex.Shadow.Domain.Sync
 {
     /// <summary>
-    /// All address fields are optional strings with no validation here.
+    /// Postal address fields; length limits are enforced by AddressDownValidator. All address
+    /// fields are optional strings with no validation here.
     /// </summary>
     public class Address : EntityBase
     {

@@ -24,9 +24,4 @@ namespace Melvivex.Shadow.Client.Integration.Authorization
             return new FailedAuthorizationViewModel(_workflowManager, _logManager, syncAction, missingPermissions);
         }
     }
-
-    public interface IFailedAuthorizationViewModelFactory
-    {
-        FailedAuthorizationViewModel MakeViewModel(string syncAction, string[] missingPermissions);
-    }
 }
