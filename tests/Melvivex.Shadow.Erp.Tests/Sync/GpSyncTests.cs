@@ -113,10 +113,48 @@ namespace Melvivex.Shadow.Erp.Tests.Sync
             }
         }
 
+        [Fact]
+        public void Two_customers_payments_with_one_reference_number_are_each_archived_once_with_their_own_result()
+        {
+            using (var sync = new GpSync())
+            {
+                // Both pay by check CHK-100: Alpha's two invoices, and Beta's payment of nothing, which the validator refuses.
+                GpSync.Server.AddBulkExport("paymentsFromCustomers", CustomerPayment("C_ALPHA", "CHK-100", 70m, "<invoice><invoiceNumber>INV-7</invoiceNumber><paidAmount>40</paidAmount><discountAmount>0</discountAmount></invoice>" +
+                                                                                                              "<invoice><invoiceNumber>INV-8</invoiceNumber><paidAmount>30</paidAmount><discountAmount>0</discountAmount></invoice>"));
+                GpSync.Server.AddBulkExport("paymentsFromCustomers", CustomerPayment("C_BETA", "CHK-100", 0m, "<invoice><invoiceNumber>INV-9</invoiceNumber><paidAmount>0</paidAmount><discountAmount>0</discountAmount></invoice>"));
+                // The queue rows as GP numbers them (identity key).
+                sync.Gp.Answers["QueryVerifiedPaymentFromCustomerQueue"] = i => sync.InQueue.OfType<GPPaymentFromCustomer>().Select((x, n) => { x.Id = n + 1; return x; }).ToList();
+                sync.Gp.Answers["CreateBatchHeaderRecordForPaymentsFromCustomer"] = i => true;
+                sync.Gp.Answers["QueryNextReceivablePaymentNumberFromGP"] = i => "RCPT0001";
+                sync.Gp.Answers["InsertPaymentsFromCustomerHeader"] = i => new GPRepositoryResult<InProcessPaymentFromCustomer> { Success = false, Message = "GP refused the receipt." };
+
+                sync.Sync(SyncOptionsEnum.AccountsReceivable);
+
+                var rows = sync.InQueue.OfType<GPPaymentFromCustomer>().ToList();
+                Assert.Equal(new[] { "1 ALPHA True", "2 ALPHA True", "3 BETA False" }, rows.Select(x => $"{x.Id} {x.CustomerRefId} {x.IsValidPayment}"));
+                Assert.Equal("ALPHA", ((InProcessPaymentFromCustomer)sync.Gp.CallsOf("InsertPaymentsFromCustomerHeader").Single()[4]).CustomerRefId);
+                // Beta's row is archived as Beta's failure before Alpha's receipt goes to GP, Alpha's rows by Alpha's own archive
+                // after GP refused it: each row has one result (failed, with the row's own reason) and is archived once.
+                var calls = sync.Gp.Calls;
+                var alphaSent = calls.FindIndex(x => x.Method == "InsertPaymentsFromCustomerHeader");
+                var named = calls.Select((x, n) => new { Call = x, After = n > alphaSent }).Where(x => x.Call.Method == "GetNamedQuery")
+                    .Select(x => new { Name = (string)x.Call.Arguments[0], Parameters = sync.Gp.ParametersOf(x.Call.Result), x.After }).ToList();
+                Assert.Equal(rows.Select(x => $"{x.Id} False [{x.ReasonInvalid}] {x.CustomerRefId == "ALPHA"}"),
+                             named.Where(x => x.Name == "InsertSyncResult").Select(x => $"{x.Parameters["QueueID"]} {x.Parameters["Result"]} [{x.Parameters["ErrorMessage"]}] {x.After}").OrderBy(x => x));
+                Assert.Equal(rows.Select(x => x.Id), named.Where(x => x.Name == "ArchiveInPaymentsFromCustomer").Select(x => (int)x.Parameters["PaymentFromCustomerId"]).OrderBy(x => x));
+            }
+        }
+
         private static string VendorPayment(string refId, string vendorRefId, string checkNumber, decimal amount, string remittance) =>
             $"<vendorPayment refId='{refId}'><vendorRefId>{vendorRefId}</vendorRefId><paymentDate>2026-12-01</paymentDate><amount>{amount}</amount><currencyCode>USD</currencyCode>" +
             $"<status>Processed</status><originator>Melvivex</originator><remittance>{remittance}</remittance><melvivexId>{System.Guid.NewGuid()}</melvivexId>" +
             $"<checkNumber>{checkNumber}</checkNumber><bankAccountRefId>UPTOWN</bankAccountRefId><bankAccountNumberLastFour>1234</bankAccountNumberLastFour><memo><line1>Thanks</line1></memo></vendorPayment>";
+
+        private static string CustomerPayment(string customerRefId, string referenceNumber, decimal amount, string remittance) =>
+            $"<paymentFromCustomer refId='{System.Guid.NewGuid()}'><customerRefId>{customerRefId}</customerRefId><paymentDate>2026-12-01</paymentDate><currencyCode>USD</currencyCode>" +
+            $"<referenceNumber>{referenceNumber}</referenceNumber><melvivexId>{System.Guid.NewGuid()}</melvivexId><customerCompanyName>{customerRefId.Substring(2)} Stores</customerCompanyName>" +
+            $"<paymentAmount>{amount}</paymentAmount><bankAccountName>Uptown Bank</bankAccountName><bankAccountRefId>UPTOWN</bankAccountRefId><bankAccountNumberLastFour>1234</bankAccountNumberLastFour>" +
+            $"<paymentMethodType>Check</paymentMethodType><remittance>{remittance}</remittance></paymentFromCustomer>";
 
         /// <summary>An open voucher as MELVIVEX.PayableSource gives it.</summary>
         private static GPPayable Payable(string vendor, string number, string voucher, decimal amount) =>

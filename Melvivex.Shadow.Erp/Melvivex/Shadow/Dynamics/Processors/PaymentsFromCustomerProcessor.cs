@@ -68,20 +68,16 @@ namespace Melvivex.Shadow.Dynamics.Processors
         }
 
         /// <summary>
-        /// Writes one sync result per queue row sharing the reference number and sync request, then
-        /// archives those rows. Both happen in one transaction, so the results and the archive are
-        /// committed together.
+        /// Writes one sync result per queue row of the payment (the rows grouped into it), and
+        /// archives each of those rows by its queue id. Both happen in one transaction, so the
+        /// results and the archive are committed together.
         /// </summary>
         private void ArchivePaymentsFromCustomerHistoryRecord(
-            int syncRequestId,
             string syncType,
-            string referenceNumber,
+            IEnumerable<GPPaymentFromCustomer> results,
             bool isSuccess,
             string message)
         {
-            // The rows are read in a separate session before the write transaction starts. Rows
-            // added between the read and the archive update get no result row.
-            var results = QueryPaymentFromCustomers(referenceNumber, syncRequestId);
             using (var session = GPSessionFactory.MakeSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser,
            GpContext.CurrentUserPassword))
             {
@@ -99,13 +95,12 @@ namespace Melvivex.Shadow.Dynamics.Processors
                             .SetParameter("Result", isSuccess && result.IsValidRemittance)
                             .SetParameter("ErrorMessage", resultMessage)
                             .ExecuteUpdate();
+                        session.GetNamedQuery("ArchiveInPaymentsFromCustomer")
+                            .SetParameter("SyncRequestID", result.SyncRequestId)
+                            .SetParameter("SyncTypeCode", syncType)
+                            .SetParameter("PaymentFromCustomerId", result.Id)
+                            .ExecuteUpdate();
                     }
-
-                    session.GetNamedQuery("ArchiveInPaymentsFromCustomer")
-                        .SetParameter("SyncRequestID", syncRequestId)
-                        .SetParameter("SyncTypeCode", syncType)
-                        .SetParameter("ReferenceNumber", referenceNumber)
-                        .ExecuteUpdate();
 
                     transaction.Commit();
                 }
@@ -117,9 +112,9 @@ namespace Melvivex.Shadow.Dynamics.Processors
         /// remittance line, then archive the queue rows. Each step that fails archives the rows as
         /// failed and stops, so every payment is archived exactly once.
         /// </summary>
-        private void ProcessRecord(InProcessPaymentFromCustomer record, GPProcessPaymentsFromCustomerResult result, string batchName)
+        private void ProcessRecord(InProcessPaymentFromCustomer record, IList<GPPaymentFromCustomer> rows, GPProcessPaymentsFromCustomerResult result, string batchName)
         {
-            if (!SetNextPaymentNumberForPaymentRecord(record, result, batchName))
+            if (!SetNextPaymentNumberForPaymentRecord(record, rows, result, batchName))
                 return;
 
             // The header insert must follow numbering, because record.PaymentDocumentNumber is
@@ -129,7 +124,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
             {
                 result.IsSuccess = false;
                 result.PaymentErrorMessage = insertedRecord.Message;
-                ArchivePaymentsFromCustomerHistoryRecord(record.SyncRequestId, SupportedSyncType, record.ReferenceNumber, false, insertedRecord.Message);
+                ArchivePaymentsFromCustomerHistoryRecord(SupportedSyncType, rows, false, insertedRecord.Message);
                 return;
             }
 
@@ -194,7 +189,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
                     {
                         _telemetryPublisher.PublishErrorTelemetry("ProcessCustomerPaymentRecordSqlException", ex);
                         result.IsSuccess = false;
-                        ArchivePaymentsFromCustomerHistoryRecord(record.SyncRequestId, SupportedSyncType, record.ReferenceNumber, false, ex.Message);
+                        ArchivePaymentsFromCustomerHistoryRecord(SupportedSyncType, rows, false, ex.Message);
                         return;
                     }
                 }
@@ -202,7 +197,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
 
             // Archives with the final outcome. After a line failure result.IsSuccess is false, and
             // the rows are archived as failed with their own reasons instead of an empty message.
-            ArchivePaymentsFromCustomerHistoryRecord(record.SyncRequestId, SupportedSyncType, record.ReferenceNumber, result.IsSuccess, string.Empty);
+            ArchivePaymentsFromCustomerHistoryRecord(SupportedSyncType, rows, result.IsSuccess, string.Empty);
         }
 
         /// <summary>
@@ -210,7 +205,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
         /// name, on the payment's valid queue rows. Returns false after archiving the payment as
         /// failed, so the caller must not go on.
         /// </summary>
-        private bool SetNextPaymentNumberForPaymentRecord(InProcessPaymentFromCustomer record, GPProcessPaymentsFromCustomerResult result, string batchName)
+        private bool SetNextPaymentNumberForPaymentRecord(InProcessPaymentFromCustomer record, IList<GPPaymentFromCustomer> rows, GPProcessPaymentsFromCustomerResult result, string batchName)
         {
             try
             {
@@ -220,13 +215,13 @@ namespace Melvivex.Shadow.Dynamics.Processors
                 {
                     result.IsSuccess = false;
                     result.PaymentErrorMessage = $"Failed to create Next Recevivable payment number for batch {batchName}";
-                    ArchivePaymentsFromCustomerHistoryRecord(record.SyncRequestId, SupportedSyncType, record.ReferenceNumber, false, result.PaymentErrorMessage);
+                    ArchivePaymentsFromCustomerHistoryRecord(SupportedSyncType, rows, false, result.PaymentErrorMessage);
                     return false;
                 }
 
                 // Only rows with a valid remittance are stamped. Invalid rows keep their previous
                 // batch and document number.
-                var paymentFromCustomers = QueryPaymentFromCustomers(record.ReferenceNumber, record.SyncRequestId).Where(x => x.IsValidRemittance);
+                var paymentFromCustomers = rows.Where(x => x.IsValidRemittance);
                 using (var session = GPSessionFactory.MakeSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword))
                 {
                     using (var trans = session.BeginTransaction())
@@ -246,24 +241,10 @@ namespace Melvivex.Shadow.Dynamics.Processors
                 _telemetryPublisher.PublishErrorTelemetry("SetNextPaymentNumberSqlException", ex);
                 result.IsSuccess = false;
                 result.PaymentErrorMessage = "Exception thrown inserting detail record: " + ex.Message;
-                ArchivePaymentsFromCustomerHistoryRecord(record.SyncRequestId, SupportedSyncType, record.ReferenceNumber, false, result.PaymentErrorMessage);
+                ArchivePaymentsFromCustomerHistoryRecord(SupportedSyncType, rows, false, result.PaymentErrorMessage);
                 return false;
             }
             return true;
-        }
-
-        /// <summary>
-        /// Returns every queue row for the payment, valid or not. The session is closed before
-        /// returning, so the entities are detached and callers must re-attach them with Update.
-        /// </summary>
-        private IList<GPPaymentFromCustomer> QueryPaymentFromCustomers(string referenceNumber, int syncRequestId)
-        {
-            IList<GPPaymentFromCustomer> results;
-            using (var session = GPSessionFactory.MakeSession(GpContext.SystemSqlDsn, GpConnectionContextData.CompanyDbName, GpContext.CurrentUser, GpContext.CurrentUserPassword))
-            {
-                results = session.QueryOver<GPPaymentFromCustomer>().Where(x => x.ReferenceNumber == referenceNumber && x.SyncRequestId == syncRequestId).List();
-            }
-            return results;
         }
 
         private IEnumerable<GPProcessPaymentsFromCustomerResult> ProcessRecords(List<GPPaymentFromCustomer> records, int syncRequestId, bool isSyncToGp)
@@ -294,6 +275,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
                 })
                 .Select(y => new
                 {
+                    rows = y.ToList(),
                     result = new GPProcessPaymentsFromCustomerResult
                     {
                         SyncRequestId = syncRequestId,
@@ -340,7 +322,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
             // written to receivables.
             if (!isSyncToGp)
             {
-                ArchivePaymentsFromCustomerRecords(paymentFromCustomerRecords.Select(x => x.record).ToList(), true, string.Empty);
+                ArchivePaymentsFromCustomerRecords(paymentFromCustomerRecords.Select(x => x.rows).ToList(), true, string.Empty);
                 return paymentFromCustomerRecords.Select(x => x.result).ToList();
             }
 
@@ -349,7 +331,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
             var isSyncToGpFail = paymentFromCustomerRecords.Any(x => !x.result.IsSuccess);
             if (isSyncToGpFail)
             {
-                var paymentsFromCustomersFailed = paymentFromCustomerRecords.Where(x => !x.result.IsSuccess).Select(x => x.record).ToList();
+                var paymentsFromCustomersFailed = paymentFromCustomerRecords.Where(x => !x.result.IsSuccess).Select(x => x.rows).ToList();
                 ArchivePaymentsFromCustomerRecords(paymentsFromCustomersFailed, false, string.Empty);
             }
 
@@ -375,7 +357,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
                 // The batch name is set on every successful payment before any are processed,
                 // because the payment number step copies record.BatchName onto the queue rows.
                 paymentFromCustomerRecords.Where(x => x.result.IsSuccess).ForEach(x => { x.record.BatchName = batchName; });
-                paymentFromCustomerRecords.Where(x => x.result.IsSuccess).ForEach(x => ProcessRecord(x.record, x.result, batchName));
+                paymentFromCustomerRecords.Where(x => x.result.IsSuccess).ForEach(x => ProcessRecord(x.record, x.rows, x.result, batchName));
             }
             else
             {
@@ -388,7 +370,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
                     x.result.IsSuccess = false;
                     x.result.PaymentErrorMessage = processErrorMessage;
                 });
-                ArchivePaymentsFromCustomerRecords(results.Select(x => x.record).ToList(), false, processErrorMessage);
+                ArchivePaymentsFromCustomerRecords(results.Select(x => x.rows).ToList(), false, processErrorMessage);
             }
 
             return paymentFromCustomerRecords.Select(x => x.result).ToList();
@@ -400,7 +382,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
         /// itself.
         /// </summary>
         private void ArchivePaymentsFromCustomerRecords(
-            IEnumerable<InProcessPaymentFromCustomer> failedPaymentsFromCustomers,
+            IEnumerable<IList<GPPaymentFromCustomer>> failedPaymentsFromCustomers,
             bool isSuccess,
             string processMessage)
         {
@@ -410,7 +392,7 @@ namespace Melvivex.Shadow.Dynamics.Processors
                 {
                     foreach (var failedPaymentFromCustomer in failedPaymentsFromCustomers)
                     {
-                        ArchivePaymentsFromCustomerHistoryRecord(failedPaymentFromCustomer.SyncRequestId, SupportedSyncType, failedPaymentFromCustomer.ReferenceNumber, isSuccess, processMessage);
+                        ArchivePaymentsFromCustomerHistoryRecord(SupportedSyncType, failedPaymentFromCustomer, isSuccess, processMessage);
                     }
                     transaction.Commit();
                 }

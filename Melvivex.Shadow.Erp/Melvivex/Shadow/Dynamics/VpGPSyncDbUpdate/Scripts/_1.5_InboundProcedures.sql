@@ -158,11 +158,11 @@ BEGIN
 END
 GO
 
-CREATE PROCEDURE [MELVIVEX].[ArchiveInPaymentsFromCustomer] @SyncRequestID INT, @SyncTypeCode NVARCHAR(255), @ReferenceNumber NVARCHAR(255)
+CREATE PROCEDURE [MELVIVEX].[ArchiveInPaymentsFromCustomer] @SyncRequestID INT, @SyncTypeCode NVARCHAR(255), @PaymentFromCustomerId INT
 AS
 BEGIN
     SET NOCOUNT ON;
-    DELETE FROM [MELVIVEX].[InQueuePaymentFromCustomer] WHERE SyncRequestId = @SyncRequestID AND ReferenceNumber = @ReferenceNumber;
+    DELETE FROM [MELVIVEX].[InQueuePaymentFromCustomer] WHERE SyncRequestId = @SyncRequestID AND Id = @PaymentFromCustomerId;
 END
 GO
 
