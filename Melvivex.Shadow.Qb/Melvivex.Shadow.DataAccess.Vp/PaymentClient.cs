@@ -74,8 +74,8 @@ namespace Melvivex.Shadow.DataAccess.Vp
         }
 
         /// <summary>
-        /// Lists payments from the last maxAge days, one request per date chunk, all joined into a
-        /// single list.
+        /// Lists payments from the last maxAge days, page by page within each date chunk, all joined
+        /// into a single list.
         /// </summary>
         public VpResponse<IEnumerable<PaymentData>> ListPayments(int maxAge)
         {
@@ -86,28 +86,40 @@ namespace Melvivex.Shadow.DataAccess.Vp
                 DateTime.Now,
                 (startDate, endDate) =>
                 {
-                    // Each chunk asks for one page of up to 500 payments and never asks for a
-                    // second, so anything beyond 500 in a chunk is not returned.
-                    var uri =
-                        new Uri(CommonSettings.Default.SyncServer,
-                            string.Format(Settings.Default.ListPaymentsUri, startDate, endDate, PaymentsStatusFilter.All, maxAge,
-                                PaymentsPageSize));
+                    // Each chunk is read page by page, up to 500 payments a page, from page 1.
+                    var currentPage = 1;
 
-                    var response = _session.Get(uri);
-                    if (!response.IsSuccessStatusCode)
+                    while (true)
                     {
-                        Telemetry.Error(response.StatusCode.ToString());
-                        var errorObj = JsonConvert.DeserializeObject<ErrorResponse>(response.Content.ReadAsStringAsync().Result);
-                        throw new VpApiErrorException(response.StatusCode, response.ReasonPhrase, errorObj);
+                        var uri =
+                            new Uri(CommonSettings.Default.SyncServer,
+                                string.Format(Settings.Default.ListPaymentsUri, startDate, endDate, PaymentsStatusFilter.All, maxAge,
+                                    currentPage, PaymentsPageSize));
+
+                        var response = _session.Get(uri);
+                        if (!response.IsSuccessStatusCode)
+                        {
+                            Telemetry.Error(response.StatusCode.ToString());
+                            var errorObj = JsonConvert.DeserializeObject<ErrorResponse>(response.Content.ReadAsStringAsync().Result);
+                            throw new VpApiErrorException(response.StatusCode, response.ReasonPhrase, errorObj);
+                        }
+
+                        var melvivexWebResponse = JsonConvert
+                            .DeserializeObject<MelvivexWebResponse<QueryResponse<PaymentData>>>(response.Content.ReadAsStringAsync().Result);
+
+                        // Items from each chunk are appended in chunk order, so a payment returned by
+                        // two chunks shows up twice.
+                        var responseAsData = melvivexWebResponse.Response.Items.ToArray();
+                        results.AddRange(responseAsData);
+
+                        // A page shorter than PaymentsPageSize is taken as the chunk's last one.
+                        if (responseAsData.Length < PaymentsPageSize)
+                        {
+                            break;
+                        }
+
+                        currentPage++;
                     }
-
-                    var melvivexWebResponse = JsonConvert
-                        .DeserializeObject<MelvivexWebResponse<QueryResponse<PaymentData>>>(response.Content.ReadAsStringAsync().Result);
-
-                    // Items from each chunk are appended in chunk order, so a payment returned by
-                    // two chunks shows up twice.
-                    var responseAsData = melvivexWebResponse.Response.Items;
-                    results.AddRange(responseAsData);
                 }
             );
 

@@ -398,9 +398,8 @@ namespace MelvivexServer
                 .Where(p => InRange(Dt(p, "SentDate") ?? Dt(p, "SubmitDate"), begin, end))
                 .Where(p => string.IsNullOrEmpty(status) || status.Equals("All", StringComparison.OrdinalIgnoreCase)
                             || (S(p, "Status") ?? string.Empty).IndexOf(status, StringComparison.OrdinalIgnoreCase) >= 0)
-                .Take(Int(r.Query["pageSize"], int.MaxValue))
-                .Select(p => Without(p, "Remittance", "PayeeAddress"));
-            return WebResponse(Page(new JArray(items)));
+                .ToList();
+            return WebResponse(Paged(r, items, p => Without(p, "Remittance", "PayeeAddress")));
         }
 
         private static JObject PaymentDetails(Req r, JObject p)

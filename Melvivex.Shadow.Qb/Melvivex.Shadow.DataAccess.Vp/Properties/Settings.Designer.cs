@@ -159,7 +159,7 @@ namespace Melvivex.Shadow.DataAccess.Vp.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("/payments?startDate={0}&endDate={1}&status={2}&maxAge={3}&pageSize={4}")]
+        [global::System.Configuration.DefaultSettingValueAttribute("/payments?startDate={0}&endDate={1}&status={2}&maxAge={3}&page={4}&pageSize={5}")]
         public string ListPaymentsUri {
             get {
                 return ((string)(this["ListPaymentsUri"]));

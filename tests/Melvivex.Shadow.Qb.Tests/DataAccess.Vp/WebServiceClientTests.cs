@@ -90,6 +90,20 @@ namespace Melvivex.Shadow.Qb.Tests.DataAccess.Vp
         }
 
         [Fact]
+        public void Payments_of_one_date_chunk_beyond_a_page_are_all_listed()
+        {
+            var payments = new PaymentClient(_session);
+            payments.SendPaymentsToMelvivex(Enumerable.Range(1, 501).Select(i => new VpModel.PostPaymentResource
+            {
+                AddressBookId = VendorId, ReferenceNumber = "P-" + _suffix + "-" + i, PaymentDate = DateTime.Today, Amount = 1m, Remittance = new VpModel.PostPaymentResourceRemittance[0]
+            }).ToList());
+
+            var listed = payments.ListPayments(1).Item.Select(x => x.CheckNumber).Where(x => x.StartsWith("P-" + _suffix + "-"));
+
+            Assert.Equal(Enumerable.Range(1, 501).Select(i => "P-" + _suffix + "-" + i), listed);
+        }
+
+        [Fact]
         public void Voiding_an_unknown_bill_ends_in_the_service_error()
         {
             var invoices = new InvoiceClient(_session, new LogManager());
