@@ -47,7 +47,7 @@ namespace MelvivexServer
             });
             Map("GET", "/sync/package/file/[^/]+", (r, m) => PackageFile());
             // The ERP agent's lists: the vendor payments settled in Melvivex, the open payables and the payment receipts.
-            Map("GET", "/settlement/listSync", (r, m) => ListPayments(r));
+            Map("GET", "/settlement/listSync", (r, m) => ListPayments(r, skipTake: true));
             Map("GET", "/payables/ap-all", (r, m) => new JObject { ["Items"] = ListInvoices(r, Regex.Match("open", "(?<type>.+)"))["Response"]["Items"] });
             Map("GET", "/payment-receipts", (r, m) => ListReceipts(r));
             // Telemetry: ShadowQb's and the error report's routes, and the ERP agent's telemetry log (the core's TelemetryAppender).
@@ -389,7 +389,7 @@ namespace MelvivexServer
             return payment;
         }
 
-        private object ListPayments(Req r)
+        private object ListPayments(Req r, bool skipTake = false)
         {
             var begin = ParseDate(r.Query["startDate"] ?? r.Query["dateRangeStart"]);
             var end = ParseDate(r.Query["endDate"] ?? r.Query["dateRangeEnd"]);
@@ -399,6 +399,8 @@ namespace MelvivexServer
                 .Where(p => string.IsNullOrEmpty(status) || status.Equals("All", StringComparison.OrdinalIgnoreCase)
                             || (S(p, "Status") ?? string.Empty).IndexOf(status, StringComparison.OrdinalIgnoreCase) >= 0)
                 .ToList();
+            if (skipTake) return WebResponse(Page(new JArray(items.Skip(Int(r.Query["Skip"], 0)).Take(Int(r.Query["Take"], int.MaxValue))
+                .Select(p => Without(p, "Remittance", "PayeeAddress")))));
             return WebResponse(Paged(r, items, p => Without(p, "Remittance", "PayeeAddress")));
         }
 

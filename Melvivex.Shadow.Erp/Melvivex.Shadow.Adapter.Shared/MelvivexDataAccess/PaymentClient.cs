@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using Newtonsoft.Json;
 using Melvivex.Api;
@@ -16,8 +17,8 @@ namespace Melvivex.Shadow.Adapter.Shared.MelvivexDataAccess
     {
         private readonly IVpSession _session;
         /// <summary>
-        /// Sent to the service as the page size, but only one page is fetched per date chunk, so
-        /// extra rows in a chunk are not retrieved.
+        /// Sent to the service as the page size (take); each date chunk is read page by page, skipping
+        /// the rows already read.
         /// </summary>
         private const int PaymentsPageSize = 500;
 
@@ -33,36 +34,51 @@ namespace Melvivex.Shadow.Adapter.Shared.MelvivexDataAccess
             DateChunker.ChunkDates(DateTime.Now.SubtractDays(maxAge), DateTime.Now, (startDate, endDate) =>
             {
 
-                // This goes to the sync server, not the web API server, and the template's
-                // argument order differs from the one for payables.
-                var uri = new Uri(
-                    Shadow.Core.Settings.Default.SyncServer,
-                    new Uri(
-                        string.Format(
-                            Melvivex.Shadow.Adapter.Shared.Properties.Settings.Default.ListPaymentsUri,
-                            startDate,
-                            endDate,
-                            PaymentsStatusFilter.All,
-                            maxAge,
-                            PaymentsPageSize),
-                        UriKind.Relative));
+                // Each chunk is read page by page, up to PaymentsPageSize payments a page, from skip 0.
+                var skip = 0;
 
-                HttpResponseMessage response = _session.Get(uri);
-
-                IEnumerable<PaymentData> items;
-                if (!response.IsSuccessStatusCode)
+                while (true)
                 {
-                    var error = JsonConvert.DeserializeObject<Melvivex.Api.ErrorResponse>(response.Content.ReadAsStringAsync().Result);
+                    // This goes to the sync server, not the web API server, and the template's
+                    // argument order differs from the one for payables.
+                    var uri = new Uri(
+                        Shadow.Core.Settings.Default.SyncServer,
+                        new Uri(
+                            string.Format(
+                                Melvivex.Shadow.Adapter.Shared.Properties.Settings.Default.ListPaymentsUri,
+                                startDate,
+                                endDate,
+                                PaymentsStatusFilter.All,
+                                maxAge,
+                                PaymentsPageSize,
+                                skip),
+                            UriKind.Relative));
 
-                    throw new VpApiErrorException(response.StatusCode, response.ReasonPhrase, error);
+                    HttpResponseMessage response = _session.Get(uri);
+
+                    IEnumerable<PaymentData> items;
+                    if (!response.IsSuccessStatusCode)
+                    {
+                        var error = JsonConvert.DeserializeObject<Melvivex.Api.ErrorResponse>(response.Content.ReadAsStringAsync().Result);
+
+                        throw new VpApiErrorException(response.StatusCode, response.ReasonPhrase, error);
+                    }
+
+                    // Unlike payables, this response has an outer wrapper; Items is read from
+                    // Response, and its Success flag is not checked.
+                    var queryResponse = JsonConvert.DeserializeObject<MelvivexWebResponse<QueryResponse<PaymentData>>>(response.Content.ReadAsStringAsync().Result);
+                    items = queryResponse.Response.Items;
+
+                    results.AddRange(items);
+
+                    // A page shorter than PaymentsPageSize is taken as the chunk's last one.
+                    if (items.Count() < PaymentsPageSize)
+                    {
+                        break;
+                    }
+
+                    skip += PaymentsPageSize;
                 }
-
-                // Unlike payables, this response has an outer wrapper; Items is read from
-                // Response, and its Success flag is not checked.
-                var queryResponse = JsonConvert.DeserializeObject<MelvivexWebResponse<QueryResponse<PaymentData>>>(response.Content.ReadAsStringAsync().Result);
-                items = queryResponse.Response.Items;
-
-                results.AddRange(items);
             });
 
             return new VpResponse<IEnumerable<PaymentData>>(new VpResponseInfo(), results);

@@ -14,7 +14,7 @@ namespace Melvivex.Shadow.Adapter.Shared.Properties {
         }
         
         [global::System.Configuration.DefaultSettingValueAttribute("/settlement/listSync?searchType=refNum&dateRangeStart={0}&dateRangeEnd={1}&status" +
-            "={2}&totalDaysInThePast={3}&take={4}")]
+            "={2}&totalDaysInThePast={3}&take={4}&skip={5}")]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         public string ListPaymentsUri {

@@ -33,11 +33,27 @@ namespace Melvivex.Shadow.Erp.Tests.Jobs
     /// </summary>
     public class AgentJobsTests
     {
-        [Fact]
-        public void Polling_publishes_the_counts_waiting_in_GP_and_the_payments_and_receipts_waiting_in_Melvivex()
+        /// <param name="payments">The vendor payments settled in Melvivex today (one date chunk); beyond 1, the company is a
+        /// busy one of its own, whose user is eve@example.com.</param>
+        [Theory]
+        [InlineData(1)]
+        [InlineData(501)]
+        public void Polling_publishes_the_counts_waiting_in_GP_and_the_payments_and_receipts_waiting_in_Melvivex(int payments)
         {
             using (var sync = new GpSync())
             {
+                if (payments > 1)
+                    GpSync.Server.AddSeed(new JObject
+                    {
+                        ["users"] = JArray.Parse("[ { userName: 'eve@example.com', password: 'Secret1', companies: [ 'c0a80101-0000-4000-8000-000000000002' ] } ]"),
+                        ["companies"] = new JArray(new JObject
+                        {
+                            ["id"] = "c0a80101-0000-4000-8000-000000000002", ["name"] = "Acme Supplies",
+                            ["payments"] = new JArray(Enumerable.Range(1, payments).Select(i => new JObject
+                                { ["Id"] = Guid.NewGuid(), ["SettlementId"] = Guid.NewGuid(), ["Amount"] = 1m, ["Status"] = "Sent", ["SentDate"] = DateTime.Today.ToString("yyyy-MM-dd") })),
+                            ["receipts"] = JArray.Parse("[ { Id: 'c0a80101-0000-4000-8000-0000000002e1', ReferenceNumber: 'R-502', ReceivedDate: '" + DateTime.Today.ToString("yyyy-MM-dd") + "', PayorRemittanceSummary: { Paid: 40.00 } } ]")
+                        })
+                    });
                 var waiting = new Dictionary<Type, int> { [typeof(GPPayable)] = 3, [typeof(GPVendor)] = 1, [typeof(GPReceivable)] = 2 };
                 sync.Gp.Answers["GetPreviewInfo"] = i => new SyncPreviewInfo { NoOfRecords = waiting.TryGetValue((Type)i.Arguments[0], out var count) ? count : 0 };
                 var messenger = sync.Container.Resolve<IMessenger>();
@@ -54,7 +70,7 @@ namespace Melvivex.Shadow.Erp.Tests.Jobs
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
                 sync.Container.Resolve<ISyncAgentContext>().SetIsRemindMeLaterSelected(true);
-                sync.SignIn();
+                sync.SignIn(payments > 1 ? "eve@example.com" : "ann@example.com");
 
                 sync.Container.Resolve<ISyncWorkflowManager>().Execute();
                 // The payables and receivables menus ask for their previews.
@@ -67,8 +83,8 @@ namespace Melvivex.Shadow.Erp.Tests.Jobs
                 messenger.Send(new SwitchCompanyMessage());
                 Assert.Equal(new[] { 1, 3, 2 }, new[] { counts[typeof(GPVendor)], counts[typeof(GPPayable)], counts[typeof(GPReceivable)] });
                 Assert.Equal(6, counts.Values.Sum());
-                // GP's vendor and payables (1 + 3) and the vendor payment settled in Melvivex.
-                Assert.Equal(5, payables);
+                // GP's vendor and payables (1 + 3) and the vendor payments settled in Melvivex.
+                Assert.Equal(4 + payments, payables);
                 // GP's receivables (2) and the customer's payment received in Melvivex.
                 Assert.Equal(3, receivables);
             }
