@@ -12,8 +12,8 @@ using Caching = System.Runtime.Caching;
 namespace Melvivex.Shadow.DataAccess.Qb.Services
 {
     /// <summary>
-    /// Finds or creates the expense account named by MelvivexDefaultAccountName and caches it under
-    /// one fixed key for all callers.
+    /// Finds (reactivating it if inactive) or creates the expense account named by
+    /// MelvivexDefaultAccountName and caches it under one fixed key for all callers.
     /// </summary>
     public class DefaultParentAccountProvider : IDefaultParentAccountProvider
     {
@@ -58,12 +58,16 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
             if (_glAccountCache[CacheKey] != null)
                 return _glAccountCache[CacheKey] as AccountRet;
 
-            // SingleOrDefault throws if two active accounts share the name. An inactive match
-            // alone leads to an add attempt under the same name.
-            var result =  _context.Accounts.Find(new AccountQueryCriteria
+            // SingleOrDefault throws if two active, or two inactive, accounts share the name. An
+            // inactive match alone is reactivated rather than a duplicate being added.
+            var accounts = _context.Accounts.Find(new AccountQueryCriteria
             {
                 AccountName = MelvivexDefaultAccountName
-            }).SingleOrDefault(f => f.IsActive) ?? CreateDefaultParentDebitAccount(MelvivexDefaultAccountName);
+            });
+            var inactiveAccount = accounts.SingleOrDefault(f => !f.IsActive);
+            var result = accounts.SingleOrDefault(f => f.IsActive) ?? (inactiveAccount != null
+                ? _context.Accounts.Modify(new AccountMod { ListID = inactiveAccount.ListId, IsActive = "true", EditSequence = inactiveAccount.EditSequence })
+                : CreateDefaultParentDebitAccount(MelvivexDefaultAccountName));
 
             // Add throws on a null value, so a failed create surfaces here instead of caching
             // nothing.

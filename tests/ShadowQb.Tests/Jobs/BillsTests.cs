@@ -23,8 +23,11 @@ namespace ShadowQb.Tests.Jobs
     [Collection("Start")]
     public class BillsTests
     {
-        [Fact]
-        public void OpenPayablesOfALinkedAndAnUnlinkedVendorComeDownAsQuickBooksBillsAndACreditAsAVendorCreditWithTheUnlinkedVendorAdded()
+        /// <param name="parentAccountInactive">QuickBooks already has the default expense account's parent, made inactive.</param>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void OpenPayablesOfALinkedAndAnUnlinkedVendorComeDownAsQuickBooksBillsAndACreditAsAVendorCreditWithTheUnlinkedVendorAdded(bool parentAccountInactive)
         {
             using (var job = Seed(new JArray(Vendor("a2", "Paper Mill Ltd"), Vendor("a3", "Ink Works")), new JArray(
                 Payable("e1", "a2", "PM-201", 3, Line("Copy paper", "Office Supplies", 4, 25m), Line("Delivery", null, 1, 20m)),
@@ -35,6 +38,7 @@ namespace ShadowQb.Tests.Jobs
                 var paperMill = job.QbXml("<VendorAddRq><VendorAdd><Name>Paper Mill Ltd</Name></VendorAdd></VendorAddRq>");
                 job.QbXml("<AccountAddRq><AccountAdd><Name>Office Supplies</Name><AccountType>Expense</AccountType></AccountAdd></AccountAddRq>");
                 new MetaService(job.Vp, new LogManager()).LinkVendor(Id("a2"), paperMill);
+                var parent = parentAccountInactive ? job.QbXml("<AccountAddRq><AccountAdd><Name>Unclassified</Name><IsActive>false</IsActive><AccountType>Expense</AccountType></AccountAdd></AccountAddRq>") : null;
 
                 job.QbXml("<VendorAddRq><VendorAdd><Name>Toner Depot</Name></VendorAdd></VendorAddRq>");
                 job.QbXml("<StandardTermsAddRq><StandardTermsAdd><Name>Due on receipt</Name><StdDueDays>0</StdDueDays></StandardTermsAdd></StandardTermsAddRq>");
@@ -71,6 +75,12 @@ namespace ShadowQb.Tests.Jobs
                 // A line whose item number names an account goes to it; one without, to the program's default expense account.
                 Assert.Equal(new[] { "Office Supplies/100.00/Copy paper", "Melvivex Bill Check Payment Expense/20.00/Delivery" },
                     bills[1].ExpenseLineRet.Select(l => l.AccountRef.FullName + "/" + l.Amount.ToString("0.00") + "/" + l.Memo));
+                // It sits under the parent account QuickBooks already had, made active again.
+                if (parentAccountInactive)
+                {
+                    Assert.Equal(parent, Assert.Single(new AccountRepository(job.Qb).Find(new AccountQueryCriteria { AccountName = "Melvivex Bill Check Payment Expense" })).ParentRef.ListId);
+                    Assert.True(Assert.Single(new AccountRepository(job.Qb).Find(new AccountQueryCriteria { AccountName = "Unclassified" })).IsActive);
+                }
             }
         }
 
