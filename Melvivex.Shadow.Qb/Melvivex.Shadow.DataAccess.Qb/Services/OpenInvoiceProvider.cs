@@ -140,9 +140,14 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
             lock (_mutex)
             {
                 _log.Info("GetInvoiceDetails()");
+                // Inactive codes are loaded too, as a line may use a code made inactive later.
                 QueryResponse<SalesTaxCodeRet> quickBooksTaxes = _taxCodeRepository.Select(new SalesTaxCodeQueryCriteria
                     {
                         IsActive = true
+                    });
+                QueryResponse<SalesTaxCodeRet> inactiveQuickBooksTaxes = _taxCodeRepository.Select(new SalesTaxCodeQueryCriteria
+                    {
+                        IsActive = false
                     });
                 QueryResponse<InvoiceRet> quickBooksInvoices = _invoiceRepository.Select(new InvoiceQueryCriteria
                     {
@@ -152,7 +157,7 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                     });
                 // Taxable flags are set on the invoice lines before mapping, so the mapped line
                 // items can carry them.
-                UpdateInvoiceLineItemsTaxInfo(quickBooksInvoices, quickBooksTaxes);
+                UpdateInvoiceLineItemsTaxInfo(quickBooksInvoices, quickBooksTaxes.Concat(inactiveQuickBooksTaxes));
                 var invoices = Mapper.Map<List<Invoice>>(quickBooksInvoices);
 
                 var qbCreditMemos = _customerCreditRepository.Select(new CustomerCreditQueryCriteria
@@ -184,10 +189,10 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
         }
 
         /// <summary>
-        /// Marks each invoice line as taxable according to its sales tax code; only active codes
-        /// are loaded for the lookup.
+        /// Marks each invoice line as taxable according to its sales tax code; active and inactive
+        /// codes are loaded for the lookup.
         /// </summary>
-        private static void UpdateInvoiceLineItemsTaxInfo(IEnumerable<InvoiceRet> quickBooksInvoices, QueryResponse<SalesTaxCodeRet> taxes)
+        private static void UpdateInvoiceLineItemsTaxInfo(IEnumerable<InvoiceRet> quickBooksInvoices, IEnumerable<SalesTaxCodeRet> taxes)
         {
             foreach (var invoice in quickBooksInvoices)
             {
@@ -200,8 +205,8 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
                     }
                     else
                     {
-                        // Single throws unless the line's code matches exactly one active tax
-                        // code, so a line using an inactive code fails the whole call.
+                        // Single throws unless the line's code matches exactly one loaded tax
+                        // code, active or inactive.
                         var tax = taxes.Single(t => t.ListId == line.SalesTaxCodeRef.ListId);
                         line.IsTaxable = tax.IsTaxable;
                     }

@@ -102,9 +102,13 @@ namespace ShadowQb.Tests.Jobs
                 // A job of the customer with no bill address of its own, which QuickBooks leaves out: its invoice goes up under the customer.
                 var qbJob = job.QbXml("<CustomerAddRq><CustomerAdd><Name>Harbour Kiosk " + suffix + "</Name><ParentRef><ListID>" + qbCustomer.ListId + "</ListID></ParentRef></CustomerAdd></CustomerAddRq>");
                 job.QbXml("<ItemServiceAddRq><ItemServiceAdd><Name>Coffee</Name></ItemServiceAdd></ItemServiceAddRq>");
+                var taxCode = job.QbXml("<SalesTaxCodeAddRq><SalesTaxCodeAdd><Name>Tax</Name><IsTaxable>true</IsTaxable></SalesTaxCodeAdd></SalesTaxCodeAddRq>");
                 foreach (var (number, customerId) in new[] { ("Q1-" + suffix, qbCustomer.ListId), ("Q2-" + suffix, qbJob) })
                     job.QbXml("<InvoiceAddRq><InvoiceAdd><CustomerRef><ListID>" + customerId + "</ListID></CustomerRef><TxnDate>" + DateTime.Today.ToString("yyyy-MM-dd") + "</TxnDate><RefNumber>" + number + "</RefNumber><DueDate>" + DateTime.Today.AddDays(30).ToString("yyyy-MM-dd") + "</DueDate>"
-                        + "<InvoiceLineAdd><ItemRef><FullName>Coffee</FullName></ItemRef><Desc>Beans</Desc><Quantity>4</Quantity><Rate>12.50</Rate><Amount>50.00</Amount></InvoiceLineAdd></InvoiceAdd></InvoiceAddRq>");
+                        + "<InvoiceLineAdd><ItemRef><FullName>Coffee</FullName></ItemRef><Desc>Beans</Desc><Quantity>4</Quantity><Rate>12.50</Rate><Amount>50.00</Amount><SalesTaxCodeRef><ListID>" + taxCode + "</ListID></SalesTaxCodeRef></InvoiceLineAdd></InvoiceAdd></InvoiceAddRq>");
+                // The lines' sales tax code has been made inactive since.
+                job.QbXml("<SalesTaxCodeModRq><SalesTaxCodeMod><ListID>" + taxCode + "</ListID><EditSequence>" + new TaxRepository(job.Qb).Select(new SalesTaxCodeQueryCriteria { ListIds = new[] { taxCode } }).Single().EditSequence
+                    + "</EditSequence><IsActive>false</IsActive></SalesTaxCodeMod></SalesTaxCodeModRq>");
 
                 var run = job.Run(SyncType.UploadInvoices);
                 var selection = job.Shown<InvoiceSelectionViewModel>();
