@@ -58,13 +58,13 @@ namespace Melvivex.Shadow.DataAccess.Qb.Services
             if (_glAccountCache[CacheKey] != null)
                 return _glAccountCache[CacheKey] as AccountRet;
 
-            // SingleOrDefault throws if two active, or two inactive, accounts share the name. An
-            // inactive match alone is reactivated rather than a duplicate being added.
+            // SingleOrDefault throws if two active accounts share the name. An inactive match
+            // alone is reactivated rather than a duplicate being added.
             var accounts = _context.Accounts.Find(new AccountQueryCriteria
             {
                 AccountName = MelvivexDefaultAccountName
             });
-            var inactiveAccount = accounts.SingleOrDefault(f => !f.IsActive);
+            var inactiveAccount = accounts.FirstOrDefault(f => !f.IsActive);
             var result = accounts.SingleOrDefault(f => f.IsActive) ?? (inactiveAccount != null
                 ? _context.Accounts.Modify(new AccountMod { ListID = inactiveAccount.ListId, IsActive = "true", EditSequence = inactiveAccount.EditSequence })
                 : CreateDefaultParentDebitAccount(MelvivexDefaultAccountName));
